@@ -1,0 +1,83 @@
+namespace evvoLin.Platform.Entity {
+    using System.Xml.Serialization;
+    using System.Collections.Generic;
+    
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
+    public class DataCell : Bindable {
+        
+        private string nameField;
+        
+        private string valueField;
+
+        public override Bindable Clone()
+        {
+            var cloned = new DataCell();
+            CloneFields(cloned);
+            return cloned;
+        }
+        protected override void CloneFields(Bindable bindable)
+        {
+            base.CloneFields(bindable);
+            var dataCell = (DataCell)bindable;
+            dataCell.Name = this.Name; 
+            dataCell.Value = this.Value; 
+        }
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Name {
+            get {
+                return this.nameField;
+            }
+            set {
+                this.nameField = value;
+            }
+        }
+        
+        /// <remarks/>
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Value {
+            get {
+                return this.valueField;
+            }
+            set {
+                this.valueField = value;
+            }
+        }
+
+        public override void SetProperty(string name, string value) {
+            switch (name) { 
+                case "Name": Name = value; return; 
+                case "Value": Value = value; return; 
+                default: 
+                    base.SetProperty(name, value); 
+                    return; 
+            } 
+        }
+
+        public override  List<Bindable> GetChildrenElements()
+        {
+			List<Bindable> ret =  GetChildren();
+            return ret; 
+        }
+
+        protected override  List<Bindable> GetChildren()
+        {
+            List<Bindable> ret =  base.GetChildren();
+			return ret; 
+        }
+
+        public override void Remove(Bindable bindable)
+        {
+            base.Remove(bindable);
+        }
+
+        public override void AddAfter(Bindable bindable, Bindable forAdd)
+        {
+            base.AddAfter(bindable, forAdd);
+        }
+    }
+}

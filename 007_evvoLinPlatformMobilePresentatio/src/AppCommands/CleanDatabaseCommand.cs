@@ -1,0 +1,28 @@
+using evvoLin.Platform.Entity;
+using evvoLin.Platform.Mobile.BL;
+using evvoLin.Platform.Mobile.Presentation.RequestCache;
+
+namespace evvoLin.Platform.Mobile.Presentation.AppCommands
+{
+    public class CleanDatabaseCommand : IAppCommand
+    {
+        private readonly IWidgetRepository requestRepository;
+        private readonly ICache cache;
+
+        public CleanDatabaseCommand(IWidgetRepository requestRepository, ICache cache)
+        {
+            this.requestRepository = requestRepository;
+            this.cache = cache;
+        }
+
+        /// <summary>
+        /// Clears the request repository first and then the cache. Both are always cleared, and the
+        /// command's parameters are never read.
+        /// </summary>
+        public void Process(ICommandContext context, Command command)
+        {
+            requestRepository.Cleanup();            
+            cache.Cleanup();
+        }
+    }
+}

@@ -1,0 +1,49 @@
+namespace evvoLin.Platform.Updater
+{
+	/// <summary>
+	/// Updater status code.
+	/// </summary>
+	public enum UpdaterStatusCode
+	{
+		/// <summary>
+		/// Состояние неизвестно
+		/// </summary>
+		NotChecked,
+		/// <summary>
+		/// Проверка обновлений
+		/// </summary>
+		CheckingUpdate,
+		/// <summary>
+		/// Обновления проверены
+		/// </summary>
+		UpdateChecked,
+		/// <summary>
+		/// Загрузка обновлений
+		/// </summary>
+		DownloadingUpdate,
+		/// <summary>
+		/// Обновления загружены
+		/// </summary>
+		UpdateDownloaded,
+		/// <summary>
+		/// Установка обновлений
+		/// </summary>
+		InstallingUpdate,
+		/// <summary>
+		/// Обновления установлены
+		/// </summary>
+		UpdateInstalled,
+		/// <summary>
+		/// Откат обновлений
+		/// </summary>
+		RollbackUpdates,
+		/// <summary>
+		/// Операция отменена
+		/// </summary>
+		Cancelled,
+		/// <summary>
+		/// Ошибка обновления
+		/// </summary>
+		Error
+	}
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Fields left unassigned default to Closed.
+/// </summary>
+public enum ColumnsState
+{
+    Closed,
+    GraphOpened,
+    GraphCollectionOpened,
+    DocGraphOpened
+}

@@ -1,0 +1,11 @@
+namespace FlyingText3D
+{
+    public enum Side
+    {
+        /// <summary>
+        /// In is the default value.
+        /// </summary>
+        In, 
+        Out
+    }
+}

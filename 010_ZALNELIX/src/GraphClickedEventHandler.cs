@@ -1,0 +1,10 @@
+#region Using Directives
+
+using JetBrains.Annotations;
+
+#endregion
+
+/// <summary>
+/// Handlers receive the clicked graph's id as a string.
+/// </summary>
+public delegate void GraphClickedEventHandler(string id);

@@ -1,0 +1,8 @@
+/// <summary>
+/// Fields left unassigned default to ViewAll.
+/// </summary>
+public enum GraphSizeChangeState
+{
+    ViewAll,
+    ViewCoupleOfPoints,
+}

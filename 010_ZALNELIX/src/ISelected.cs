@@ -1,0 +1,7 @@
+/// <summary>
+/// Implementers must allow both reading and writing the flag.
+/// </summary>
+public interface ISelected
+{
+    bool Selected { get; set; }
+}

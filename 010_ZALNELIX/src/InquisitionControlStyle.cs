@@ -1,0 +1,9 @@
+using UnityEngine;
+using SolroTo.Controllers;
+
+/// <summary>
+/// Empty style marker required by the controller framework.
+/// </summary>
+public class InquisitionControlStyle : MonoBehaviour, IControlScriptStyle
+{
+}

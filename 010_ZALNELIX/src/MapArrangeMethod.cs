@@ -1,0 +1,9 @@
+public enum MapArrangeMethod
+{
+    /// <summary>
+    /// Normal is the default value.
+    /// </summary>
+    Normal,
+    Bottom,
+    Top
+}

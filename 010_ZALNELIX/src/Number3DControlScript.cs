@@ -1,0 +1,59 @@
+using UnityEngine;
+using evvoLin.Platform.Entity;
+
+public class Number3DControlScript : ControlElementView<Number3DControl>
+{
+  protected override void OnSetupView(Number3DControl element)
+  {
+    // Both texts start at the centre of the control. The number is drawn upright and the title
+    // lies flat, rotated 90 degrees about X.
+    Vector3 p = ActualSize / 2;
+    var textOptions = new TextOptions3D
+                      {
+                        ExtrudeDepth = 0.2f,
+                        Size = 3,
+                        Color = element.Color.ToColor(),
+                        Alignment = TextAlignment.Center,
+                        Anchor = TextAnchor.MiddleCenter,
+                        Font = "PFDinDisplayPro-Regular",
+                      };
+
+    GameObject text1 = TextFactory.GetText(element.Number.ToString(), p, Quaternion.identity, textOptions);
+    text1.name = "NumberDigit" + element.Number;
+
+    textOptions.Size = 1;
+    textOptions.ExtrudeDepth = 0.01f;
+    textOptions.Anchor = TextAnchor.UpperCenter;
+
+    GameObject text2 = TextFactory.GetText(element.Title.ToString(), p, Quaternion.Euler(90, 0, 0), textOptions);
+    text2.name = "NumberText" + element.Number;
+    Vector3 textSize = text2.GetComponentInChildren<MeshFilter>().mesh.bounds.size;
+
+    // Drops the title to the bottom face, lifted by its extrude depth.
+    text2.transform.localPosition = p - new Vector3(0, ActualSize.y * 0.5f - textOptions.ExtrudeDepth, 0);
+
+    text2.SetParent(gameObject);
+
+    Bounds b = text1.GetComponentInChildren<MeshFilter>().mesh.bounds;
+    b.Encapsulate(text2.GetComponentInChildren<MeshFilter>().mesh.bounds);
+    textSize = b.size;
+
+    // One scale is used for both texts, chosen so their combined bounds fill at most 75 percent of
+    // every axis. For example, a size of 10 by 10 by 10 with bounds of 4 by 2 by 1 gives
+    // min(1.875, 3.75, 7.5) = 1.875.
+    float scale = Mathf.Min(ActualSize.x / textSize.x * 0.75f, ActualSize.y /textSize.y * 0.75f);
+    scale = Mathf.Min(scale, ActualSize.z / textSize.z * 0.75f);
+
+    text2.transform.localScale = new Vector3(scale, scale, scale);
+
+    textSize = text1.GetComponentInChildren<MeshFilter>().mesh.bounds.size;
+
+    text1.transform.localScale = new Vector3(scale, scale, scale);
+    // The number sits on the bottom with half of its scaled height above it, so its base touches
+    // the bottom face.
+    text1.transform.localPosition = p - new Vector3(0, ActualSize.y * 0.5f - textSize.y * text1.transform.localScale.y / 2, 0);
+
+    text1.SetParent(gameObject);
+    
+  }
+}

@@ -1,0 +1,10 @@
+public enum ScaleType
+{
+    /// <summary>
+    /// Left is the default value.
+    /// </summary>
+    Left,
+    Right,
+    Top,
+    Bottom
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries a GUISkin assigned in the Unity inspector.
+/// </summary>
+public class SettingsControlStyleScript : MonoBehaviour, IControlScriptStyle
+{
+    [SerializeField]
+    public GUISkin mSkin;
+}

@@ -1,0 +1,23 @@
+using UnityEngine;
+using evvoLin.Platform.Entity;
+using Assets.Platform.Entity.Scripts.Implementations;
+
+public class TouchOverlayPanelControlScript : ControlElementView<TouchOverlayPanelControl>
+{
+    public TouchOverlayPanelControlScript()
+		:base()
+	{
+	}
+
+    /// <summary>
+    /// The collider spans the control from its origin: the centre at half size makes a box from 0
+    /// to ActualSize.
+    /// </summary>
+    protected override void OnSetupView(TouchOverlayPanelControl model)
+    {
+        var collider = this.GetOrSetComponent<BoxCollider>();
+
+        collider.size = this.ActualSize;
+        collider.center = this.ActualSize * 0.5f;
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+namespace ZALNELIX
+{
+    /// <summary>
+    /// Подсветка жёлтым
+    /// </summary>
+    public class DishGlow : MonoBehaviour
+    {
+
+    }
+}
