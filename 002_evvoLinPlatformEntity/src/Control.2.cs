@@ -13,7 +13,7 @@ namespace evvoLin.Platform.Entity
     [XmlIncludeAttribute(typeof(CacheControl))]
     [XmlIncludeAttribute(typeof(WidgetControl))]
     [XmlRootAttribute(Namespace = "", IsNullable = true)]
-    public class Control : Element, IControl
+    public partial class Control : Element, IControl
     {
         
         private Transform transformField;

@@ -7,22 +7,19 @@ namespace evvoLin.Platform.Entity {
     
     
     /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
-    [System.SerializableAttribute()]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(Settings))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DataSourceControl))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DataCell))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(CacheControl))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(Response))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(Element))]
-    [System.Xml.Serialization.XmlIncludeAttribute(typeof(WidgetControl))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(Widget))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(DataRow))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(EventHandler))]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
-    public partial class Control : Bindable {
+    public partial class Control {
+        
+        private bool ignoreCacheValidResultField;
         
         /// <remarks/>
         [System.Xml.Serialization.XmlAttributeAttribute()]

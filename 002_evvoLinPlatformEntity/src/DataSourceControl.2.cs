@@ -10,7 +10,7 @@ namespace evvoLin.Platform.Entity
     [GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
     [SerializableAttribute()]
     [XmlRootAttribute(Namespace = "", IsNullable = true)]
-    public class DataSourceControl : Element
+    public partial class DataSourceControl
     {
         
         private Text dataField;

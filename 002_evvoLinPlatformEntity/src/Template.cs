@@ -4,11 +4,8 @@ using System.Xml;
 using System.Xml.Serialization;
 namespace evvoLin.Platform.Entity {
     /// <remarks/>
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
-    [System.SerializableAttribute()]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     public partial class Template : Element
     {
     }

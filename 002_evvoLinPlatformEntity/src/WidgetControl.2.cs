@@ -11,7 +11,7 @@ namespace evvoLin.Platform.Entity
     [GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
     [SerializableAttribute()]
     [XmlRootAttribute(Namespace = "", IsNullable = true)]
-    public class WidgetControl : Control
+    public partial class WidgetControl : Control
     {
         private List<Param> paramsField;
 
