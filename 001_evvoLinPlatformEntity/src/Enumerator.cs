@@ -8,6 +8,8 @@ namespace evvoLin.Platform.Entity {
     public enum AuthControlCommand {
         
         select,
+        
+        Check,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -18,6 +20,22 @@ namespace evvoLin.Platform.Entity {
         X,
         
         Y,
+        
+        Argument,
+        
+        Horizontal,
+        
+        Value,
+        
+        Vertical,
+        
+        XAxis,
+        
+        YAxis,
+        
+        axisTypeHorizontal,
+        
+        axisTypeVertical,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -28,6 +46,8 @@ namespace evvoLin.Platform.Entity {
         Normal,
         
         Special,
+        
+        BUILDING_13_FLOORS,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -46,6 +66,18 @@ namespace evvoLin.Platform.Entity {
         HalfYear,
         
         Year,
+        
+        Days,
+        
+        HalfYears,
+        
+        Months,
+        
+        Quarters,
+        
+        Weeks,
+        
+        Years,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -62,6 +94,12 @@ namespace evvoLin.Platform.Entity {
         Password,
         
         Label,
+        
+        Boolean,
+        
+        Caption,
+        
+        Text,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -122,6 +160,72 @@ namespace evvoLin.Platform.Entity {
         Salad,
         
         Carrot,
+        
+        BLUE,
+        
+        BROWN,
+        
+        Burgundy,
+        
+        CrimsonAlert,
+        
+        CrimsonWarning,
+        
+        Cyan,
+        
+        DarkCyan,
+        
+        DarkYellow,
+        
+        GRAY,
+        
+        GREEN,
+        
+        GREY,
+        
+        GreenInverted,
+        
+        GreenOk,
+        
+        HighlightGray,
+        
+        LightBlue,
+        
+        LightViolet,
+        
+        LightVioletWhite,
+        
+        Magenta,
+        
+        None,
+        
+        NotAvailable,
+        
+        ORANGE,
+        
+        PINK,
+        
+        RED,
+        
+        RedAlert,
+        
+        RedCrimson,
+        
+        SelectedDoctor,
+        
+        SuperviseGroup,
+        
+        VinousRed,
+        
+        Violet,
+        
+        WHITE,
+        
+        WhiteLighttt,
+        
+        WineRed,
+        
+        YELLOW,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -140,6 +244,28 @@ namespace evvoLin.Platform.Entity {
         zoomout,
         
         setslider,
+        
+        SetLegendText,
+        
+        SetSelectorState,
+        
+        ToggleLegend,
+        
+        UpdateSliderParam,
+        
+        ZoomInGraph,
+        
+        ZoomOutGraph,
+        
+        moveArgh,
+        
+        setLegendText,
+        
+        toggleLegend,
+        
+        zoomIn,
+        
+        zoomOut,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -150,6 +276,8 @@ namespace evvoLin.Platform.Entity {
         Normal,
         
         Special,
+        
+        contingentTypeSpecial,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -162,6 +290,10 @@ namespace evvoLin.Platform.Entity {
         Inner,
         
         Other,
+        
+        INNER,
+        
+        OUTER,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -194,6 +326,14 @@ namespace evvoLin.Platform.Entity {
         Default,
         
         Summation,
+        
+        Custom,
+        
+        Relative,
+        
+        Sum,
+        
+        graphModeStacked,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -208,6 +348,28 @@ namespace evvoLin.Platform.Entity {
         Name,
         
         Count,
+        
+        BranchInfo,
+        
+        Days,
+        
+        FreeTickets,
+        
+        Header,
+        
+        Local,
+        
+        Normal,
+        
+        ObjectCommon,
+        
+        RegionInfo,
+        
+        Text,
+        
+        Time,
+        
+        UniquePatients,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -218,6 +380,8 @@ namespace evvoLin.Platform.Entity {
         set,
         
         enable,
+        
+        ApplyText,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -230,6 +394,12 @@ namespace evvoLin.Platform.Entity {
         clear,
         
         focus,
+        
+        Add,
+        
+        Clear,
+        
+        Select,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -242,6 +412,10 @@ namespace evvoLin.Platform.Entity {
         Password,
         
         Pin,
+        
+        Pincode,
+        
+        Standard,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -280,6 +454,14 @@ namespace evvoLin.Platform.Entity {
         LaunchpadHelpZoneCenter,
         
         LaunchpadHelpZoneBack,
+        
+        Cell,
+        
+        ColumnsSelector,
+        
+        Legend,
+        
+        RowsSelector,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -290,6 +472,8 @@ namespace evvoLin.Platform.Entity {
         Count,
         
         Value,
+        
+        CountIsNormalValueIsPossible,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -300,6 +484,10 @@ namespace evvoLin.Platform.Entity {
         Full,
         
         MultiLine,
+        
+        FullSector,
+        
+        MultilineSector,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -310,6 +498,8 @@ namespace evvoLin.Platform.Entity {
         InnerMaxToOuterMin,
         
         BySortOrder,
+        
+        ByHeightAsc,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -324,6 +514,8 @@ namespace evvoLin.Platform.Entity {
         District,
         
         Cluster,
+        
+        Level1,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -340,6 +532,20 @@ namespace evvoLin.Platform.Entity {
         Active,
         
         Details,
+        
+        Disabled,
+        
+        District,
+        
+        Enable,
+        
+        Normal,
+        
+        NotSelected,
+        
+        Parameter,
+        
+        Selected,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -350,6 +556,10 @@ namespace evvoLin.Platform.Entity {
         Default,
         
         Simple,
+        
+        FourSide,
+        
+        SixSide,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -370,6 +580,32 @@ namespace evvoLin.Platform.Entity {
         BRetry,
         
         BSendReport,
+        
+        Btn_Close,
+        
+        Btn_NONE,
+        
+        Btn_No,
+        
+        Btn_OK,
+        
+        Btn_Report,
+        
+        Btn_Retry,
+        
+        Btn_Yes,
+        
+        Cancel,
+        
+        Continue,
+        
+        No,
+        
+        Ok,
+        
+        Retry,
+        
+        Yes,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -384,6 +620,12 @@ namespace evvoLin.Platform.Entity {
         Warning,
         
         Error,
+        
+        Information,
+        
+        Ok,
+        
+        OkCancel,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -394,6 +636,14 @@ namespace evvoLin.Platform.Entity {
         FourLadiesAndChairs,
         
         TwoLadiesAndTable,
+        
+        Histogram,
+        
+        Oscillogram,
+        
+        Shared,
+        
+        TwoLadies,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -418,6 +668,12 @@ namespace evvoLin.Platform.Entity {
         Flat,
         
         Volumetric,
+        
+        HeaderStyle,
+        
+        VOLUMETRIC,
+        
+        cell,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -428,6 +684,8 @@ namespace evvoLin.Platform.Entity {
         Simple,
         
         First,
+        
+        COUNT,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -438,6 +696,10 @@ namespace evvoLin.Platform.Entity {
         Flat,
         
         Volumetric,
+        
+        TableEmbedded,
+        
+        TableVolumetric,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -468,6 +730,8 @@ namespace evvoLin.Platform.Entity {
     public enum RestartControlCommand {
         
         check,
+        
+        ShowStartMessage,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -508,6 +772,12 @@ namespace evvoLin.Platform.Entity {
         Left,
         
         None,
+        
+        Down,
+        
+        Existing,
+        
+        Up,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -528,6 +798,10 @@ namespace evvoLin.Platform.Entity {
         Up,
         
         Down,
+        
+        Remark,
+        
+        Select,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -542,6 +816,14 @@ namespace evvoLin.Platform.Entity {
         changeModeRotate,
         
         select,
+        
+        ChangeModeCommandSwitch,
+        
+        ChangeModeParamSwitch,
+        
+        ChangeSide,
+        
+        SelectColumn,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -588,6 +870,24 @@ namespace evvoLin.Platform.Entity {
         LowerCenter,
         
         LowerRight,
+        
+        DaltaVio_LowerCenter,
+        
+        DaltaVio_LowerLeft,
+        
+        DaltaVio_LowerRight,
+        
+        DaltaVio_MiddleCenter,
+        
+        DaltaVio_MiddleLeft,
+        
+        DaltaVio_MiddleRight,
+        
+        DaltaVio_UpperCenter,
+        
+        DaltaVio_UpperLeft,
+        
+        DaltaVio_UpperRight,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -624,6 +924,40 @@ namespace evvoLin.Platform.Entity {
         UpGreen,
         
         DownRed,
+        
+        ArrowLeft,
+        
+        ArrowNone,
+        
+        ArrowRight,
+        
+        DecreaseBad,
+        
+        DecreaseGood,
+        
+        Green,
+        
+        GreenExclamation,
+        
+        IncreaseBad,
+        
+        IncreaseGood,
+        
+        None,
+        
+        NormalBad,
+        
+        NormalGood,
+        
+        OnlyText,
+        
+        Red,
+        
+        RedExclamation,
+        
+        Simple,
+        
+        Text,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -634,6 +968,8 @@ namespace evvoLin.Platform.Entity {
         Colored,
         
         Summed,
+        
+        Sum,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -646,6 +982,12 @@ namespace evvoLin.Platform.Entity {
         Same,
         
         Down,
+        
+        Left,
+        
+        None,
+        
+        Right,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -662,5 +1004,15 @@ namespace evvoLin.Platform.Entity {
         selectOutput,
         
         setHeader,
+        
+        Captions,
+        
+        ChangeInputColumn,
+        
+        ChangeOuputColumn,
+        
+        SelectiveInputColumn,
+        
+        SelectiveOutputColumn,
     }
 }

@@ -15,6 +15,15 @@ namespace evvoLin.Platform.Entity {
         
         /// <remarks/>
         Client,
+        
+        /// <remarks/>
+        None,
+        
+        /// <remarks/>
+        Response,
+        
+        /// <remarks/>
+        ClientOnly,
     }
 }
 #pragma warning restore 1591

@@ -12,6 +12,9 @@ namespace evvoLin.Platform.Entity {
         
         /// <remarks/>
         DataSource,
+        
+        /// <remarks/>
+        Template,
     }
 }
 #pragma warning restore 1591

@@ -12,6 +12,12 @@ namespace evvoLin.Platform.Entity {
         
         /// <remarks/>
         Informer,
+        
+        /// <remarks/>
+        View,
+        
+        /// <remarks/>
+        SCREENSAVER_BRAIN,
     }
 }
 #pragma warning restore 1591
