@@ -20,6 +20,7 @@ namespace PdfProc
 		/// <param name="args">Arguments.</param>
 		static int Main(string[] args)
 		{
+			PdfSharp.Fonts.GlobalFontSettings.FontResolver = new FontResolver();
 			// Exit codes: 1 no argument, 2 XML could not be loaded, 3 content missing or
 			// malformed, 4 rendering or saving failed, 0 success.
 			if (args.Length == 0) return 1;
@@ -73,15 +74,14 @@ namespace PdfProc
 		}
 
 		/// <summary>
-		/// The stream stays open on purpose, because a GDI+ image created from a stream needs that
+		/// The stream stays open on purpose, because an image created from a stream may need that
 		/// stream for its whole lifetime.
 		/// </summary>
 		private static XImage FromBase64(string data)
 		{
 			var bytes = Convert.FromBase64String(data);
 			var stream = new MemoryStream(bytes);
-			var image = System.Drawing.Image.FromStream(stream);
-			return XImage.FromGdiPlusImage(image);
+			return XImage.FromStream(stream);
 		}
 
 		/// <summary>

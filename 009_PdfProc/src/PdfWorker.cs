@@ -45,13 +45,13 @@ namespace PdfProc
 		static XBrush mHeaderBackBrush = new XSolidBrush(XColor.FromArgb(255, 203, 203, 203));
 
 		// Font and colour used for table.
-		static XFont mTableFont = new XFont("Arial", 9.0, XFontStyle.Regular, new XPdfFontOptions(PdfFontEncoding.Unicode));
+		static XFont mTableFont = new XFont("Arial", 9.0, XFontStyleEx.Regular, new XPdfFontOptions(PdfFontEncoding.Unicode));
 
 		// Font and colour used for Normal text
-		static XFont mTextFont = new XFont("Arial", 14.0, XFontStyle.Regular, new XPdfFontOptions(PdfFontEncoding.Unicode));
+		static XFont mTextFont = new XFont("Arial", 14.0, XFontStyleEx.Regular, new XPdfFontOptions(PdfFontEncoding.Unicode));
 
 		// Font and colour used for title text.
-		static XFont mTitleFont = new XFont("Arial", 18.0, XFontStyle.Regular, new XPdfFontOptions(PdfFontEncoding.Unicode));
+		static XFont mTitleFont = new XFont("Arial", 18.0, XFontStyleEx.Regular, new XPdfFontOptions(PdfFontEncoding.Unicode));
 
 		// Pen and brush for image background colouring.
 		static XBrush mImageBack = new XSolidBrush(XColor.FromArgb(255, 232, 232, 232));
@@ -193,7 +193,7 @@ namespace PdfProc
 			var starCount = table.Columns.Sum(c => c.Width);
 			// Converts weights to points. Example: weights 1,2,1 over 531pt give 132.75, 265.5 and
 			// 132.75.
-			mAbsColumnSizes = table.Columns.Select(c => c.Width * mAvailableWidth / starCount).ToArray();
+			mAbsColumnSizes = table.Columns.Select(c => (c.Width * mAvailableWidth / starCount).Point).ToArray();
 
 			// If the header and one standard row do not fit, start a new page so the header is
 			// never left alone at the page bottom.
