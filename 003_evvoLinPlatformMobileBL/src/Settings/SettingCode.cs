@@ -43,6 +43,14 @@ namespace evvoLin.Platform.Mobile.BL.Settings
         IsLogoutNeeded,
         IsStatisticEnabled,
         LuaLogEnabled,
-        SaveInformerRequest
+        SaveInformerRequest,
+        // Keys of the server's <Settings> element, parsed by name in ScenePresenter and mapped
+        // there onto the members above; no row is stored under them.
+        STARTINFORMER,
+        MAXREQUESTCOUNT,
+        VERSION,
+        CACHEPERCENT,
+        UPDATERFULLREDIRECT,
+        FollowExecuterAllowed
     }
 }

@@ -24,9 +24,11 @@ namespace evvoLin.Platform.Mobile.Dal.SQLite
         {
             using (var connection = new SQLiteConnection(this.DatabasePath, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, false))
             {
-                connection.CreateTable<Request>();
-                connection.CreateTable<Setting>();
-                connection.CreateTable<LogItem>();
+                // sqlite-net reads only its own key attributes, so the flags give ID the key the
+                // domain's [PrimaryKey]/[AutoIncrement] attributes ask for.
+                connection.CreateTable<Request>(CreateFlags.ImplicitPK);
+                connection.CreateTable<Setting>(CreateFlags.ImplicitPK);
+                connection.CreateTable<LogItem>(CreateFlags.ImplicitPK | CreateFlags.AutoIncPK);
             }
         }
 
