@@ -13,6 +13,72 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class ThreeDLineDiagramControl : BaseGraphControl {
+        private Event eventField;
+        private string collapsedTitleField;
+        private string legendKeyField;
+        private string paramKeyField;
+        private float selectedField;
+        private bool useGapOnZeroField;
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string CollapsedTitle {
+            get {
+                return this.collapsedTitleField;
+            }
+            set {
+                this.collapsedTitleField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string LegendKey {
+            get {
+                return this.legendKeyField;
+            }
+            set {
+                this.legendKeyField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string ParamKey {
+            get {
+                return this.paramKeyField;
+            }
+            set {
+                this.paramKeyField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public float Selected {
+            get {
+                return this.selectedField;
+            }
+            set {
+                this.selectedField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool UseGapOnZero {
+            get {
+                return this.useGapOnZeroField;
+            }
+            set {
+                this.useGapOnZeroField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -20,6 +86,28 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class ColumnGraphControl : BaseGraphControl {
+        private bool autoAlignYField;
+        private string columnSkinField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool AutoAlignY {
+            get {
+                return this.autoAlignYField;
+            }
+            set {
+                this.autoAlignYField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string ColumnSkin {
+            get {
+                return this.columnSkinField;
+            }
+            set {
+                this.columnSkinField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -27,6 +115,28 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class ColumnChart2DControl : BaseGraphControl {
+        private float columnWidthField;
+        private float textSizeField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public float ColumnWidth {
+            get {
+                return this.columnWidthField;
+            }
+            set {
+                this.columnWidthField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public float TextSize {
+            get {
+                return this.textSizeField;
+            }
+            set {
+                this.textSizeField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -34,6 +144,68 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class AutoYColumnGraphControl : BaseGraphControl {
+        private string columnSkinField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string ColumnSkin {
+            get {
+                return this.columnSkinField;
+            }
+            set {
+                this.columnSkinField = value;
+            }
+        }
+    }
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
+    [System.SerializableAttribute()]
+    [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public class AreaPointGraphControl : AreaGraphControl {
+        private float pointValueField;
+        private string pointTitleField;
+        private string pointSubTitleField;
+        private string selectKeyField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public float PointValue {
+            get {
+                return this.pointValueField;
+            }
+            set {
+                this.pointValueField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string PointTitle {
+            get {
+                return this.pointTitleField;
+            }
+            set {
+                this.pointTitleField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string PointSubTitle {
+            get {
+                return this.pointSubTitleField;
+            }
+            set {
+                this.pointSubTitleField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string SelectKey {
+            get {
+                return this.selectKeyField;
+            }
+            set {
+                this.selectKeyField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -48,6 +220,61 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class RastaColumnControl : BaseGraphControl {
+        private Event eventField;
+        private string meshValueKeyField;
+        private string negativeTagValueField;
+        private string positiveTagValueField;
+        private string paramKeyField;
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string MeshValueKey {
+            get {
+                return this.meshValueKeyField;
+            }
+            set {
+                this.meshValueKeyField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string NegativeTagValue {
+            get {
+                return this.negativeTagValueField;
+            }
+            set {
+                this.negativeTagValueField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string PositiveTagValue {
+            get {
+                return this.positiveTagValueField;
+            }
+            set {
+                this.positiveTagValueField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string ParamKey {
+            get {
+                return this.paramKeyField;
+            }
+            set {
+                this.paramKeyField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -76,6 +303,117 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class LsdGraphColumnControl : BaseGraphControl {
+        private System.Collections.Generic.List<Event> lsdGraphHandleClickField;
+        private System.Collections.Generic.List<Event> lsdGraphHandleColumnSelectedField;
+        private System.Collections.Generic.List<Event> lsdGraphHandleZoomInField;
+        private System.Collections.Generic.List<Event> pOIChangeEventField;
+        private System.Collections.Generic.List<Event> visibleTagsChangedEventField;
+        private string firstTitleField;
+        private string secondTitleField;
+        private string secondRaiseParamNameField;
+        private bool renderToTextureField;
+        public LsdGraphColumnControl() {
+            this.lsdGraphHandleClickField = new System.Collections.Generic.List<Event>();
+            this.lsdGraphHandleColumnSelectedField = new System.Collections.Generic.List<Event>();
+            this.lsdGraphHandleZoomInField = new System.Collections.Generic.List<Event>();
+            this.pOIChangeEventField = new System.Collections.Generic.List<Event>();
+            this.visibleTagsChangedEventField = new System.Collections.Generic.List<Event>();
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<Event> LsdGraphHandleClick {
+            get {
+                return this.lsdGraphHandleClickField;
+            }
+            set {
+                this.lsdGraphHandleClickField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<Event> LsdGraphHandleColumnSelected {
+            get {
+                return this.lsdGraphHandleColumnSelectedField;
+            }
+            set {
+                this.lsdGraphHandleColumnSelectedField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<Event> LsdGraphHandleZoomIn {
+            get {
+                return this.lsdGraphHandleZoomInField;
+            }
+            set {
+                this.lsdGraphHandleZoomInField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<Event> POIChangeEvent {
+            get {
+                return this.pOIChangeEventField;
+            }
+            set {
+                this.pOIChangeEventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<Event> VisibleTagsChangedEvent {
+            get {
+                return this.visibleTagsChangedEventField;
+            }
+            set {
+                this.visibleTagsChangedEventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string FirstTitle {
+            get {
+                return this.firstTitleField;
+            }
+            set {
+                this.firstTitleField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string SecondTitle {
+            get {
+                return this.secondTitleField;
+            }
+            set {
+                this.secondTitleField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string SecondRaiseParamName {
+            get {
+                return this.secondRaiseParamNameField;
+            }
+            set {
+                this.secondRaiseParamNameField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool RenderToTexture {
+            get {
+                return this.renderToTextureField;
+            }
+            set {
+                this.renderToTextureField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -83,6 +421,17 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class LineGraphControl : BaseGraphControl {
+        private Event eventField;
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -90,13 +439,17 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class LaunchpadGraphControl : BaseGraphControl {
-    }
-    
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
-    [System.SerializableAttribute()]
-    [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    public class AreaPointGraphControl : AreaGraphControl {
+        private string dateField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Date {
+            get {
+                return this.dateField;
+            }
+            set {
+                this.dateField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -104,6 +457,72 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class NineRectControl : TextControl {
+        private string skinField;
+        private float widthField;
+        private float heightField;
+        private bool stretchField;
+        private bool untouchableField;
+        private bool useColorARGBField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Skin {
+            get {
+                return this.skinField;
+            }
+            set {
+                this.skinField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public float Width {
+            get {
+                return this.widthField;
+            }
+            set {
+                this.widthField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public float Height {
+            get {
+                return this.heightField;
+            }
+            set {
+                this.heightField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool Stretch {
+            get {
+                return this.stretchField;
+            }
+            set {
+                this.stretchField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool Untouchable {
+            get {
+                return this.untouchableField;
+            }
+            set {
+                this.untouchableField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool UseColorARGB {
+            get {
+                return this.useColorARGBField;
+            }
+            set {
+                this.useColorARGBField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -131,6 +550,105 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class ButtonControl : BaseButtonControl {
+        private Event eventField;
+        private string captionField;
+        private string skinField;
+        private int widthField;
+        private int heightField;
+        private bool stretchField;
+        private bool disabledField;
+        private bool selectedField;
+        private bool toggleField;
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Caption {
+            get {
+                return this.captionField;
+            }
+            set {
+                this.captionField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Skin {
+            get {
+                return this.skinField;
+            }
+            set {
+                this.skinField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int Width {
+            get {
+                return this.widthField;
+            }
+            set {
+                this.widthField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int Height {
+            get {
+                return this.heightField;
+            }
+            set {
+                this.heightField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool Stretch {
+            get {
+                return this.stretchField;
+            }
+            set {
+                this.stretchField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool Disabled {
+            get {
+                return this.disabledField;
+            }
+            set {
+                this.disabledField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool Selected {
+            get {
+                return this.selectedField;
+            }
+            set {
+                this.selectedField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool Toggle {
+            get {
+                return this.toggleField;
+            }
+            set {
+                this.toggleField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -138,6 +656,28 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class BackButtonControl : BaseButtonControl {
+        private Event eventField;
+        private string captionField;
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Caption {
+            get {
+                return this.captionField;
+            }
+            set {
+                this.captionField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -145,6 +685,86 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class BarButtonControl : BaseButtonControl {
+        private Event eventField;
+        private Bar barField;
+        private string captionField;
+        private string iconField;
+        private bool barDisabledField;
+        private bool colorReverseField;
+        private bool selectedField;
+        public BarButtonControl() {
+            this.barField = new Bar();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Bar Bar {
+            get {
+                return this.barField;
+            }
+            set {
+                this.barField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Caption {
+            get {
+                return this.captionField;
+            }
+            set {
+                this.captionField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Icon {
+            get {
+                return this.iconField;
+            }
+            set {
+                this.iconField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool BarDisabled {
+            get {
+                return this.barDisabledField;
+            }
+            set {
+                this.barDisabledField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool ColorReverse {
+            get {
+                return this.colorReverseField;
+            }
+            set {
+                this.colorReverseField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool Selected {
+            get {
+                return this.selectedField;
+            }
+            set {
+                this.selectedField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -152,6 +772,39 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class TextButtonControl : BaseButtonControl {
+        private Event eventField;
+        private string captionField;
+        private string skinField;
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Caption {
+            get {
+                return this.captionField;
+            }
+            set {
+                this.captionField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Skin {
+            get {
+                return this.skinField;
+            }
+            set {
+                this.skinField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -159,6 +812,98 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class Button3DControl : BaseButtonControl {
+        private Event eventField;
+        private ColorARGB buttonColorARGBField;
+        private ColorARGB captionColorARGBField;
+        private string captionField;
+        private string meshField;
+        private string normalField;
+        private string pressedField;
+        private bool disabledField;
+        public Button3DControl() {
+            this.buttonColorARGBField = new ColorARGB();
+            this.captionColorARGBField = new ColorARGB();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ColorARGB ButtonColorARGB {
+            get {
+                return this.buttonColorARGBField;
+            }
+            set {
+                this.buttonColorARGBField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ColorARGB CaptionColorARGB {
+            get {
+                return this.captionColorARGBField;
+            }
+            set {
+                this.captionColorARGBField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Caption {
+            get {
+                return this.captionField;
+            }
+            set {
+                this.captionField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Mesh {
+            get {
+                return this.meshField;
+            }
+            set {
+                this.meshField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Normal {
+            get {
+                return this.normalField;
+            }
+            set {
+                this.normalField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Pressed {
+            get {
+                return this.pressedField;
+            }
+            set {
+                this.pressedField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool Disabled {
+            get {
+                return this.disabledField;
+            }
+            set {
+                this.disabledField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -166,6 +911,100 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class MapButtonControl : BaseButtonControl {
+        private Event eventField;
+        private System.Collections.Generic.List<Event> toggledClickField;
+        private System.Collections.Generic.List<Event> notToggledClickField;
+        private int widthField;
+        private int heightField;
+        private bool disabledField;
+        private bool isToggledField;
+        private bool updateToggledValueField;
+        public MapButtonControl() {
+            this.toggledClickField = new System.Collections.Generic.List<Event>();
+            this.notToggledClickField = new System.Collections.Generic.List<Event>();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<Event> ToggledClick {
+            get {
+                return this.toggledClickField;
+            }
+            set {
+                this.toggledClickField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<Event> NotToggledClick {
+            get {
+                return this.notToggledClickField;
+            }
+            set {
+                this.notToggledClickField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int Width {
+            get {
+                return this.widthField;
+            }
+            set {
+                this.widthField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int Height {
+            get {
+                return this.heightField;
+            }
+            set {
+                this.heightField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool Disabled {
+            get {
+                return this.disabledField;
+            }
+            set {
+                this.disabledField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool IsToggled {
+            get {
+                return this.isToggledField;
+            }
+            set {
+                this.isToggledField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool UpdateToggledValue {
+            get {
+                return this.updateToggledValueField;
+            }
+            set {
+                this.updateToggledValueField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -184,6 +1023,28 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class InfoCountControl : InfoControl {
+        private int colorIndexField;
+        private bool useHexIconField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int ColorIndex {
+            get {
+                return this.colorIndexField;
+            }
+            set {
+                this.colorIndexField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool UseHexIcon {
+            get {
+                return this.useHexIconField;
+            }
+            set {
+                this.useHexIconField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -191,6 +1052,17 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class InfoPersonControl : InfoControl {
+        private int colorIndexField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int ColorIndex {
+            get {
+                return this.colorIndexField;
+            }
+            set {
+                this.colorIndexField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -198,6 +1070,17 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class InfoPersonTableControl : InfoControl {
+        private int colorIndexField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int ColorIndex {
+            get {
+                return this.colorIndexField;
+            }
+            set {
+                this.colorIndexField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -205,6 +1088,31 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class InfoRegionControl : InfoControl {
+        private Bar barField;
+        private int colorIndexField;
+        public InfoRegionControl() {
+            this.barField = new Bar();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Bar Bar {
+            get {
+                return this.barField;
+            }
+            set {
+                this.barField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int ColorIndex {
+            get {
+                return this.colorIndexField;
+            }
+            set {
+                this.colorIndexField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -220,6 +1128,130 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class InputTextControl : InputControl {
+        private Event eventField;
+        private Event tabPressedEventField;
+        private ColorARGB colorARGBField;
+        private string textField;
+        private string placeholderField;
+        private string backSkinField;
+        private string addKeyField;
+        private string valueKeyField;
+        private int maxLengthField;
+        private InputTextType typeField;
+        private TextAnchor anchorField;
+        public InputTextControl() {
+            this.colorARGBField = new ColorARGB();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event TabPressedEvent {
+            get {
+                return this.tabPressedEventField;
+            }
+            set {
+                this.tabPressedEventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ColorARGB ColorARGB {
+            get {
+                return this.colorARGBField;
+            }
+            set {
+                this.colorARGBField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Text {
+            get {
+                return this.textField;
+            }
+            set {
+                this.textField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Placeholder {
+            get {
+                return this.placeholderField;
+            }
+            set {
+                this.placeholderField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string BackSkin {
+            get {
+                return this.backSkinField;
+            }
+            set {
+                this.backSkinField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string AddKey {
+            get {
+                return this.addKeyField;
+            }
+            set {
+                this.addKeyField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string ValueKey {
+            get {
+                return this.valueKeyField;
+            }
+            set {
+                this.valueKeyField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int MaxLength {
+            get {
+                return this.maxLengthField;
+            }
+            set {
+                this.maxLengthField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public InputTextType Type {
+            get {
+                return this.typeField;
+            }
+            set {
+                this.typeField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public TextAnchor Anchor {
+            get {
+                return this.anchorField;
+            }
+            set {
+                this.anchorField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -232,6 +1264,64 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class UIElementControl : Control {
+        private ColorARGB colorARGBField;
+        private Color colorField;
+        private string widthOverrideField;
+        private string heightOverrideField;
+        private string positionOverrideField;
+        public UIElementControl() {
+            this.colorARGBField = new ColorARGB();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ColorARGB ColorARGB {
+            get {
+                return this.colorARGBField;
+            }
+            set {
+                this.colorARGBField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public Color Color {
+            get {
+                return this.colorField;
+            }
+            set {
+                this.colorField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string WidthOverride {
+            get {
+                return this.widthOverrideField;
+            }
+            set {
+                this.widthOverrideField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string HeightOverride {
+            get {
+                return this.heightOverrideField;
+            }
+            set {
+                this.heightOverrideField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string PositionOverride {
+            get {
+                return this.positionOverrideField;
+            }
+            set {
+                this.positionOverrideField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -246,6 +1336,28 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class UIRectControl : UIElementControl {
+        private bool childDoNotExpandWidthField;
+        private bool childDoNotExpandHeightField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool ChildDoNotExpandWidth {
+            get {
+                return this.childDoNotExpandWidthField;
+            }
+            set {
+                this.childDoNotExpandWidthField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool ChildDoNotExpandHeight {
+            get {
+                return this.childDoNotExpandHeightField;
+            }
+            set {
+                this.childDoNotExpandHeightField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -253,6 +1365,72 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class UITextControl : UIElementControl {
+        private Event eventField;
+        private string textField;
+        private string fontField;
+        private int sizeField;
+        private float lineSpacingField;
+        private bool bestFitField;
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Text {
+            get {
+                return this.textField;
+            }
+            set {
+                this.textField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Font {
+            get {
+                return this.fontField;
+            }
+            set {
+                this.fontField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int Size {
+            get {
+                return this.sizeField;
+            }
+            set {
+                this.sizeField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public float LineSpacing {
+            get {
+                return this.lineSpacingField;
+            }
+            set {
+                this.lineSpacingField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool BestFit {
+            get {
+                return this.bestFitField;
+            }
+            set {
+                this.bestFitField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -261,6 +1439,17 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class UIImageControl : UIElementControl {
+        private string srcField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Src {
+            get {
+                return this.srcField;
+            }
+            set {
+                this.srcField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -275,6 +1464,80 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class AuthControl : Control {
+        private System.Collections.Generic.List<Event> authLoginField;
+        private System.Collections.Generic.List<Event> authPinField;
+        private System.Collections.Generic.List<Event> authSuccessField;
+        private string deviceIDKeyField;
+        private string loginKeyField;
+        private string rememberKeyField;
+        public AuthControl() {
+            this.authLoginField = new System.Collections.Generic.List<Event>();
+            this.authPinField = new System.Collections.Generic.List<Event>();
+            this.authSuccessField = new System.Collections.Generic.List<Event>();
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<Event> AuthLogin {
+            get {
+                return this.authLoginField;
+            }
+            set {
+                this.authLoginField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<Event> AuthPin {
+            get {
+                return this.authPinField;
+            }
+            set {
+                this.authPinField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<Event> AuthSuccess {
+            get {
+                return this.authSuccessField;
+            }
+            set {
+                this.authSuccessField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string DeviceIDKey {
+            get {
+                return this.deviceIDKeyField;
+            }
+            set {
+                this.deviceIDKeyField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string LoginKey {
+            get {
+                return this.loginKeyField;
+            }
+            set {
+                this.loginKeyField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string RememberKey {
+            get {
+                return this.rememberKeyField;
+            }
+            set {
+                this.rememberKeyField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -282,6 +1545,44 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class HorizontalGantControl : Control {
+        private GantItem rootItemField;
+        private System.Collections.Generic.List<GantDate> datesField;
+        private string lpuTypeTitleField;
+        public HorizontalGantControl() {
+            this.rootItemField = new GantItem();
+            this.datesField = new System.Collections.Generic.List<GantDate>();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public GantItem RootItem {
+            get {
+                return this.rootItemField;
+            }
+            set {
+                this.rootItemField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute("Date", Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<GantDate> Dates {
+            get {
+                return this.datesField;
+            }
+            set {
+                this.datesField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string LpuTypeTitle {
+            get {
+                return this.lpuTypeTitleField;
+            }
+            set {
+                this.lpuTypeTitleField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -289,6 +1590,115 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class IconBoxGraphControl : Control {
+        private System.Collections.Generic.List<IconBoxGraphPoint> iconBoxGraphPointsField;
+        private System.Collections.Generic.List<Event> clickField;
+        private System.Collections.Generic.List<Event> moveField;
+        private System.Collections.Generic.List<Event> hideField;
+        private string clickParamKeyField;
+        private string moveParamKeyField;
+        private bool allowShowDetailsField;
+        private bool disableSelectionField;
+        private bool selectionNoneField;
+        public IconBoxGraphControl() {
+            this.iconBoxGraphPointsField = new System.Collections.Generic.List<IconBoxGraphPoint>();
+            this.clickField = new System.Collections.Generic.List<Event>();
+            this.moveField = new System.Collections.Generic.List<Event>();
+            this.hideField = new System.Collections.Generic.List<Event>();
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<IconBoxGraphPoint> IconBoxGraphPoints {
+            get {
+                return this.iconBoxGraphPointsField;
+            }
+            set {
+                this.iconBoxGraphPointsField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<Event> Click {
+            get {
+                return this.clickField;
+            }
+            set {
+                this.clickField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<Event> Move {
+            get {
+                return this.moveField;
+            }
+            set {
+                this.moveField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<Event> Hide {
+            get {
+                return this.hideField;
+            }
+            set {
+                this.hideField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string ClickParamKey {
+            get {
+                return this.clickParamKeyField;
+            }
+            set {
+                this.clickParamKeyField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string MoveParamKey {
+            get {
+                return this.moveParamKeyField;
+            }
+            set {
+                this.moveParamKeyField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool AllowShowDetails {
+            get {
+                return this.allowShowDetailsField;
+            }
+            set {
+                this.allowShowDetailsField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool DisableSelection {
+            get {
+                return this.disableSelectionField;
+            }
+            set {
+                this.disableSelectionField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool SelectionNone {
+            get {
+                return this.selectionNoneField;
+            }
+            set {
+                this.selectionNoneField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -296,6 +1706,50 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class ImageControl : Control {
+        private string srcField;
+        private bool stretchField;
+        private bool flipHorizontalField;
+        private bool flipVerticalField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Src {
+            get {
+                return this.srcField;
+            }
+            set {
+                this.srcField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool Stretch {
+            get {
+                return this.stretchField;
+            }
+            set {
+                this.stretchField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool FlipHorizontal {
+            get {
+                return this.flipHorizontalField;
+            }
+            set {
+                this.flipHorizontalField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool FlipVertical {
+            get {
+                return this.flipVerticalField;
+            }
+            set {
+                this.flipVerticalField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -310,6 +1764,28 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class InquisitionControl : Control {
+        private Event eventField;
+        private bool widescreenField;
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool Widescreen {
+            get {
+                return this.widescreenField;
+            }
+            set {
+                this.widescreenField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -331,6 +1807,28 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class LabelControl : Control {
+        private string textField;
+        private string skinField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Text {
+            get {
+                return this.textField;
+            }
+            set {
+                this.textField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Skin {
+            get {
+                return this.skinField;
+            }
+            set {
+                this.skinField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -338,6 +1836,28 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class LaunchpadControl : Control {
+        private string columnIDKeyField;
+        private string rowIDKeyField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string ColumnIDKey {
+            get {
+                return this.columnIDKeyField;
+            }
+            set {
+                this.columnIDKeyField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string RowIDKey {
+            get {
+                return this.rowIDKeyField;
+            }
+            set {
+                this.rowIDKeyField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -345,6 +1865,28 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class LegendControl : Control {
+        private LegendHeaderMode legendHeaderModeField;
+        private string modeCommandParamKeyField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public LegendHeaderMode LegendHeaderMode {
+            get {
+                return this.legendHeaderModeField;
+            }
+            set {
+                this.legendHeaderModeField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string ModeCommandParamKey {
+            get {
+                return this.modeCommandParamKeyField;
+            }
+            set {
+                this.modeCommandParamKeyField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -352,6 +1894,45 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class LsdDartsControl : Control {
+        private System.Collections.Generic.List<Event> lsdDartsHandleClickField;
+        private System.Collections.Generic.List<Event> lsdDartsHandleZoomInField;
+        private bool zoomedField;
+        public LsdDartsControl() {
+            this.lsdDartsHandleClickField = new System.Collections.Generic.List<Event>();
+            this.lsdDartsHandleZoomInField = new System.Collections.Generic.List<Event>();
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<Event> LsdDartsHandleClick {
+            get {
+                return this.lsdDartsHandleClickField;
+            }
+            set {
+                this.lsdDartsHandleClickField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<Event> LsdDartsHandleZoomIn {
+            get {
+                return this.lsdDartsHandleZoomInField;
+            }
+            set {
+                this.lsdDartsHandleZoomInField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool Zoomed {
+            get {
+                return this.zoomedField;
+            }
+            set {
+                this.zoomedField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -359,6 +1940,45 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class MapBarControl : Control {
+        private System.Collections.Generic.List<ColorBarItem> colorBarItemsField;
+        private System.Collections.Generic.List<MapBarControlStateDescription> stateDescriptionField;
+        private MapBarControlStateDescription defaultDescriptionField;
+        public MapBarControl() {
+            this.colorBarItemsField = new System.Collections.Generic.List<ColorBarItem>();
+            this.stateDescriptionField = new System.Collections.Generic.List<MapBarControlStateDescription>();
+            this.defaultDescriptionField = new MapBarControlStateDescription();
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<ColorBarItem> ColorBarItems {
+            get {
+                return this.colorBarItemsField;
+            }
+            set {
+                this.colorBarItemsField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("StateDescription", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<MapBarControlStateDescription> StateDescription {
+            get {
+                return this.stateDescriptionField;
+            }
+            set {
+                this.stateDescriptionField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public MapBarControlStateDescription DefaultDescription {
+            get {
+                return this.defaultDescriptionField;
+            }
+            set {
+                this.defaultDescriptionField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -366,6 +1986,61 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class MapControl : Control {
+        private string latitudeField;
+        private string longitudeField;
+        private string zoomLevelField;
+        private bool isWideScreenField;
+        private bool showReflectionsField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Latitude {
+            get {
+                return this.latitudeField;
+            }
+            set {
+                this.latitudeField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Longitude {
+            get {
+                return this.longitudeField;
+            }
+            set {
+                this.longitudeField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string ZoomLevel {
+            get {
+                return this.zoomLevelField;
+            }
+            set {
+                this.zoomLevelField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool IsWideScreen {
+            get {
+                return this.isWideScreenField;
+            }
+            set {
+                this.isWideScreenField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool ShowReflections {
+            get {
+                return this.showReflectionsField;
+            }
+            set {
+                this.showReflectionsField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -373,6 +2048,31 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class MapDistrictControl : Control {
+        private System.Collections.Generic.List<MapControlState> mapControlStateField;
+        private string districtField;
+        public MapDistrictControl() {
+            this.mapControlStateField = new System.Collections.Generic.List<MapControlState>();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("MapControlState", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<MapControlState> MapControlState {
+            get {
+                return this.mapControlStateField;
+            }
+            set {
+                this.mapControlStateField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string District {
+            get {
+                return this.districtField;
+            }
+            set {
+                this.districtField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -380,6 +2080,44 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class MapIconCircleControl : Control {
+        private IconBox iconBoxField;
+        private System.Collections.Generic.List<MapIconCircleControlStateDescription> stateDescriptionField;
+        private MapIconCircleControlStateDescription defaultDescriptionField;
+        public MapIconCircleControl() {
+            this.iconBoxField = new IconBox();
+            this.stateDescriptionField = new System.Collections.Generic.List<MapIconCircleControlStateDescription>();
+            this.defaultDescriptionField = new MapIconCircleControlStateDescription();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public IconBox IconBox {
+            get {
+                return this.iconBoxField;
+            }
+            set {
+                this.iconBoxField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("StateDescription", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<MapIconCircleControlStateDescription> StateDescription {
+            get {
+                return this.stateDescriptionField;
+            }
+            set {
+                this.stateDescriptionField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public MapIconCircleControlStateDescription DefaultDescription {
+            get {
+                return this.defaultDescriptionField;
+            }
+            set {
+                this.defaultDescriptionField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -387,6 +2125,17 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class MapItemControl : Control {
+        private string geoField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Geo {
+            get {
+                return this.geoField;
+            }
+            set {
+                this.geoField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -394,6 +2143,32 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class MapLineControl : Control {
+        private System.Collections.Generic.List<MapLine> mapLineField;
+        private System.Collections.Generic.List<MapNearLine> mapNearLineField;
+        public MapLineControl() {
+            this.mapLineField = new System.Collections.Generic.List<MapLine>();
+            this.mapNearLineField = new System.Collections.Generic.List<MapNearLine>();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("MapLine", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<MapLine> MapLine {
+            get {
+                return this.mapLineField;
+            }
+            set {
+                this.mapLineField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("MapNearLine", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<MapNearLine> MapNearLine {
+            get {
+                return this.mapNearLineField;
+            }
+            set {
+                this.mapNearLineField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -401,6 +2176,17 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class MeshControl : Control {
+        private string modelField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Model {
+            get {
+                return this.modelField;
+            }
+            set {
+                this.modelField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -408,6 +2194,39 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class MessageBoxControl : Control {
+        private string titleField;
+        private string messageField;
+        private MessageBoxWindowType typeField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Title {
+            get {
+                return this.titleField;
+            }
+            set {
+                this.titleField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Message {
+            get {
+                return this.messageField;
+            }
+            set {
+                this.messageField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public MessageBoxWindowType Type {
+            get {
+                return this.typeField;
+            }
+            set {
+                this.typeField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -415,6 +2234,75 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class MinimapControl : Control {
+        private ColorARGB frameColorField;
+        private float frameLineThicknessField;
+        private double leftField;
+        private double topField;
+        private double rightField;
+        private double bottomField;
+        public MinimapControl() {
+            this.frameColorField = new ColorARGB();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ColorARGB FrameColor {
+            get {
+                return this.frameColorField;
+            }
+            set {
+                this.frameColorField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public float FrameLineThickness {
+            get {
+                return this.frameLineThicknessField;
+            }
+            set {
+                this.frameLineThicknessField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public double Left {
+            get {
+                return this.leftField;
+            }
+            set {
+                this.leftField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public double Top {
+            get {
+                return this.topField;
+            }
+            set {
+                this.topField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public double Right {
+            get {
+                return this.rightField;
+            }
+            set {
+                this.rightField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public double Bottom {
+            get {
+                return this.bottomField;
+            }
+            set {
+                this.bottomField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -429,6 +2317,42 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class Number3DControl : Control {
+        private ColorARGB colorField;
+        private int numberField;
+        private string titleField;
+        public Number3DControl() {
+            this.colorField = new ColorARGB();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ColorARGB Color {
+            get {
+                return this.colorField;
+            }
+            set {
+                this.colorField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int Number {
+            get {
+                return this.numberField;
+            }
+            set {
+                this.numberField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Title {
+            get {
+                return this.titleField;
+            }
+            set {
+                this.titleField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -436,6 +2360,28 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class OptionBracedControl : Control {
+        private string selectIDKeyField;
+        private bool chooseAllAvailableField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string SelectIDKey {
+            get {
+                return this.selectIDKeyField;
+            }
+            set {
+                this.selectIDKeyField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool ChooseAllAvailable {
+            get {
+                return this.chooseAllAvailableField;
+            }
+            set {
+                this.chooseAllAvailableField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -443,6 +2389,61 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class OrganControl : Control {
+        private string titleField;
+        private string columnTitleField;
+        private int columnCountField;
+        private string columnIDKeyField;
+        private string factIDKeyField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Title {
+            get {
+                return this.titleField;
+            }
+            set {
+                this.titleField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string ColumnTitle {
+            get {
+                return this.columnTitleField;
+            }
+            set {
+                this.columnTitleField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int ColumnCount {
+            get {
+                return this.columnCountField;
+            }
+            set {
+                this.columnCountField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string ColumnIDKey {
+            get {
+                return this.columnIDKeyField;
+            }
+            set {
+                this.columnIDKeyField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string FactIDKey {
+            get {
+                return this.factIDKeyField;
+            }
+            set {
+                this.factIDKeyField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -450,6 +2451,17 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class PageControl : Control {
+        private string pageIDKeyField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string PageIDKey {
+            get {
+                return this.pageIDKeyField;
+            }
+            set {
+                this.pageIDKeyField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -464,6 +2476,28 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class PatrickControl : Control {
+        private Event eventField;
+        private string selectSplineKeyField;
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string SelectSplineKey {
+            get {
+                return this.selectSplineKeyField;
+            }
+            set {
+                this.selectSplineKeyField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -471,6 +2505,97 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class SceneControl : Control {
+        private Event eventField;
+        private ColorARGB mainBGColourField;
+        private string backgroundGridStepField;
+        private bool backgroundVisibleField;
+        private bool hasLightField;
+        private bool isColliderHiddenField;
+        private bool isWideScreenField;
+        private string layerField;
+        public SceneControl() {
+            this.mainBGColourField = new ColorARGB();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ColorARGB MainBGColour {
+            get {
+                return this.mainBGColourField;
+            }
+            set {
+                this.mainBGColourField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string BackgroundGridStep {
+            get {
+                return this.backgroundGridStepField;
+            }
+            set {
+                this.backgroundGridStepField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool BackgroundVisible {
+            get {
+                return this.backgroundVisibleField;
+            }
+            set {
+                this.backgroundVisibleField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool HasLight {
+            get {
+                return this.hasLightField;
+            }
+            set {
+                this.hasLightField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool IsColliderHidden {
+            get {
+                return this.isColliderHiddenField;
+            }
+            set {
+                this.isColliderHiddenField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool IsWideScreen {
+            get {
+                return this.isWideScreenField;
+            }
+            set {
+                this.isWideScreenField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Layer {
+            get {
+                return this.layerField;
+            }
+            set {
+                this.layerField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -478,6 +2603,72 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class SceneNodeControl : Control {
+        private string xField;
+        private string yField;
+        private string zField;
+        private string widthField;
+        private string heightField;
+        private string depthField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string X {
+            get {
+                return this.xField;
+            }
+            set {
+                this.xField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Y {
+            get {
+                return this.yField;
+            }
+            set {
+                this.yField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Z {
+            get {
+                return this.zField;
+            }
+            set {
+                this.zField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Width {
+            get {
+                return this.widthField;
+            }
+            set {
+                this.widthField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Height {
+            get {
+                return this.heightField;
+            }
+            set {
+                this.heightField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Depth {
+            get {
+                return this.depthField;
+            }
+            set {
+                this.depthField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -485,6 +2676,124 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class ScreenSaverBrainControl : Control {
+        private System.Collections.Generic.List<Event> counterEventsField;
+        private ColorARGB ctoColorField;
+        private ColorARGB infomatColorField;
+        private ColorARGB internetColorField;
+        private ColorARGB untappedColorField;
+        private int delayDisplayInMinutesField;
+        private int graphDisplayPeriodInMinutesField;
+        private int patchDataIntervalLengthInMinutesField;
+        private string queueRaitingIDField;
+        private string untappedDemandRaitingIdField;
+        public ScreenSaverBrainControl() {
+            this.counterEventsField = new System.Collections.Generic.List<Event>();
+            this.ctoColorField = new ColorARGB();
+            this.infomatColorField = new ColorARGB();
+            this.internetColorField = new ColorARGB();
+            this.untappedColorField = new ColorARGB();
+        }
+        
+        [System.Xml.Serialization.XmlArrayItemAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified, IsNullable=false)]
+        [System.Xml.Serialization.XmlArrayAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<Event> CounterEvents {
+            get {
+                return this.counterEventsField;
+            }
+            set {
+                this.counterEventsField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ColorARGB ctoColor {
+            get {
+                return this.ctoColorField;
+            }
+            set {
+                this.ctoColorField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ColorARGB infomatColor {
+            get {
+                return this.infomatColorField;
+            }
+            set {
+                this.infomatColorField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ColorARGB internetColor {
+            get {
+                return this.internetColorField;
+            }
+            set {
+                this.internetColorField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ColorARGB untappedColor {
+            get {
+                return this.untappedColorField;
+            }
+            set {
+                this.untappedColorField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int DelayDisplayInMinutes {
+            get {
+                return this.delayDisplayInMinutesField;
+            }
+            set {
+                this.delayDisplayInMinutesField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int GraphDisplayPeriodInMinutes {
+            get {
+                return this.graphDisplayPeriodInMinutesField;
+            }
+            set {
+                this.graphDisplayPeriodInMinutesField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int PatchDataIntervalLengthInMinutes {
+            get {
+                return this.patchDataIntervalLengthInMinutesField;
+            }
+            set {
+                this.patchDataIntervalLengthInMinutesField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string QueueRaitingID {
+            get {
+                return this.queueRaitingIDField;
+            }
+            set {
+                this.queueRaitingIDField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string UntappedDemandRaitingId {
+            get {
+                return this.untappedDemandRaitingIdField;
+            }
+            set {
+                this.untappedDemandRaitingIdField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -492,6 +2801,39 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class ScreenSaverGraphControl : Control {
+        private int xAxisLengthInMinutesField;
+        private int xAxisStripesIntervalInMinutesField;
+        private int yStripesCountField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int XAxisLengthInMinutes {
+            get {
+                return this.xAxisLengthInMinutesField;
+            }
+            set {
+                this.xAxisLengthInMinutesField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int XAxisStripesIntervalInMinutes {
+            get {
+                return this.xAxisStripesIntervalInMinutesField;
+            }
+            set {
+                this.xAxisStripesIntervalInMinutesField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int YStripesCount {
+            get {
+                return this.yStripesCountField;
+            }
+            set {
+                this.yStripesCountField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -499,6 +2841,17 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class ScreenSaverMapColumnControl : Control {
+        private string nameField;
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Name {
+            get {
+                return this.nameField;
+            }
+            set {
+                this.nameField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -506,6 +2859,17 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class ScreenshotControl : Control {
+        private Event eventField;
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -527,6 +2891,28 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class SettingControl : Control {
+        private Event eventField;
+        private bool disableSettingsButtonField;
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool DisableSettingsButton {
+            get {
+                return this.disableSettingsButtonField;
+            }
+            set {
+                this.disableSettingsButtonField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
