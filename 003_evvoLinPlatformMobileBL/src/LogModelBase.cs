@@ -3,8 +3,9 @@ using System;
 namespace evvoLin.Platform.Mobile.BL
 {
     /// <summary>
-    /// One entry sent to the log service: what happened (Type: "Error", "Transition" or "Action"),
-    /// when, and its details as text.
+    /// One entry for the log service: its Type ("Error", "Transition" or "Action"), when it
+    /// happened, the page it happened on (Title, Url) and what happened: a LogAction's Category,
+    /// Action, Name and Value, or for an error its code (Action) and details (Value).
     /// </summary>
     public class LogModelBase
     {
@@ -12,6 +13,16 @@ namespace evvoLin.Platform.Mobile.BL
 
         public DateTime DateTime { get; set; }
 
-        public string Data { get; set; }
+        public string Title { get; set; }
+
+        public string Url { get; set; }
+
+        public string Category { get; set; }
+
+        public string Action { get; set; }
+
+        public string Name { get; set; }
+
+        public string Value { get; set; }
     }
 }

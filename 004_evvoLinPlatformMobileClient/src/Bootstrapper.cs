@@ -4,7 +4,7 @@ namespace evvoLin.Platform.Mobile.Client
     using System.Net;
     using System.Security.Cryptography.X509Certificates;
 
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
     using MoonSharp.Interpreter;
 
     using evvoLin.Platform.Mobile.BL;

@@ -4,7 +4,7 @@ namespace evvoLin.Platform.Mobile.Client.Services
     using System.Collections.Generic;
     using System.Linq;
 
-    using Microsoft.Practices.ServiceLocation;
+    using CommonServiceLocator;
 
     using TinyIoC;
 
