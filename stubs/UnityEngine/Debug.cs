@@ -1,0 +1,42 @@
+// Stand-in of the Unity engine API (members called by the front end only; no renderer).
+// Debug writes to the console (errors and warnings to stderr).
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		static readonly object s_Lock = new object();
+
+		static void Write(string kind, object message, Object context)
+		{
+			string text = message == null ? "Null" : message.ToString();
+			lock (s_Lock)
+			{
+				if (kind == null) Console.Out.WriteLine(text);
+				else Console.Error.WriteLine(kind + ": " + text);
+			}
+		}
+
+		public static void Log(object message) { Write(null, message, null); }
+		public static void Log(object message, Object context) { Write(null, message, context); }
+		public static void LogFormat(string format, params object[] args) { Write(null, string.Format(format, args), null); }
+		public static void LogWarning(object message) { Write("Warning", message, null); }
+		public static void LogWarning(object message, Object context) { Write("Warning", message, context); }
+		public static void LogWarningFormat(string format, params object[] args) { Write("Warning", string.Format(format, args), null); }
+		public static void LogError(object message) { Write("Error", message, null); }
+		public static void LogError(object message, Object context) { Write("Error", message, context); }
+		public static void LogErrorFormat(string format, params object[] args) { Write("Error", string.Format(format, args), null); }
+		public static void LogException(Exception exception) { Write("Exception", exception, null); }
+		public static void LogException(Exception exception, Object context) { Write("Exception", exception, context); }
+		public static void Assert(bool condition) { if (!condition) Write("Assert", "Assertion failed", null); }
+		public static void Assert(bool condition, object message) { if (!condition) Write("Assert", message, null); }
+		public static void DrawLine(Vector3 start, Vector3 end) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+		public static void DrawRay(Vector3 start, Vector3 dir) { }
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+		public static void Break() { }
+		public static bool isDebugBuild { get { return true; } }
+	}
+}
