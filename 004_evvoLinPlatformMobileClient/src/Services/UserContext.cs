@@ -108,9 +108,9 @@ namespace evvoLin.Platform.Mobile.Client.Services
 
             set
             {
-                // Equals is called on the stored token, so a null _settings.AuthToken throws here
-                // when Remember is on.
-                if (_settings.Remember && !(_settings.AuthToken.Equals(value)))
+                // The stored token is null after a logout, so it is compared without calling a
+                // method on it.
+                if (_settings.Remember && !string.Equals(_settings.AuthToken, value))
                 {
                     _settings.AuthToken = value;
                 }
