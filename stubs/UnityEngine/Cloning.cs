@@ -36,6 +36,17 @@ namespace UnityEngine
 			((Behaviour)dst).enabled = ((Behaviour)src).enabled;
 		}
 
+		// A serialized AnimationCurve field is never null in Unity (the Inspector shows an empty curve).
+		internal static void InitCurves(Component c)
+		{
+			if (!(c is MonoBehaviour)) return;
+			for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(Flags))
+					if (f.FieldType == typeof(AnimationCurve) && !f.IsInitOnly && (f.IsPublic || f.IsDefined(typeof(SerializeField), true))
+						&& f.GetValue(c) == null)
+						f.SetValue(c, new AnimationCurve());
+		}
+
 		static bool IsSerializable(Type t)
 		{
 			if (t.IsPrimitive || t.IsEnum || t == typeof(string)) return true;

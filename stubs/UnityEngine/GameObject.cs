@@ -13,6 +13,7 @@ namespace UnityEngine
 
 		internal readonly List<Component> ComponentList = new List<Component>();
 		bool m_ActiveSelf = true;
+		internal bool m_IsAsset; // a prefab registered with Resources: never active in the scene
 		int m_Layer;
 		string m_Tag = "Untagged";
 
@@ -45,7 +46,7 @@ namespace UnityEngine
 		{
 			get
 			{
-				if (!m_ActiveSelf || m_Destroyed) return false;
+				if (!m_ActiveSelf || m_Destroyed || m_IsAsset) return false;
 				Transform p = transform != null ? transform.parent : null;
 				return p == null || p.gameObject.activeInHierarchy;
 			}
@@ -95,6 +96,7 @@ namespace UnityEngine
 			}
 			Component c = (Component)Activator.CreateInstance(componentType, true);
 			AttachComponent(c);
+			Cloning.InitCurves(c);
 			Lifecycle.OnComponentAdded(c);
 			return c;
 		}

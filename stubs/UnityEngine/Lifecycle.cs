@@ -170,7 +170,7 @@ namespace UnityEngine
 		/// The hook a host program uses to play the scene (this stand-in has no player of its own).
 		/// Build the scene's GameObjects (AddComponent runs Awake and OnEnable at once), set Screen.width/height and the
 		/// Application paths, then call <see cref="Frame"/> once per frame:
-		///   time advances by deltaTime -> pending Start() calls -> Update() -> Invoke timers and coroutines
+		///   time advances by deltaTime -> pending Start() calls -> OnMouse* messages (see MouseEvents) -> Update() -> Invoke timers and coroutines
 		///   (null, WaitForSeconds, nested coroutines) -> LateUpdate() -> due Destroy() calls -> OnGUI()
 		///   -> WaitForEndOfFrame coroutines -> due Destroy() calls.
 		/// Behaviours are visited in the order they were added. Exceptions in messages are logged (as Unity does) and
@@ -203,7 +203,9 @@ namespace UnityEngine
 			public static void Frame(float deltaTime)
 			{
 				Time.Advance(deltaTime);
+				Input.BeginFrame();
 				RunStarts();
+				MouseEvents.Step();
 				Lifecycle.Broadcast("Update");
 				Invoker.Run();
 				Coroutine.StepAll(false);
@@ -214,6 +216,7 @@ namespace UnityEngine
 				if (EndGUI != null) EndGUI();
 				Coroutine.StepAll(true);
 				Object.ProcessPendingDestroy();
+				Input.EndFrame();
 			}
 
 			/// <summary>Plays frames of deltaTime seconds until Application.Quit() or maxFrames; returns the frames played.</summary>
@@ -235,9 +238,28 @@ namespace UnityEngine
 			public static GameObject[] RootObjects()
 			{
 				List<GameObject> r = new List<GameObject>();
-				foreach (GameObject go in GameObject.AllObjects()) if (go.transform.parent == null) r.Add(go);
+				foreach (GameObject go in GameObject.AllObjects()) if (go.transform.parent == null && !go.m_IsAsset) r.Add(go);
 				return r.ToArray();
 			}
+
+			/// <summary>Makes Resources.Load(path) give this asset (a GameObject given here should be a prefab from CreatePrefab).</summary>
+			public static void RegisterResource(string path, Object asset) { Resources.Register(path, asset); }
+
+			/// <summary>
+			/// A new prefab that Resources.Load(path) gives: it is never active in the scene (no messages), so add its
+			/// components and children first; Object.Instantiate then makes live copies of it.
+			/// </summary>
+			public static GameObject CreatePrefab(string path)
+			{
+				string name = path.Replace('\\', '/').TrimEnd('/');
+				GameObject go = new GameObject(name.Substring(name.LastIndexOf('/') + 1));
+				go.m_IsAsset = true;
+				Resources.Register(path, go);
+				return go;
+			}
+
+			/// <summary>A folder like Unity's Assets/Resources: Resources.Load&lt;TextAsset&gt;("a/b") reads a/b.txt, a/b.xml... from it.</summary>
+			public static void AddResourceFolder(string folder) { lock (Resources.s_Folders) Resources.s_Folders.Add(folder); }
 
 			/// <summary>Number of coroutines still running.</summary>
 			public static int RunningCoroutines { get { return Coroutine.RunningCount; } }

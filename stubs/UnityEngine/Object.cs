@@ -150,7 +150,7 @@ namespace UnityEngine
 			GameObject go = original as GameObject;
 			if (go == null && comp == null)
 			{
-				// Assets (materials, meshes...): a member-wise copy.
+				// Assets (materials, meshes...): a member-wise copy, then OnCloned lets the type copy its own state.
 				Object copy = (Object)original.MemberwiseClone();
 				copy.m_Destroyed = false;
 				copy.ResetInstanceId();
@@ -170,12 +170,12 @@ namespace UnityEngine
 			return clone;
 		}
 
+		// Called on a member-wise copy of an asset (e.g. so a material copies its property bag).
+		internal virtual void OnCloned(Object original) { }
+
 		void ResetInstanceId()
 		{
 			m_InstanceID = System.Threading.Interlocked.Increment(ref s_NextId);
 		}
-
-		// Called on a member-wise copy of an asset (e.g. so a material copies its property bag).
-		internal virtual void OnCloned(Object original) { }
 	}
 }
