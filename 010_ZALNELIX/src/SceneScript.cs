@@ -17,7 +17,6 @@ using evvoLin.Platform.Mobile.Dal.SQLite;
 using evvoLin.Platform.Mobile.Presentation.Builder;
 using evvoLin.Platform.Updater;
 using evvoLin.Platform.Updater.Updaters;
-using Microsoft.Practices.ServiceLocation;
 using TinyIoC;
 using UnityEngine;
 using Debug = UnityEngine.Debug;

@@ -20,7 +20,7 @@ public class StackPanelControlScript : ControlElementView<StackPanelControl>
         var freeStackSpace = SelectVar(size.x, size.y);
         var sizeAfterElement = 0f;
 
-        foreach (var element in Children)
+        foreach (ElementView element in Children)
         {
             var childTransform = element.ControlTransform ?? DefaultTransform;
 

@@ -8,6 +8,7 @@ public static class Win8Autorotate {
 		Portrait     = 0x2,
 		LandscapeFlipped = 0x4,
 		PortraitFlipped  = 0x8,
+		AutoRotation = Landscape | Portrait | LandscapeFlipped | PortraitFlipped,
 	}
 
 	public static void SetAllowedOrientations(Orientation orient) {

@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using Assets.Platform.Scripts.Internal;
 using UnityEngine;
 using System.Linq;
 
