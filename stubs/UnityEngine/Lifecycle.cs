@@ -92,7 +92,7 @@ namespace UnityEngine
 			lock (s_Behaviours) s_Behaviours.Add(mb);
 			if (!c.gameObject.activeInHierarchy) return;
 			Awake(mb);
-			if (!mb.m_Destroyed && mb.enabled) Enable(mb);
+			if (!mb.m_Destroyed && mb.enabled && c.gameObject.activeInHierarchy) Enable(mb);
 		}
 
 		internal static void OnEnabledChanged(Behaviour b, bool enabled)
@@ -168,7 +168,8 @@ namespace UnityEngine
 	{
 		/// <summary>
 		/// The hook a host program uses to play the scene (this stand-in has no player of its own).
-		/// Build the scene's GameObjects (AddComponent runs Awake and OnEnable at once), set Screen.width/height and the
+		/// Build the scene's GameObjects (AddComponent runs Awake and OnEnable at once; to wake a whole scene at once, as
+		/// Unity's scene load does, build it under an inactive root and SetActive(true) it), set Screen.width/height and the
 		/// Application paths, then call <see cref="Frame"/> once per frame:
 		///   time advances by deltaTime -> pending Start() calls -> OnMouse* messages (see MouseEvents) -> Update() -> Invoke timers and coroutines
 		///   (null, WaitForSeconds, nested coroutines) -> LateUpdate() -> due Destroy() calls -> OnGUI()
