@@ -103,6 +103,19 @@ namespace UnityEngine
 			return Enum.TryParse(name, true, out k) ? k : KeyCode.None;
 		}
 
+		internal static void Clear()
+		{
+			lock (s_Lock)
+			{
+				s_MousePosition = Vector3.zero;
+				Array.Clear(s_Buttons, 0, s_Buttons.Length); Array.Clear(s_PrevButtons, 0, s_PrevButtons.Length);
+				Array.Clear(s_ButtonsDown, 0, s_ButtonsDown.Length); Array.Clear(s_ButtonsUp, 0, s_ButtonsUp.Length);
+				s_Keys.Clear(); s_PrevKeys.Clear(); s_KeysDown.Clear(); s_KeysUp.Clear(); s_Axes.Clear();
+				s_Touches = new Touch[0];
+				s_InputString = "";
+			}
+		}
+
 		// Called by the host loop at the start of a frame: Down/Up are the changes since the last frame.
 		internal static void BeginFrame()
 		{

@@ -262,6 +262,26 @@ namespace UnityEngine
 			/// <summary>A folder like Unity's Assets/Resources: Resources.Load&lt;TextAsset&gt;("a/b") reads a/b.txt, a/b.xml... from it.</summary>
 			public static void AddResourceFolder(string folder) { lock (Resources.s_Folders) Resources.s_Folders.Add(folder); }
 
+			/// <summary>
+			/// Back to an empty scene (for a host or test that plays several scenes in one process): destroys every
+			/// object, drops pending Destroy/Invoke calls and coroutines, the registered resources, the input state, the
+			/// quit flag, the exception count and the recorded URLs, and sets the time back to 0.
+			/// </summary>
+			public static void Reset()
+			{
+				foreach (GameObject go in GameObject.AllObjects())
+					if (go != null && go.transform.parent == null) Object.DestroyImmediate(go);
+				Object.ClearPendingDestroy();
+				Coroutine.StopAll();
+				Invoker.Clear();
+				Resources.Clear();
+				Input.Clear();
+				Time.Reset();
+				Application.s_QuitRequested = false;
+				lock (Application.s_OpenedUrls) Application.s_OpenedUrls.Clear();
+				lock (s_Lock) { s_ExceptionCount = 0; s_LastException = null; }
+			}
+
 			/// <summary>Number of coroutines still running.</summary>
 			public static int RunningCoroutines { get { return Coroutine.RunningCount; } }
 		}

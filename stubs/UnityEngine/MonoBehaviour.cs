@@ -191,6 +191,11 @@ namespace UnityEngine
 			lock (s_Running) s_Running.RemoveAll(c => c.m_Done);
 		}
 
+		internal static void StopAll()
+		{
+			lock (s_Running) { foreach (Coroutine c in s_Running) c.m_Done = true; s_Running.Clear(); }
+		}
+
 		internal static int RunningCount { get { lock (s_Running) return s_Running.Count; } }
 	}
 
@@ -207,6 +212,7 @@ namespace UnityEngine
 		{
 			lock (s_Entries) s_Entries.RemoveAll(e => e.mb == (object)mb && (method == null || e.method == method));
 		}
+		internal static void Clear() { lock (s_Entries) s_Entries.Clear(); }
 		internal static bool IsInvoking(MonoBehaviour mb, string method)
 		{
 			lock (s_Entries) return s_Entries.Exists(e => e.mb == (object)mb && (method == null || e.method == method));

@@ -93,6 +93,8 @@ namespace UnityEngine
 				if (!IsNull(o)) o.DestroyNow();
 		}
 
+		internal static void ClearPendingDestroy() { lock (s_PendingDestroy) s_PendingDestroy.Clear(); }
+
 		internal virtual void DestroyNow() { m_Destroyed = true; }
 
 		// ---- lookup ----

@@ -20,6 +20,13 @@ namespace UnityEngine
 			lock (s_Assets) s_Assets[Normalize(path)] = asset;
 		}
 
+		internal static void Clear()
+		{
+			lock (s_Assets) s_Assets.Clear();
+			lock (s_Placeholders) s_Placeholders.Clear();
+			lock (s_Folders) s_Folders.Clear();
+		}
+
 		static string Normalize(string path) { return (path ?? "").Replace('\\', '/').Trim('/'); }
 
 		public static Object Load(string path) { return Load(path, typeof(Object)); }

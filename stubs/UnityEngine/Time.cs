@@ -25,6 +25,13 @@ namespace UnityEngine
 		public static float realtimeSinceStartup { get { return (float)s_Clock.Elapsed.TotalSeconds; } }
 		public static int captureFramerate { get; set; }
 
+		internal static void Reset()
+		{
+			s_FrameCount = 0;
+			s_DeltaTime = s_Time = s_UnscaledDeltaTime = s_UnscaledTime = 0f;
+			timeScale = 1f;
+		}
+
 		internal static void Advance(float dt)
 		{
 			s_FrameCount++;
