@@ -28,40 +28,7 @@ using Sql = evvoLin.Platform.Mobile.Dal.SQLite;
 
 namespace evvoLin.Tests
 {
-    /// <summary>The host's part of SceneScript (010), which these tests play.</summary>
-    class FakeScene : ILog, IUrlEncoder, ISystemInfo, INavigations, IDispatcher, IElementViewProvider, IWindowMinimizer, IUpdaterApplication, ISceneView
-    {
-        public readonly List<Request> Started = new List<Request>();
-        public void Info(string message) { }
-        public void Warning(string message) { }
-        public void Error(string message) { }
-        public string Encode(string url) { return Uri.EscapeDataString(url); }
-        public long SystemMemorySize { get { return 1L << 30; } }
-        public string ScreenAspect { get { return "16:9"; } }
-        public string DeviceID { get { return "device-1"; } }
-        public string ScreenResolution { get { return "1920x1080"; } }
-        public void Start(Request request) { Started.Add(request); }
-        public void Exit() { }
-        public void Invoke(Action action) { action(); }
-        public void InvokeAsync(Action action) { action(); }
-        public IElementView Create(IElement element) { return null; }
-        public void CleanCache() { }
-        public void Minimize() { }
-        public void OpenURL(string url) { }
-        public event LoadHandler Load;
-        public event ElementViewHandler Event;
-        public event System.EventHandler Refresh;
-        public IElementView PlaceHolder { get { return null; } }
-        public bool Loaded { set { } }
-        public bool Refreshed { set { } }
-        public bool FirstLoad { set { } }
-        public bool Progress { set { } }
-        public bool Transfer { set { } }
-        public void Lock(string messsage) { }
-        public void Unlock() { }
-        public bool Hooked { get { return Load != null && Event != null; } }
-    }
-
+    [Collection("App")]
     public class MobileStackTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "evvoLin-tests-" + Guid.NewGuid().ToString("N"));
@@ -79,27 +46,9 @@ namespace evvoLin.Tests
         [Fact]
         public void Bootstrapper_with_SceneScript_registrations_resolves_every_service_and_starts_on_the_start_informer()
         {
-            var scene = new FakeScene();
-            // SceneScript.Start (010), in its order.
-            var container = Bootstrapper.Initialize();
-            DefaultParams.Register(container);
-            container.Register<ISerializerSettings, SerializerSettings>().AsSingleton();
-            container.Register<ISerializer, Serializer>().AsSingleton();
-            container.Register<ILog>(scene);
-            container.Register<IUrlEncoder>(scene);
-            container.Register<IUpdaterApplication>(scene);
-            container.Register<ISystemInfo>(scene);
-            container.Register<IElementViewProvider>(scene);
-            container.Register<IWindowMinimizer>(scene);
-            container.Register<IUpdater, LinuxUpdater>().AsSingleton();
-            var productInfo = new ProductInfo { OS = "linux", ProductCode = "X", CurrentVersion = DefaultParams.Version };
-            container.Register<ProductInfo>(productInfo);
-            container.Register<IProductInfo>(productInfo);
-            container.Register<IRepositoryContext>(new Sql.RepositoryContext(scene, Path.Combine(folder, "evvoLin-Platform-X.db3")));
-            container.Register<ISettingProvider, SettingProvider>("settings").AsSingleton();
-            container.Register<ISettingProvider>(new CachedSettingProvider(container.Resolve<ISettingProvider>("settings"), container.Resolve<ILog>()));
-            container.Register<IDispatcher>(scene);
-            container.Register<INavigations>(scene);
+            // SceneScript.Start (010), in its order: see App.
+            var scene = App.Scene;
+            var container = App.Container;
 
             var services = new[]
             {
