@@ -13,12 +13,16 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class ThreeDLineDiagramControl : BaseGraphControl {
+        private System.Collections.Generic.List<float> graphDepthField;
         private Event eventField;
         private string collapsedTitleField;
         private string legendKeyField;
         private string paramKeyField;
         private float selectedField;
         private bool useGapOnZeroField;
+        public ThreeDLineDiagramControl() {
+            this.graphDepthField = new System.Collections.Generic.List<float>();
+        }
         
         [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public Event Event {
@@ -77,6 +81,16 @@ namespace evvoLin.Platform.Entity {
             }
             set {
                 this.useGapOnZeroField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("GraphDepth", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<float> GraphDepth {
+            get {
+                return this.graphDepthField;
+            }
+            set {
+                this.graphDepthField = value;
             }
         }
     }
@@ -303,6 +317,7 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class LsdGraphColumnControl : BaseGraphControl {
+        private System.Collections.Generic.List<LsdRow> lsdRowsField;
         private System.Collections.Generic.List<Event> lsdGraphHandleClickField;
         private System.Collections.Generic.List<Event> lsdGraphHandleColumnSelectedField;
         private System.Collections.Generic.List<Event> lsdGraphHandleZoomInField;
@@ -313,6 +328,7 @@ namespace evvoLin.Platform.Entity {
         private string secondRaiseParamNameField;
         private bool renderToTextureField;
         public LsdGraphColumnControl() {
+            this.lsdRowsField = new System.Collections.Generic.List<LsdRow>();
             this.lsdGraphHandleClickField = new System.Collections.Generic.List<Event>();
             this.lsdGraphHandleColumnSelectedField = new System.Collections.Generic.List<Event>();
             this.lsdGraphHandleZoomInField = new System.Collections.Generic.List<Event>();
@@ -412,6 +428,16 @@ namespace evvoLin.Platform.Entity {
             }
             set {
                 this.renderToTextureField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("LsdRows", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<LsdRow> LsdRows {
+            get {
+                return this.lsdRowsField;
+            }
+            set {
+                this.lsdRowsField = value;
             }
         }
     }
@@ -1023,8 +1049,12 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class InfoCountControl : InfoControl {
+        private System.Collections.Generic.List<InfoGroup> infoGroupField;
         private int colorIndexField;
         private bool useHexIconField;
+        public InfoCountControl() {
+            this.infoGroupField = new System.Collections.Generic.List<InfoGroup>();
+        }
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public int ColorIndex {
@@ -1045,6 +1075,16 @@ namespace evvoLin.Platform.Entity {
                 this.useHexIconField = value;
             }
         }
+        
+        [System.Xml.Serialization.XmlElementAttribute("InfoGroup", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<InfoGroup> InfoGroup {
+            get {
+                return this.infoGroupField;
+            }
+            set {
+                this.infoGroupField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -1052,7 +1092,11 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class InfoPersonControl : InfoControl {
+        private System.Collections.Generic.List<InfoGroup> infoGroupField;
         private int colorIndexField;
+        public InfoPersonControl() {
+            this.infoGroupField = new System.Collections.Generic.List<InfoGroup>();
+        }
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public int ColorIndex {
@@ -1061,6 +1105,16 @@ namespace evvoLin.Platform.Entity {
             }
             set {
                 this.colorIndexField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("InfoGroup", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<InfoGroup> InfoGroup {
+            get {
+                return this.infoGroupField;
+            }
+            set {
+                this.infoGroupField = value;
             }
         }
     }
@@ -1070,7 +1124,16 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class InfoPersonTableControl : InfoControl {
+        private System.Collections.Generic.List<InfoGroup> infoGroupField;
+        private InfoPersonTableControlCollapseEvent collapseEventField;
+        private InfoPersonTableControlExpandEvent expandEventField;
+        private string expandMaxField;
         private int colorIndexField;
+        public InfoPersonTableControl() {
+            this.infoGroupField = new System.Collections.Generic.List<InfoGroup>();
+            this.collapseEventField = new InfoPersonTableControlCollapseEvent();
+            this.expandEventField = new InfoPersonTableControlExpandEvent();
+        }
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public int ColorIndex {
@@ -1081,6 +1144,46 @@ namespace evvoLin.Platform.Entity {
                 this.colorIndexField = value;
             }
         }
+        
+        [System.Xml.Serialization.XmlElementAttribute("InfoGroup", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<InfoGroup> InfoGroup {
+            get {
+                return this.infoGroupField;
+            }
+            set {
+                this.infoGroupField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public InfoPersonTableControlCollapseEvent CollapseEvent {
+            get {
+                return this.collapseEventField;
+            }
+            set {
+                this.collapseEventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public InfoPersonTableControlExpandEvent ExpandEvent {
+            get {
+                return this.expandEventField;
+            }
+            set {
+                this.expandEventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string ExpandMax {
+            get {
+                return this.expandMaxField;
+            }
+            set {
+                this.expandMaxField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -1088,9 +1191,11 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class InfoRegionControl : InfoControl {
+        private System.Collections.Generic.List<InfoGroup> infoGroupField;
         private Bar barField;
         private int colorIndexField;
         public InfoRegionControl() {
+            this.infoGroupField = new System.Collections.Generic.List<InfoGroup>();
             this.barField = new Bar();
         }
         
@@ -1111,6 +1216,16 @@ namespace evvoLin.Platform.Entity {
             }
             set {
                 this.colorIndexField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("InfoGroup", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<InfoGroup> InfoGroup {
+            get {
+                return this.infoGroupField;
+            }
+            set {
+                this.infoGroupField = value;
             }
         }
     }
@@ -1264,12 +1379,16 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class UIElementControl : Control {
+        private UIElementControlLayoutElement layoutElementField;
+        private TextAnchor placementField;
+        private TextAnchor pivotField;
         private ColorARGB colorARGBField;
         private Color colorField;
         private string widthOverrideField;
         private string heightOverrideField;
         private string positionOverrideField;
         public UIElementControl() {
+            this.layoutElementField = new UIElementControlLayoutElement();
             this.colorARGBField = new ColorARGB();
         }
         
@@ -1322,6 +1441,36 @@ namespace evvoLin.Platform.Entity {
                 this.positionOverrideField = value;
             }
         }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public UIElementControlLayoutElement LayoutElement {
+            get {
+                return this.layoutElementField;
+            }
+            set {
+                this.layoutElementField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public TextAnchor Placement {
+            get {
+                return this.placementField;
+            }
+            set {
+                this.placementField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public TextAnchor Pivot {
+            get {
+                return this.pivotField;
+            }
+            set {
+                this.pivotField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -1336,8 +1485,18 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class UIRectControl : UIElementControl {
+        private UIRectControlContentSizeFilter contentSizeFilterField;
+        private UIRectControlMask maskField;
+        private UIRectControlScrollable scrollableField;
+        private UILayoutOrientation orientationField;
+        private TextAnchor childAlignmentField;
         private bool childDoNotExpandWidthField;
         private bool childDoNotExpandHeightField;
+        public UIRectControl() {
+            this.contentSizeFilterField = new UIRectControlContentSizeFilter();
+            this.maskField = new UIRectControlMask();
+            this.scrollableField = new UIRectControlScrollable();
+        }
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public bool ChildDoNotExpandWidth {
@@ -1358,6 +1517,56 @@ namespace evvoLin.Platform.Entity {
                 this.childDoNotExpandHeightField = value;
             }
         }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public UIRectControlContentSizeFilter ContentSizeFilter {
+            get {
+                return this.contentSizeFilterField;
+            }
+            set {
+                this.contentSizeFilterField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public UIRectControlMask Mask {
+            get {
+                return this.maskField;
+            }
+            set {
+                this.maskField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public UIRectControlScrollable Scrollable {
+            get {
+                return this.scrollableField;
+            }
+            set {
+                this.scrollableField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public UILayoutOrientation Orientation {
+            get {
+                return this.orientationField;
+            }
+            set {
+                this.orientationField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public TextAnchor ChildAlignment {
+            get {
+                return this.childAlignmentField;
+            }
+            set {
+                this.childAlignmentField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -1365,6 +1574,9 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class UITextControl : UIElementControl {
+        private TextAnchor anchorField;
+        private TextFontStyle fontStyleField;
+        private UIHorizontalWrapMode horizontalWrapField;
         private Event eventField;
         private string textField;
         private string fontField;
@@ -1431,6 +1643,36 @@ namespace evvoLin.Platform.Entity {
                 this.bestFitField = value;
             }
         }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public TextAnchor Anchor {
+            get {
+                return this.anchorField;
+            }
+            set {
+                this.anchorField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public TextFontStyle FontStyle {
+            get {
+                return this.fontStyleField;
+            }
+            set {
+                this.fontStyleField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public UIHorizontalWrapMode HorizontalWrap {
+            get {
+                return this.horizontalWrapField;
+            }
+            set {
+                this.horizontalWrapField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -1439,6 +1681,7 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class UIImageControl : UIElementControl {
+        private UIImageType imageTypeField;
         private string srcField;
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
@@ -1448,6 +1691,16 @@ namespace evvoLin.Platform.Entity {
             }
             set {
                 this.srcField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public UIImageType ImageType {
+            get {
+                return this.imageTypeField;
+            }
+            set {
+                this.imageTypeField = value;
             }
         }
     }
@@ -1545,6 +1798,8 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class HorizontalGantControl : Control {
+        private string gantItemKeyField;
+        private string levelKeyField;
         private GantItem rootItemField;
         private System.Collections.Generic.List<GantDate> datesField;
         private string lpuTypeTitleField;
@@ -1581,6 +1836,26 @@ namespace evvoLin.Platform.Entity {
             }
             set {
                 this.lpuTypeTitleField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string GantItemKey {
+            get {
+                return this.gantItemKeyField;
+            }
+            set {
+                this.gantItemKeyField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string LevelKey {
+            get {
+                return this.levelKeyField;
+            }
+            set {
+                this.levelKeyField = value;
             }
         }
     }
@@ -1764,8 +2039,12 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class InquisitionControl : Control {
+        private System.Collections.Generic.List<InquisitionLpu> inquisitionLpuField;
         private Event eventField;
         private bool widescreenField;
+        public InquisitionControl() {
+            this.inquisitionLpuField = new System.Collections.Generic.List<InquisitionLpu>();
+        }
         
         [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public Event Event {
@@ -1786,6 +2065,16 @@ namespace evvoLin.Platform.Entity {
                 this.widescreenField = value;
             }
         }
+        
+        [System.Xml.Serialization.XmlElementAttribute("InquisitionLpu", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<InquisitionLpu> InquisitionLpu {
+            get {
+                return this.inquisitionLpuField;
+            }
+            set {
+                this.inquisitionLpuField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -1793,6 +2082,20 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class InquisitionInfoControl : Control {
+        private System.Collections.Generic.List<InquisitionInfoData> inquisitionInfoDataField;
+        public InquisitionInfoControl() {
+            this.inquisitionInfoDataField = new System.Collections.Generic.List<InquisitionInfoData>();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("InquisitionInfoData", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<InquisitionInfoData> InquisitionInfoData {
+            get {
+                return this.inquisitionInfoDataField;
+            }
+            set {
+                this.inquisitionInfoDataField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -1836,8 +2139,18 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class LaunchpadControl : Control {
+        private System.Collections.Generic.List<LaunchpadSide> columnItemsField;
+        private System.Collections.Generic.List<LaunchpadSide> rowItemsField;
+        private LaunchpadSide headerRowField;
+        private System.Collections.Generic.List<LaunchpadCell> cellItemsField;
         private string columnIDKeyField;
         private string rowIDKeyField;
+        public LaunchpadControl() {
+            this.columnItemsField = new System.Collections.Generic.List<LaunchpadSide>();
+            this.rowItemsField = new System.Collections.Generic.List<LaunchpadSide>();
+            this.headerRowField = new LaunchpadSide();
+            this.cellItemsField = new System.Collections.Generic.List<LaunchpadCell>();
+        }
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string ColumnIDKey {
@@ -1858,6 +2171,46 @@ namespace evvoLin.Platform.Entity {
                 this.rowIDKeyField = value;
             }
         }
+        
+        [System.Xml.Serialization.XmlElementAttribute("ColumnItems", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<LaunchpadSide> ColumnItems {
+            get {
+                return this.columnItemsField;
+            }
+            set {
+                this.columnItemsField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("RowItems", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<LaunchpadSide> RowItems {
+            get {
+                return this.rowItemsField;
+            }
+            set {
+                this.rowItemsField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public LaunchpadSide HeaderRow {
+            get {
+                return this.headerRowField;
+            }
+            set {
+                this.headerRowField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("CellItems", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<LaunchpadCell> CellItems {
+            get {
+                return this.cellItemsField;
+            }
+            set {
+                this.cellItemsField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -1865,8 +2218,12 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class LegendControl : Control {
+        private System.Collections.Generic.List<LegendGroup> legendGroupField;
         private LegendHeaderMode legendHeaderModeField;
         private string modeCommandParamKeyField;
+        public LegendControl() {
+            this.legendGroupField = new System.Collections.Generic.List<LegendGroup>();
+        }
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public LegendHeaderMode LegendHeaderMode {
@@ -1887,6 +2244,16 @@ namespace evvoLin.Platform.Entity {
                 this.modeCommandParamKeyField = value;
             }
         }
+        
+        [System.Xml.Serialization.XmlElementAttribute("LegendGroup", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<LegendGroup> LegendGroup {
+            get {
+                return this.legendGroupField;
+            }
+            set {
+                this.legendGroupField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -1894,10 +2261,12 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class LsdDartsControl : Control {
+        private System.Collections.Generic.List<LsdRingGroup> lsdRingGroupField;
         private System.Collections.Generic.List<Event> lsdDartsHandleClickField;
         private System.Collections.Generic.List<Event> lsdDartsHandleZoomInField;
         private bool zoomedField;
         public LsdDartsControl() {
+            this.lsdRingGroupField = new System.Collections.Generic.List<LsdRingGroup>();
             this.lsdDartsHandleClickField = new System.Collections.Generic.List<Event>();
             this.lsdDartsHandleZoomInField = new System.Collections.Generic.List<Event>();
         }
@@ -1931,6 +2300,16 @@ namespace evvoLin.Platform.Entity {
             }
             set {
                 this.zoomedField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("LsdRingGroup", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<LsdRingGroup> LsdRingGroup {
+            get {
+                return this.lsdRingGroupField;
+            }
+            set {
+                this.lsdRingGroupField = value;
             }
         }
     }
@@ -1986,11 +2365,15 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class MapControl : Control {
+        private System.Collections.Generic.List<MapRoutePoint> routeField;
         private string latitudeField;
         private string longitudeField;
         private string zoomLevelField;
         private bool isWideScreenField;
         private bool showReflectionsField;
+        public MapControl() {
+            this.routeField = new System.Collections.Generic.List<MapRoutePoint>();
+        }
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string Latitude {
@@ -2039,6 +2422,16 @@ namespace evvoLin.Platform.Entity {
             }
             set {
                 this.showReflectionsField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("Route", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<MapRoutePoint> Route {
+            get {
+                return this.routeField;
+            }
+            set {
+                this.routeField = value;
             }
         }
     }
@@ -2194,9 +2587,15 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class MessageBoxControl : Control {
+        private System.Collections.Generic.List<MessageButton> messageButtonField;
+        private bool activeBackgroundField;
+        private bool isCriticalField;
         private string titleField;
         private string messageField;
         private MessageBoxWindowType typeField;
+        public MessageBoxControl() {
+            this.messageButtonField = new System.Collections.Generic.List<MessageButton>();
+        }
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string Title {
@@ -2225,6 +2624,36 @@ namespace evvoLin.Platform.Entity {
             }
             set {
                 this.typeField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("MessageButton", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<MessageButton> MessageButton {
+            get {
+                return this.messageButtonField;
+            }
+            set {
+                this.messageButtonField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool ActiveBackground {
+            get {
+                return this.activeBackgroundField;
+            }
+            set {
+                this.activeBackgroundField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool IsCritical {
+            get {
+                return this.isCriticalField;
+            }
+            set {
+                this.isCriticalField = value;
             }
         }
     }
@@ -2310,6 +2739,20 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class NavigationControl : Control {
+        private System.Collections.Generic.List<navigationItem> navigationItemField;
+        public NavigationControl() {
+            this.navigationItemField = new System.Collections.Generic.List<navigationItem>();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("NavigationItem", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<navigationItem> NavigationItem {
+            get {
+                return this.navigationItemField;
+            }
+            set {
+                this.navigationItemField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -2360,8 +2803,12 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class OptionBracedControl : Control {
+        private System.Collections.Generic.List<OptionBracedItem> optionBracedItemField;
         private string selectIDKeyField;
         private bool chooseAllAvailableField;
+        public OptionBracedControl() {
+            this.optionBracedItemField = new System.Collections.Generic.List<OptionBracedItem>();
+        }
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string SelectIDKey {
@@ -2382,6 +2829,16 @@ namespace evvoLin.Platform.Entity {
                 this.chooseAllAvailableField = value;
             }
         }
+        
+        [System.Xml.Serialization.XmlElementAttribute("OptionBracedItem", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<OptionBracedItem> OptionBracedItem {
+            get {
+                return this.optionBracedItemField;
+            }
+            set {
+                this.optionBracedItemField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -2389,11 +2846,17 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class OrganControl : Control {
+        private System.Collections.Generic.List<OrganColumn> organColumnField;
+        private System.Collections.Generic.List<OrganFact> organFactField;
         private string titleField;
         private string columnTitleField;
         private int columnCountField;
         private string columnIDKeyField;
         private string factIDKeyField;
+        public OrganControl() {
+            this.organColumnField = new System.Collections.Generic.List<OrganColumn>();
+            this.organFactField = new System.Collections.Generic.List<OrganFact>();
+        }
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string Title {
@@ -2444,6 +2907,26 @@ namespace evvoLin.Platform.Entity {
                 this.factIDKeyField = value;
             }
         }
+        
+        [System.Xml.Serialization.XmlElementAttribute("OrganColumn", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<OrganColumn> OrganColumn {
+            get {
+                return this.organColumnField;
+            }
+            set {
+                this.organColumnField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("OrganFact", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<OrganFact> OrganFact {
+            get {
+                return this.organFactField;
+            }
+            set {
+                this.organFactField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -2451,7 +2934,11 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class PageControl : Control {
+        private System.Collections.Generic.List<Page> pageField;
         private string pageIDKeyField;
+        public PageControl() {
+            this.pageField = new System.Collections.Generic.List<Page>();
+        }
         
         [System.Xml.Serialization.XmlAttributeAttribute()]
         public string PageIDKey {
@@ -2460,6 +2947,16 @@ namespace evvoLin.Platform.Entity {
             }
             set {
                 this.pageIDKeyField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("Page", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<Page> Page {
+            get {
+                return this.pageField;
+            }
+            set {
+                this.pageField = value;
             }
         }
     }
@@ -2476,8 +2973,14 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class PatrickControl : Control {
+        private System.Collections.Generic.List<PatrickSpline> patrickSplineField;
+        private System.Collections.Generic.List<PatrickAxis> patrickAxisField;
         private Event eventField;
         private string selectSplineKeyField;
+        public PatrickControl() {
+            this.patrickSplineField = new System.Collections.Generic.List<PatrickSpline>();
+            this.patrickAxisField = new System.Collections.Generic.List<PatrickAxis>();
+        }
         
         [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public Event Event {
@@ -2496,6 +2999,26 @@ namespace evvoLin.Platform.Entity {
             }
             set {
                 this.selectSplineKeyField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("PatrickSpline", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<PatrickSpline> PatrickSpline {
+            get {
+                return this.patrickSplineField;
+            }
+            set {
+                this.patrickSplineField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("PatrickAxis", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<PatrickAxis> PatrickAxis {
+            get {
+                return this.patrickAxisField;
+            }
+            set {
+                this.patrickAxisField = value;
             }
         }
     }
@@ -2884,6 +3407,20 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class SelectControl : Control {
+        private System.Collections.Generic.List<SelectOption> selectOptionField;
+        public SelectControl() {
+            this.selectOptionField = new System.Collections.Generic.List<SelectOption>();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("SelectOption", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<SelectOption> SelectOption {
+            get {
+                return this.selectOptionField;
+            }
+            set {
+                this.selectOptionField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -2891,8 +3428,12 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class SettingControl : Control {
+        private GroupSetting groupSettingField;
         private Event eventField;
         private bool disableSettingsButtonField;
+        public SettingControl() {
+            this.groupSettingField = new GroupSetting();
+        }
         
         [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public Event Event {
@@ -2911,6 +3452,16 @@ namespace evvoLin.Platform.Entity {
             }
             set {
                 this.disableSettingsButtonField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public GroupSetting GroupSetting {
+            get {
+                return this.groupSettingField;
+            }
+            set {
+                this.groupSettingField = value;
             }
         }
     }

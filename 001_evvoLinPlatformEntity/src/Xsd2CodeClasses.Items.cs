@@ -138,6 +138,8 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class Axis : Bindable {
+        private bool axisTypeFieldSpecified;
+        private int countField;
         private System.Collections.Generic.List<AxisValue> axisValueField;
         private AxisType axisTypeField;
         private string titleField;
@@ -227,6 +229,26 @@ namespace evvoLin.Platform.Entity {
             }
             set {
                 this.zoomField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlIgnoreAttribute()]
+        public bool AxisTypeSpecified {
+            get {
+                return this.axisTypeFieldSpecified;
+            }
+            set {
+                this.axisTypeFieldSpecified = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public int Count {
+            get {
+                return this.countField;
+            }
+            set {
+                this.countField = value;
             }
         }
     }
@@ -382,6 +404,7 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class Legend : Bindable {
+        private string skinField;
         private ColorARGB colorARGBField;
         private ColorARGB textColorARGBField;
         private ColorARGB graphTopColorARGBField;
@@ -508,6 +531,16 @@ namespace evvoLin.Platform.Entity {
             }
             set {
                 this.isLineHighlightedField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Skin {
+            get {
+                return this.skinField;
+            }
+            set {
+                this.skinField = value;
             }
         }
     }
@@ -691,6 +724,20 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class CoolBar : Bindable {
+        private System.Collections.Generic.List<CoolBarItem> coolBarItemField;
+        public CoolBar() {
+            this.coolBarItemField = new System.Collections.Generic.List<CoolBarItem>();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("CoolBarItem", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<CoolBarItem> CoolBarItem {
+            get {
+                return this.coolBarItemField;
+            }
+            set {
+                this.coolBarItemField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
@@ -698,6 +745,7 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class InputColumn : Bindable {
+        private System.Collections.Generic.List<OutputColumn> outputColumnField;
         private Event eventField;
         private System.Collections.Generic.List<GraphPoint> graphPointField;
         private System.Collections.Generic.List<Value> valueField;
@@ -705,6 +753,7 @@ namespace evvoLin.Platform.Entity {
         private string captionField;
         private bool selectedField;
         public InputColumn() {
+            this.outputColumnField = new System.Collections.Generic.List<OutputColumn>();
             this.graphPointField = new System.Collections.Generic.List<GraphPoint>();
             this.valueField = new System.Collections.Generic.List<Value>();
         }
@@ -766,6 +815,16 @@ namespace evvoLin.Platform.Entity {
             }
             set {
                 this.selectedField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("OutputColumn", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<OutputColumn> OutputColumn {
+            get {
+                return this.outputColumnField;
+            }
+            set {
+                this.outputColumnField = value;
             }
         }
     }
@@ -949,11 +1008,16 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class GantItem : Bindable {
+        private Event eventField;
+        private ColorARGB colorARGBField;
+        private GantPipe pipeField;
         private System.Collections.Generic.List<GantItem> gantItemsField;
         private string iDField;
         private string levelField;
         private string titleField;
         public GantItem() {
+            this.colorARGBField = new ColorARGB();
+            this.pipeField = new GantPipe();
             this.gantItemsField = new System.Collections.Generic.List<GantItem>();
         }
         
@@ -995,6 +1059,36 @@ namespace evvoLin.Platform.Entity {
             }
             set {
                 this.titleField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public GantPipe Pipe {
+            get {
+                return this.pipeField;
+            }
+            set {
+                this.pipeField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ColorARGB ColorARGB {
+            get {
+                return this.colorARGBField;
+            }
+            set {
+                this.colorARGBField = value;
             }
         }
     }
@@ -1085,6 +1179,7 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class MapControlState : Bindable {
+        private System.Collections.Generic.List<MapNearPoint> mapNearPointField;
         private Bar barField;
         private ColorARGB colorARGBField;
         private string nameField;
@@ -1098,6 +1193,7 @@ namespace evvoLin.Platform.Entity {
         private bool hasNearDataField;
         private string nearZoneIndexField;
         public MapControlState() {
+            this.mapNearPointField = new System.Collections.Generic.List<MapNearPoint>();
             this.barField = new Bar();
             this.colorARGBField = new ColorARGB();
         }
@@ -1219,6 +1315,16 @@ namespace evvoLin.Platform.Entity {
             }
             set {
                 this.nearZoneIndexField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute("MapNearPoint", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public System.Collections.Generic.List<MapNearPoint> MapNearPoint {
+            get {
+                return this.mapNearPointField;
+            }
+            set {
+                this.mapNearPointField = value;
             }
         }
     }
@@ -1461,6 +1567,75 @@ namespace evvoLin.Platform.Entity {
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=true)]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public class ScrollCell : Bindable {
+        private Event eventField;
+        private ColorARGB highlightColorField;
+        private string rowIdField;
+        private string columnIdField;
+        private string valueField;
+        private bool highlightedField;
+        public ScrollCell() {
+            this.highlightColorField = new ColorARGB();
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public Event Event {
+            get {
+                return this.eventField;
+            }
+            set {
+                this.eventField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlElementAttribute(Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
+        public ColorARGB HighlightColor {
+            get {
+                return this.highlightColorField;
+            }
+            set {
+                this.highlightColorField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string RowId {
+            get {
+                return this.rowIdField;
+            }
+            set {
+                this.rowIdField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string ColumnId {
+            get {
+                return this.columnIdField;
+            }
+            set {
+                this.columnIdField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public string Value {
+            get {
+                return this.valueField;
+            }
+            set {
+                this.valueField = value;
+            }
+        }
+        
+        [System.Xml.Serialization.XmlAttributeAttribute()]
+        public bool Highlighted {
+            get {
+                return this.highlightedField;
+            }
+            set {
+                this.highlightedField = value;
+            }
+        }
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("Xsd2Code", "3.4.0.27076")]
