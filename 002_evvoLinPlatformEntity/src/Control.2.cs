@@ -153,7 +153,12 @@ namespace evvoLin.Platform.Entity
 
         public override Bindable Clone()
         {
-            var clone = new Control();
+            // The generated controls (001) have no Clone of their own: the copy keeps the runtime
+            // type and the control's own values, and the parts below are cloned afresh.
+            var clone = (Control)MemberwiseClone();
+            clone.Instructions = new List<Instruction>();
+            clone.Items = new List<object>();
+            clone.HelpEvents = new List<NameEventPair>();
             CloneFields(clone);
             return clone;
         }

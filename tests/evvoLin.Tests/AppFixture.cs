@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using evvoLin.Platform.Common.LogProvider;
 using evvoLin.Platform.Entity;
 using evvoLin.Platform.Mobile.BL;
@@ -78,17 +79,18 @@ namespace evvoLin.Tests
     }
 
     /// <summary>
-    /// The app as SceneScript.Start (010) wires it, once per test run: Bootstrapper fills the
-    /// process-wide container, so every test that resolves from it joins the "App" collection
-    /// (run one at a time). ServerUrl points at the stand-in server serving {Folder}/server;
-    /// LocalWidgetsPath is {Folder}/local.
+    /// The app as SceneScript.Start (010) wires it. Bootstrapper fills the process-wide container
+    /// once, so Boot redoes that one-time registration: a fresh start of the app over the same
+    /// database. Tests that resolve from the container call Boot first and join the "App"
+    /// collection (run one at a time). ServerUrl points at the stand-in server serving
+    /// {Folder}/server; LocalWidgetsPath is {Folder}/local.
     /// </summary>
     static class App
     {
         public static readonly FakeScene Scene = new FakeScene();
         public static readonly string Folder = Path.Combine(Path.GetTempPath(), "evvoLin-app-" + Guid.NewGuid().ToString("N"));
         public static readonly PlatformServer.StandInServer Server;
-        public static readonly TinyIoCContainer Container;
+        public static TinyIoCContainer Container { get; private set; }
 
         static App()
         {
@@ -98,7 +100,11 @@ namespace evvoLin.Tests
             Server = new PlatformServer.StandInServer(Path.Combine(Folder, "server"));
             Server.Start();
             AppDomain.CurrentDomain.ProcessExit += (s, e) => { Server.Stop(); try { Directory.Delete(Folder, true); } catch (IOException) { } };
+        }
 
+        public static TinyIoCContainer Boot()
+        {
+            typeof(Bootstrapper).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             // SceneScript.Start, in its order.
             var container = Bootstrapper.Initialize();
             DefaultParams.Register(container);
@@ -123,7 +129,7 @@ namespace evvoLin.Tests
             settings.CacheLoader = settings.DatabaseLoader = settings.FileLoader = settings.ServiceLoader = true;
             settings.ServerUrl = Server.BaseUrl;
             settings.LocalWidgetsPath = Path.Combine(Folder, "local");
-            Container = container;
+            return Container = container;
         }
 
         public static T Resolve<T>() where T : class { return Container.Resolve<T>(); }
