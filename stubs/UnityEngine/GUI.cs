@@ -56,6 +56,26 @@ namespace UnityEngine
 		public static IList<string> Drawn { get { lock (sLock) return sDrawn.ToArray(); } }
 		public static IList<string> LastDrawn { get { lock (sLock) return sLastDrawn.ToArray(); } }
 
+		// Back to the start state, with no pending clicks or typed text (for Player.Reset).
+		internal static void Reset()
+		{
+			lock (sLock)
+			{
+				sClicks.Clear();
+				sTyped.Clear();
+				sDrawn = new List<string>();
+				sLastDrawn = new List<string>();
+			}
+			sNextControlName = sFocused = string.Empty;
+			sLastLabel = null;
+			sSkin = null;
+			changed = false;
+			enabled = true;
+			color = backgroundColor = contentColor = Color.white;
+			matrix = Matrix4x4.identity;
+			Event.current = null;
+		}
+
 		static void BeginPass()
 		{
 			lock (sLock) sDrawn = new List<string>();
