@@ -34,7 +34,8 @@ public class StackPanelControlScript : ControlElementView<StackPanelControl>
             element.Arrange(startPosition, freeSpace);
 
             // Free space shrinks for every child whatever its alignment, but the offset below
-            // grows only for Left or Top children.
+            // grows only for Left or Bottom children (Y points up, so Top children stack down from
+            // the top through the shrinking free space).
             freeStackSpace -= SelectVar(element.FullSize.x, element.FullSize.y);
 
             // Note: This is a bit tricky, the horizontal alignment works a bit different inside a horizontal stackpanel
@@ -50,7 +51,7 @@ public class StackPanelControlScript : ControlElementView<StackPanelControl>
             }
             else
             {
-                if (childTransform.VerticalAlignment == VerticalAlign.Top)
+                if (childTransform.VerticalAlignment == VerticalAlign.Bottom)
                 {
                     sizeAfterElement += element.FullSize.y;
                 }
