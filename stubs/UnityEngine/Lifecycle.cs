@@ -265,7 +265,8 @@ namespace UnityEngine
 			/// <summary>
 			/// Back to an empty scene (for a host or test that plays several scenes in one process): destroys every
 			/// object, drops pending Destroy/Invoke calls and coroutines, the registered resources, the input state, the
-			/// quit flag, the exception count and the recorded URLs, and sets the time back to 0.
+			/// GUI's scripted clicks and text, the quit flag, the exception count and the recorded URLs, and sets the time
+			/// back to 0.
 			/// </summary>
 			public static void Reset()
 			{
@@ -276,6 +277,8 @@ namespace UnityEngine
 				Invoker.Clear();
 				Resources.Clear();
 				Input.Clear();
+				GUI.Reset();
+				MouseEvents.Reset();
 				Time.Reset();
 				Application.s_QuitRequested = false;
 				lock (Application.s_OpenedUrls) Application.s_OpenedUrls.Clear();

@@ -13,6 +13,8 @@ namespace UnityEngine
 			if (go != null && go.activeInHierarchy) go.SendMessage(message, null, SendMessageOptions.DontRequireReceiver);
 		}
 
+		internal static void Reset() { s_Over = s_Pressed = null; }
+
 		internal static void Step()
 		{
 			GameObject over = null;
