@@ -195,7 +195,15 @@ namespace evvoLin.Platform.Entity
                 case "Background": this.Background = value; break;
                 case "ID": this.ID = value; break;
                 case "Style": this.Style = value; break;
-                default: base.SetProperty(name, value); break;
+                default:
+                    // The generated controls (001) have no SetProperty of their own: a Bind sets
+                    // their attributes by name.
+                    var property = GetType().GetProperty(name);
+                    if (property != null && property.CanWrite && property.DeclaringType.IsSubclassOf(typeof(Control)))
+                        property.SetValue(this, property.PropertyType.IsEnum ? Enum.Parse(property.PropertyType, value) : Convert.ChangeType(value, property.PropertyType, System.Globalization.CultureInfo.InvariantCulture), null);
+                    else
+                        base.SetProperty(name, value);
+                    break;
             }
         }
 

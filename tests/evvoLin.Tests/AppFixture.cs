@@ -102,7 +102,8 @@ namespace evvoLin.Tests
             AppDomain.CurrentDomain.ProcessExit += (s, e) => { Server.Stop(); try { Directory.Delete(Folder, true); } catch (IOException) { } };
         }
 
-        public static TinyIoCContainer Boot()
+        /// <summary>database: the SQLite file, {Folder}/evvoLin-Platform-X.db3 unless given (a fresh install gets its own).</summary>
+        public static TinyIoCContainer Boot(string database = null)
         {
             typeof(Bootstrapper).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             // SceneScript.Start, in its order.
@@ -120,7 +121,7 @@ namespace evvoLin.Tests
             var productInfo = new ProductInfo { OS = "linux", ProductCode = "X", CurrentVersion = DefaultParams.Version };
             container.Register<ProductInfo>(productInfo);
             container.Register<IProductInfo>(productInfo);
-            container.Register<IRepositoryContext>(new Sql.RepositoryContext(Scene, Path.Combine(Folder, "evvoLin-Platform-X.db3")));
+            container.Register<IRepositoryContext>(new Sql.RepositoryContext(Scene, database ?? Path.Combine(Folder, "evvoLin-Platform-X.db3")));
             container.Register<ISettingProvider, SettingProvider>("settings").AsSingleton();
             container.Register<ISettingProvider>(new CachedSettingProvider(container.Resolve<ISettingProvider>("settings"), container.Resolve<ILog>()));
             container.Register<IDispatcher>(Scene);

@@ -67,6 +67,9 @@ namespace evvoLin.Tests
         public void FileLoadFilter_reads_the_layout_from_LocalWidgetsPath()
         {
             App.Write("local/fromfile.xml", Layout("fromfile", "<LabelControl ID=\"t\" Text=\"from file\" />"));
+            settings.FileLoader = false;
+            Assert.Null(Loaded("fromfile"));
+            settings.FileLoader = true;
             Assert.Equal("from file", Item<LabelControl>(Loaded("fromfile")).Text);
         }
 
@@ -87,14 +90,17 @@ namespace evvoLin.Tests
         public void Lua_binding_puts_data_source_json_into_controls()
         {
             App.Write("server/datasources/sales.json", "{\"title\":\"Sales\",\"rows\":[{\"name\":\"a\",\"n\":1},{\"name\":\"b\",\"n\":2},{\"name\":\"c\",\"n\":3}]}");
+            App.Write("local/tpl.xml", "<Response><Template Name=\"tpl\"><LabelControl ID=\"fromtpl\"><Bind Name=\"Text\" Value=\"{greeting}\" /></LabelControl></Template></Response>");
             App.Write("local/bound.xml", Layout("bound",
                 "<DataSource Name=\"ds\" Code=\"sales\" /><Declare Name=\"min\" Value=\"{2}\" />" +
-                "<LabelControl ID=\"title\"><Bind Name=\"Style\" Value=\"{ds.title .. ' ' .. context.who}\" /></LabelControl>" +
+                "<SourceCode BindingSide=\"Client\"><Text>greeting = ds.title .. '!'</Text></SourceCode><Include Path=\"tpl\" BindingSide=\"Client\" />" +
+                "<LabelControl ID=\"title\"><Bind Name=\"Text\" Value=\"{ds.title .. ' ' .. context.who}\" /></LabelControl>" +
                 "<LabelControl><Collection Name=\"row\" List=\"{ds.rows}\" /><Bind Name=\"ID\" Value=\"{row.name}\" /></LabelControl>" +
                 "<LabelControl ID=\"hidden\" Condition=\"{#ds.rows &lt; min}\" />"));
             var response = Loaded("bound", P("who", "me"));
             var labels = response.Widget[0].Items.OfType<LabelControl>().ToList();
-            Assert.Equal("Sales me", labels.Single(c => c.ID == "title").Style);
+            Assert.Equal("Sales me", labels.Single(c => c.ID == "title").Text);
+            Assert.Equal("Sales!", labels.Single(c => c.ID == "fromtpl").Text);
             Assert.Equal(new[] { "a", "b", "c" }, labels.Select(c => c.ID).Where(c => c.Length == 1).OrderBy(c => c));
             Assert.DoesNotContain(labels, c => c.ID == "hidden");
             Assert.Equal(BindingSideType.Client, response.Widget[0].BindingSide);
@@ -137,6 +143,15 @@ namespace evvoLin.Tests
         }
 
         [Fact]
+        public void CacheControl_prefetches_layouts_into_the_memory_cache()
+        {
+            App.Write("local/prefetched.xml", Layout("prefetched", "<LabelControl ID=\"t\" />"));
+            App.Write("local/withcache.xml", Layout("withcache", "<CacheControl><Cache Name=\"prefetched\" /></CacheControl>"));
+            new SceneView().Open("withcache");
+            Assert.True(SpinWait.SpinUntil(() => App.Resolve<ICache>().Get(new Request { Name = "prefetched" }) != null, 20000));
+        }
+
+        [Fact]
         public void Expired_database_rows_are_served_unmarked_so_that_they_are_saved_again()
         {
             App.Write("local/old.xml", Layout("old", "<LabelControl ID=\"t\" />", "ExpireDate=\"2000-01-01T00:00:00\""));
@@ -145,6 +160,15 @@ namespace evvoLin.Tests
             App.Resolve<ICache>().Cleanup();
             Assert.DoesNotContain("Database", Loaded("old").Source);
             Assert.Contains("Database", Loaded("fresh").Source);
+
+            // Rows older than MaxRequestTime go at the next start.
+            var rows = App.Resolve<IRequestRepository>();
+            var row = rows.GetAll().Single(c => c.Service == "old");
+            row.DateTime = DateTime.Now.AddHours(-1) - settings.MaxRequestTime;
+            rows.Save(row);
+            App.Resolve<IWidgetRepository>().CleanupExpired();
+            Assert.False(Stored("old"));
+            Assert.True(Stored("fresh"));
         }
 
         [Fact]
@@ -194,12 +218,13 @@ namespace evvoLin.Tests
         [Fact]
         public void Event_handlers_set_animate_command_request_and_log()
         {
+            settings.SaveInformerRequest = true;
             App.Write("local/page.xml", Layout("page",
                 "<LabelControl ID=\"target\" /><WidgetControl ID=\"slot\" Name=\"blank\" />" +
                 "<EventHandler Name=\"click\"><Set><Params><Param Key=\"picked\" Value=\"{row}\" /></Params></Set>" +
                 "<Animate ID=\"target\" Name=\"blink\" /><Command ID=\"target\" Name=\"refresh\" /><Command ID=\"later\" Name=\"show\" />" +
                 "<Request ID=\"slot\" Name=\"detail\"><Params><Param Key=\"row\" /></Params></Request>" +
-                "<LogAction Category=\"ui\" Action=\"click\" Name=\"pagelogaction\" Value=\"1\" /></EventHandler>"));
+                "<LogAction Category=\"ui\" Action=\"click\" Name=\"pagelogaction\" Value=\"1\" /></EventHandler>", "WidgetType=\"View\""));
             App.Write("local/blank.xml", Layout("blank", ""));
             App.Write("local/detail.xml", Layout("detail", "<LabelControl ID=\"later\"><Bind Name=\"Style\" Value=\"{context.row}\" /></LabelControl>"));
             var scene = new SceneView();
@@ -217,6 +242,8 @@ namespace evvoLin.Tests
             Assert.Equal("7", ((LabelControl)later.Element).Style);
             Assert.Equal("show", later.Commands.Single().Name);
             Assert.True(LogItem("pagelogaction"));
+            var current = serializer.Deserialize<Request>(settings.StartStopRequest);   // the screen a restart in start-stop mode shows
+            Assert.Equal(new[] { "page", "7" }, new[] { current.Name, current.Params.Single(c => c.Key == "picked").Value });
         }
 
         [Theory]

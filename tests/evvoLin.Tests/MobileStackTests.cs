@@ -48,7 +48,7 @@ namespace evvoLin.Tests
         {
             // SceneScript.Start (010), in its order: see App.
             var scene = App.Scene;
-            var container = App.Boot();
+            var container = App.Boot(Path.Combine(folder, "evvoLin-Platform-X.db3"));
 
             var services = new[]
             {

@@ -27,8 +27,9 @@ namespace evvoLin.Platform.Mobile.Presentation.Loader.Filters
 
         public Response Load(Request request, Response response, ILoadFilterChain chain)
         {
-            // Any response from an earlier filter wins; this filter never replaces one.
-            if (response != null)
+            // Any response from an earlier filter wins; this filter never replaces one. The
+            // FileLoader setting switches it off.
+            if (response != null || !settings.FileLoader)
             {
                 return response;
             }
