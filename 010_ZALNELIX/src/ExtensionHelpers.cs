@@ -13,7 +13,7 @@ using Transform = UnityEngine.Transform;
 /// maths for layout and clipping (world, local and NineUI pixel spaces), and small collection,
 /// string and entity conversions.
 /// </summary>
-public static class ExtensionHelpers
+public static partial class ExtensionHelpers
 {
     #region Scene building
 
