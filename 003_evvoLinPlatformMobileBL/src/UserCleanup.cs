@@ -1,4 +1,5 @@
 using System.Linq;
+using evvoLin.Platform.Mobile.BL.Settings;
 using evvoLin.Platform.Mobile.Dal;
 
 namespace evvoLin.Platform.Mobile.BL
@@ -11,11 +12,13 @@ namespace evvoLin.Platform.Mobile.BL
     {
         private readonly ISettingRepository _settings;
         private readonly IRequestRepository _requests;
+        private readonly ISettingProvider _provider;
 
-        public UserCleanup(ISettingRepository settings, IRequestRepository requests)
+        public UserCleanup(ISettingRepository settings, IRequestRepository requests, ISettingProvider provider)
         {
             _settings = settings;
             _requests = requests;
+            _provider = provider;
         }
 
         public void Cleanup()
@@ -25,6 +28,9 @@ namespace evvoLin.Platform.Mobile.BL
             var sets = _settings.GetAll().ToArray();
             foreach (var setting in sets)
                 _settings.Delete(setting.ID);
+            // The rows went behind the provider's back: a cache over it drops what it kept.
+            if (_provider is CachedSettingProvider)
+                ((CachedSettingProvider)_provider).Clear();
 
             var reqs = _requests.GetAll().ToArray();
             foreach (var request in reqs)

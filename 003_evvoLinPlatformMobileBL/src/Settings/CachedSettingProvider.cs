@@ -57,6 +57,15 @@ namespace evvoLin.Platform.Mobile.BL.Settings
             return result;
         }
 
+        /// <summary>Drops every kept value, e.g. after UserCleanup deleted the rows.</summary>
+        public void Clear()
+        {
+            lock (locker)
+            {
+                cache.Clear();
+            }
+        }
+
         public void SetSetting(SettingCode code, string value)
         {
             SetSetting(code, value, false);
