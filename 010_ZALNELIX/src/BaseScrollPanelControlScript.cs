@@ -1,6 +1,5 @@
 using Assets.Platform.Scripts.Animation;
 using Assets.Platform.Scripts.Core;
-using Assets.Platform.Scripts.Core.UI;
 using evvoLin.Platform.Entity;
 using System.Linq;
 using UnityEngine;
@@ -198,7 +197,7 @@ public class BaseScrollPanelControlScript<T> : ControlElementView<T> where T : S
         mRoot = new GameObject("Root");
         mRoot.SetParent(gameObject);
 
-        foreach (var child in Children)
+        foreach (ElementView child in Children)
         {
             child.gameObject.SetParent(mRoot);
         }

@@ -48,8 +48,8 @@ public class CameraControlScript : ControlElementView<CameraControl>
 
     public DisplayMode TransparencySortMode
     {
-        get {return mCamera.transparencySortMode;}
-        set { mCamera.transparencySortMode = value; }
+        get {return (DisplayMode)mCamera.transparencySortMode;}
+        set { mCamera.transparencySortMode = (UnityEngine.TransparencySortMode)value; }
     }
 
     public float Depth

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using InputMaster;
+using static InputMaster;
 
 public class GridScrollPanelControlScript : BaseScrollPanelControlScript<evvoLin.Platform.Entity.GridScrollPanelControl>
 {

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Assets.Platform.Scripts.Core;
 using evvoLin.Platform.Entity;
-using Triangle;
+using Color = UnityEngine.Color;
 
 public class LabelControlScript : ControlElementView<LabelControl>
 {

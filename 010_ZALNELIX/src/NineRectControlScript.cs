@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Linq;
 using evvoLin.Platform.Entity;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Skinned stretchable rect whose children are stacked in depth slices inside it.
@@ -55,7 +56,7 @@ public class NineRectControlScript : ControlElementView<NineRectControl>
 
         var childSize = new Vector3(availableSize.x, availableSize.y, mChildrenOffset);
 
-        foreach (var child in Children)
+        foreach (ElementView child in Children)
         {
             child.Measure(childSize);
         }
@@ -69,7 +70,7 @@ public class NineRectControlScript : ControlElementView<NineRectControl>
 
         var childSize = new Vector3(size.x, size.y, mChildrenOffset);
 
-        foreach (var child in Children)
+        foreach (ElementView child in Children)
         {
             child.Arrange( new Vector3( 0, 0, size.z-offset*mChildrenOffset ), childSize );
             offset++;

@@ -1,5 +1,7 @@
 using UnityEngine;
 using evvoLin.Platform.Entity;
+using TextAlignment = UnityEngine.TextAlignment;
+using TextAnchor = UnityEngine.TextAnchor;
 
 public class Number3DControlScript : ControlElementView<Number3DControl>
 {

@@ -1,5 +1,6 @@
 using UnityEngine;
 using evvoLin.Platform.Entity;
+using Transform = UnityEngine.Transform;
 
 public class SceneControlScript : ControlElementView<SceneControl>
 {
@@ -57,7 +58,7 @@ public class SceneControlScript : ControlElementView<SceneControl>
             mLight.SetActive(elemennt.HasLight);
 
         var cams = transform.GetComponentsInChildren<Camera>();
-        var phSize = SceneScript.Instance.PlaceHolder.ActualSize;
+        var phSize = ((ElementView)SceneScript.Instance.PlaceHolder).ActualSize;
 
         foreach (var camera in cams)
         {

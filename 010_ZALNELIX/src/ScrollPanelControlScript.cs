@@ -1,5 +1,4 @@
 using Assets.Platform.Scripts.Core;
-using Assets.Platform.Scripts.Core.UI;
 using evvoLin.Platform.Entity;
 using UnityEngine;
 

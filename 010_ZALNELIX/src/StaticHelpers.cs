@@ -14,7 +14,7 @@ public static class StaticHelpers
     /// the origin. Bounds is a struct, so Encapsulate changes only the local copy that Aggregate
     /// carries forward.
     /// </summary>
-    public static Bounds EncapsulateBounds(IEnumerable<Bounds> bounds)
+    public static Bounds EncapsulateBounds(this IEnumerable<Bounds> bounds)
     {
         // Any() is checked first because Aggregate without a seed throws on an empty sequence.
         if (bounds.Any())
@@ -107,7 +107,7 @@ public static class StaticHelpers
     /// <param name="stringPercent">Строковое значение.</param>
     /// <param name="floatPercent">Найденное число.</param>
     /// <returns>true, если проценты успешно разобраны и получено число floatPercent; в противном случае - false.</returns>
-    public static bool PercentToFloat(string stringPercent, out float floatPercent)
+    public static bool PercentToFloat(this string stringPercent, out float floatPercent)
     {
         // Null or empty input fails with floatPercent set to 0.
         if (string.IsNullOrEmpty(stringPercent))

@@ -4,6 +4,7 @@ using System.Linq;
 using System;
 using evvoLin.Platform.Entity;
 using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
 
 public class TextBarControlScript : ControlElementView<TextBarControl>
 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 using evvoLin.Platform.Entity;
-using Assets.Platform.Entity.Scripts.Implementations;
 
 public class TouchOverlayPanelControlScript : ControlElementView<TouchOverlayPanelControl>
 {
@@ -15,7 +14,7 @@ public class TouchOverlayPanelControlScript : ControlElementView<TouchOverlayPan
     /// </summary>
     protected override void OnSetupView(TouchOverlayPanelControl model)
     {
-        var collider = this.GetOrSetComponent<BoxCollider>();
+        var collider = gameObject.GetOrSetComponent<BoxCollider>();
 
         collider.size = this.ActualSize;
         collider.center = this.ActualSize * 0.5f;

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using Color = UnityEngine.Color;
 
 [RequireComponent(typeof(RectTransform))]
 public abstract class UIElementControlScript<T> : ControlElementView<T> where T : UIElementControl

@@ -30,7 +30,7 @@ public class UIImageControlScript<T> : UIElementControlScript<T> where T : Entit
             ApplySprite(Element.Src);
         }
 
-        image.type = Element.ImageType;
+        image.type = (Image.Type)Element.ImageType;
 
 	    if (Initialized)
             return;

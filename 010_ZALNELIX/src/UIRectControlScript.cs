@@ -15,7 +15,7 @@ public class UIRectControlScript : UIElementControlScript<Entity.UIRectControl>
                 ? (HorizontalOrVerticalLayoutGroup)gameObject.AddComponent<HorizontalLayoutGroup>()
                 : (HorizontalOrVerticalLayoutGroup)gameObject.AddComponent<VerticalLayoutGroup>();
 
-            layout.childAlignment = Element.ChildAlignment;
+            layout.childAlignment = (TextAnchor)Element.ChildAlignment;
             // The element stores "do not expand" flags, so they are inverted here.
             layout.childForceExpandHeight = !Element.ChildDoNotExpandHeight;
             layout.childForceExpandWidth = !Element.ChildDoNotExpandWidth;
@@ -24,8 +24,8 @@ public class UIRectControlScript : UIElementControlScript<Entity.UIRectControl>
         if (Element.ContentSizeFilter.Enabled)
         {
             ContentSizeFitter sizeFilter = gameObject.GetOrSetComponent<ContentSizeFitter>();
-            sizeFilter.horizontalFit = Element.ContentSizeFilter.HorizontalFit;
-            sizeFilter.verticalFit = Element.ContentSizeFilter.VerticalFit;
+            sizeFilter.horizontalFit = (ContentSizeFitter.FitMode)Element.ContentSizeFilter.HorizontalFit;
+            sizeFilter.verticalFit = (ContentSizeFitter.FitMode)Element.ContentSizeFilter.VerticalFit;
         }
 
         if (Element.Mask.Enabled)
@@ -41,7 +41,7 @@ public class UIRectControlScript : UIElementControlScript<Entity.UIRectControl>
             // The scroll rect goes on the parent, so the parent must exist when Scrollable is
             // enabled.
             ScrollRect scrollRect = transform.parent.gameObject.GetOrSetComponent<ScrollRect>();
-            scrollRect.movementType = Element.Scrollable.ScrollType;
+            scrollRect.movementType = (ScrollRect.MovementType)Element.Scrollable.ScrollType;
             scrollRect.horizontal = Element.Scrollable.Horizontal;
             scrollRect.vertical = Element.Scrollable.Vertical;
             

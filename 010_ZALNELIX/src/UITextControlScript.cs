@@ -33,13 +33,13 @@ public class UITextControlScript : UIElementControlScript<Entity.UITextControl>
 		text.color = ElementColor;
 		text.font = ElementFont;
 		text.fontSize = Element.Size;
-		text.fontStyle = Element.FontStyle;		
+		text.fontStyle = (FontStyle)Element.FontStyle;		
 		text.resizeTextForBestFit = Element.BestFit;
 
-		text.alignment = Element.Anchor;
+		text.alignment = (TextAnchor)Element.Anchor;
 		text.lineSpacing = Element.LineSpacing;
 		text.text = Element.Text;
-		text.horizontalOverflow = Element.HorizontalWrap;
+		text.horizontalOverflow = (HorizontalWrapMode)Element.HorizontalWrap;
 		// Vertical overflow is always Overflow, whatever the element sets.
 		text.verticalOverflow = VerticalWrapMode.Overflow;
 
