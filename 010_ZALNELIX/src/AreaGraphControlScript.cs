@@ -4,6 +4,8 @@ using System.Collections.Generic;
 using System.Linq;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
+using GraphControl = Graphing.GraphControl;
 
 public class AreaGraphControlScript : ControlElementView<AreaGraphControl>
 {

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using evvoLin.Platform.Entity;
 using Graphing;
 using UnityEngine;
+using Transform = UnityEngine.Transform;
+using GraphPoint = evvoLin.Platform.Entity.GraphPoint;
 
 /// <summary>
 /// Builds a point graph from an AreaPointGraphControl element and applies commands that arrive

@@ -4,6 +4,7 @@ using System.Linq;
 using evvoLin.Platform.Entity;
 using UnityEngine;
 using Graphing;
+using Transform = UnityEngine.Transform;
 
 
 /// <summary>

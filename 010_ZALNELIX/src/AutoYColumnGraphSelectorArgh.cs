@@ -1,10 +1,11 @@
 using System;
 using System.Collections.Generic;
-using DigitalRubyShared;
 using evvoLin.Platform.Entity;
 using UnityEngine.UI;
 using UnityEngine;
 using Assets.Platform.Scripts.Animation;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
 
 /// <summary>
 /// Draggable cursor over the graph area showing per-series value plates and a date plate; it raises

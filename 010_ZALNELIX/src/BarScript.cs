@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using evvoLin.Platform.Entity;
 
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Feeds up to five stacked coloured segments to the bar shader as colours plus cumulative

@@ -3,6 +3,9 @@ using System.Linq;
 using UnityEngine;
 using Graphing;
 using evvoLin.Platform.Entity;
+using Color = UnityEngine.Color;
+using TextAlignment = UnityEngine.TextAlignment;
+using TextAnchor = UnityEngine.TextAnchor;
 
 public class ColumnChart2DControlScript : ControlElementView<ColumnChart2DControl>
 {

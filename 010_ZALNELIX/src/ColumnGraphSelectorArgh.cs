@@ -5,6 +5,8 @@ using evvoLin.Platform.Entity;
 using UnityEngine;
 using Param = evvoLin.Platform.Entity.Param;
 using Event = evvoLin.Platform.Entity.Event;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
 
 /// <summary>
 /// A draggable vertical cursor over the chart. It shows one coloured value plate for each series

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using System.Collections.Generic;
 using Assets.Platform.Scripts.Animation;
-using Assets.Platform.Scripts.Logic;
 
 /// <summary>
 /// Legend of coloured tiles and captions keyed by colour key; SetValues must run before any other

@@ -2,6 +2,9 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using evvoLin.Platform.Entity;
+using Color = UnityEngine.Color;
+using TextAlignment = UnityEngine.TextAlignment;
+using TextAnchor = UnityEngine.TextAnchor;
 
 /// <summary>
 /// Builds day and month labels under a point graph, with X laid out from 0 to 1 across the points.

@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using evvoLin.Platform.Entity;
 using UnityEngine;
 using Assets.Platform.Scripts.Animation;
-using UnityHelpers;
+using Event = evvoLin.Platform.Entity.Event;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
 
 /// <summary>
 /// Draggable cursor over a chart: a vertical line, one value plate per series and a date plate, all

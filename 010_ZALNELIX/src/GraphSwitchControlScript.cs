@@ -25,7 +25,7 @@ public class GraphSwitchControlScript : ControlElementView<evvoLin.Platform.Enti
     /// <summary>
     /// Advances to the next child and wraps after the last one. With 3 children, index 2 goes to 0.
     /// </summary>
-    private void OnToggleClick(evvoLin.Platform.Mobile.Presentation.NineButton btn)
+    private void OnToggleClick(NineButton btn)
     {
         int index = IndexVisibleGraph + 1;
         if(index == Children.Count())

@@ -8,7 +8,7 @@ public static class Helper
     /// <summary>
     /// Whitespace around the date is allowed; any other mismatch with the format throws.
     /// </summary>
-    public static DateTime ParseRDate(string rdate, string format = "yyyy-MM-dd")
+    public static DateTime ParseRDate(this string rdate, string format = "yyyy-MM-dd")
     {
         return
             DateTime.ParseExact(

@@ -6,7 +6,6 @@ using evvoLin.Platform.Entity;
 
 using UnityEngine;
 using evvoLin.Platform.Mobile.Client;
-using evvoLin.Platform.Mobile.Client.Behaviours;
 
 public class LaunchpadGraphControlScript : ControlElementView<LaunchpadGraphControl>
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 public class ScreenSaverGraphControlScript : ControlElementView<evvoLin.Platform.Entity.ScreenSaverGraphControl>
 {

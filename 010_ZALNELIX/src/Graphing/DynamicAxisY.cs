@@ -4,6 +4,7 @@ using Assets.Platform.Scripts.Animation;
 using evvoLin.Platform.Entity;
 using UnityEngine;
 using System.Linq;
+using Color = UnityEngine.Color;
 
 namespace Graphing
 {
@@ -115,7 +116,7 @@ namespace Graphing
                 mGrid2.YCount = mOldYCountForNewGrid;
                 mNewAnimatingMaxvalue = mNewMaxValue;
                 mAnimatedProgressValue.TargetValue = 1f;
-                mGraphControl.SetYAxis(valueData, valueData.Select(v => Mathf.Abs(v).ToString("N0")).ToList(), valueData.First(), valueData.Last(), isAnimated: true);
+                mGraphControl.SetYAxis(valueData, valueData.Select(v => Mathf.Abs(v).ToString("N0")).ToList(), valueData.First(), valueData.Last(), isSecondary: true);
             }
         }
 

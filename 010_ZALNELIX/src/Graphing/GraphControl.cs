@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using evvoLin.Platform.Client;
-using evvoLin.Platform.Client.Helpers;
-using evvoLin.Platform.Client.Helpers.Data;
-using evvoLin.Platform.Client.Helpers.InputSystem;
-using evvoLin.Platform.Client.Helpers.UI;
-using evvoLin.Platform.Constants.Enums;
 using evvoLin.Platform.Entity;
+using Color = UnityEngine.Color;
+using TextAnchor = UnityEngine.TextAnchor;
+using Transform = UnityEngine.Transform;
 
 namespace Graphing
 {

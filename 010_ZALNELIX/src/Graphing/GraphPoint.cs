@@ -1,5 +1,4 @@
 using UnityEngine;
-using Assets.Platform.Scripts.Logic;
 
 namespace Graphing
 {

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using evvoLin.Platform.Entity;
 using evvoLin.Platform.Mobile.Client;
 using UnityEngine;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
+using TextAnchor = UnityEngine.TextAnchor;
 
 namespace Graphing
 {
@@ -241,7 +244,7 @@ namespace Graphing
             SetGrid();
         }
 
-        public void SetXAxis(List<GraphPoint> points)
+        public void SetXAxis(List<evvoLin.Platform.Entity.GraphPoint> points)
         {
             if (mXAxis == null)
             {
