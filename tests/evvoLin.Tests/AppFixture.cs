@@ -106,6 +106,7 @@ namespace evvoLin.Tests
         public static TinyIoCContainer Boot(string database = null)
         {
             typeof(Bootstrapper).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            lock (Scene.Calls) Scene.Calls.Clear();
             // SceneScript.Start, in its order.
             var container = Bootstrapper.Initialize();
             DefaultParams.Register(container);

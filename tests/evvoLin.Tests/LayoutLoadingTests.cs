@@ -270,8 +270,7 @@ namespace evvoLin.Tests
             var cache = App.Resolve<ICache>();
             var queue = App.Resolve<ICommandQueue>();
             var stored = new Request { Name = "cmdstored" };
-            user.AuthToken = "t";
-            settings.Remember = true;
+            if (name == "logout") { settings.Remember = true; user.AuthToken = "t"; }
             queue.Enqueue(new Command { ID = "q", Name = "queued" });
             App.Write("local/cmdstored.xml", Layout("cmdstored", ""));
             facade.Save(facade.GetResult(stored));
