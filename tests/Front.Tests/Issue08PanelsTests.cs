@@ -131,6 +131,10 @@ namespace Front.Tests
             var box = list.GetComponent<BoxCollider>();
             Near(new Vector3(640, 360, 0.1f), box.size);
             Near(new Vector3(320, 180, 9.95f), box.center);
+            // The content is cropped to the panel's world box (its collider's thin back slice).
+            var crop = View<TextControlScript>(scene, "row2").CropBounds.Value;
+            Near(list.transform.position + new Vector3(0, 0, 9.9f), crop.min);
+            Near(list.transform.position + new Vector3(640, 360, 10), crop.max);
 
             var plain = View<ScrollPanelControlScript>(scene, "noOffset");
             Near(Vector3.zero, plain.transform.Find("Root").localPosition);
