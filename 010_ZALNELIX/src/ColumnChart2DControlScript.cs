@@ -76,10 +76,10 @@ public class ColumnChart2DControlScript : ControlElementView<ColumnChart2DContro
 
 
 			GameObject valueText = TextFactory.GetText(longestYAxisValueString, Vector3.zero, Quaternion.identity, textSettings, false);
-			// Width of the longest label in parent space, reserved on the left of the bars.
-			widthLeftOffset = valueText.transform.parent.InverseTransformDirection(valueText.GetMeshBounds().size).x;
 			valueText.transform.localPosition = -position + new Vector3(8, 0, 0);
 			valueText.SetParent(mColumnBarGameObject);
+			// Width of the longest label in parent space, reserved on the left of the bars.
+			widthLeftOffset = valueText.transform.parent.InverseTransformDirection(valueText.GetMeshBounds().size).x;
 			valueText.GetComponent<TextMesh>().text = yAxisValue.Title;
 		}
 

@@ -63,8 +63,11 @@ public class LordGraphBorderValue
             {
                 RightIndex = LeftIndex = 0;
             }
-            LeftIndex = graph.IndexOf(left);
-            RightIndex = graph.IndexOf(right);
+            if (left != null && right != null)
+            {
+                LeftIndex = graph.IndexOf(left);
+                RightIndex = graph.IndexOf(right);
+            }
             mIsDateSet = true;
         }
         else if (graph != null)
@@ -142,8 +145,11 @@ public class LordGraphBorderValue
             {
                 RightIndex = LeftIndex = 0;
             }
-            LeftIndex = graph.IndexOf(leftPoint);
-            RightIndex = graph.IndexOf(rightPoint);
+            if (leftPoint != null && rightPoint != null)
+            {
+                LeftIndex = graph.IndexOf(leftPoint);
+                RightIndex = graph.IndexOf(rightPoint);
+            }
             mIsDateSet = true;
         }
         else if (graph != null)
