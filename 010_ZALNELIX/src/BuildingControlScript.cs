@@ -3,6 +3,8 @@ using Assets.Platform.Scripts.Core;
 using evvoLin.Platform.Entity;
 
 using UnityEngine;
+using TextAnchor = UnityEngine.TextAnchor;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Building marker whose texture and colour follow the Selected and Highlighted states of the

@@ -1,11 +1,13 @@
 using Assets.Platform.Scripts.Animation;
 using DaMap;
 using evvoLin.Platform.Entity;
+using evvoLin.Platform.Mobile.Presentation;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Map view that owns every map item shown on it, routes commands to them, loads district polygons
@@ -256,7 +258,7 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
             {
                 this.mRect = camera.rect;
             }
-            Vector3 actualSize = SceneScript.Instance.PlaceHolder.ActualSize;
+            Vector3 actualSize = ((ElementView)SceneScript.Instance.PlaceHolder).ActualSize;
             float num = Element.IsWideScreen ? 0.2f : this.mRect.Value.y;
             // The extra 0.01 of height is added on top of the size ratio.
             camera.rect = new Rect(camera.rect.x, num, (float)this.ActualSize.x / actualSize.x, (float)this.ActualSize.y / actualSize.y + 0.01f);
@@ -675,9 +677,9 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
                 {
                     string vAreaCode = mOSMRefToCode[polygonDescription.Ref];
 
-                    IMapPolygon mapPolygon = this.mMap.AddPolygon((IRegionDescription)polygonDescription);
+                    IMapPolygon mapPolygon = this.mMap.AddPolygon(polygonDescription);
                     mapPolygon.Colour = this.Map.BackgroundTint;
-                    IMapBorder mapBorder = this.mMap.AddBorder((IRegionDescription)polygonDescription);
+                    IMapBorder mapBorder = this.mMap.AddBorder(polygonDescription);
                     mapBorder.Colour = new Color(0.4f, 0.498039216f, 0.584313750f);
                     mapBorder.Width = 3f;
                     MapControlScript.mPolygons.Add(vAreaCode, (DaMap.IMapPolygon)mapPolygon);

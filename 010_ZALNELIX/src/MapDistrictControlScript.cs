@@ -3,6 +3,7 @@ using System.Linq;
 using DaMap;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Map district

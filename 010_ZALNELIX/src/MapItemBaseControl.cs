@@ -189,7 +189,7 @@ public class MapItemBaseControl<T> : ControlElementView<T>, IMapItem where T : C
         {
             return;
         }
-        MapControlScript.Instance.Map.Remove((ILocatable)this.Marker);
+        MapControlScript.Instance.Map.Remove(this.Marker);
     }
 
     /// <summary>

@@ -4,6 +4,7 @@ using System.Linq;
 using DaMap;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Линии на карте

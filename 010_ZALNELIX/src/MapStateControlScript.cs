@@ -3,7 +3,6 @@ using System.Linq;
 using evvoLin.Platform.Entity;
 using DaMap;
 using UnityEngine;
-using Triangle.Geometry;
 using Assets.Platform.Scripts.Core;
 
 /// <summary>

@@ -14,7 +14,7 @@ public class MinimapControlScript : ControlElementView<MinimapControl>
   protected override void OnSetupView(MinimapControl element)
   {
     Vector3 p = transform.position;
-    Vector3 size = SceneScript.Instance.PlaceHolder.ActualSize;
+    Vector3 size = ((ElementView)SceneScript.Instance.PlaceHolder).ActualSize;
     // The viewport rect is the control position and size divided by the placeholder size, which
     // gives normalised 0..1 coordinates.
     mCamera.rect = new Rect(p.x / size.x, p.y / size.y, ActualSize.x / size.x, ActualSize.y / size.y);

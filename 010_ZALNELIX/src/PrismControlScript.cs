@@ -4,6 +4,7 @@ using System.Linq;
 using Assets.Platform.Scripts.Core;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 [Serializable]
 public class PrismTypeObject
@@ -56,7 +57,7 @@ public class PrismControlScript : ControlElementView<PrismControl>, IMapPlacerCh
         // The highlight is enabled while aligning, so that it is included in the bounds, then its
         // previous state is restored.
         Highlight.SetActive(true);
-        Root.AlignToBounds(new Bounds(ActualSize / 2, ActualSize), align: true, horizontal:AlignType.Center, vertical: AlignType.Bottom, depth: AlignType.Center);
+        Root.AlignToBounds(new Bounds(ActualSize / 2, ActualSize), keepProportions: true, horizontal:AlignType.Center, vertical: AlignType.Bottom, depth: AlignType.Center);
         Highlight.SetActive(isHighlightEnabled);
     }
 

@@ -5,6 +5,7 @@ using evvoLin.Platform.Entity;
 using evvoLin.Platform.Mobile.Presentation.Loader;
 using TinyIoC;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 public class ScreenSaverBrainControlScript : ControlElementView<ScreenSaverBrainControl>
 {

@@ -3,6 +3,7 @@ using System.Linq;
 using Assets.Platform.Scripts.Animation;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
 using Random = UnityEngine.Random;
 
 public class ScreenSaverMapColumnControlScript : MapItemBaseControl<ScreenSaverMapColumnControl>

@@ -5,6 +5,7 @@ using System.Linq;
 using Assets.Platform.Scripts.Animation;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 using DaMap;
 

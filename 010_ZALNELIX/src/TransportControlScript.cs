@@ -3,7 +3,8 @@ using UnityEngine;
 using evvoLin.Platform.Entity;
 using Assets.Platform.Scripts.Core;
 using evvoLin.Platform.Common;
-using Assets.Platform.Entity.Scripts.Implementations;
+using Event = evvoLin.Platform.Entity.Event;
+using Transform = UnityEngine.Transform;
 
 /// <summary>
 /// Transport scheme with fixed flows, points and buildings; clicks go through a collider-to-event

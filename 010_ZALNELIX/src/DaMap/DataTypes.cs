@@ -1,4 +1,3 @@
-using ProjNet.CoordinateSystems.Transformations;
 using UnityEngine;
 using System;
 using System.Collections.Generic;

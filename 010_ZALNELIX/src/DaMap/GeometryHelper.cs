@@ -158,7 +158,7 @@ namespace DaMap
         /// <summary>
         /// Finds the intersections of camera's view with the ground (plane Y = 0)
         /// </summary>
-        public static Vector3[] FindIntersections(Camera cam)
+        public static Vector3[] FindIntersections(this Camera cam)
         {
             var result = new Vector3[ViewportVectors.Length];
 

@@ -38,7 +38,7 @@ namespace DaMap
                     mScaleMode = value;
                     // Switching to Constant resets the scale once. ConstantWorld is rescaled in
                     // Update, but only while the centre or zoom changes.
-                    if (mScaleMode == MarkerScaleMode.Constant) {
+                    if (mScaleMode == MarkerScaleMode.ConstantScreen) {
                         mTransform.localScale = Vector3.one;
                     }
                 }
