@@ -19,7 +19,8 @@ namespace Front.Tests
     ///   scene.Hierarchy()  // "[x] Scene\n  [x] Main Camera\n  [x] Widget\n    ... \"text of a TextMesh\"\n..."
     ///   scene.Root / scene.Scene (SceneScript) / scene.Camera, scene.Frame(), scene.RunUntil(...), GUI.Click(...)
     /// Each run is a fresh start of the program: an empty scene (Player.Reset), the app's one-time container set-up
-    /// and InputMaster redone, a new database, and ServerUrl at the stand-in server serving {Folder}/server.
+    /// and InputMaster redone, a new database, and ServerUrl/ProductCode at the stand-in server, which serves
+    /// {Folder}/server/widgets/{name}.xml before the local layouts (the load chain asks the widget service first).
     /// </summary>
     public static class Front
     {
@@ -76,7 +77,7 @@ namespace Front.Tests
             typeof(InputMaster).GetProperty("Instance").SetValue(null, null);
             string db = Path.Combine(Folder, "db");
             if (Directory.Exists(db)) Directory.Delete(db, true);
-            var scene = new ScenePlayer(new[] { "DataPath=" + Data, "PersistentDataPath=" + db, "ServerUrl=" + Server.BaseUrl }
+            var scene = new ScenePlayer(new[] { "DataPath=" + Data, "PersistentDataPath=" + db, "ServerUrl=" + Server.BaseUrl, "ProductCode=Z" }
                 .Concat(settings).ToArray());
             scene.Load();
             scene.Frame();
