@@ -1,4 +1,4 @@
-using InputMaster;
+using static InputMaster;
 using UnityEngine;
 
 namespace Graphing
@@ -190,7 +190,7 @@ namespace Graphing
         {
             // Clicks arrive through InputMaster on this object's collider, which must exist at
             // Start.
-            InputMaster.InputMaster.Instance.AddPointClickEventHandler(GetComponent<Collider>(),
+            InputMaster.Instance.AddPointClickEventHandler(GetComponent<Collider>(),
                 OnMouseClickEvent);
         }
     }

@@ -4,6 +4,10 @@ using System.Linq;
 using UnityEngine;
 using evvoLin.Platform.Entity;
 using Event = evvoLin.Platform.Entity.Event;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
+using TextAlignment = UnityEngine.TextAlignment;
+using TextAnchor = UnityEngine.TextAnchor;
 
 namespace Graphing
 {
