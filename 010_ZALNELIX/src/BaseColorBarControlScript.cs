@@ -1,6 +1,9 @@
 using Assets.Platform.Scripts.Core;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using TextAnchor = UnityEngine.TextAnchor;
+using TextAlignment = UnityEngine.TextAlignment;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Base for a clickable 3D coloured bar. Subclasses give the prefab and text anchor and redraw on

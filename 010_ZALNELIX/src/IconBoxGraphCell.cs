@@ -4,8 +4,8 @@ using System.Linq;
 using evvoLin.Platform.Entity;
 using Assets.Platform.Scripts.Core;
 using UnityEngine;
-using ZALNELIX.Mobile.Scripts.Resources;
 using Object = UnityEngine.Object;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// One column of the timeline: a title, badge icons and a background between two shared separators,

@@ -5,8 +5,6 @@ using System.Linq;
 using evvoLin.Platform.Entity;
 using Assets.Platform.Scripts.Animation;
 using Assets.Platform.Scripts.Core;
-using ZALNELIX.Mobile.Scripts.Resources;
-using ZALNELIX.Mobile.Scripts.WebServices;
 using UnityEngine;
 using Event = evvoLin.Platform.Entity.Event;
 using Object = System.Object;

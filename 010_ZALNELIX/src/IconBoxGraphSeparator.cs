@@ -1,5 +1,4 @@
 using Assets.Platform.Scripts.Core;
-using ZALNELIX.Mobile.DAL.HCE;
 using UnityEngine;
 
 /// <summary>

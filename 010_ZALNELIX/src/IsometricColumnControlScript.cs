@@ -3,6 +3,8 @@ using System.Linq;
 using Assets.Platform.Scripts.Animation;
 using UnityEngine;
 using evvoLin.Platform.Entity;
+using Transform = UnityEngine.Transform;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Unity view of an isometric column chart: columns and x-axis labels scroll sideways inside a

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using Assets.Platform.Scripts.Animation;
 using UnityEngine;
 using evvoLin.Platform.Entity;
+using Transform = UnityEngine.Transform;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Draggable vertical selector over the chart. It shows one point's values on coloured plates and
@@ -59,11 +61,11 @@ public class IsometricColumnSelectorArgh : MonoBehaviour
         mRect = rect;
         mControl = control;
 
-        Presentation.Controls.IntSize bgSize = new Presentation.Controls.IntSize(72, 32);
+        IntSize bgSize = new IntSize(72, 32);
 
-        Presentation.Controls.IntSize plateSize = new Presentation.Controls.IntSize(210, doubleLine ? 78 : 39);
+        IntSize plateSize = new IntSize(210, doubleLine ? 78 : 39);
 
-        Presentation.Controls.IntSize cursorSize = new Presentation.Controls.IntSize(65, 83);
+        IntSize cursorSize = new IntSize(65, 83);
 
         BoxCollider collider = root.AddComponent<BoxCollider>();
         // The collider covers the full rect height plus the cursor, so it can be grabbed anywhere
@@ -89,11 +91,11 @@ public class IsometricColumnSelectorArgh : MonoBehaviour
             color.a = 1;
 
             // Duplicate keys make Dictionary.Add throw.
-            var e = Presentation.Controls.NineUI.CreateImage(bgSize, "ZALNELIX_timeline_data_plate", Vector3.zero, false, root);
+            var e = NineUI.CreateImage(bgSize, "ZALNELIX_timeline_data_plate", Vector3.zero, false, root);
             e.transform.localPosition = platePos + Vector3.up * (mRect.height - (bgStep * (i + 0.5f)));
             e.Colour = color;
-            e.TextHorizontalAlignment = Vertical_Tool.HorizontalAlignment.Center;
-            e.TextVerticalAlignment = Vertical_Tool.VerticalAlignment.Center;
+            e.TextHorizontalAlignment = HorizontalAlignment.Center;
+            e.TextVerticalAlignment = VerticalAlignment.Center;
             e.TextSize = mBgTextSize;
             e.TextColor = Color.black;
             e.Text = key;
@@ -103,15 +105,15 @@ public class IsometricColumnSelectorArgh : MonoBehaviour
             e.transform.localScale = Vector3.one * mBgScale;
         }
 
-        mPlate = Presentation.Controls.NineUI.CreateImage(plateSize, "ZALNELIX_bottom_date_plate", Vector3.zero, false, root);
+        mPlate = NineUI.CreateImage(plateSize, "ZALNELIX_bottom_date_plate", Vector3.zero, false, root);
         mPlate.transform.localPosition = cursorPos;
-        mPlate.TextHorizontalAlignment = Vertical_Tool.HorizontalAlignment.Center;
-        mPlate.TextVerticalAlignment = Vertical_Tool.VerticalAlignment.Center;
+        mPlate.TextHorizontalAlignment = HorizontalAlignment.Center;
+        mPlate.TextVerticalAlignment = VerticalAlignment.Center;
         mPlate.TextSize = mTextSize;
         mPlate.Text = "00.00.0000";
         mPlate.transform.localScale = Vector3.one * mScale;
 
-        mCursor = Presentation.Controls.NineUI.CreateImage(cursorSize, "ZALNELIX_timeline_cursor_", Vector3.zero, false, root);
+        mCursor = NineUI.CreateImage(cursorSize, "ZALNELIX_timeline_cursor_", Vector3.zero, false, root);
         mCursor.transform.localPosition = bottomPos + Vector3.up * mRect.height;
         mCursor.transform.localScale = Vector3.one * mScale;
 
@@ -150,7 +152,7 @@ public class IsometricColumnSelectorArgh : MonoBehaviour
             old.Text = item.Value;
 
             // Plates are sized to the text, one character wider, and centred on the line.
-            old.Size = new Presentation.Controls.IntSize(mCharWidth * (item.Value.Length + 1), old.Size.Height);
+            old.Size = new IntSize(mCharWidth * (item.Value.Length + 1), old.Size.Height);
 
             var pos = old.transform.localPosition;
             pos.x =  -(mCharWidth * (item.Value.Length + 1)) * 0.5f * mBgScale;

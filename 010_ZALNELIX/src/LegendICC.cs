@@ -2,6 +2,10 @@ using evvoLin.Platform.Entity;
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using Transform = UnityEngine.Transform;
+using Color = UnityEngine.Color;
+using TextAlignment = UnityEngine.TextAlignment;
+using TextAnchor = UnityEngine.TextAnchor;
 
 public class LegendICC
 {

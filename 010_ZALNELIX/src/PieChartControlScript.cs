@@ -45,9 +45,8 @@ public class PieChartControlScript : ControlElementView<PieChartControl>
             sectorobj.SetParent(this.transform);
             
             sectorobj.transform.Rotate(new Vector3(-90,-90,0));
+        }
 
-            // Everything below sits inside the sector loop, so one pair of rings is built for
-            // every sector; the fields keep only the last pair.
             var radius = bindingElement.Radius * possibleWidth * 0.5f;
 
             outerRing = new GameObject("Outer Ring").AddComponent<TubeRenderer>();
@@ -112,6 +111,5 @@ public class PieChartControlScript : ControlElementView<PieChartControl>
             ringRoot.transform.localPosition = ActualSize / 2 + new Vector3(0.0f, ActualSize.y * .5f - b.y / 2.0f, 0.0f);
             
             ringRoot.transform.localScale = new Vector3(1.01f, 1.01f, 1.01f);
-        }
     }
 }

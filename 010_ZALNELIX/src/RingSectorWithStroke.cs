@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using evvoLin.Platform.Entity;
 using System;
+using Color = UnityEngine.Color;
 
 public class RingSectorWithStroke : MonoBehaviour
 {

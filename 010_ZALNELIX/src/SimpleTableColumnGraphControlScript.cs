@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using evvoLin.Platform.Entity;
-using Nine;
 using Math = System.Math;
 
 public class SimpleTableColumnGraphControlScript : ControlElementView<SimpleTableColumnGraphControl>
@@ -29,7 +28,7 @@ public class SimpleTableColumnGraphControlScript : ControlElementView<SimpleTabl
     /// </summary>
     private void RenderToTexture()
     {
-        var scenePlaceHolderScale = SceneScript.Instance.PlaceHolder.ActualSize;
+        var scenePlaceHolderScale = ((ElementView)SceneScript.Instance.PlaceHolder).ActualSize;
         // Narrow controls get extra resolution: width 100 gives a factor of 5, and width 200 or
         // more gives 2.
         float aspectCoef = ActualSize.x < 200f ? 500f/ActualSize.x : 2f;

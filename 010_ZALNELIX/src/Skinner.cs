@@ -50,12 +50,15 @@ public static class Skinner
     }
 
     /// <summary>
-    /// Null for a name that no parsed skin has.
+    /// Null for a name that no parsed skin has; no name (null or empty) gives the default skin, which
+    /// callers set on a rect whose background they hide (BoxLegendCellControlScript).
     /// </summary>
     public static SkinDescriptor GetSkin(string name)
     {
         SkinDescriptor skin;
-        return name != null && mSkins.TryGetValue(name, out skin) ? skin : null;
+        if (string.IsNullOrEmpty(name))
+            return DefaultSkin;
+        return mSkins.TryGetValue(name, out skin) ? skin : null;
     }
 
     /// <summary>

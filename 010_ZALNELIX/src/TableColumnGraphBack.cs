@@ -1,5 +1,8 @@
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using TextAlignment = UnityEngine.TextAlignment;
+using TextAnchor = UnityEngine.TextAnchor;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Back side of the table-graph widget: shows the header and, if the widget can rotate, a button to

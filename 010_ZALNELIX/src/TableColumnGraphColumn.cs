@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Platform.Scripts.Animation;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// One column of the chart: a stacked body of up to seven coloured bands, an optional cap on top,

@@ -5,6 +5,11 @@ using evvoLin.Platform.Entity;
 using System;
 using LinguaGreco;
 using Assets.Platform.Scripts.Animation;
+using Event = evvoLin.Platform.Entity.Event;
+using TextAlignment = UnityEngine.TextAlignment;
+using TextAnchor = UnityEngine.TextAnchor;
+using Color = UnityEngine.Color;
+using Text = LinguaGreco.Text;
 
 class TableColumnGraphFront : MonoBehaviour
 {
