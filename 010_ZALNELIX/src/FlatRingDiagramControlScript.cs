@@ -4,6 +4,7 @@ using evvoLin.Platform.Entity;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Ring diagram: a flat annulus mesh whose shader colours up to five sectors from _Amount0..4 and
