@@ -1,5 +1,8 @@
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
+using TextAnchor = UnityEngine.TextAnchor;
+using TextAlignment = UnityEngine.TextAlignment;
 
 class FlowLegendInfoGroupHeader : ZALNELIX.FlowLegendInfoBaseItem
 {

@@ -6,7 +6,7 @@ using evvoLin.Platform.Entity;
 using Graphing;
 using evvoLin.Platform.Common;
 using Assets.Platform.Scripts.Core;
-using Assets.Platform.Entity.Scripts.Implementations;
+using Transform = UnityEngine.Transform;
 
 /// <summary>
 /// Hosts one Graph3DComposite per setup; a container or a Graph3DSync may share it with sibling
