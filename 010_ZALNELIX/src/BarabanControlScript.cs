@@ -4,6 +4,9 @@ using System.Linq;
 using UnityEngine;
 using evvoLin.Platform.Entity;
 using Assets.Platform.Scripts.Core;
+using Event = evvoLin.Platform.Entity.Event;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
 
 /// <summary>
 /// Drum-style clinic picker with one prefix drum and three digit drums. The confirm button raises

@@ -2,6 +2,7 @@ using UnityEngine;
 using evvoLin.Platform.Entity;
 using System;
 using Assets.Platform.Scripts.Core;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// One drum column with plus and minus buttons. The value is shown in two stacked text rects that

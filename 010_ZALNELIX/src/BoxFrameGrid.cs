@@ -6,8 +6,8 @@ using UnityEngine;
 using evvoLin.Platform.Entity;
 using evvoLin.Platform.Mobile.Client;
 using evvoLin.Platform.Mobile.Presentation;
+using Color = UnityEngine.Color;
 
-using Microsoft.Practices.ServiceLocation;
 
 public class BoxFrameGrid : BoxGrid {
     public delegate void ScaledToInitialHandler(BoxFrameGrid sender);

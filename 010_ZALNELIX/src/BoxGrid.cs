@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using evvoLin.Platform.Entity;
 
 /// <summary>
 ///   Встаивается в глобальену сцену.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using evvoLin.Platform.Entity;
 using evvoLin.Platform.Mobile.Presentation;
-using Microsoft.Practices.ServiceLocation;
 using UnityEngine;
 using Assets.Platform.Scripts.Core;
 

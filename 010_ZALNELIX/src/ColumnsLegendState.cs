@@ -2,7 +2,6 @@ using System;
 
 #region Using Directives
 
-using JetBrains.Annotations;
 
 #endregion
 

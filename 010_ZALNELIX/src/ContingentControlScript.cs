@@ -1,6 +1,7 @@
-using Assets.Scripts;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using TextAnchor = UnityEngine.TextAnchor;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// A colour bar for a patient group. Its textures and text colour depend on the group type and on

@@ -79,7 +79,7 @@ public class CubeControlScript : ControlElementView<CubeControl>, IControlScript
 		// Each child camera's viewport is resized to this control's share of the canvas, with 0.01
 		// added to the height. Widescreen cameras are moved to y 0.2.
 		var cameras = transform.GetComponentsInChildren<Camera>();
-		var canvasSize = SceneScript.Instance.PlaceHolder.ActualSize;
+		var canvasSize = ((ElementView)SceneScript.Instance.PlaceHolder).ActualSize;
 		foreach (var c in cameras)
 		{
 			float y = element.IsWideScreen ? 0.2f : c.rect.y;

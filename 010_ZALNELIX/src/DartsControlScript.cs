@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using evvoLin.Platform.Entity;
 using DartsSector = evvoLin.Platform.Entity.DartsSector;
 using Object = UnityEngine.Object;
+using Transform = UnityEngine.Transform;
 
 public class DartsControlScript : ControlElementView<DartsControl>
 {

@@ -4,7 +4,7 @@ using evvoLin.Platform.Entity;
 
 public static class DishGraphExtension
 {
-    public static List<int> GetAxisYIntervals(DishGraph graph)
+    public static List<int> GetAxisYIntervals(this DishGraph graph)
     {
         List<int> listyIntervals = new List<int>();
 

@@ -1,10 +1,10 @@
 using System;
 using UnityEngine;
 using evvoLin.Platform.Entity;
-using SolroTo.Controllers;
 using System.Collections.Generic;
 using System.Linq;
 using ZALNELIX;
+using Transform = UnityEngine.Transform;
 
 /// <summary>
 /// Binds host data and commands to the InquisitionMaster scene.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SolroTo.Controllers;
 
 /// <summary>
 /// Empty style marker required by the controller framework.

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using evvoLin.Platform.Entity;
-using FensaRen;
 using UnityEngine;
 using Color = evvoLin.Platform.Entity.Color;
 

@@ -4,6 +4,10 @@ using System.Linq;
 using UnityEngine;
 using evvoLin.Platform.Entity;
 using Event = evvoLin.Platform.Entity.Event;
+using Transform = UnityEngine.Transform;
+using Color = UnityEngine.Color;
+using TextAlignment = UnityEngine.TextAlignment;
+using TextAnchor = UnityEngine.TextAnchor;
 
 /// <summary>
 /// Backing panel for a row or column, with a clickable title, fading detail texts and lines, and an

@@ -3,6 +3,8 @@ using System.Linq;
 using UnityEngine;
 using evvoLin.Platform.Entity;
 using Event = evvoLin.Platform.Entity.Event;
+using Transform = UnityEngine.Transform;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Tilting button: when Clicked is set it turns from FromAngle to ToAngle and fades in its

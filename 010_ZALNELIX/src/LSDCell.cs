@@ -6,6 +6,8 @@ using Object = UnityEngine.Object;
 using Random = System.Random;
 using evvoLin.Platform.Entity;
 using Event = evvoLin.Platform.Entity.Event;
+using Transform = UnityEngine.Transform;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// One chart grid cell: a column and legend under a root that can turn, shrink out, and show a
@@ -273,6 +275,9 @@ public class LSDCell : MonoBehaviour
     {
         Dark,
         Light,
-        Blue
+        Blue,
+        Weekend,
+        Orange,
+        Mint
     }
 }

@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using evvoLin.Platform.Entity;
 using System;
+using Transform = UnityEngine.Transform;
+using Event = evvoLin.Platform.Entity.Event;
 
 /// <summary>
 /// Builds and drives the schedule grid: rows of cells, per-row buttons, date axis buttons, a

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using ProjNet.CoordinateSystems.Transformations;
 using DaMap;
 
 public static class LSDSubColumnFactory

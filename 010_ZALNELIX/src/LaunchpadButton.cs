@@ -4,6 +4,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Transform = UnityEngine.Transform;
+using Color = UnityEngine.Color;
+using TextAlignment = UnityEngine.TextAlignment;
+using TextAnchor = UnityEngine.TextAnchor;
 
 public class LaunchpadButton : MonoBehaviour
 {

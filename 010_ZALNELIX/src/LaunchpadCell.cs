@@ -3,6 +3,7 @@ using evvoLin.Platform.Entity;
 using System;
 using System.Linq;
 using UnityEngine;
+using Transform = UnityEngine.Transform;
 
 public class LaunchpadCell : MonoBehaviour
 {

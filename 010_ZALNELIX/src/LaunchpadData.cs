@@ -1,6 +1,7 @@
 using evvoLin.Platform.Entity;
 using System.Collections.Generic;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Plain data holders; the controller builds from LaunchpadControl instead.

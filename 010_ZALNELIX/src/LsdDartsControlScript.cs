@@ -7,6 +7,9 @@ using System;
 
 using Assets.Controls.LsdDartsControl.Scripts;
 using Assets.Platform.Scripts.Core;
+using Color = UnityEngine.Color;
+using TextAlignment = UnityEngine.TextAlignment;
+using TextAnchor = UnityEngine.TextAnchor;
 
 /// <summary>
 /// Элемент управления круговой диаграммы расписания

@@ -1,4 +1,3 @@
-using Assets.evvoLin.Platform.Mobile.Client.Controls;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,5 +1,3 @@
-using ZALNELIX.Managers;
-using evvoLin.Platform.Zalnelix.Client.Localization;
 using evvoLin.Platform.Entity;
 using UnityEngine;
 

@@ -1,9 +1,8 @@
-using ZALNELIX.Managers;
-using evvoLin.Platform.Zalnelix.Client.Localization;
 using evvoLin.Platform.Entity;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using Transform = UnityEngine.Transform;
 
 namespace ZALNELIX
 {

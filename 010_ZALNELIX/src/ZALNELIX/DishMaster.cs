@@ -4,6 +4,8 @@ using System.Linq;
 using UnityEngine;
 using evvoLin.Platform.Entity;
 using Event = evvoLin.Platform.Entity.Event;
+using Transform = UnityEngine.Transform;
+using Color = UnityEngine.Color;
 
 namespace ZALNELIX
 {

@@ -1,4 +1,3 @@
-using DataHelpers;
 using ZALNELIX;
 using evvoLin.Platform.Entity;
 using System;
@@ -6,6 +5,8 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Event = evvoLin.Platform.Entity.Event;
+using Transform = UnityEngine.Transform;
+using Color = UnityEngine.Color;
 
 namespace ZALNELIX
 {

@@ -1,5 +1,6 @@
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 namespace ZALNELIX
 {

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 namespace ZALNELIX
 {

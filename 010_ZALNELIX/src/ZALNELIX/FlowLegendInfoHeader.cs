@@ -1,5 +1,7 @@
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
+using TextAnchor = UnityEngine.TextAnchor;
 
 namespace ZALNELIX
 {

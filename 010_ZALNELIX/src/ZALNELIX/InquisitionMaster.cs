@@ -5,6 +5,7 @@ using evvoLin.Platform.Entity;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Entity = evvoLin.Platform.Entity;
+using Transform = UnityEngine.Transform;
 
 
 namespace ZALNELIX

@@ -11,6 +11,7 @@ namespace Assets.Platform.Scripts.Core
         Stretch,
         Center,
         Bottom,
-        Top
+        Top,
+        Middle
     }
 }
