@@ -3,6 +3,9 @@ using Assets.Platform.Scripts.Core;
 using evvoLin.Platform.Entity;
 using evvoLin.Platform.Mobile.Presentation;
 using UnityEngine;
+using Color = UnityEngine.Color;
+using TextAlignment = UnityEngine.TextAlignment;
+using TextAnchor = UnityEngine.TextAnchor;
 
 /// <summary>
 /// Building icon with a title. Selection and highlight state live on the bound element, so they

@@ -65,7 +65,7 @@ public class MinimapControlScript : ControlElementView<MinimapControl>
         // main map centre. Indices 1, 2, 0 and 3 are passed as the top-left, top-right,
         // bottom-left and bottom-right corners.
         var loc = ms.Intersections[i];
-        mCoords[i] = new MercatorCoord(ms.CenterMercator.X + ms.UnitsToMeters(loc.x), ms.CenterMercator.Y + ms.UnitsToMeters(loc.y));
+        mCoords[i] = new MercatorCoord(ms.CenterMercator.X + ms.UnitsToMeters(loc.x), ms.CenterMercator.Y + ms.UnitsToMeters(loc.z));
       }
       UpdateFrame(mCoords[1], mCoords[2], mCoords[0], mCoords[3]);
     }
