@@ -201,7 +201,7 @@ public class LineGraphControlScript : ControlElementView<LineGraphControl>
         columnsData.xValues = points.Select(g => new XPoint()
                                                  {
                                                      text = System.DateTime.Parse(g.Argument.First().Title).ToString("dd.MM"), 
-                                                     columnValues = g.Value.Select(y => y.Value1).ToList(), 
+                                                     columnValues = g.Value.Select(y => (double)y.Value1).ToList(), 
                                                  })
                                     .ToList( );
 
