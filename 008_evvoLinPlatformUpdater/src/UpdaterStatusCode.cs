@@ -44,6 +44,16 @@ namespace evvoLin.Platform.Updater
 		/// <summary>
 		/// Ошибка обновления
 		/// </summary>
-		Error
+		Error,
+		// Names the front end (010) uses: new states, then the same states as above under 010's names
+		UpdateNeeded,
+		Obsolete,
+		None = NotChecked,
+		CheckingForUpdate = CheckingUpdate,
+		UpdateAvailable = UpdateChecked,
+		Downloading = DownloadingUpdate,
+		ReadyToInstall = UpdateDownloaded,
+		Installing = InstallingUpdate,
+		Completed = UpdateInstalled
 	}
 }

@@ -1,7 +1,7 @@
 using Entity = evvoLin.Platform.Entity;
 using System;
 using System.Linq;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 using evvoLin.Platform.Mobile.BL;
 

@@ -12,8 +12,11 @@ using System.Linq;
 using UnityEngine;
 using Settings;
 using System.Text.RegularExpressions;
-using Triangle;
 using Assets.Platform;
+using CommonServiceLocator;
+using Color = UnityEngine.Color;
+using Event = UnityEngine.Event;
+using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// Класс визуального компонента "Настройки" (2013)
@@ -246,7 +249,7 @@ public class SettingControlScript : ControlElementView<SettingControl>
                         // The saved PIN is shown only while the settings service reports one
                         // exists; otherwise the field starts empty. The last PinCodeSetting found
                         // wins.
-                        var sets = (ISettings)Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetService(typeof(ISettings));
+                        var sets = (ISettings)ServiceLocator.Current.GetService(typeof(ISettings));
                         if (sets.PinCode)
                         {
                             var pin = (PinCodeSetting)it;
@@ -309,7 +312,7 @@ public class SettingControlScript : ControlElementView<SettingControl>
         mScrollLeft.Update();
         mScrollRight.Update();
         //считывание состояний и параметров обновления
-        var updater = (IUpdater)Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetService(typeof(IUpdater));
+        var updater = (IUpdater)ServiceLocator.Current.GetService(typeof(IUpdater));
         mUpdaterStatus = updater.Status;
         if (updater.NewProductInfo != null)
             mReleseNotes = updater.NewProductInfo.ReleaseNote;
@@ -585,7 +588,7 @@ public class SettingControlScript : ControlElementView<SettingControl>
     /// </summary>
     private void DrawCurrentNode(GroupSetting currentnode)
     {
-        var bl = (ISettingProvider)Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetService(typeof(ISettingProvider));
+        var bl = (ISettingProvider)ServiceLocator.Current.GetService(typeof(ISettingProvider));
         foreach (var item in currentnode.Items)
         {
             //вывод заголовка
@@ -747,8 +750,8 @@ public class SettingControlScript : ControlElementView<SettingControl>
             if (item is PinCodeSetting)
             {
                 var pcs = (PinCodeSetting)item;
-                var sets = (ISettings)Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetService(typeof(ISettings));
-                var info = (ISystemInfo)Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetService(typeof(ISystemInfo));
+                var sets = (ISettings)ServiceLocator.Current.GetService(typeof(ISettings));
+                var info = (ISystemInfo)ServiceLocator.Current.GetService(typeof(ISystemInfo));
                 string res = string.Empty;
 
                 //настроить подсказки для пин-кода
@@ -830,7 +833,7 @@ public class SettingControlScript : ControlElementView<SettingControl>
             if (item is UpdaterSetting)
             {
                 var updaterset = (UpdaterSetting)item;
-                var updater = (IUpdater)Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetService(typeof(IUpdater));
+                var updater = (IUpdater)ServiceLocator.Current.GetService(typeof(IUpdater));
 
                 //обновление завершено
                 if (mUpdaterStatus == UpdaterStatusCode.Completed)
@@ -1026,7 +1029,7 @@ public class SettingControlScript : ControlElementView<SettingControl>
         if (mRestarting) return;
 
         mRestarting = true;
-        var setting = (ISettingProvider)Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetService(typeof(ISettingProvider));
+        var setting = (ISettingProvider)ServiceLocator.Current.GetService(typeof(ISettingProvider));
         // The flag is set before launching the new executable. On platforms other than Windows,
         // Linux and macOS nothing is launched, but the flag stays set.
         setting.SetSetting(SettingCode.FollowExecuterAllowed, "True");
@@ -1067,7 +1070,7 @@ public class SettingControlScript : ControlElementView<SettingControl>
             {
                 if (item is UpdaterSetting)
                 {
-                    var updater = (IUpdater)Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetService(typeof(IUpdater));
+                    var updater = (IUpdater)ServiceLocator.Current.GetService(typeof(IUpdater));
                     // Download starts as soon as the screen opens, once for each UpdaterSetting in
                     // the selected group, with no check first.
                     updater.Download();
@@ -1125,7 +1128,7 @@ public class SettingControlScript : ControlElementView<SettingControl>
             var us = (UpdaterSetting)Content.Items.FirstOrDefault(i => i is UpdaterSetting);
             if (us != null && us.AutoCheckForUpdate)
             {
-                var updater = (IUpdater)Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetService(typeof(IUpdater));
+                var updater = (IUpdater)ServiceLocator.Current.GetService(typeof(IUpdater));
                 updater.Check();
             }
         }

@@ -312,6 +312,7 @@ namespace UnityEngine
 				if (c is Transform) continue;
 				Component cc = (Component)Activator.CreateInstance(c.GetType(), true);
 				go.AttachComponent(cc);
+				Lifecycle.OnComponentAdded(cc); // a behaviour of the copy gets Start/Update too (not woken yet: the copy is inactive)
 				map[c] = cc;
 			}
 			for (int i = 0; i < st.childCount; i++)
