@@ -195,5 +195,43 @@ namespace Front.Tests
             Near(new Vector3(160, 270, 0), caption.transform.localPosition);
             Assert.Contains("\"" + name + " caption\"", scene.Hierarchy());
         }
+
+        /// <summary>The inquisition's flag colours (FlagColor, cast to the entity colour) map to the demo colour of
+        /// the same name; any other colour is gray.</summary>
+        [Theory]
+        [InlineData(evvoLin.Platform.Entity.Color.Green, DemoColor.Green)]
+        [InlineData(evvoLin.Platform.Entity.Color.DarkGreen, DemoColor.DarkGreen)]
+        [InlineData(evvoLin.Platform.Entity.Color.Red, DemoColor.Red)]
+        [InlineData(evvoLin.Platform.Entity.Color.Yellow, DemoColor.Yellow)]
+        [InlineData(evvoLin.Platform.Entity.Color.Orange, DemoColor.Orange)]
+        [InlineData(evvoLin.Platform.Entity.Color.Blue, DemoColor.Gray)]
+        public void Inquisition_FlagColoursGiveTheDemoColourOfTheirName(evvoLin.Platform.Entity.Color color, DemoColor expected)
+        {
+            Assert.Equal((int)expected, ZALNELIX.InquisitionMaster.GetColorId(color));
+        }
+
+        /// <summary>The dish graph's Y marks: every LineInterval up to Max less one interval (the top line is the
+        /// frame); none when Max is below one interval.</summary>
+        [Theory]
+        [InlineData(100, 20, new[] { 20, 40, 60, 80 })]
+        [InlineData(95, 20, new[] { 20, 40, 60, 80 })]
+        [InlineData(10, 20, new int[0])]
+        public void DishGraph_AxisYMarksStepByTheLineInterval(float max, int interval, int[] expected)
+        {
+            Assert.Equal(expected, new DishGraph { Max = max, LineInterval = interval }.GetAxisYIntervals());
+        }
+
+        /// <summary>LSD darts rings stack overlapping time sectors in levels, first fit in the given order; sectors
+        /// that only touch (half-open [Start, End)) share a level.</summary>
+        [Fact]
+        public void LsdDarts_OverlappingSectorsGoToNewLevelsAndTouchingOnesShareOne()
+        {
+            Func<float, float, LsdTimeSectorItem> item = (start, end) => new LsdTimeSectorItem { Start = start, End = end };
+            var items = new List<LsdTimeSectorItem> { item(0, 4), item(4, 6), item(2, 5), item(5, 8), item(1, 3) };
+            var view = new GameObject("darts").AddComponent<LsdDartsControlScript>();
+            var fill = typeof(LsdDartsControlScript).GetMethod("FillLevels", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
+            var levels = (List<List<LsdTimeSectorItem>>)fill.Invoke(view, new object[] { items });
+            Assert.Equal(new[] { "0-4 4-6", "2-5 5-8", "1-3" }, levels.Select(l => string.Join(" ", l.Select(i => i.Start + "-" + i.End))));
+        }
     }
 }
