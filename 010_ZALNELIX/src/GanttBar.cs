@@ -2,6 +2,7 @@ using UnityEngine;
 using System;
 using evvoLin.Platform.Entity;
 using Assets.Platform.Scripts.Animation;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// One bar showing a fact period over a plan period, with rings at the plan ends when it is a

@@ -4,6 +4,7 @@ using evvoLin.Platform.Entity;
 using evvoLin.Platform.Mobile.Presentation;
 using UnityEngine;
 using Assets.Platform.Scripts.Animation;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// A cluster bar that expands to show its child bars beneath it, with a highlighted background and
@@ -197,7 +198,7 @@ class GanttBarGroup : GanttElement
 				ExpansionChangedEvent(Item, !mIsExpanded);
 			if (mIsExpanded)
 			{
-				(mGanttControl as HorizontalGantControlScript).SelectItem(Item.ID, Item.Level);
+				(mGanttControl as HorizontalGantControlScript).SelectItem(Item.ID, Item.Level, false);
 				SceneScript.Instance.Raise(mGanttControl, Item.Event);
 			}
 			else

@@ -2,6 +2,9 @@ using System.Linq;
 using UnityEngine;
 using evvoLin.Platform.Entity;
 using evvoLin.Platform.Mobile.Presentation;
+using Color = UnityEngine.Color;
+using TextAlignment = UnityEngine.TextAlignment;
+using TextAnchor = UnityEngine.TextAnchor;
 
 /// <summary>
 /// A labelled button whose 3D text is sized from its collider and panel, and which raises the

@@ -5,6 +5,8 @@ using System.Linq;
 using Assets.Platform.Scripts.Animation;
 using Assets.Platform.Scripts.Core;
 using evvoLin.Platform.Entity;
+using evvoLin.Platform.Mobile.Presentation;
+using Color = UnityEngine.Color;
 
 public class GanttExpandButton : GanttBaseButton
 {

@@ -3,6 +3,7 @@ using evvoLin.Platform.Entity;
 using evvoLin.Platform.Mobile.Presentation;
 using System.Linq;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Боковая кнопка для графика Ганта

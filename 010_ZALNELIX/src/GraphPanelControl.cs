@@ -3,6 +3,7 @@ using evvoLin.Platform.Entity;
 using System;
 using System.Linq;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Описывает графическую панель

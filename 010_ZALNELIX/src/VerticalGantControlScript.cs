@@ -3,8 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using UnityEngine;
-using GameObjectHelpers;
-using InputMaster;
+using static InputMaster;
 using Entity = evvoLin.Platform.Entity;
 
 
