@@ -43,6 +43,10 @@ namespace evvoLin.Platform.Mobile.BL
         String ProxyPassword { get; set; }
         bool GZipCompress { get; set; }
         String UserEmail { get; set; }
+        /// <summary>
+        /// host:port of the report server that the trend reports are sent to over TCP.
+        /// </summary>
+        String ReportServer { get; set; }
         bool PinCode { get; set; }
         /// <summary>
         /// Stored encrypted when a device key exists.

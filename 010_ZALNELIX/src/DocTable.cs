@@ -2,6 +2,7 @@ using evvoLin.Platform.Entity;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Collapsible district card: a header with icon, district name and free ticket count, then one row

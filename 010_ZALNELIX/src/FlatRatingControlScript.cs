@@ -3,6 +3,9 @@ using evvoLin.Platform.Entity;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
+using Color = UnityEngine.Color;
+using TextAlignment = UnityEngine.TextAlignment;
+using TextAnchor = UnityEngine.TextAnchor;
 
 /// <summary>
 /// Ranked bar list: the top LineItemsMaxCount items by value, each bar scaled against the largest

@@ -2,6 +2,9 @@ using Assets.Platform.Scripts.Core;
 using evvoLin.Platform.Entity;
 using System.Globalization;
 using UnityEngine;
+using Color = UnityEngine.Color;
+using TextAlignment = UnityEngine.TextAlignment;
+using TextAnchor = UnityEngine.TextAnchor;
 
 /// <summary>
 /// One rating row laid out in three weighted columns: title, bar, value text.
@@ -65,7 +68,7 @@ public class FlatRatingLine : MonoBehaviour
         // stretches.
         barRenderer.material.mainTextureScale = new Vector2(barBoundsSize.x/barBoundsSize.y*2,1);
         mBar.SetParent(gameObject);
-        mBar.AlignToBounds(barBounds, true, AlignType.Center, AlignType.Bottom, AlignType.Center);
+        mBar.AlignToBounds(barBounds, false, AlignType.Stretch, AlignType.Stretch, AlignType.Center);
     }
 
     public void SetData(TitleValuePair lineItem, float maxValue)
@@ -94,7 +97,7 @@ public class FlatRatingLine : MonoBehaviour
         var barRenderer = mBar.GetComponent<MeshRenderer>();
         barRenderer.material.mainTextureScale = new Vector2(barBoundsSize.x / barBoundsSize.y * 2, 1);
         mBar.SetParent(gameObject);
-        mBar.AlignToBounds(barBounds, true, AlignType.Center, AlignType.Bottom, AlignType.Center);
+        mBar.AlignToBounds(barBounds, false, AlignType.Stretch, AlignType.Stretch, AlignType.Center);
 
         mLineItem = lineItem;
     }

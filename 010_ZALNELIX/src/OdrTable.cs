@@ -1,6 +1,7 @@
 using evvoLin.Platform.Entity;
 using System.Linq;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Compact organisation card: a name with a count, appointments with a count, and an optional free

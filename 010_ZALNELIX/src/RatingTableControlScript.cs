@@ -6,6 +6,7 @@ using RatingTableElements;
 using evvoLin.Platform.Entity;
 using RatingTableBlock = RatingTableElements.RatingTableBlock;
 using RatingTableElement = RatingTableElements.RatingTableElement;
+using Transform = UnityEngine.Transform;
 
 /// <summary>
 /// Lays out a nested tree of layout blocks under one scaled root and keeps block objects alive
@@ -36,16 +37,16 @@ public class RatingTableControlScript : ControlElementView<RatingTableControl>
 		switch (command.Name)
 		{
 			case "selectcolumn":
-				ratingElements.OfType<Column>().ForEach(item => item.SetColumnSelection(item.Id == command.GetParamValue(Element.SelectColumnParam)));
+				ratingElements.OfType<RatingTableElements.Column>().ForEach(item => item.SetColumnSelection(item.Id == command.GetParamValue(Element.SelectColumnParam)));
 				ratingElements.OfType<NameBox>().ForEach(item => item.SetSelection(command.GetParamValue(Element.SelectColumnParam)));
 				break;
 			case "selectrow":
-				ratingElements.OfType<Column>().ForEach(item => item.SetCellSelection(command.GetParamValue(Element.SelectRowParam)));
+				ratingElements.OfType<RatingTableElements.Column>().ForEach(item => item.SetCellSelection(command.GetParamValue(Element.SelectRowParam)));
 				break;
 			case "focusonrow":
 				// The first column is used as the scroll target, and with no columns
 				// FirstOrDefault returns null.
-				ratingElements.OfType<Column>().FirstOrDefault().FocusOnRow(command.GetParamValue(Element.SelectRowParam));
+				ratingElements.OfType<RatingTableElements.Column>().FirstOrDefault().FocusOnRow(command.GetParamValue(Element.SelectRowParam));
 				break;
 		}
 	}
@@ -133,11 +134,11 @@ public class RatingTableControlScript : ControlElementView<RatingTableControl>
 
 			if (layoutElement.NestedElement == RatingTableElementType.Column)
 			{
-				SetupElement<Column>(block);
+				SetupElement<RatingTableElements.Column>(block);
 				block.Element.LayoutElement = layoutElement.Column;
 				block.Element.Id = layoutElement.Column.Id;
 				block.Element.name = block.Element.GetType().Name + ":" + layoutElement.Column.Id;
-				columnScroller.BindColumn(block.Element as Column);
+				columnScroller.BindColumn(block.Element as RatingTableElements.Column);
 			}//column
 			else if (layoutElement.NestedElement == RatingTableElementType.NameBox)
 			{

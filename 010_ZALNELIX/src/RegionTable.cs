@@ -2,12 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Platform.Scripts.Core;
-using Assets.Platform.Scripts.Managers;
-using ZALNELIX.Managers;
-using evvoLin.Platform.Zalnelix.Client.Localization;
 using evvoLin.Platform.Entity;
 using UnityEngine;
 using Color = UnityEngine.Color;
+using LinqExtensions = evvoLin.Platform.Common.LinqExtensions;
 
 /// <summary> Таблица просмотра деталей региона </summary>
 class RegionTable

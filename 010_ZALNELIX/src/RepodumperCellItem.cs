@@ -4,6 +4,7 @@ using System.Linq;
 using System.Xml.Linq;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 
 
@@ -30,6 +31,28 @@ public class RepodumperCellItem
 		ReportGeneratorControlScript.RowColumnIdentifier affectedType,
 		GameObject seed)
 	{
+		mRows = rows;
+		mColumns = columns;
+		mCreationData = data;
+		mAfffectType = affectedType;
+		RowIndex = data.Row;
+		ColumnIndex = data.Column;
+		RowSpan = rows.Count;
+		ColumnSpan = columns.Count;
+		mText = data.Text;
+		mBGColour = data.BackColor.ToColor();
+		// Body cells hang under the scroll part and are cropped to the scroll window.
+		mScrollable = rows[0].Type == ReportGeneratorControlScript.CellCollectionMajorityType.Standard;
+
+		// The fill is the clickable cell; the stroke is its child, 4 up and left and just behind it.
+		NineButton fill = NineUI.CreateButton(new IntSize(1, 1), Skinner.DefaultSkin, seed);
+		fill.Click += OnClick;
+		mFillNinerect = fill;
+		mStrokeNinerect = NineUI.CreateRect(new IntSize(1, 1), Skinner.DefaultSkin, fill.gameObject);
+		mStrokeNinerect.IsNeedMouse = false;
+		mStrokeNinerect.Position = new Vector3(-4, -4, 0.1f);
+		// Its rows and columns start selected, so the cell takes the selected look.
+		CheckSelection();
 	}
 
 	// Prorerties

@@ -194,7 +194,8 @@ public class RepodumperIndicatorContainer
 
 	private NineRect CreateCell(int x, int y, int w, int h, GameObject seed, string arrowSkin)
 	{
-		return null;
+		// y counts down from the table's top, as the rows do; the arrows lie in front of the cells.
+		return NineUI.CreateImage(new IntSize(w, h), arrowSkin, new Vector3(x, y, -0.1f), false, seed);
 	}
 }
 

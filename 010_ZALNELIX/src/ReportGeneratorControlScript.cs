@@ -7,6 +7,7 @@ using System.Xml.Linq;
 using evvoLin.Platform.Entity;
 
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Screen control that collects report tables, a logo and a screenshot into an XML file and runs an
@@ -113,7 +114,7 @@ public class ReportGeneratorControlScript : ControlElementView<ReportGeneratorCo
         mScreenshot = new Texture2D(Screen.width >> 2, Screen.height >> 2, TextureFormat.ARGB32, false);
         mRt = new RenderTexture(Screen.width >> 2, Screen.height >> 2, 16);
 
-        mLogoTexture = Resources.Load("reports_logo") as Texture2D;
+        mLogoTexture = Resources.Load<Texture2D>("reports_logo");
     }
 
     private void OnDestroy()
@@ -207,7 +208,8 @@ public class ReportGeneratorControlScript : ControlElementView<ReportGeneratorCo
 
         System.Diagnostics.Process pdfGenerator = new System.Diagnostics.Process();
         pdfGenerator.StartInfo.Arguments = string.Format("\"{0}\"", dataFileFullName);
-        pdfGenerator.StartInfo.FileName = string.Format("\"{0}\"", Path.Combine(Application.streamingAssetsPath, "PdfProc.exe"));
+        // Process quotes the file name itself; quoted here, Mono looks for a file whose name holds the quotes.
+        pdfGenerator.StartInfo.FileName = Path.Combine(Application.streamingAssetsPath, "PdfProc.exe");
         pdfGenerator.StartInfo.UseShellExecute = false;
 
         pdfGenerator.Start();

@@ -5,7 +5,6 @@ using evvoLin.Platform.Entity;
 using evvoLin.Platform.Mobile.Client;
 using ScrollTable;
 using System.Linq;
-using InputMasterProject;
 
 public class ScrollTableControlScript : ControlElementView<evvoLin.Platform.Entity.ScrollTableControl>
 {
@@ -90,10 +89,10 @@ public class ScrollTableControlScript : ControlElementView<evvoLin.Platform.Enti
 			                                              		c.GroupId == groupID).ToList();
 			
 			// Groups without a width share the width equally; Max guards against dividing by zero.
-			values.groupWidth.Add(groupID, !string.IsNullOrEmpty(group.Width) ? group.Width.PercentageToOne() : 1f / Mathf.Max(1,element.ScrollColumnGroup.Count));
+			values.groupWidth.Add(groupID, !string.IsNullOrEmpty(group.Width) ? group.Width.PercentToOne() : 1f / Mathf.Max(1,element.ScrollColumnGroup.Count));
 			
 			// Columns without a width get 1/ShowColumns of their group.
-			values.columnWidth.Add(groupID, groupColumns.Select (c => !string.IsNullOrEmpty(c.Width) ? c.Width.PercentageToOne() : 1.0f/element.ShowColumns).ToList()); 
+			values.columnWidth.Add(groupID, groupColumns.Select (c => !string.IsNullOrEmpty(c.Width) ? c.Width.PercentToOne() : 1.0f/element.ShowColumns).ToList()); 
 		});
 		
 		table.ScrollTableData = Element;

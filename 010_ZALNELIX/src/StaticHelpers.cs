@@ -34,7 +34,7 @@ public static class StaticHelpers
     /// Maps an index to a colour name; 5, 6 and any other unlisted index fall back to "Gray", the
     /// same as 0.
     /// </summary>
-    public static string GetColorName(int colorIndex)
+    public static string GetColorName(this int colorIndex)
     {
 
         switch (colorIndex)

@@ -8,7 +8,7 @@ using System.Xml.Linq;
 using System.IO;
 using evvoLin.Platform.Entity;
 using evvoLin.Platform.Mobile.BL;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using UnityEngine;
 
 /// <summary>
@@ -37,9 +37,11 @@ public class TrendReportGeneratorControlScript : ControlElementView<TrendReportG
 
 	private void SendPDFRequest()
 	{
-		
-		string server = "203.0.113.10";
-		int port = 10017;
+		// The report server's host:port is a setting (ReportServer).
+		var settings = (ISettings)ServiceLocator.Current.GetService(typeof(ISettings));
+		string[] reportServer = settings.ReportServer.Split(':');
+		string server = reportServer[0];
+		int port = int.Parse(reportServer[1]);
 
 		var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 		IPAddress address;
@@ -52,11 +54,10 @@ public class TrendReportGeneratorControlScript : ControlElementView<TrendReportG
 
 		if (address == null)
 		{
-			Debug.LogError(string.Format("Cant resolve '{0}'}", server));
+			Debug.LogError(string.Format("Cant resolve '{0}'", server));
 			return;
 		}
 
-		var settings = (ISettings)ServiceLocator.Current.GetService(typeof(ISettings));
 		var mailTo = settings.UserEmail;
 		// Without a user email nothing is sent and no error is logged.
 		if (string.IsNullOrEmpty(mailTo))

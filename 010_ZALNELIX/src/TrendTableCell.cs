@@ -2,6 +2,7 @@ using System;
 using System.Xml.Linq;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 
 [ExecuteInEditMode]

@@ -7,6 +7,7 @@ using UnityEngine;
 using evvoLin.Platform.Entity;
 
 using System.Collections;
+using Color = UnityEngine.Color;
 
 [ExecuteInEditMode]
 public class TrendTableCommonColumn : MonoBehaviour {

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 public class TrendTableCommonColumns : MonoBehaviour
 {

@@ -4,13 +4,14 @@ using System.Linq;
 using evvoLin.Platform.Entity;
 using UnityEngine;
 using evvoLin.Platform.Mobile.BL;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Net.Sockets;
 using System.Xml.Linq;
 using System.Net;
 using System.Xml;
 using System.Text;
 using System.IO;
+using Color = UnityEngine.Color;
 
 public class TrendTableControlScript : ControlElementView<TrendTableControl>
 {
@@ -424,8 +425,11 @@ public class TrendTableControlScript : ControlElementView<TrendTableControl>
 	}
 	private void SendPDFRequest()
 	{
-		const string ipOrDns = "203.0.113.10";
-		const int port = 10017;
+		// The report server's host:port is a setting (ReportServer).
+		ISettings settings = (ISettings)ServiceLocator.Current.GetService(typeof(ISettings));
+		string[] reportServer = settings.ReportServer.Split(':');
+		string ipOrDns = reportServer[0];
+		int port = int.Parse(reportServer[1]);
 		
 		var socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.Tcp);
 		IPAddress ip;
@@ -441,11 +445,10 @@ public class TrendTableControlScript : ControlElementView<TrendTableControl>
 		
 		if (ip == null)
 		{
-			Debug.LogError(string.Format("Cant resolve '{0}'}", ipOrDns));
+			Debug.LogError(string.Format("Cant resolve '{0}'", ipOrDns));
 			return;
 		}
 
-		ISettings settings = (ISettings)ServiceLocator.Current.GetService(typeof(ISettings));
 		string mail = settings.UserEmail;
 		// Without a user email, nothing is sent.
 		if (string.IsNullOrEmpty(mail))

@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using ProjNet.CoordinateSystems;
 
 using evvoLin.Platform.Entity;
 
 using UnityEngine;
 using System.Xml.Linq;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Header column of a trend table: a rotating drum of row buttons, scrolled by drag and clicked by

@@ -2,6 +2,7 @@ using System.Xml.Linq;
 using evvoLin.Platform.Entity;
 
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// One row button in the rotating header, positioned by angle and hidden outside the visible arc.
@@ -157,6 +158,6 @@ public class TrendTableHeaderColumnButton : MonoBehaviour
 		Color? bgcolor = mBackground;
 		return TrendTableCell.GenerateNode(CorrectedeRowIndex, CorrectedColumnIndex,
 		                                   Caption, 1, 1,
-		                                   bgcolour: bgcolor);
+		                                   background: bgcolor);
 	}
 }

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Assets.Platform.Scripts.Core;
-using Assets.Platform.Scripts.Model.Commands;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Представляет тайпврайтер

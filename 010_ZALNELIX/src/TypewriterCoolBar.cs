@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using evvoLin.Platform.Entity;
+using Color = UnityEngine.Color;
 
 public class TypewriterCoolBar : MonoBehaviour
 {

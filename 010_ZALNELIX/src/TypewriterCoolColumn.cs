@@ -4,6 +4,8 @@ using System.Linq;
 using Assets.Platform.Scripts.Animation;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Transform = UnityEngine.Transform;
+using Color = UnityEngine.Color;
 
 public class TypewriterCoolColumn : MonoBehaviour
 {
@@ -133,10 +135,7 @@ public class TypewriterCoolColumn : MonoBehaviour
             var part = new Part
             {
                 Transform = t,
-                AnimValue = new AnimatedFloat
-                {
-                    EasingType = EasingType.SinOut,
-                    OnUpdate = (f) =>
+                AnimValue = new AnimatedFloat(null, (f) =>
                     {
                         t.localScale = new Vector3(1f, 1f, f);
                         // The stripe tiling is rounded up to whole repeats, so a growing column
@@ -153,7 +152,9 @@ public class TypewriterCoolColumn : MonoBehaviour
                         {
                             column.SetActive(true);
                         }
-                    }
+                    })
+                {
+                    EasingType = EasingType.SinOut,
                 },
                 Order = first.GraphPointOrder,
                 Value = value,

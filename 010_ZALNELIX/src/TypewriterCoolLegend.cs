@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Transform = UnityEngine.Transform;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Builds one legend row per entry: a clickable checker frame, the checker mark, one colour sample

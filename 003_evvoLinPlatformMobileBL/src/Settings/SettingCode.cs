@@ -51,6 +51,7 @@ namespace evvoLin.Platform.Mobile.BL.Settings
         VERSION,
         CACHEPERCENT,
         UPDATERFULLREDIRECT,
-        FollowExecuterAllowed
+        FollowExecuterAllowed,
+        ReportServer
     }
 }

@@ -195,6 +195,12 @@ namespace evvoLin.Platform.Mobile.BL.Settings
             set { _provider.SetSetting(SettingCode.UserEmail, value); }
         }
 
+        public String ReportServer
+        {
+            get { return _provider.GetSetting(SettingCode.ReportServer, "127.0.0.1:10017"); }
+            set { _provider.SetSetting(SettingCode.ReportServer, value); }
+        }
+
         public bool UseProxy
         {
             get { return bool.Parse(_provider.GetSetting(SettingCode.UseProxy, "false")); }

@@ -1,6 +1,7 @@
 using System;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 namespace RatingTableElements
 {
@@ -173,7 +174,7 @@ namespace RatingTableElements
 
                 textMesh.characterSize = layoutCellStyle.TextSize;
 
-                textMesh.anchor = layoutCell.TextAnchor;
+                textMesh.anchor = (UnityEngine.TextAnchor)layoutCell.TextAnchor;
 
                 // The anchor maps to a point in 0..1, shifted by -0.5 to the cell's centred local
                 // space; an upper-left anchor lands at (-0.5, 0.5).
@@ -184,7 +185,7 @@ namespace RatingTableElements
                 var globalZOffset = VisualType == RatingTableCellType.TableEmbedded ? 0.45f : -0.5f;
                 textMesh.transform.localPosition = new Vector3(textPos.x, textPos.y, globalZOffset); // Немного смещаем вперёд, чтобы не резался прямоугольником
 
-                textMesh.alignment = layoutCell.TextAlignment;
+                textMesh.alignment = (UnityEngine.TextAlignment)layoutCell.TextAlignment;
 
                 textMesh.text = layoutCell.Value;
             }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using evvoLin.Platform.Entity;
+using Color = UnityEngine.Color;
 
 namespace RatingTableElements
 {
@@ -101,10 +102,10 @@ namespace RatingTableElements
 				textMesh.transform.localScale = (transform.worldToLocalMatrix * Vector3.one) * 0.1f;
 				textMesh.fontSize = 50;
 				textMesh.characterSize = nameBox.TextSize;
-				textMesh.anchor = nameBox.TextAnchor;
+				textMesh.anchor = (UnityEngine.TextAnchor)nameBox.TextAnchor;
 				var localPosition = nameBox.TextAnchor.AnchorToRelativeVector2() - Vector2.one * 0.5f;
 				textMesh.transform.localPosition = new Vector3(localPosition.x, localPosition.y, -0.52f);
-				textMesh.alignment = nameBox.TextAlignment;
+				textMesh.alignment = (UnityEngine.TextAlignment)nameBox.TextAlignment;
 				// Turns the literal two-character sequence backslash-n into real line breaks.
 				textMesh.text = nameBox.Text.Replace("\\n", Environment.NewLine);
 			}

@@ -2,6 +2,8 @@ using System;
 using System.Linq;
 using UnityEngine;
 using evvoLin.Platform.Entity;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
 
 namespace RatingTableElements
 {

@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
 using Assets.Platform.Scripts.Core;
-using Assets.Platform.Scripts.Core.UI;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
+using TextAnchor = UnityEngine.TextAnchor;
+using Transform = UnityEngine.Transform;
 
 namespace ScrollTable
 {

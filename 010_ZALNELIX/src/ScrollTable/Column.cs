@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using ScrollTable;
-using InputMaster;
+using static InputMaster;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 namespace ScrollTable
 {

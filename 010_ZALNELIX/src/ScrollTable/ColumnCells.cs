@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 using System.Linq;
 using ScrollTable;
-using InputMaster;
+using static InputMaster;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 namespace ScrollTable
 {
@@ -268,9 +269,9 @@ namespace ScrollTable
 		/// </summary>
 		void Start(){
 			Collider col = this.gameObject.GetComponent<Collider>();
-			InputMaster.InputMaster.Instance.AddPointDragEventHandler(col, onPointerDragDelegate);
-			InputMaster.InputMaster.Instance.AddPointUpEventHandler(col, onPointerUpDelegate);
-			InputMaster.InputMaster.Instance.AddPointDownEventHandler(col, onPointerDownDelegate);
+			InputMaster.Instance.AddPointDragEventHandler(col, onPointerDragDelegate);
+			InputMaster.Instance.AddPointUpEventHandler(col, onPointerUpDelegate);
+			InputMaster.Instance.AddPointDownEventHandler(col, onPointerDownDelegate);
 		}
 		#endregion
 
@@ -281,9 +282,9 @@ namespace ScrollTable
 
 		void OnDestroy()
 		{
-			InputMaster.InputMaster.Instance.RemovePointDragHandler(this.gameObject.GetComponent<Collider>());
-			InputMaster.InputMaster.Instance.RemovePointUpHandler(this.gameObject.GetComponent<Collider>());
-			InputMaster.InputMaster.Instance.RemovePointDownHandler(this.gameObject.GetComponent<Collider>());
+			InputMaster.Instance.RemovePointDragHandler(this.gameObject.GetComponent<Collider>());
+			InputMaster.Instance.RemovePointUpHandler(this.gameObject.GetComponent<Collider>());
+			InputMaster.Instance.RemovePointDownHandler(this.gameObject.GetComponent<Collider>());
 		}
 	}
 }

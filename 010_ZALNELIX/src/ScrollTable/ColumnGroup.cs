@@ -1,8 +1,9 @@
 using System.Linq;
 using ScrollTable;
-using InputMaster;
+using static InputMaster;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
 
 namespace ScrollTable
 {

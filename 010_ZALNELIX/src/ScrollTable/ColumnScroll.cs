@@ -1,4 +1,4 @@
-using InputMaster;
+using static InputMaster;
 using UnityEngine;
 
 namespace ScrollTable
@@ -44,13 +44,13 @@ namespace ScrollTable
 		#region get&del pointer handlers
 		void Start(){
 			Collider col = this.gameObject.GetComponent<Collider>();
-            InputMaster.InputMaster.Instance.AddPointUpEventHandler(col, onPointerUpDelegate);
-            InputMaster.InputMaster.Instance.AddPointDownEventHandler(col, onPointerDownDelegate);
+            InputMaster.Instance.AddPointUpEventHandler(col, onPointerUpDelegate);
+            InputMaster.Instance.AddPointDownEventHandler(col, onPointerDownDelegate);
 		}
 
 		void OnDestroy(){
-            InputMaster.InputMaster.Instance.RemovePointDownHandler(this.gameObject.GetComponent<Collider>());
-            InputMaster.InputMaster.Instance.RemovePointUpHandler(this.gameObject.GetComponent<Collider>());
+            InputMaster.Instance.RemovePointDownHandler(this.gameObject.GetComponent<Collider>());
+            InputMaster.Instance.RemovePointUpHandler(this.gameObject.GetComponent<Collider>());
 		}
 		#endregion
 	}

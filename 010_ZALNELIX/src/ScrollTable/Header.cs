@@ -2,6 +2,7 @@ using UnityEngine;
 using evvoLin.Platform.Entity;
 using System.Collections.Generic;
 using ScrollTable;
+using TextAnchor = UnityEngine.TextAnchor;
 
 namespace ScrollTable
 {

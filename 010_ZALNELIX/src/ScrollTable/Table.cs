@@ -3,7 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using evvoLin.Platform.Entity;
 using System;
-using InputMaster;
+using static InputMaster;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
+using TextAnchor = UnityEngine.TextAnchor;
 
 namespace ScrollTable
 {

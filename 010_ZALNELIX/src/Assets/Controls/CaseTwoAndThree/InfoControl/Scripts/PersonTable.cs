@@ -4,6 +4,7 @@ using System.Linq;
 using UnityEngine;
 
 using evvoLin.Platform.Entity;
+using Color = UnityEngine.Color;
 
 namespace Assets.Controls.CaseTwoAndThree.InfoControl.Scripts
 {
