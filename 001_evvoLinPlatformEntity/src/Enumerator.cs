@@ -67,17 +67,17 @@ namespace evvoLin.Platform.Entity {
         
         Year,
         
-        Days,
+        Days = Day,
         
-        HalfYears,
+        HalfYears = HalfYear,
         
-        Months,
+        Months = Month,
         
-        Quarters,
+        Quarters = Quarter,
         
-        Weeks,
+        Weeks = Week,
         
-        Years,
+        Years = Year,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -413,9 +413,9 @@ namespace evvoLin.Platform.Entity {
         
         Pin,
         
-        Pincode,
+        Pincode = Pin,
         
-        Standard,
+        Standard = Text,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]
@@ -581,31 +581,31 @@ namespace evvoLin.Platform.Entity {
         
         BSendReport,
         
-        Btn_Close,
+        Btn_Close = BExit,
         
-        Btn_NONE,
+        Btn_NONE = BNone,
         
-        Btn_No,
+        Btn_No = BNo,
         
-        Btn_OK,
+        Btn_OK = BOk,
         
-        Btn_Report,
+        Btn_Report = BSendReport,
         
-        Btn_Retry,
+        Btn_Retry = BRetry,
         
-        Btn_Yes,
+        Btn_Yes = BYes,
         
-        Cancel,
+        Cancel = BOk,
         
-        Continue,
+        Continue = BExit,
         
-        No,
+        No = BRetry,
         
-        Ok,
+        Ok = BYes,
         
-        Retry,
+        Retry = BSendReport,
         
-        Yes,
+        Yes = BNo,
     }
     
     [System.Xml.Serialization.XmlRootAttribute(Namespace="", IsNullable=false)]

@@ -16,6 +16,15 @@ namespace evvoLin.Platform.Entity {
             this.urlField = new System.Collections.Generic.List<string>();
         }
         
+        // Element.Clone would give a plain Element: a bound layout keeps the request and its URLs.
+        public override Bindable Clone() {
+            var clone = new RequestControl();
+            CloneFields(clone);
+            clone.Url = new System.Collections.Generic.List<string>(this.Url);
+            clone.Name = this.Name;
+            return clone;
+        }
+        
         [System.Xml.Serialization.XmlElementAttribute("Url", Form=System.Xml.Schema.XmlSchemaForm.Unqualified)]
         public System.Collections.Generic.List<string> Url {
             get {

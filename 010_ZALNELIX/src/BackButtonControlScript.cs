@@ -1,11 +1,6 @@
 using System;
-using com.ootii.Geometry;
-using evvoLin.Zalnelix;
 using evvoLin.Platform;
-using evvoLin.Platform.Mobile.BL.Services;
 using evvoLin.Platform.Entity;
-using mobile;
-using NineUnity;
 using UnityEngine;
 
 
@@ -28,18 +23,26 @@ class BackButtonControlScript : ControlElementView<BackButtonControl>
 
     protected override void OnSetupView(BackButtonControl bindingElement)
     {
-        mButton = NineUI.CreateButton(new IntSize(Mathf.RoundToInt(ActualSize.x), Mathf.RoundToInt(ActualSize.y)), "ZALNELIX_btn_back", gameObject);
-        mButton.FontName = "PFDinDisplayPro-Reg";
-        mButton.Click += delegate(NineButton b)
+        var size = new IntSize(Mathf.RoundToInt(ActualSize.x), Mathf.RoundToInt(ActualSize.y));
+        if (mButton == null)
         {
-            if (bindingElement.Event != null)
+            mButton = NineUI.CreateButton(size, "ZALNELIX_btn_back", gameObject);
+            mButton.FontName = "PFDinDisplayPro-Reg";
+            mButton.Click += delegate(NineButton b)
             {
-                Raise(bindingElement.Event);
-            }
-        };
+                if (Element.Event != null)
+                {
+                    Raise(Element.Event);
+                }
+            };
+        }
+        else
+        {
+            mButton.Size = size;
+        }
         // Moves the button 2 units toward the camera and down by the full height, so its top edge
         // sits at the view's origin.
-        mButton.Position = mButton.Position + (Vector3.back * 2f) + new Vector3(0f, -ActualSize.y, 0f);
+        mButton.Position = (Vector3.back * 2f) + new Vector3(0f, -ActualSize.y, 0f);
         mButton.TextHorizontalAlignment = HorizontalAlignment.Center;
         mButton.TextVerticalAlignment = VerticalAlignment.Center;
         mButton.TextSize = 7f;

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using com.ootii.Geometry;
 using evvoLin.Platform;
 using evvoLin.Platform.Entity;
-using mobile;
-using NineUnity;
 using UnityEngine;
 using Color = evvoLin.Platform.Entity.Color;
 
@@ -53,6 +50,7 @@ public class BarButtonControlScript : ControlElementView<BarButtonControl>
 
 
     private bool isSelected;
+    private bool mColorsReversed;
 
     public override Vector3 MinimumSize
     {
@@ -64,6 +62,8 @@ public class BarButtonControlScript : ControlElementView<BarButtonControl>
         if (mNode != null)
         {
             Object.Destroy(mNode);
+            mColors.Clear();
+            mColorsCropRect.Clear();
         }
         var size = ActualSize;
         // Ratio of the actual size to the 410x54 design size; every pixel constant below is scaled
@@ -71,11 +71,12 @@ public class BarButtonControlScript : ControlElementView<BarButtonControl>
         var scale = new Vector2(size.x / optimalSize.x, size.y / optimalSize.y);
         CreateView();
         CreateColors();
-        if (Element.ColorReverse)
+        if (Element.ColorReverse != mColorsReversed)
         {
             // Runs after CreateColors, so only the left-to-right order of bar segments changes,
             // not which rects exist.
             mColorsList.Reverse();
+            mColorsReversed = Element.ColorReverse;
         }
         sizeUnselected = new IntSize(Mathf.RoundToInt(size.x), Mathf.RoundToInt(size.y));
         // Selected size: 20 wider and 6 taller (3 above, 3 below), matching the offset applied in

@@ -3,6 +3,8 @@ using Assets.Platform.Scripts.Core;
 using evvoLin.Platform.Entity;
 
 using UnityEngine;
+using TextAnchor = UnityEngine.TextAnchor;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Clickable tile with multi-line 3D text; the main box and the drop-down box each raise their own
@@ -72,7 +74,7 @@ public class BrickControlScript : ControlElementView<BrickControl>
             {
                 var go = FlyingText.GetObject(texts[i], Vector3.zero, Quaternion.identity, TextSize, TextSize / 7f, TextAnchor.MiddleCenter);
 
-                go.SetParent(gameObject, pos_scale_rot: true);
+                go.SetParent(gameObject, moveToLayer: true);
                 go.layer = gameObject.layer;
                 go.GetComponent<Renderer>().material.color = bindingElement.Active ? HighlightColor : DefaultColor;
 

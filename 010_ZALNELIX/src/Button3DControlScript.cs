@@ -5,6 +5,9 @@ using Assets.Platform.Scripts.Core;
 using evvoLin.Platform.Entity;
 
 using UnityEngine;
+using Color = UnityEngine.Color;
+using TextAnchor = UnityEngine.TextAnchor;
+using TextAlignment = UnityEngine.TextAlignment;
 
 /// <summary>
 /// Pressable 3D button. Pressing pushes it in by a fifth of its depth and swaps the texture;

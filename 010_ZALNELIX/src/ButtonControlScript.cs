@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using Entity = evvoLin.Platform.Entity;
-using Microsoft.Practices.ServiceLocation;
 using evvoLin.Platform.Mobile.BL;
 
 
@@ -59,6 +58,10 @@ public class ButtonControlScript : ControlElementView<Entity.ButtonControl>
         if (mNineButton == null)
         {
             mNineButton = NineUI.CreateButton(size, model.Skin, gameObject);
+            if (mNineButton != null)
+            {
+                mNineButton.Click += OnNineButtonClick;
+            }
         }
 
         // A null result here means CreateButton found no skin by that name.
@@ -75,12 +78,6 @@ public class ButtonControlScript : ControlElementView<Entity.ButtonControl>
         mNineButton.gameObject.transform.localScale = model.Stretch
             ? new Vector3(ActualSize.x / size.Width, ActualSize.y / size.Height, 1)
             : GetXYScaleRatio(new Vector3(size.Width, size.Height, 0), ActualSize);
-
-
-
-        // Each setup adds the click handler again, so repeated setups raise the event more than
-        // once per click.
-        mNineButton.Click += OnNineButtonClick;
 
 
         // Centers the scaled button across the width, at the bottom edge and at 0.8 of the depth.
@@ -128,6 +125,6 @@ public class ButtonControlScript : ControlElementView<Entity.ButtonControl>
 
     protected override void ApplyCrop(Bounds? bounds)
     {
-        mNineButton.CropRect = BoundsToRect(mNineButton.gameObject, bounds);
+        mNineButton.CropRect = ExtensionHelpers.BoundsToRect(mNineButton.gameObject, bounds);
     } 
 }

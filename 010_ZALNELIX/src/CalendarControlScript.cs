@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Runtime.InteropServices;
 using UnityEngine;
+using Color = UnityEngine.Color;
 using evvoLin.Platform.Entity;
 
 /// <summary>

@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Linq;
 using evvoLin.Platform.Entity;
 using UnityEngine.UI;
+using Text = UnityEngine.UI.Text;
 
 /// <summary>
 /// Builds a UI input field from the "InputFieldPrefab" resource under this object and reports its

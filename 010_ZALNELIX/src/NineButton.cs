@@ -27,7 +27,11 @@ public class NineButton : NineRect
         UpdateGeometry();
     }
 
-    protected override void StartOverride()
+    /// <summary>
+    /// Called by NineUI as it makes the button (even under an inactive parent), so that a maker
+    /// that adds its own handler to the button's collider afterwards replaces the button's one.
+    /// </summary>
+    internal void ListenToInput()
     {
         if (InputMaster.Instance == null)
         {

@@ -119,6 +119,10 @@ public static class NineUI
         SetSerializedField(rect, "mHolder", go);
         SetSerializedField(rect, "mTransform", go.transform);
         go.SetActive(true);
+        if (rect is NineButton)
+        {
+            (rect as NineButton).ListenToInput();
+        }
 
         rect.Skin = skin;
         rect.Size = size;

@@ -1,6 +1,6 @@
 using evvoLin.Platform.Common.LogProvider;
 using evvoLin.Platform.Entity;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using System.Linq;
 
 public class RequestControlScript : ElementView<RequestControl>

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Color = UnityEngine.Color;
 using System;
 using System.IO;
 using System.Collections;

@@ -2,7 +2,7 @@ using System.Linq;
 
 using evvoLin.Platform.Entity;
 using evvoLin.Platform.Mobile.BL;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 
 public class RestartControlScript : ControlElementView<RestartControl>

@@ -8,7 +8,7 @@ public class ScreenshotControlScript : ControlElementView<ScreenshotControl>
     /// <summary>
     /// Relative to Application.dataPath, so shots land beside the data folder, not inside it.
     /// </summary>
-    private const string mFolderName = "..\\screenshots";
+    private const string mFolderName = "../screenshots";
 
     protected override void OnSetupView(ScreenshotControl bindingElement)
     {

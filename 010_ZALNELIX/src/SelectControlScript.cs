@@ -1,6 +1,7 @@
 using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
+using TextAnchor = UnityEngine.TextAnchor;
 using evvoLin.Platform.Entity;
 
 public class SelectControlScript : ControlElementView<SelectControl>

@@ -33,9 +33,8 @@ public class TextButtonControlScript : ControlElementView<TextButtonControl>
         {
 			mButton.Size = size;
 		}
-		// The offset is added to the current position, so each repeated setup moves the button
-		// again.
-		mButton.Position += Vector3.back + new Vector3(0,-ActualSize.y,0);
+		// One unit towards the camera, its top edge at the view's top.
+		mButton.Position = Vector3.back + new Vector3(0,-ActualSize.y,0);
 		
 		mButton.TextColor = new Color(248f/0xff, 218f/0xff, 56f/0xff);
 		mButton.TextVerticalAlignment = VerticalAlignment.Center;

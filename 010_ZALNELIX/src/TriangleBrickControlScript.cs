@@ -1,4 +1,6 @@
 using UnityEngine;
+using TextAnchor = UnityEngine.TextAnchor;
+using TextAlignment = UnityEngine.TextAlignment;
 using System.Linq;
 
 using evvoLin.Platform.Entity;

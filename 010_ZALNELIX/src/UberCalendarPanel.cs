@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
 using System.Globalization;
 
 
