@@ -200,13 +200,13 @@ public class BarabanControlScript : ControlElementView<BarabanControl>
     }
 
     /// <summary>
-    /// This toggles the same submit state that SelectionChanged sets from the match. Whichever runs
-    /// last wins.
+    /// Submit, like SelectionChanged sets it, is enabled only while active and the dial matches an
+    /// entry.
     /// </summary>
     void CheckUIEnabledState()
     {
-        mSubmit.IsEnabled = mIsActive;
-        mSubmit.TextColor = mIsActive ? new Color(0.768628f, 0.768628f, 0.768628f) : new Color(0.164706f, 0.164706f, 0.168627f);
+        mSubmit.IsEnabled = mIsActive && selectedEntry != null;
+        mSubmit.TextColor = mSubmit.IsEnabled ? new Color(0.768628f, 0.768628f, 0.768628f) : new Color(0.164706f, 0.164706f, 0.168627f);
         foreach (var item in mItems)
             item.IsActive = IsActive;
         mCaption.Text = mIsActive ? Element.Caption : Element.InactiveCaption;
@@ -336,9 +336,9 @@ public class BarabanControlScript : ControlElementView<BarabanControl>
     {
         selectedEntry = entry;
 
-        // Submit is only enabled when the dial matches an entry.
-        mSubmit.IsEnabled = (entry != null);
-        mSubmit.TextColor = (entry != null) ? new Color(0.768628f, 0.768628f, 0.768628f) : new Color(0.164706f, 0.164706f, 0.168627f);
+        // Submit is only enabled while active and when the dial matches an entry.
+        mSubmit.IsEnabled = mIsActive && entry != null;
+        mSubmit.TextColor = mSubmit.IsEnabled ? new Color(0.768628f, 0.768628f, 0.768628f) : new Color(0.164706f, 0.164706f, 0.168627f);
 
         mItems[0].AnimateChange(prefix);
         // Splits the code back into digits, so 407 gives "4", "0" and "7".

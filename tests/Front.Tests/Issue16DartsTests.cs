@@ -123,6 +123,27 @@ namespace Front.Tests
             Assert.Equal(new[] { "GP", "0", "0", "0" }, dial());
         }
 
+        /// <summary>Laid out inactive, the drums offer no ticket even where the first dial (first prefix, 000) is a
+        /// clinic; switched on, they do.</summary>
+        [Fact]
+        public void Baraban_InactiveFromTheLayoutOffersNoTicketUntilSwitchedOn()
+        {
+            var scene = Front.Run("BarabanOff", "<Response><Widget Name='BarabanOff'><BarabanControl ID='drums' Caption='Open' InactiveCaption='Closed' " +
+                "Submit='Go' Active='false' SetActiveKey='on'><BarabanPrefixes><BarabanPrefix Name='GP' /></BarabanPrefixes><BarabanLookups>" +
+                "<BarabanLookup Prefix='GP' Number='000'><Event Name='gp0' /></BarabanLookup></BarabanLookups></BarabanControl></Widget></Response>");
+            var events = Raised(scene);
+            var drums = View<BarabanControlScript>(scene, "drums");
+            Play(scene, 1);
+            var submit = drums.transform.GetChild(0).GetChild(2).GetComponent<NineButton>();
+            Assert.Equal("Closed", drums.transform.GetChild(0).GetChild(0).GetComponent<NineRect>().Text);
+            Assert.False(submit.IsEnabled);
+            Click(scene, submit);
+            drums.Command(Cmd("setactive", "on", "true"));
+            Assert.True(submit.IsEnabled);
+            Click(scene, submit);
+            Assert.Equal(new[] { "gp0" }, events);
+        }
+
         static T Field<T>(object o, string name)
         {
             return (T)o.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(o);
