@@ -61,8 +61,6 @@ namespace Front.Tests
             Assert.True(scene.RunUntil(() => Time.time >= end, 1000));
         }
 
-        static string[] Texts(Transform root) { return root.GetComponentsInChildren<NineRect>(true).Where(r => r.transform.parent == root).Select(r => r.Text).ToArray(); }
-
         [Fact]
         public void Baraban_DialsPrefixAndDigitsAndRaisesTheMatchingClinic()
         {
