@@ -3,7 +3,7 @@ using System.Linq;
 using Assets.Platform.Scripts;
 using evvoLin.Platform.Entity;
 using evvoLin.Platform.Updater;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 
 /// <summary>
 /// When setSize arrives, this reports the size of the pending update and then raises the first

@@ -243,14 +243,35 @@ namespace Front.Tests
             Assert.Equal(new[] { "moscow", "moscow" }, new[] { Param(scene, "flown"), Param(scene, "opened") });
         }
 
-        [Fact]
-        public void MessageBox_ShowsOnCommandAndItsButtonsRaiseTheirEvents()
+        /// <summary>The MessageBox layout with the scene's MessageBox object (its GUISkin and icons are scene assets the project does not hold).</summary>
+        static ScenePlayer MessageBoxScene()
         {
             var scene = Front.Run("MessageBox");
-            // The scene's MessageBox object (its GUISkin and icons are scene assets the project does not hold).
             var box = new GameObject("MessageBox").AddComponent<MessageBox>();
             box.MessageBoxGUIStyle = new GUISkin();
             box.InformationIcon = box.QuestionIcon = box.WarningIcon = box.ErrorIcon = new Texture2D(64, 64);
+            return scene;
+        }
+
+        [Fact]
+        public void MessageBox_OverAnActiveBackgroundKeepsInputAndACriticalOneQuitsOnItsButton()
+        {
+            var scene = MessageBoxScene();
+            var raised = Raised(scene);
+            Click(scene, Button(View<ButtonControlScript>(scene, "done")));
+            // The data's Cancel button is the dialog's first one, OK.
+            Assert.Equal(new[] { "DONE", "Saved", "OK" }, GUI.LastDrawn.Intersect(new[] { "DONE", "Saved", "OK", "Да", "Нет" }));
+            Assert.True(InputMaster.Instance.InputEnabled);
+            GUI.Click("OK");
+            scene.Frame();
+            Assert.Equal(new[] { "done", "closed" }, raised);
+            Assert.True(Player.QuitRequested);
+        }
+
+        [Fact]
+        public void MessageBox_ShowsOnCommandAndItsButtonsRaiseTheirEvents()
+        {
+            var scene = MessageBoxScene();
             Click(scene, Button(View<ButtonControlScript>(scene, "leave")));
             // The Ok and Yes buttons of the data show as the dialog's second and third buttons (Yes, No).
             Assert.Contains("LEAVE THE REPORT", GUI.LastDrawn);
@@ -269,6 +290,14 @@ namespace Front.Tests
         {
             var scene = Front.Run("Version", null, "ProductCode=ZX");
             Assert.Contains("\"1.0.0 (ZX)\"", scene.Hierarchy());
+        }
+
+        [Fact]
+        public void Command_RaisesItsFirstInitializeEventOnSetup()
+        {
+            var scene = Front.Run("Command");
+            // "init" hides the text; the second Initialize event, which would show it again, is not raised.
+            Assert.False(View<TextControlScript>(scene, "status").gameObject.activeSelf);
         }
 
         [Fact]
@@ -367,6 +396,26 @@ namespace Front.Tests
             Assert.Equal(today, Button(todayView).Text);
             Assert.Null(todayView.transform.Find("CalendarPanel"));
             Assert.All(Button(todayView).GetComponentsInChildren<NineRect>().Where(r => r != Button(todayView)), r => Assert.False(r.IsVisible));
+        }
+
+        [Theory]
+        [InlineData("2024-03-17", "Week", "|11.03.2024 -\n17.03.2024")]
+        [InlineData("2024-03-11", "Week", "|11.03.2024 -\n17.03.2024")]
+        [InlineData("2024-05-13", "Quarter", "|Q2 2024")]
+        [InlineData("2024-06-30", "HalfYear", "|H1 2024")]
+        [InlineData("2024-07-01", "HalfYear", "|H2 2024")]
+        [InlineData("2023-02-02", "Year", "|2023")]
+        [InlineData("2024-03-13", "Day", "|13.03.2024")]
+        [InlineData("2024-13-45", "Day", "{today}|")]
+        public void Calendar_WritesThePeriodOfItsModeOrTodayOnTheButton(string date, string mode, string expected)
+        {
+            var scene = Front.Run("Period", "<Response><Widget Name=\"Period\"><CalendarControl ID=\"c\" Date=\"" + date + "\" CalendarIntervalType=\"" + mode + "\">"
+                + "<Transform Width=\"20%\" Height=\"10%\" /><Quarters><Quarter ShortName=\"Q1\" /><Quarter ShortName=\"Q2\" /><Quarter ShortName=\"Q3\" /><Quarter ShortName=\"Q4\" /></Quarters>"
+                + "<HalfYears><HalfYear ShortName=\"H1\" /><HalfYear ShortName=\"H2\" /></HalfYears></CalendarControl></Widget></Response>");
+            scene.Frame();
+            var back = Button(View<ElementView>(scene, "c"));
+            string text = back.Text + "|" + (back.GetComponentsInChildren<NineRect>().ElementAt(2).IsVisible ? back.GetComponentsInChildren<NineRect>().ElementAt(2).Text : "");
+            Assert.Equal(expected.Replace("{today}", DateTime.Today.ToString("dd.MM.yyyy")), text);
         }
 
         [Fact]
