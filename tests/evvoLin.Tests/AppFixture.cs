@@ -99,7 +99,6 @@ namespace evvoLin.Tests
             Directory.CreateDirectory(Path.Combine(Folder, "server", "datasources"));
             Server = new PlatformServer.StandInServer(Path.Combine(Folder, "server"));
             Server.Start();
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => { Server.Stop(); try { Directory.Delete(Folder, true); } catch (IOException) { } };
         }
 
         /// <summary>database: the SQLite file, {Folder}/evvoLin-Platform-X.db3 unless given (a fresh install gets its own).</summary>
@@ -141,5 +140,16 @@ namespace evvoLin.Tests
     }
 
     [CollectionDefinition("App", DisableParallelization = true)]
-    public class AppCollection { }
+    public class AppCollection : ICollectionFixture<AppCollection.Cleanup>
+    {
+        /// <summary>After the collection's last test: stops the stand-in server and deletes App.Folder (the test runner ends without ProcessExit).</summary>
+        public class Cleanup : IDisposable
+        {
+            public void Dispose()
+            {
+                App.Server.Stop();
+                try { Directory.Delete(App.Folder, true); } catch (IOException) { }
+            }
+        }
+    }
 }
