@@ -142,9 +142,4 @@ public class GanttDummy : GanttElement
 	{
 		Size = new Vector3(size.x, 0, size.z);
 	}
-
-	protected override void ArrangeOverride(Vector3 position, Vector3 size)
-	{
-		Size = size;
-	}
 }

@@ -187,6 +187,8 @@ namespace Front.Tests
                 Assert.True(Part(scene, under, "z3").gameObject.activeSelf);
             }
             Near(Part(scene, "GanttCityTree", "z2").transform.position.y, Part(scene, "GanttGraphArea", "z2").transform.position.y);
+            Near(5 * Row, Part(scene, "GanttCityTree", "s1").Size.y);
+            Near(5 * Row, Part(scene, "GanttGraphArea", "s1").Size.y);
             Near(Part(scene, "GanttCityTree", "s1a").transform.position.y - 2 * Row, Part(scene, "GanttGraphArea", "z2").transform.position.y);
             // The selection of a ward is the service's: its side button stays pressed, Ward A is not.
             Assert.Equal(2, surgery.Button.GetComponent<Renderer>().sharedMaterials.Length);
