@@ -95,7 +95,7 @@ public class FenceControlScript : ControlElementView<evvoLin.Platform.Entity.Fen
                                                                    string.Format("{0,2:d2}.{1,2:d2}",
                                                                    DateTime.Parse(pnt.Argument[0].Title).Day,
                                                                    DateTime.Parse(pnt.Argument[0].Title).Month),
-                                                               columnValues = pnt.Value.Select(v => v.Value1).ToList()
+                                                               columnValues = pnt.Value.Select(v => (double)v.Value1).ToList()
                                                            }).ToList();
                                             return new ColumnsData
                                                        {

@@ -3,6 +3,10 @@ using evvoLin.Platform.Entity;
 using System.Collections.Generic;
 using System.Linq;
 using Assets.Platform.Scripts.Core;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
+using TextAnchor = UnityEngine.TextAnchor;
+using TextAlignment = UnityEngine.TextAlignment;
 
 public class FenceFigure : MonoBehaviour
 {
@@ -43,13 +47,13 @@ public class FenceFigure : MonoBehaviour
     private Transform mFigure;
     private Renderer mCaptionRenderer;
 
-    private FencePlank mData;
+    private evvoLin.Platform.Entity.FencePlank mData;
 
     private Transform mCameraTransform;
 
     public string Id { get { return mData.ID; } }
 
-    public void Init(FencePlank data)
+    public void Init(evvoLin.Platform.Entity.FencePlank data)
     {
         mData = data;
 

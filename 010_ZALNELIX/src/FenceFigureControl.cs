@@ -2,6 +2,7 @@ using evvoLin.Platform.Entity;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
+using Transform = UnityEngine.Transform;
 
 /// <summary>
 /// Контроллер заборов
@@ -20,13 +21,13 @@ public class FenceFigureControl : MonoBehaviour
     /// Инициализация
     /// </summary>
     /// <param name="data"></param>
-    public void Init(List<FencePlank> data)
+    public void Init(List<evvoLin.Platform.Entity.FencePlank> data)
     {
         // Planks are laid out one unit apart along local Z in list order, so plank index equals Z
         // position; the links controller uses the same spacing so links line up with planks.
         mFigures = new List<FenceFigure>();
         int index = 0;
-        foreach (FencePlank plank in data)
+        foreach (evvoLin.Platform.Entity.FencePlank plank in data)
         {
             FenceFigure figure = (FenceFigure)Instantiate(FigurePrefab);
             figure.gameObject.SetParent(gameObject);

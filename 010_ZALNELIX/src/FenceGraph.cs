@@ -2,6 +2,7 @@ using evvoLin.Platform.Entity;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
+using Event = evvoLin.Platform.Entity.Event;
 
 /// <summary>
 /// Контроллер графика

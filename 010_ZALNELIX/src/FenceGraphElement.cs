@@ -1,6 +1,11 @@
 using UnityEngine;
 using System.Collections.Generic;
 using evvoLin.Platform.Entity;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
+using Event = evvoLin.Platform.Entity.Event;
+using TextAnchor = UnityEngine.TextAnchor;
+using TextAlignment = UnityEngine.TextAlignment;
 
 /// <summary>
 /// Элемент графика

@@ -20,11 +20,11 @@ public class FenceLinkControl : MonoBehaviour
     /// Инициализация
     /// </summary>
     /// <param name="data"></param>
-    public void Init(List<FencePlank> data)
+    public void Init(List<evvoLin.Platform.Entity.FencePlank> data)
     {
         mLinks = new List<FenceLink>();
         int index = 0;
-        foreach (FencePlank plank in data)
+        foreach (evvoLin.Platform.Entity.FencePlank plank in data)
         {
             FenceLink link = (FenceLink)Instantiate(LinkPrefab);
             link.gameObject.SetParent(gameObject);

@@ -1,6 +1,10 @@
 using System;
 using UnityEngine;
 using evvoLin.Platform.Entity;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
+using TextAnchor = UnityEngine.TextAnchor;
+using TextAlignment = UnityEngine.TextAlignment;
 
 /// <summary>
 /// One plank of the 3D fence: builds its bar, caption, graph, divider lines and selection highlight

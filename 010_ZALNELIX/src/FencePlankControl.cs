@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using evvoLin.Platform.Entity;
+using Transform = UnityEngine.Transform;
 
 /// <summary>
 /// Lays planks out one unit apart along z, keeps at most one selected, and moves the shared camera

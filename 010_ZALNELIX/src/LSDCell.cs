@@ -278,6 +278,8 @@ public class LSDCell : MonoBehaviour
         Blue,
         Weekend,
         Orange,
-        Mint
+        Mint,
+        White,
+        Gray
     }
 }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Timing;
 using System.Collections.Generic;
 using System;
 

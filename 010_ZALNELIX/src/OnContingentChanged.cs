@@ -1,4 +1,3 @@
-using JetBrains.Annotations;
 
 /// <summary>
 /// Вызывается, когда меняется контигент.

@@ -1,4 +1,5 @@
 using System;
+using Assets.Platform.Scripts.Core;
 using evvoLin.Platform.Entity;
 using UnityEngine;
 

@@ -4,6 +4,7 @@ using evvoLin.Platform.Entity;
 using UnityEngine;
 using System;
 using Event = evvoLin.Platform.Entity.Event;
+using Transform = UnityEngine.Transform;
 
 /// <summary>
 /// A horizontally scrolling strip of caption buttons that shows mLength / mSize slots at a time.

@@ -3,6 +3,7 @@ using UnityEngine;
 using System;
 using Event = evvoLin.Platform.Entity.Event;
 using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
 
 /// <summary>
 /// A caption tile that flips from FromAngle to ToAngle over Duration while Clicked, and flips back

@@ -4,6 +4,9 @@ using System.Linq;
 using UnityEngine;
 using evvoLin.Platform.Entity;
 using Event = evvoLin.Platform.Entity.Event;
+using Transform = UnityEngine.Transform;
+using TextAnchor = UnityEngine.TextAnchor;
+using TextAlignment = UnityEngine.TextAlignment;
 
 /// <summary>
 /// Chart panel with one fact graph row per indicator, sharing a horizontal scroll offset; columns

@@ -3,6 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using evvoLin.Platform.Entity;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
+using TextAnchor = UnityEngine.TextAnchor;
+using TextAlignment = UnityEngine.TextAlignment;
 
 public class OrganumFactGraph: MonoBehaviour
 {

@@ -65,7 +65,7 @@ public class OrganumSelection: MonoBehaviour
 			Vector3 pos = gameObject.transform.localPosition;
 			// Left edge is clipped by the strip start and right edge by mLength; the box is
 			// centred between the clipped edges.
-			pos.x = begin - (left + right) * 0.5f; 
+			pos.x = begin - (left + right) * 0.5f + AlignCenter; 
 			Vector3 scale = gameObject.transform.localScale;
 			scale.x = left - right;
 			gameObject.transform.localScale = scale;
@@ -76,6 +76,15 @@ public class OrganumSelection: MonoBehaviour
 			// strength, a twelfth gives an eighth of it.
 			Renderer.ForEach(r => r.material.SetFloat("_Alpha", strength * Mathf.Pow(Mathf.Min(1, scale.x / mCurrentSize * 6), 3)));
 		}
+	}
+
+	/// <summary>Shift of the box's centre along x from the middle of its clipped slot.</summary>
+	public float AlignCenter { get; set; }
+
+	/// <summary>A selection whose slots never widen (the expanded size is the size).</summary>
+	public void Init(float size, float height, float length, float depth)
+	{
+		Init(size, height, length, size, depth);
 	}
 
 	public void Init(float size, float height, float length, float expandedSize, float depth)

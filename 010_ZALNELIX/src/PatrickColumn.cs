@@ -2,6 +2,7 @@ using UnityEngine;
 using evvoLin.Platform.Entity;
 using System.Collections.Generic;
 using System.Linq;
+using Color = UnityEngine.Color;
 
 public class PatrickColumn : MonoBehaviour
 {

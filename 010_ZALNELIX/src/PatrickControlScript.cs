@@ -1,6 +1,8 @@
 using System.Linq;
 using UnityEngine;
 using evvoLin.Platform.Entity;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
 
 public class PatrickControlScript : ControlElementView<PatrickControl>
 {

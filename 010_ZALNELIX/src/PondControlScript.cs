@@ -10,6 +10,9 @@ using UnityEngine;
 using Command = evvoLin.Platform.Entity.Command;
 using Event = evvoLin.Platform.Entity.Event;
 using Object = UnityEngine.Object;
+using PondCell = Assets.Pond.Scripts.PondCell;
+using TextAnchor = UnityEngine.TextAnchor;
+using PondCellEntity = evvoLin.Platform.Entity.PondCell;
 
 #endregion
 
@@ -812,7 +815,7 @@ public class PondControlScript : ControlElementView<PondControl>
     /// A cell of the current plan/actual mode is preferred; otherwise any cell on that date is
     /// used, or null.
     /// </summary>
-    private PondCell FindCell(PondRow row, DateTime date)
+    private PondCellEntity FindCell(PondRow row, DateTime date)
     {
         foreach (var pondCell in row.PondCell)
         {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using evvoLin.Platform.Entity;
+using Transform = UnityEngine.Transform;
 
 /// <summary>
 /// Strip of daily bars: all items but the last are plain days, the last becomes a root item showing

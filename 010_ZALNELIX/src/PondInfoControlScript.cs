@@ -2,8 +2,8 @@ using System;
 using System.Linq;
 using UnityEngine;
 using evvoLin.Platform.Entity;
-using evvoLin.Platform.Zalnelix.Client;
 using evvoLin.Platform.Mobile.BL;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Класс для отображения числа свободных для записи пациентов на определенный/выбранный день профилактику или актуальный день

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using evvoLin.Platform.Entity;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Builds one text and one icon per legend item, stacked vertically in a 170x300 layout that is

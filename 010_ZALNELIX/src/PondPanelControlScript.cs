@@ -1,10 +1,7 @@
 using System.Collections;
 using UnityEngine;
 using evvoLin.Platform.Entity;
-using evvoLin.Platform.Zalnelix.Client;
 using evvoLin.Platform.Mobile.BL;
-using Zalnelix.Model.MO.Worker;
-using Zalnelix.Platform.Mobile;
 
 /// <summary>
 /// A side panel that slides between its own transform (shown) and the Collapsed anchor (hidden),

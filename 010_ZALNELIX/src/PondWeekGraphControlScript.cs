@@ -1,10 +1,8 @@
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;
-using Zalnelix.Model;
-using Zalnelix.Model.MO.Registry.Logic;
 using evvoLin.Platform.Mobile.BL;
-using Graph;
+using static Graph;
 using evvoLin.Platform.Entity;
 
 public class PondWeekGraphControlScript : ControlElementView<PondWeekGraphControl>

@@ -6,6 +6,8 @@ using Assets.Platform.Scripts.Animation;
 using UnityEngine;
 using Assets.Platform.Scripts;
 using evvoLin.Platform.Entity;
+using Color = UnityEngine.Color;
+using TextAnchor = UnityEngine.TextAnchor;
 
 public class Pool : MonoBehaviour
 {

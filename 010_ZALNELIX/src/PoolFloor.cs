@@ -4,7 +4,6 @@ using Assets.Platform.Scripts.Animation;
 using evvoLin.Platform.Entity;
 using System.Collections.Generic;
 using System.Linq;
-using evvoLin.Infrasctructure.Utils;
 
 using UnityEngine;
 using UnityEngine.UI;

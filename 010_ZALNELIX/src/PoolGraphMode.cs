@@ -7,5 +7,7 @@ public enum PoolGraphMode
     /// Grouped is the default value.
     /// </summary>
     Grouped,
-    Histogram
+    Histogram,
+    // the pool's toggle names the histogram mode so
+    Regular = Histogram
 }

@@ -4,9 +4,11 @@ using System.Linq;
 using Assets.Controls.PoolControl.Scripts;
 using Assets.Platform.Scripts.Animation;
 using Assets.Platform.Scripts.Core;
-using Assets.Platform.Scripts.Platform.ServiceBudget.Phone;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
+using TextAnchor = UnityEngine.TextAnchor;
+using TextAlignment = UnityEngine.TextAlignment;
 
 /// <summary>
 /// Drives a clock-shaped handle whose background shader draws up to three coloured segments, one

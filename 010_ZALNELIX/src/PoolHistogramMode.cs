@@ -7,5 +7,8 @@ public enum PoolHistogramMode
     /// Normal is the default value.
     /// </summary>
     Normal,
-    Extended
+    Extended,
+    // the pool's button and floor name the two modes so
+    Regular = Normal,
+    LastWeek = Extended
 }

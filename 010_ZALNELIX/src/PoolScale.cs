@@ -1,5 +1,4 @@
 using Assets.Platform.Scripts.Animation;
-using evvoLin.Infrasctructure.Utils;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;

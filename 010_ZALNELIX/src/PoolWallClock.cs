@@ -1,4 +1,3 @@
-using evvoLin.Infrasctructure.Utils;
 using System;
 using System.Collections.Generic;
 using System.Linq;

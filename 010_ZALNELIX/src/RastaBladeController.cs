@@ -1,10 +1,11 @@
-using MultitouchTentacle;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Transform = UnityEngine.Transform;
+using Event = evvoLin.Platform.Entity.Event;
 
 public class RastabladeController : MonoBehaviour
 {
@@ -114,7 +115,7 @@ public class RastabladeController : MonoBehaviour
             button.transform.localPosition = new Vector3((counter + 0.5f) * (FactGraphPrefab.ColumnSize + FactGraphPrefab.ColumnPadding), 0, 0);
             button.transform.localRotation = Quaternion.AngleAxis(180, Vector3.up);
             button.transform.localScale = Vector3.one * FactGraphPrefab.ColumnSize;
-            button.Init(title, counter % 2 == 0 ? LSDCell.CellColor.White : LSDCell.CellColor.Grey, lpu.ColumnClick.FirstOrDefault(), raiser, lpu.ID, string.Empty, string.Empty);
+            button.Init(title, counter % 2 == 0 ? LSDCell.CellColor.White : LSDCell.CellColor.Gray, lpu.ColumnClick.FirstOrDefault(), raiser, lpu.ID, string.Empty, string.Empty);
 
             // RowSelect spans the depth of all measures minus one trailing padding and is centred
             // on that span behind the button.

@@ -8,6 +8,9 @@ using UnityEngine;
 using Color = evvoLin.Platform.Entity.Color;
 using Event = evvoLin.Platform.Entity.Event;
 using GraphPoint = RastaGraph.GraphPoint;
+using Transform = UnityEngine.Transform;
+using TextAnchor = UnityEngine.TextAnchor;
+using TextAlignment = UnityEngine.TextAlignment;
 
 #endregion
 

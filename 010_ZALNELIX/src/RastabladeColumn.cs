@@ -387,19 +387,19 @@ public class RastabladeColumn : MonoBehaviour {
 	{
 		mRoot = new GameObject ("root");
 		
-		mRoot.SetParent (gameObject, defaultValues: true);
+		mRoot.SetParent (gameObject, moveToLayer: true);
         mRoot.transform.localPosition = new Vector3(0, mZeroPosition != 0 ? 1 : 0, 0);
         mRoot.transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
 
         mDesc = (RastabladeColumnDescription) Instantiate(DescriptionPrefab, Vector3.zero, Quaternion.identity);
-		mDesc.gameObject.SetParent (mRoot, defaultValues: true);
+		mDesc.gameObject.SetParent (mRoot, moveToLayer: true);
 		mDesc.transform.localPosition = new Vector3 (ColumnSize * 0.75f, 0, -ColumnSize * 1.5f);
         // Cancels the parent's vertical scale so description text is not stretched.
         mDesc.transform.localScale = new Vector3(1f, 1f / transform.parent.localScale.y, 1f);
         mDesc.SetData (mData, mFactData);
         
         var column = (GameObject) Instantiate(ColumnPrefab);
-        column.SetParent(mRoot, defaultValues: true);
+        column.SetParent(mRoot, moveToLayer: true);
         column.transform.localScale = new Vector3(ColumnSize, 1f, ColumnSize);
 			
 		var colRend = column.GetComponent<Renderer> ();
@@ -413,14 +413,14 @@ public class RastabladeColumn : MonoBehaviour {
             column.transform.FindChild("shadow").gameObject.SetActive(false);
 
             mNegativeDesc = (RastabladeColumnDescription)Instantiate(DescriptionPrefab, Vector3.zero, Quaternion.identity);
-            mNegativeDesc.gameObject.SetParent(mRoot, defaultValues: true);
+            mNegativeDesc.gameObject.SetParent(mRoot, moveToLayer: true);
             mNegativeDesc.transform.localPosition = new Vector3(ColumnSize * 0.75f, 0, -ColumnSize * 1.5f);
             mNegativeDesc.transform.localScale = new Vector3(1f, 1f / transform.parent.localScale.y, 1f);
             mNegativeDesc.Direction = -1;
             mNegativeDesc.SetData(mData, mFactData);
 
             var negColumn  = (GameObject) Instantiate(ColumnPrefab);
-            negColumn.SetParent(mRoot, defaultValues: true);
+            negColumn.SetParent(mRoot, moveToLayer: true);
             negColumn.transform.localRotation = Quaternion.AngleAxis(180, Vector3.forward);
             negColumn.transform.localScale = new Vector3(ColumnSize, 1f, ColumnSize);
             negColumn.transform.FindChild("shadow").gameObject.SetActive(false);
@@ -434,8 +434,8 @@ public class RastabladeColumn : MonoBehaviour {
             var highlightUp = (GameObject)Instantiate(ColumnHighlightUp);
             var highlightDown = (GameObject)Instantiate(ColumnHighlightDown);
 			
-            highlightUp.SetParent(mRoot, defaultValues: true);
-            highlightDown.SetParent(mRoot, defaultValues: true);
+            highlightUp.SetParent(mRoot, moveToLayer: true);
+            highlightDown.SetParent(mRoot, moveToLayer: true);
             highlightDown.transform.localRotation = Quaternion.AngleAxis(180, Vector3.forward);
 
             highlightUp.transform.localScale = new Vector3(ColumnSize, ColumnSize, ColumnSize);

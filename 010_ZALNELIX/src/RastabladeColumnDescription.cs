@@ -2,6 +2,10 @@ using System.Linq;
 using UnityEngine;
 using System.Collections.Generic;
 using evvoLin.Platform.Entity;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
+using TextAnchor = UnityEngine.TextAnchor;
+using TextAlignment = UnityEngine.TextAlignment;
 
 /// <summary>
 /// Shows the labels for one side of a chart column, one per visible, enabled value, over a
@@ -14,7 +18,7 @@ public class RastabladeColumnDescription : MonoBehaviour {
     /// value shows no labels.
     /// </summary>
     public int Direction = 1;
-    private RastagunColumn mData;
+    private evvoLin.Platform.Entity.RastagunColumn mData;
     private RastagunFact mFactData;
     private bool mIsCreated = false;
     private bool mIsActive = false;
@@ -40,7 +44,7 @@ public class RastabladeColumnDescription : MonoBehaviour {
         }
     }
 
-    public void SetData(RastagunColumn data, RastagunFact factData) {
+    public void SetData(evvoLin.Platform.Entity.RastagunColumn data, RastagunFact factData) {
         mData = data;
         mFactData = factData;
         if (mEnabledDict == null) {

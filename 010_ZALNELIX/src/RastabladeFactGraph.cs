@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using evvoLin.Platform.Entity;
 using System.Linq;
+using Transform = UnityEngine.Transform;
 
 public class RastabladeFactGraph : MonoBehaviour
 {
@@ -252,7 +253,7 @@ public class RastabladeFactGraph : MonoBehaviour
         mOrderList = orderList;
     }
 
-    public void AddItem(RastagunColumn data, string key, RastaponControl control)
+    public void AddItem(evvoLin.Platform.Entity.RastagunColumn data, string key, RastaponControl control)
     {
         RastabladeColumn r = (RastabladeColumn)Instantiate(ColumnPrefab);
         r.gameObject.SetParent(mRoot, true);

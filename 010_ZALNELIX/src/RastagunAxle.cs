@@ -4,6 +4,8 @@ using System.Linq;
 using evvoLin.Platform.Entity;
 using UnityEngine;
 using Event = evvoLin.Platform.Entity.Event;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
 
 /// <summary>
 /// Row of chart buttons laid out along x under a scrolling root; each button occupies one slot of

@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using evvoLin.Platform.Entity;
 using UnityEngine;
 using Event = evvoLin.Platform.Entity.Event;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
 
 /// <summary>
 /// Toggle button whose selection frame and dot fade in or out over Duration when Clicked changes.

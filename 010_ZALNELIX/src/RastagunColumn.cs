@@ -7,6 +7,7 @@ using System.Linq;
 using RastagunColumnEntity = evvoLin.Platform.Entity.RastagunColumn;
 using RastagunFactEntity = evvoLin.Platform.Entity.RastagunFact;
 using RastagunValueEntity = evvoLin.Platform.Entity.RastagunValue;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// One 3D column: positive segments stack up and negative ones stack down a flipped copy, with an

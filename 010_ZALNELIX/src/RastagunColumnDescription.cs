@@ -2,6 +2,10 @@ using UnityEngine;
 using System.Collections.Generic;
 using evvoLin.Platform.Entity;
 using System.Linq;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
+using TextAnchor = UnityEngine.TextAnchor;
+using TextAlignment = UnityEngine.TextAlignment;
 
 /// <summary>
 /// Shows one column's visible values as a row of coloured labels on a quad that grows with Curve
@@ -9,7 +13,7 @@ using System.Linq;
 /// </summary>
 public class RastagunColumnDescription : MonoBehaviour
 {
-    RastagunColumn mData;
+    evvoLin.Platform.Entity.RastagunColumn mData;
     RastagunFact mFactData;
     bool mIsCreated;
     bool mIsActive;
@@ -47,7 +51,7 @@ public class RastagunColumnDescription : MonoBehaviour
         }
     }
 
-    public void SetData(RastagunColumn data, RastagunFact factData)
+    public void SetData(evvoLin.Platform.Entity.RastagunColumn data, RastagunFact factData)
     {
         mData = data;
         mFactData = factData;

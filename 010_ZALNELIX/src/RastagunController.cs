@@ -4,6 +4,9 @@ using System.Linq;
 using evvoLin.Platform.Entity;
 using UnityEngine;
 using Event = evvoLin.Platform.Entity.Event;
+using Transform = UnityEngine.Transform;
+using TextAnchor = UnityEngine.TextAnchor;
+using TextAlignment = UnityEngine.TextAlignment;
 
 /// <summary>
 /// Drives a grid of stacked bar charts, one per fact, sharing a column axis; handles drag scrolling

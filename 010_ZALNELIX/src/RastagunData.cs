@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using evvoLin.Platform.Entity;
 using Event = evvoLin.Platform.Entity.Event;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Serializable description of chart content: facility columns and the per-fact and per-subfact

@@ -2,6 +2,10 @@ using System.Collections.Generic;
 using System.Linq;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
+using TextAnchor = UnityEngine.TextAnchor;
+using TextAlignment = UnityEngine.TextAlignment;
 
 public class RastagunFactGraph : MonoBehaviour
 {
@@ -104,14 +108,14 @@ public class RastagunFactGraph : MonoBehaviour
 		options.LineSpacing = 0.67f;
 
 		var rootGo = new GameObject("root");
-		rootGo.SetParent(gameObject, worldPositionStays: true);
+		rootGo.SetParent(gameObject, moveToLayer: true);
 		mRoot = rootGo.transform;
 		// Height is applied as the y scale of mRoot, so columns parented here work in a unit
 		// height and grow with the chart.
 		mRoot.localScale = new Vector3(1, Height, 1);
 		var back = GameObject.CreatePrimitive(PrimitiveType.Cube);
 		GameObject.Destroy(back.GetComponent<Collider>());
-		back.SetParent(gameObject, worldPositionStays: true);
+		back.SetParent(gameObject, moveToLayer: true);
 		back.transform.localPosition = new Vector3(0.5f * mLength, 0.5f * Height, ColumnSize);
 		back.transform.localScale = new Vector3(mLength, Height, ColumnSize);
 		back.GetComponent<Renderer>().sharedMaterial = BackMaterial;
@@ -134,7 +138,7 @@ public class RastagunFactGraph : MonoBehaviour
 				(data.Axis.ToValue - data.Axis.FromValue);
 
 			var line = GameObject.CreatePrimitive(PrimitiveType.Cube);
-			line.SetParent(gameObject, worldPositionStays: true);
+			line.SetParent(gameObject, moveToLayer: true);
 			line.GetComponent<Renderer>().sharedMaterial = LineMaterial;
 			line.GetComponent<Renderer>().material.renderQueue--;
 			GameObject.Destroy(line.GetComponent<Collider>());
@@ -152,7 +156,7 @@ public class RastagunFactGraph : MonoBehaviour
 				mZeroPositon = p;
 
 				var glass = GameObject.CreatePrimitive(PrimitiveType.Quad);
-				glass.SetParent(gameObject, worldPositionStays: true);
+				glass.SetParent(gameObject, moveToLayer: true);
 				glass.GetComponent<Renderer>().sharedMaterial = LineGlassMaterial;
 				glass.GetComponent<Renderer>().material.renderQueue--;
 				GameObject.Destroy(glass.GetComponent<Collider>());
@@ -164,7 +168,7 @@ public class RastagunFactGraph : MonoBehaviour
 
 			// The trailing space keeps right-aligned labels from touching the left frame.
 			var text = TextFactory.GetText(title + " ", Vector3.zero, Quaternion.identity, options);
-			text.SetParent(gameObject, worldPositionStays: true);
+			text.SetParent(gameObject, moveToLayer: true);
 			tr = text.transform;
 			tr.localPosition = new Vector3(-ColumnPadding, p * Height, FontOffset);
 			tr.localRotation = Quaternion.identity;
@@ -176,7 +180,7 @@ public class RastagunFactGraph : MonoBehaviour
 		options.Font = FontName;
 
 		var headerText = TextFactory.GetText(data.Axis.Title, Vector3.zero, Quaternion.identity, options);
-		headerText.SetParent(gameObject, worldPositionStays: true);
+		headerText.SetParent(gameObject, moveToLayer: true);
 		headerText.transform.localPosition = new Vector3(-ColumnPadding, Height - ColumnPadding, FontOffset);
 		headerText.transform.localRotation = Quaternion.identity;
 		headerText.transform.localScale = Vector3.one;
@@ -186,7 +190,7 @@ public class RastagunFactGraph : MonoBehaviour
 		// A fully transparent title color is taken as unset and falls back to white.
 		options.Color = data.TitleColorARGB.A == 0 ? Color.white : data.TitleColorARGB.ToColor();
 		var titleText = TextFactory.GetText(data.Title, Vector3.zero, Quaternion.identity, options);
-		titleText.SetParent(gameObject, worldPositionStays: true);
+		titleText.SetParent(gameObject, moveToLayer: true);
 		titleText.transform.localPosition = new Vector3(mLength * 0.5f, Height, FontOffset);
 
 		// The title is pushed later in the render queue so it draws over the back panel and frame.
@@ -194,21 +198,21 @@ public class RastagunFactGraph : MonoBehaviour
 
 		var sub = GameObject.CreatePrimitive(PrimitiveType.Cube);
 		GameObject.Destroy(sub.GetComponent<Collider>());
-		sub.SetParent(gameObject, worldPositionStays: true);
+		sub.SetParent(gameObject, moveToLayer: true);
 		sub.transform.localPosition = new Vector3(mLength * 0.5f, -CaptionSize * 0.5f, ColumnSize * 0.5f);
 		sub.transform.localScale = new Vector3(mLength, CaptionSize, ColumnSize);
 		sub.GetComponent<Renderer>().sharedMaterial = FrameMaterial;
 
 		var left = GameObject.CreatePrimitive(PrimitiveType.Cube);
 		GameObject.Destroy(left.GetComponent<Collider>());
-		left.SetParent(gameObject, worldPositionStays: true);
+		left.SetParent(gameObject, moveToLayer: true);
 		left.transform.localPosition = new Vector3(-LeftFrameSize * 0.5f, (Height - CaptionSize) * 0.5f, ColumnSize * 0.5f);
 		left.transform.localScale = new Vector3(LeftFrameSize, CaptionSize + Height, ColumnSize);
 		left.GetComponent<Renderer>().sharedMaterial = FrameMaterial;
 
 		var right = GameObject.CreatePrimitive(PrimitiveType.Cube);
 		GameObject.Destroy(right.GetComponent<Collider>());
-		right.SetParent(gameObject, worldPositionStays: true);
+		right.SetParent(gameObject, moveToLayer: true);
 		right.transform.localPosition = new Vector3(mLength + RightFrameSize * 0.5f, (Height - CaptionSize) * 0.5f, ColumnSize * 0.5f);
 		right.transform.localScale = new Vector3(RightFrameSize, CaptionSize + Height, ColumnSize);
 		right.GetComponent<Renderer>().sharedMaterial = FrameMaterial;
@@ -218,7 +222,7 @@ public class RastagunFactGraph : MonoBehaviour
 		foreach (var f in data.RastagunCheck)
 		{
 			var checker = (RastagunButton)Instantiate(CheckerPrefab);
-			checker.gameObject.SetParent(gameObject, worldPositionStays: true);
+			checker.gameObject.SetParent(gameObject, moveToLayer: true);
 			// Toggle buttons stack downward from the top of the right frame, one button size
 			// apart.
 			checker.transform.localPosition = new Vector3(mLength + RightFrameSize * 1.5f, Height - RightFrameSize * (i + 1), 0);
@@ -230,7 +234,7 @@ public class RastagunFactGraph : MonoBehaviour
 		}
 
 		mDesc = (RastagunColumnDescription)Instantiate(DescriptionPrefab, Vector3.zero, Quaternion.identity);
-		mDesc.gameObject.SetParent(gameObject, worldPositionStays: true);
+		mDesc.gameObject.SetParent(gameObject, moveToLayer: true);
 		mDesc.transform.localPosition = new Vector3(0, Height, 0);
 		mDesc.transform.localScale = new Vector3(1, 1, 1);
 		// The detail panel starts with no column, carrying only the whole fact's data.
@@ -300,7 +304,7 @@ public class RastagunFactGraph : MonoBehaviour
 	public void AddItem(evvoLin.Platform.Entity.RastagunColumn data, string key)
 	{
 		var column = (RastagunColumn)Instantiate(ColumnPrefab);
-		column.gameObject.SetParent(mRoot, worldPositionStays: true);
+		column.gameObject.SetParent(mRoot, moveToLayer: true);
 		// Only the first ColumnCount columns start visible. Later ones sit past the right border
 		// until the chart is scrolled.
 		column.Init(data, mData, key, mZeroPositon, mMaxValue, ColumnSize, mLength, mColumns.Count < ColumnCount);

@@ -33,7 +33,7 @@ public class SliderControlScript : ControlElementView<SliderControl>
                 // Values pair with cursors in order, up to the shorter of the two.
                 values.ZipDo(mControl.Cursors, (value, cursor) =>
                 {
-                    mControl.UpdateCursor(cursor, mControl.GetCursorX(value));
+                    mControl.UpdateCursor(cursor, mControl.GetCursorX(value), true);
                 });
 
                 mControl.UpdateNicks();

@@ -4,6 +4,9 @@ using System.Collections.Generic;
 using System.Linq;
 using evvoLin.Platform.Entity;
 using Assets.Platform.Scripts.Animation;
+using Color = UnityEngine.Color;
+using TextAnchor = UnityEngine.TextAnchor;
+using TextAlignment = UnityEngine.TextAlignment;
 
 /// <summary>
 /// Range slider built from a left cap, a croppable middle strip with tick marks and labels, and a

@@ -8,6 +8,7 @@ using evvoLin.Platform.Entity;
 using UnityEngine;
 using Action = System.Action;
 using Math = System.Math;
+using Color = UnityEngine.Color;
 
 /// <summary>
 /// Chart view: one section per model group laid out along -X, a left and back grid of alternating

@@ -1,6 +1,7 @@
 using System.Linq;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using TextAnchor = UnityEngine.TextAnchor;
 
 internal class SparseTeethLegend : MonoBehaviour
 {

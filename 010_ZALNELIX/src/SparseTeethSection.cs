@@ -5,6 +5,7 @@ using System.Linq;
 using Assets.Platform.Scripts.Animation;
 using evvoLin.Platform.Entity;
 using UnityEngine;
+using TextAnchor = UnityEngine.TextAnchor;
 
 internal class SparseTeethSection : MonoBehaviour
 {
@@ -49,7 +50,7 @@ internal class SparseTeethSection : MonoBehaviour
 	private List<int> mButtonIndices;
 	private List<int> mSelectAreaIndices;
 	private SparseTeethGroup mElementInfo;
-	private List<SparseTeethLegend> mLegendInfo;
+	private List<evvoLin.Platform.Entity.SparseTeethLegend> mLegendInfo;
 	private float mGridScale;
 	private float mGridHeight;
 	private bool mIsSelected;
@@ -190,7 +191,7 @@ internal class SparseTeethSection : MonoBehaviour
 		}
 	}
 
-	public List<SparseTeethLegend> LegendInfo
+	public List<evvoLin.Platform.Entity.SparseTeethLegend> LegendInfo
 	{
 		get
 		{
@@ -421,7 +422,7 @@ internal class SparseTeethSection : MonoBehaviour
 		// Colors and sub-amounts are updated only when both values exist.
 		if (maleValue == null || femaleValue == null)
 			return;
-		SparseTeethLegend maleLegend = LegendInfo.FirstOrDefault (l => l.Key == maleValue.Key);
+		evvoLin.Platform.Entity.SparseTeethLegend maleLegend = LegendInfo.FirstOrDefault (l => l.Key == maleValue.Key);
 		if (maleLegend != null)
 		{
 			var maleColor = ExtensionHelpers.ToColor (maleLegend.ColorARGB);
@@ -439,7 +440,7 @@ internal class SparseTeethSection : MonoBehaviour
 							sublegend.ColorARGB.ToColor ());
 				});
 		}
-		SparseTeethLegend femaleLegend = LegendInfo.FirstOrDefault (l => l.Key == femaleValue.Key);
+		evvoLin.Platform.Entity.SparseTeethLegend femaleLegend = LegendInfo.FirstOrDefault (l => l.Key == femaleValue.Key);
 		if (femaleLegend != null)
 		{
 			var femaleColor = ExtensionHelpers.ToColor (femaleLegend.ColorARGB);

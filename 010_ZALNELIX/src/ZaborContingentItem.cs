@@ -70,15 +70,15 @@ public class ZaborContingentItem : MonoBehaviour {
         colorBarData.barSize = new Vector2(colorbar.bar.transform.localScale.x, colorbar.bar.transform.localScale.y);
         colorBarData.colorValues = new Dictionary<int,float>();
         colorBarData.colorMaterials = new Dictionary<int, Material>();
-        colorBarData.colorValues.Add(0, data.green);
+        colorBarData.colorValues.Add(0, (float)data.green);
         colorBarData.colorMaterials.Add(0, colobarMaterials[0]);
-        colorBarData.colorValues.Add(1, data.yellow);
+        colorBarData.colorValues.Add(1, (float)data.yellow);
         colorBarData.colorMaterials.Add(1, colobarMaterials[1]);
-        colorBarData.colorValues.Add(2, data.red);
+        colorBarData.colorValues.Add(2, (float)data.red);
         colorBarData.colorMaterials.Add(2, colobarMaterials[2]);
-        colorBarData.colorValues.Add(3, data.crimson);
+        colorBarData.colorValues.Add(3, (float)data.crimson);
         colorBarData.colorMaterials.Add(3, colobarMaterials[3]);
-        colorBarData.colorValues.Add(4, data.gray);
+        colorBarData.colorValues.Add(4, (float)data.gray);
         colorBarData.colorMaterials.Add(4, colobarMaterials[4]);
         colorbar.SetData(colorBarData);
     }

@@ -46,6 +46,7 @@ public static class FlyingText
 		textMesh.anchor = anchor;
 		textMesh.lineSpacing = lineSpacing;
 		sSettings.Add(go, new Settings { Size = size, Depth = extrudeDepth, Anchor = anchor, LineSpacing = lineSpacing });
+		go.AddComponent<TextObjectData>().Size = size;
 		Build(go, text);
 		return go;
 	}
@@ -91,6 +92,9 @@ public static class FlyingText
 				Depth = mesh != null ? mesh.bounds.size.z : 0f };
 			sSettings.Add(go, settings);
 		}
+		var data = go.GetComponent<TextObjectData>();
+		if (data != null)
+			settings.Size = data.Size;
 
 		var lines = new List<string>();
 		var justify = new List<TextAlignment>();
@@ -196,4 +200,10 @@ public static class FlyingText
 			}
 		}
 	}
+}
+
+/// <summary>Flying Text 3D's component on each text object: the size UpdateObject builds its text with (callers change it).</summary>
+public class TextObjectData : MonoBehaviour
+{
+	public float Size;
 }

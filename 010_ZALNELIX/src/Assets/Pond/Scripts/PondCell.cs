@@ -5,6 +5,7 @@ using UnityEngine;
 using evvoLin.Platform.Entity;
 using PondCellEntity = evvoLin.Platform.Entity.PondCell;
 using Object = UnityEngine.Object;
+using Color = UnityEngine.Color;
 
 namespace Assets.Pond.Scripts
 {

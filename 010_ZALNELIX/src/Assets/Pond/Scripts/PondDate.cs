@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using UnityEngine;
 using evvoLin.Platform.Entity;
+using Color = UnityEngine.Color;
 
 namespace Assets.Pond.Scripts
 {
