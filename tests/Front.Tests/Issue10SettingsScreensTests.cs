@@ -140,8 +140,12 @@ namespace Front.Tests
             settings.Remember = remember;
             settings.PinCode = pin;
 
-            string hierarchy = Start("Auth", restart: true).Hierarchy();
-            foreach (string text in new[] { login, rememberText, device ?? Get<ISystemInfo>().DeviceID })
+            var scene = Start("Auth", restart: true);
+            var texts = new[] { login, rememberText, device ?? Get<ISystemInfo>().DeviceID };
+            // The event's changetext commands reach the texts in a later frame than the widget's build.
+            Front.Until(scene, () => texts.All(text => scene.Hierarchy().Contains("\"" + text + "\"")));
+            string hierarchy = scene.Hierarchy();
+            foreach (string text in texts)
                 Assert.Contains("\"" + text + "\"", hierarchy);
         }
 
