@@ -108,8 +108,13 @@ namespace Front.Tests
             Assert.False(sized.IsSelected);
             Assert.True(Button(View<ButtonControlScript>(scene, "blank")).IsSelected);
             Assert.False(stretched.IsSelected);
+            // Its event's handler loads ButtonMore (from the server) into the slot and runs the app's openurl command.
+            File.Copy(Path.Combine(Front.Data, "StreamingAssets", "Tests", "ButtonMore.xml"), Path.Combine(Front.Folder, "server", "widgets", "ButtonMore.xml"), true);
             Click(scene, stretched);
             Assert.True(stretched.IsSelected);
+            Assert.True(Front.Until(scene, () => Front.Shown(scene, "ButtonMore")));
+            Assert.Contains("\"More buttons\"", scene.Hierarchy());
+            Assert.Contains("http://127.0.0.1/help", Player.OpenedUrls);
         }
 
         [Fact]
