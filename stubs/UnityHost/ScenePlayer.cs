@@ -11,7 +11,9 @@
 // Key=Value arguments, or lines of ZalnelixPlayer.ini next to the exe, set SceneScript's public fields (TestMode,
 // ServerUrl, StartInformer, Tenant, Proxy, ProductCode, Role, *Loader, ...) and the host's own settings:
 // Frames (600), DeltaTime (1/60), RealTime (true in the exe: frames paced to the clock), Width/Height (1600x900),
-// DataPath (<exe folder>/Data), PersistentDataPath.
+// DataPath (<exe folder>/Data), PersistentDataPath, ReportServer (127.0.0.1:10017: the host:port written into the
+// app's ReportServer setting once SceneScript has started, and again whenever a login's cleanup has wiped it, so that
+// no run sends the trend reports to the address the code names; a layout's "setting" command may still change it).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -20,6 +22,9 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using System.Threading;
+using CommonServiceLocator;
+using evvoLin.Platform.Mobile.BL;
+using evvoLin.Platform.Mobile.BL.Settings;
 using UnityEngine;
 using UnityEngine.Internal;
 
@@ -33,6 +38,8 @@ namespace UnityHost
 		public int Width = 1600, Height = 900;
 		public string DataPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data");
 		public string PersistentDataPath = Application.persistentDataPath;
+		public string ReportServer = "127.0.0.1:10017";
+		ISettingProvider settings;
 		/// <summary>SceneScript's inspector values by field name, set before the scene wakes.</summary>
 		public readonly Dictionary<string, string> Inspector = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
@@ -66,6 +73,7 @@ namespace UnityHost
 		public void Load()
 		{
 			Player.Reset();
+			settings = null;
 			Screen.width = Width;
 			Screen.height = Height;
 			Application.dataPath = DataPath;
@@ -98,6 +106,9 @@ namespace UnityHost
 		{
 			DateTime end = DateTime.UtcNow.AddSeconds(DeltaTime);
 			Player.Frame(DeltaTime);
+			// SceneScript's Start has set up the program's container: the report server is the host's while none is set.
+			if (SceneScript.Instance == Scene && (settings == null || settings.GetSetting(SettingCode.ReportServer, (string)null) == null))
+				(settings = ServiceLocator.Current.GetInstance<ISettingProvider>()).SetSetting(SettingCode.ReportServer, ReportServer);
 			TimeSpan left = end - DateTime.UtcNow;
 			if (RealTime && left > TimeSpan.Zero) Thread.Sleep(left);
 			else Thread.Yield();

@@ -334,7 +334,6 @@ namespace Front.Tests
                 Assert.True(Front.Until(scene, () => Front.Shown(scene, "TrendReportGenerator")));
                 var view = View<TrendReportGeneratorControlScript>(scene, "trendReport");
                 var settings = ServiceLocator.Current.GetInstance<ISettings>();
-                Assert.Equal("127.0.0.1:10017", settings.ReportServer);
                 settings.ReportServer = "127.0.0.1:" + server.ReportPort;
 
                 settings.UserEmail = "";
@@ -343,9 +342,10 @@ namespace Front.Tests
                 view.Command(Command("exportall"));
 
                 string file = Path.Combine(server.Received, "report-1.xml");
-                for (int i = 0; i < 100 && !File.Exists(file); i++) Thread.Sleep(50);
+                for (int i = 0; i < 100 && !File.Exists(Path.ChangeExtension(file, ".mail.txt")); i++) Thread.Sleep(50);
                 Thread.Sleep(100);
                 Assert.Single(Directory.GetFiles(server.Received, "report-*.xml"));   // nothing went without an email
+                Assert.StartsWith("To: chief@example.org\nSubject: Отчёт за февраль\n", File.ReadAllText(Path.ChangeExtension(file, ".mail.txt")));
                 XElement mail = XElement.Load(file);
                 Assert.Equal("chief@example.org|Отчёт за февраль|Отчёт во вложении|trend-february.pdf|Динамика показателей",
                     string.Join("|", new[] { "mailto", "mailSubject", "mailBody", "filename", "HappyHeader" }.Select(a => (string)mail.Attribute(a))));

@@ -197,7 +197,7 @@ namespace evvoLin.Platform.Mobile.BL.Settings
 
         public String ReportServer
         {
-            get { return _provider.GetSetting(SettingCode.ReportServer, "127.0.0.1:10017"); }
+            get { return _provider.GetSetting(SettingCode.ReportServer, "203.0.113.10:10017"); }
             set { _provider.SetSetting(SettingCode.ReportServer, value); }
         }
 
