@@ -129,17 +129,18 @@ namespace DaMap
         }
 
         /// <summary>
-        /// Ear-clips every outer contour; contours holding one of the hole points are inner rings and are not filled.
+        /// Ear-clips every outer contour. The smallest contour around a hole point is an inner ring and is not filled.
         /// </summary>
         private static MeshData CreateMesh(Polygon polygon, List<GeoCoord> holes)
         {
-            var holePoints = holes.Select(GeoHelper.ToMercator).ToList();
+            var innerRings = holes.Select(h => polygon.Contours.Where(c => GeometryHelper.IsInside(c, GeoHelper.ToMercator(h)))
+                .OrderBy(c => Math.Abs(SignedArea(c))).FirstOrDefault()).ToList();
             var vertices = new List<Vector3>();
             var indices = new List<int>();
 
             foreach (var contour in polygon.Contours)
             {
-                if (contour.Count < 3 || holePoints.Any(h => GeometryHelper.IsInside(contour, h)))
+                if (contour.Count < 3 || innerRings.Contains(contour))
                 {
                     continue;
                 }
@@ -171,14 +172,7 @@ namespace DaMap
             var ring = Enumerable.Range(0, points.Count).ToList();
 
             // Work on a counter-clockwise ring (positive area in X/Y).
-            double area = 0;
-            for (int i = 0; i < points.Count; i++)
-            {
-                var a = points[i];
-                var b = points[(i + 1) % points.Count];
-                area += a.X * b.Y - b.X * a.Y;
-            }
-            if (area < 0)
+            if (SignedArea(points) < 0)
             {
                 ring.Reverse();
             }
@@ -222,6 +216,19 @@ namespace DaMap
                 result.Add(ring[1]);
             }
             return result;
+        }
+
+        /// <summary>Twice the area of the ring, positive when it runs counter-clockwise (X east, Y north).</summary>
+        private static double SignedArea(List<MercatorCoord> points)
+        {
+            double area = 0;
+            for (int i = 0; i < points.Count; i++)
+            {
+                var a = points[i];
+                var b = points[(i + 1) % points.Count];
+                area += a.X * b.Y - b.X * a.Y;
+            }
+            return area;
         }
 
         private static bool InTriangle(MercatorCoord p, MercatorCoord a, MercatorCoord b, MercatorCoord c)

@@ -1,0 +1,644 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using DaMap;
+using evvoLin.Platform.Entity;
+using evvoLin.Platform.Mobile.Client;
+using UnityEngine;
+using UnityEngine.Internal;
+using UnityHost;
+using Xunit;
+using Color = UnityEngine.Color;
+using Transform = UnityEngine.Transform;
+
+namespace Front.Tests
+{
+    /// <summary>
+    /// Issue 13's views (the map and what stands on it, minimap, transport scheme, buildings) on their layouts of 010's
+    /// StreamingAssets/Tests, run through the host and SceneScript. The prefabs and the region dump that the project
+    /// does not hold are made here (Prefab, Osm) and registered before the layout is built.
+    /// </summary>
+    [Collection("Front")]
+    public class Issue13MapsTests
+    {
+        const double R = 6378137;
+
+        // Two districts as the OSM region dump gives them: a closed way, and a ring of two open ways to be joined.
+        const string Osm = @"<osm>
+<node id='1' lat='55.74' lon='37.59'/><node id='2' lat='55.74' lon='37.65'/><node id='3' lat='55.77' lon='37.65'/><node id='4' lat='55.77' lon='37.59'/>
+<node id='5' lat='55.80' lon='37.45'/><node id='6' lat='55.80' lon='37.60'/><node id='7' lat='55.88' lon='37.60'/><node id='8' lat='55.88' lon='37.45'/>
+<way id='10'><nd ref='1'/><nd ref='2'/><nd ref='3'/><nd ref='4'/><nd ref='1'/></way>
+<way id='11'><nd ref='5'/><nd ref='6'/><nd ref='7'/></way><way id='12'><nd ref='5'/><nd ref='8'/><nd ref='7'/></way>
+<relation id='20'><member type='way' ref='10' role='outer'/><tag k='name' v='Central'/><tag k='ref' v='ЦАО'/></relation>
+<relation id='21'><member type='way' ref='11' role='outer'/><member type='way' ref='12' role='outer'/><tag k='name' v='North'/><tag k='ref' v='САО'/></relation>
+</osm>";
+
+        /// <summary>
+        /// A prefab at Resources path name (with the view script name + "Script" when there is one). Each spec
+        /// "path:Comp,Comp" adds the object at path with those components (":Comp" adds them to the prefab itself); then
+        /// every behaviour's empty object/component fields are filled from the objects of the same name below it, as the
+        /// prefab's inspector references would be.
+        /// </summary>
+        static GameObject Prefab(string name, params string[] specs)
+        {
+            var prefab = Player.CreatePrefab(name);
+            Type script = typeof(MapControlScript).Assembly.GetType(name + "Script");
+            if (script != null) prefab.AddComponent(script);
+            foreach (var spec in specs)
+            {
+                string[] parts = spec.Split(':');
+                GameObject go = prefab;
+                foreach (string step in parts[0].Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries))
+                {
+                    Transform t = go.transform.Find(step);
+                    if (t == null) { t = new GameObject(step).transform; t.SetParent(go.transform, false); }
+                    go = t.gameObject;
+                }
+                foreach (string comp in (parts.Length > 1 ? parts[1] : "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                    go.AddComponent(typeof(GameObject).Assembly.GetType("UnityEngine." + comp) ?? typeof(MapControlScript).Assembly.GetType(comp));
+            }
+            foreach (var behaviour in prefab.GetComponentsInChildren<MonoBehaviour>(true))
+                foreach (var field in behaviour.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance))
+                {
+                    var below = behaviour.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == field.Name && t != behaviour.transform);
+                    if (below == null || field.GetValue(behaviour) as UnityEngine.Object != null) continue;
+                    if (field.FieldType == typeof(GameObject)) field.SetValue(behaviour, below.gameObject);
+                    else if (typeof(Component).IsAssignableFrom(field.FieldType)) field.SetValue(behaviour, below.GetComponent(field.FieldType));
+                }
+            return prefab;
+        }
+
+        /// <summary>The assets these views load from Resources and the project does not hold.</summary>
+        static void Assets()
+        {
+            Prefab("MapControl", "mCamera:Camera");
+            Player.RegisterResource("osm_regions_dump.xml", new TextAsset(Osm));
+            Prefab("MinimapControl", "mCamera:Camera");
+            Prefab("MapBarControl", ":BoxCollider", "mBar:MeshFilter,MeshRenderer");
+            Prefab("MapRoundBarControl", "RoundBar:MeshFilter,MeshRenderer");
+            Prefab("MapSectoredRingMarkerControl", "Rings:MeshFilter,MeshRenderer");
+            Prefab("MapIconCircleControl", "mRoot", "mCircle:MeshFilter,MeshRenderer", "mIcon:MeshFilter,MeshRenderer", "mIcon/Label:TextMesh", "mText:TextMesh")
+                .transform.Find("mIcon").localPosition = new Vector3(1, 0, 0);
+            Prefab("ScreenSaverMapColumnControl", "mRoot:BoxCollider", "mRoot/mColumnRoot/mColumn:MeshFilter,MeshRenderer", "mRoot/mProjectile:MeshFilter,MeshRenderer,TrailRenderer", "mRoot/mExplosion:ParticleSystem");
+            var smart = Prefab("SmartMapItemControl", "gObj:BoxCollider", "gObj/gTitle:MeshRenderer,TextMesh", "gObj/gFigure:MeshRenderer,TextMesh", "gObj/gPlanka:ColorBar",
+                "gObj/gPlanka/bar:MeshFilter,MeshRenderer", "gObj/SixSideMesh:MeshFilter,MeshRenderer", "gObj/FourSideMesh:MeshFilter,MeshRenderer", "gObj/Selection/Glow:MeshFilter,MeshRenderer")
+                .GetComponent<SmartMapItemControlScript>();
+            smart.ColorBarMaterials = Enumerable.Range(0, 5).Select(i => new Material(Shader.Find("Diffuse"))).ToList();
+            smart.AnimDuration = 0.5f;
+            Prefab("Building", "Bar:MeshFilter,MeshRenderer,BarScript,BoxCollider", "Text", "BigHouse:MeshFilter,MeshRenderer", "SmallHouse:MeshFilter,MeshRenderer", "BigPlate", "SmallPlate");
+            Prefab("BuildingText", "HouseCenter:MeshFilter,MeshRenderer,BoxCollider", "Text");
+            Func<string, string[], IEnumerable<string>> parts = (n, p) => new[] { "Root/" + n + ":" + p[0] }.Concat(p.Skip(1).Select(c => "Root/" + n + "/" + c));
+            var flow = new[] { "TransportFlowElement", "StartText:TransportTextElement", "EndText:TransportTextElement", "SelectViewer", "Collider:BoxCollider" };
+            var point = new[] { "TransportPointElement", "Caption:TransportTextElement", "GreenPercent:TransportTextElement", "RedPercent:TransportTextElement" };
+            var building = new[] { "TransportBuildingElement", "Caption:TransportTextElement", "SelectViewer", "Collider:BoxCollider" };
+            Prefab("TransportControl", new[] { "Camera:Camera", "CameraLight:Light" }
+                .Concat(new[] { "Segment1", "Segment2", "Segment3", "SelfArrow" }.Select(n => "Root/" + n + ":MeshFilter,MeshRenderer"))
+                .Concat(new[] { "FlowFromStartToResearch", "FlowFromStartToOtherResearch", "FlowFromStartToStart", "FlowFromOtherLpuToResearch" }.SelectMany(n => parts(n, flow)))
+                .Concat(new[] { "StartPoint", "CourierPoint", "ResearchInputPoint", "ResearchOutputPoint" }.SelectMany(n => parts(n, point)))
+                .Concat(new[] { "OtherLpu", "OtherCKD" }.SelectMany(n => parts(n, building))).ToArray());
+        }
+
+        /// <summary>Front.Run with the assets registered between the host's scene reset and the first frame.</summary>
+        static ScenePlayer Run(string name, string xml = null, string deltaTime = "0.0166666675")
+        {
+            string data = Front.DataFolder();
+            Front.AddLayout(data, name, xml);
+            typeof(Bootstrapper).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            typeof(InputMaster).GetProperty("Instance").SetValue(null, null);
+            var scene = new ScenePlayer("DataPath=" + data, "PersistentDataPath=" + System.IO.Path.Combine(Front.Folder, "db13-" + Guid.NewGuid().ToString("N")), "ServerUrl=" + Front.Server.BaseUrl, "DeltaTime=" + deltaTime);
+            scene.Load();
+            Assets();
+            scene.Frame();
+            Assert.True(Front.Until(scene, () => Front.Shown(scene, name)), "layout " + name + " not shown:\n" + scene.Hierarchy());
+            if (MapControlScript.Instance != null && MapControlScript.Instance.Map != null)
+                Assert.True(Front.Until(scene, () => Find(scene, "p: North") != null), "no districts");
+            return scene;
+        }
+
+        static T View<T>(ScenePlayer scene, string id) where T : ElementView
+        {
+            return scene.Root.GetComponentsInChildren<T>(true).Single(v => ((Control)v.Element).ID == id);
+        }
+
+        static Transform Find(ScenePlayer scene, string name)
+        {
+            return scene.Root.GetComponentsInChildren<Transform>(true).FirstOrDefault(t => t.name == name);
+        }
+
+        static void Frames(ScenePlayer scene, int n) { for (int i = 0; i < n; i++) scene.Frame(); }
+
+        static void Command(string name, params string[] keyValues)
+        {
+            var command = new evvoLin.Platform.Entity.Command { Name = name, Params = new List<Param>() };
+            for (int i = 0; i < keyValues.Length; i += 2) command.Params.Add(new Param { Key = keyValues[i], Value = keyValues[i + 1] });
+            MapControlScript.Instance.Command(command);
+        }
+
+        /// <summary>A press and a release on the middle of the collider, through InputMaster's raycasts.</summary>
+        static void Click(ScenePlayer scene, Collider collider)
+        {
+            scene.Frame();
+            InputDriver.SetMousePosition(scene.Camera.WorldToScreenPoint(collider.bounds.center));
+            InputDriver.SetMouseButton(0, true);
+            scene.Frame();
+            InputDriver.SetMouseButton(0, false);
+            Frames(scene, 2);
+        }
+
+        static List<string> Raised(ScenePlayer scene)
+        {
+            var names = new List<string>();
+            scene.Scene.Event += (sender, e) => names.Add(e.Name);
+            return names;
+        }
+
+        static void Near(Vector3 expected, Vector3 actual, float eps = 0.001f) { Assert.True((expected - actual).magnitude < eps, expected.ToString("F4") + " != " + actual.ToString("F4")); }
+        static void Near(Color expected, Color actual) { Assert.True(Math.Abs(expected.r - actual.r) + Math.Abs(expected.g - actual.g) + Math.Abs(expected.b - actual.b) + Math.Abs(expected.a - actual.a) < 0.01f, expected + " != " + actual); }
+        static Color Fill(ScenePlayer scene, string name) { return Find(scene, name).GetComponent<Renderer>().sharedMaterial.color; }
+
+        // Web-Mercator worked out here: meters east/north of Greenwich/equator, and the map's meters per scene unit at a
+        // zoom (a 256-pixel tile of 2πR/2^zoom meters spans 1/3.8 of the 60° view seen from 20 units up).
+        static double X(double lon) { return R * lon * Math.PI / 180; }
+        static double Y(double lat) { return R * Math.Log(Math.Tan(Math.PI / 4 + lat * Math.PI / 360)); }
+        static double MetersPerUnit(double zoom) { return 2 * Math.PI * R / Math.Pow(2, zoom) / (Math.Tan(Math.PI / 6) * 2 * 20 / 3.8); }
+        static Vector3 Offset(double lat, double lon, double lat0, double lon0, double zoom)
+        {
+            double mpu = MetersPerUnit(zoom);
+            return new Vector3((float)((X(lon) - X(lon0)) / mpu), 0, (float)((Y(lat) - Y(lat0)) / mpu));
+        }
+
+        [Fact]
+        public void MapPlacesItsPointsByWebMercatorAndFliesToTheCityAtItsZoom()
+        {
+            var scene = Run("Map");
+            MapMaster map = MapControlScript.Instance.Map;
+            Assert.True(Front.Until(scene, () => map.Zoom == 12f), "zoom " + map.Zoom);
+            Assert.Equal(55.7558, map.CenterWGS84.Latitude, 6);
+            Assert.Equal(37.6173, map.CenterWGS84.Longitude, 6);
+
+            var kremlin = View<MapPlacerControlScript>(scene, "kremlin").transform;
+            Assert.Equal("[Markers]", kremlin.parent.name);
+            Near(Offset(55.7520, 37.6175, 55.7558, 37.6173, 12), kremlin.localPosition);
+            Near(Vector3.one * 0.5f, kremlin.localScale);
+            Near(Offset(55.7890, 37.6790, 55.7558, 37.6173, 12), View<MapPlacerControlScript>(scene, "sokolniki").transform.localPosition);
+            Assert.NotEqual("[Markers]", View<MapPlacerControlScript>(scene, "nowhere").transform.parent.name);
+
+            // The tile under the centre at level 12, placed with its south-west corner relative to the centre.
+            int tx = (int)Math.Floor((37.6173 + 180) / 360 * 4096), ty = (int)Math.Floor((Math.PI * R - Y(55.7558)) / (2 * Math.PI * R / 4096));
+            var tile = Find(scene, "t: 12: " + tx + " " + ty);
+            Assert.NotNull(tile);
+            double tileMeters = 2 * Math.PI * R / 4096;
+            Near(new Vector3((float)((tx * tileMeters - Math.PI * R - X(37.6173)) / MetersPerUnit(12)), 0, (float)((Math.PI * R - (ty + 1) * tileMeters - Y(55.7558)) / MetersPerUnit(12))), tile.localPosition);
+            Assert.Equal((float)(tileMeters / MetersPerUnit(12)), tile.localScale.x, 3);
+            Assert.NotNull(Find(scene, "b: Central"));
+        }
+
+        [Theory]
+        [InlineData(0, 0, 0, 0)]
+        [InlineData(85.0511287798, 180, 20037508.343, 20037508.343)]
+        [InlineData(55.7558, 37.6173, 4187538.68, 7509955.14)]
+        [InlineData(-33.8688, 151.2093, 16832542.28, -4011198.65)]
+        public void GeoHelperProjectsWgs84ToWebMercatorAndBack(double lat, double lon, double x, double y)
+        {
+            MercatorCoord m = new GeoCoord(lat, lon).ToMercator();
+            Assert.Equal(x, m.X, 1);
+            Assert.Equal(y, m.Y, 1);
+            GeoCoord back = GeoHelper.ToWGS84(m);
+            Assert.Equal(lat, back.Latitude, 9);
+            Assert.Equal(lon, back.Longitude, 9);
+        }
+
+        [Theory]
+        [InlineData(0, 156543.034)]
+        [InlineData(12, 38.21851)]
+        [InlineData(9.7, 188.210)]
+        public void MetersPerPixelHalvesWithEachZoomLevel(double zoom, double metersPerPixel)
+        {
+            Assert.Equal(metersPerPixel, GeoHelper.MetersPerPixel(zoom), 3);
+            Assert.Equal(zoom, GeoHelper.ZoomForMeterPerPixel(metersPerPixel), 4);
+        }
+
+        [Fact]
+        public void PlacerCentresItsBodyAndStacksItsTitleBelowIt()
+        {
+            var scene = Run("MapPlacer");
+            var hospital = View<MapPlacerControlScript>(scene, "hospital");
+            Near(hospital.transform.position, Find(scene, "Ring").position);
+            var title = View<MapTitleControlScript>(scene, "hospitalTitle").transform;
+            // The ring spans z -2..2 in the placer; the 4-deep title ends where the ring starts.
+            Near(new Vector3(-2, 0, -6), title.localPosition);
+            Assert.NotEqual("[Markers]", View<MapPlacerControlScript>(scene, "broken").transform.parent.name);
+
+            // An overlapping neighbour: this title moves above the body.
+            hospital.IntersectionFound(View<MapPlacerControlScript>(scene, "clinic"));
+            Near(new Vector3(-2, 0, 2), title.localPosition);
+        }
+
+        [Fact]
+        public void RingSplitsItsCircleByTheItemsShares()
+        {
+            var scene = Run("MapRing");
+            var ring = View<MapRingControlScript>(scene, "shares");
+            Assert.False(ring.gameObject.activeSelf);  // the state's description hides it when Disabled
+            View<MapPlacerControlScript>(scene, "lpu").SetState(MapPointState.Normal);
+            Assert.True(ring.gameObject.activeSelf);
+
+            var mesh = Find(scene, "Ring").GetComponent<MeshFilter>().sharedMesh;
+            var colors = Find(scene, "Ring").GetComponent<Renderer>().sharedMaterials.Select(m => m.color).ToArray();
+            Assert.Equal(3, mesh.subMeshCount);
+            Near(new Color(240 / 255f, 200 / 255f, 0), colors[1]);
+            // Values 1, 1, 2: a quarter, a quarter and a half of the circle (angles turn from +x towards -z).
+            var spans = new[] { new[] { 0f, 90f }, new[] { 90f, 180f }, new[] { 180f, 360f } };
+            for (int i = 0; i < 3; i++)
+            {
+                var angles = mesh.GetTriangles(i).Select(v => mesh.vertices[v]).Where(v => new Vector2(v.x, v.z).magnitude > 0.01f)
+                    .Select(v => (Mathf.Atan2(-v.z, v.x) * Mathf.Rad2Deg + 360.001f) % 360f).Select(a => i == 2 && a < 1 ? a + 360 : a).ToList();
+                Assert.InRange(angles.Min(), spans[i][0] - 0.1f, spans[i][0] + 0.1f);
+                Assert.InRange(angles.Max(), spans[i][1] - 0.1f, spans[i][1] + 0.1f);
+            }
+            // Inner radius a quarter, outer a half of the 10 x 10 footprint.
+            Assert.Equal(5f, mesh.vertices.Max(v => new Vector2(v.x, v.z).magnitude), 2);
+            Assert.Equal(2.5f, mesh.vertices.Min(v => new Vector2(v.x, v.z).magnitude), 2);
+        }
+
+        [Fact]
+        public void TitleFollowsItsStateDescriptionsAndValueRanges()
+        {
+            var scene = Run("MapTitle");
+            Func<string, bool> shown = id => View<MapTitleControlScript>(scene, id).gameObject.activeSelf;
+            Assert.True(shown("title1"));
+            Assert.False(shown("title2"));  // Selected hides it
+            Assert.True(shown("title3"));   // 15 is in the visible range 10..100
+            View<MapTitleControlScript>(scene, "title3").SetValue(5);
+            Assert.False(shown("title3"));
+            Assert.True(shown("title1"));   // no ranges in use
+        }
+
+        [Fact]
+        public void DistrictColoursItsPolygonAndBorderByStateAndByFact()
+        {
+            var scene = Run("MapDistrict");
+            Frames(scene, 3);
+            Near(new Color(0, 0, 0, 0.28627452f), Fill(scene, "p: Central"));    // Selected
+            Near(new Color(0.4f, 0.49803922f, 0.58431375f), Fill(scene, "b: Central"));
+            Assert.Equal(2002, Find(scene, "b: Central").GetComponent<Renderer>().sharedMaterial.renderQueue);
+            Near(new Color(0, 0, 0, 0.5803922f), Fill(scene, "p: North"));       // Normal
+            Assert.Equal(2001, Find(scene, "b: North").GetComponent<Renderer>().sharedMaterial.renderQueue);
+            Assert.Null(MapControlScript.Instance.GetMapItem("zelao").Locatable);  // no such district in the dump
+
+            Command("level");   // the facts' zone colours; the first fact (queue) is the current one
+            Near(new Color(1, 0, 0, 0.6f), Fill(scene, "p: Central"));
+            Near(new Color(0, 0, 1, 0.6f), Fill(scene, "p: North"));
+            Assert.Equal(2002, Find(scene, "b: Central").GetComponent<Renderer>().sharedMaterial.renderQueue);
+            Command("fact", "MapFact", "provision");
+            Near(new Color(0, 1, 0, 0.6f), Fill(scene, "p: Central"));
+            Command("level");
+            Near(new Color(0, 0, 0, 0.28627452f), Fill(scene, "p: Central"));
+        }
+
+        [Fact]
+        public void SmartDistrictColoursByValueRangeInParameterMode()
+        {
+            var scene = Run("SmartMapDistrict");
+            Frames(scene, 40);
+            Near(new Color(0, 0, 0, 73 / 255f), Fill(scene, "p: Central"));
+            Near(new Color(0, 0, 0, 148 / 255f), Fill(scene, "p: North"));
+            Command("level");
+            Frames(scene, 40);
+            Near(new Color(1, 1, 0), Fill(scene, "p: Central"));          // 42 is in 30..60
+            Near(new Color(0, 0, 0, 73 / 255f), Fill(scene, "p: North"));  // 250 is in no range
+            Command("setValue", "Value", "75");
+            Frames(scene, 40);
+            Near(new Color(1, 0, 0), Fill(scene, "p: Central"));
+        }
+
+        [Fact]
+        public void MapItemRegistersItsFirstMapItemChild()
+        {
+            var scene = Run("MapItem");
+            Assert.Same(View<MapDistrictControlScript>(scene, "caoDistrict"), MapControlScript.Instance.GetMapItem("cao"));
+            Assert.Same(View<MapDistrictControlScript>(scene, "saoDistrict"), MapControlScript.Instance.GetMapItem("sao"));
+            Assert.Same(View<MapItemControlScript>(scene, "cao").MapItem, MapControlScript.Instance.GetMapItem("cao"));
+        }
+
+        [Fact]
+        public void LinesJoinMarkersAndFollowFactTagAndLpu()
+        {
+            var scene = Run("MapLine");
+            Frames(scene, 2);
+            Func<string[]> lines = () => scene.Root.GetComponentsInChildren<LineRenderer>().Select(l => l.name).OrderBy(n => n).ToArray();
+            Assert.Equal(new[] { "Line a - b", "Line a - c" }, lines());
+            var ab = Find(scene, "Line a - b").GetComponent<LineRenderer>();
+            float height = 0.14f * MapControlScript.Instance.Map.GetScaleForZoom(13);
+            Vector3 a = View<MapPlacerControlScript>(scene, "a").transform.localPosition, b = View<MapPlacerControlScript>(scene, "b").transform.localPosition;
+            Near(new Vector3(a.x, height, a.z), ab.GetPosition(0));
+            Near(new Vector3(b.x, height, b.z), ab.GetPosition(1));
+
+            Command("fact", "MapFact", "near");
+            Command("setLpu", "LpuID", "b");
+            Frames(scene, 2);
+            Assert.Equal(new[] { "Line b - c" }, lines());
+            Near(Color.red, Find(scene, "Line b - c").GetComponent<Renderer>().sharedMaterial.color);
+            Command("fact", "MapFact", "queue");
+            Command("selectTag", "Tag", "tram");
+            Frames(scene, 2);
+            Assert.Equal(new[] { "Line a - c" }, lines());
+        }
+
+        [Fact]
+        public void MinimapFitsItsBoxAndFramesTheMainMapsView()
+        {
+            var scene = Run("Minimap");
+            Frames(scene, 3);
+            var minimap = View<MinimapControlScript>(scene, "minimap");
+            var map = minimap.GetComponent<MapMaster>();
+            Assert.Equal(new Rect(0.75f, 0, 0.25f, 0.25f), map.Camera.rect);
+            double zoomY = Math.Log(2 * Math.PI * R * 4 / (Y(55.95) - Y(55.55)), 2), zoomX = Math.Log(2 * Math.PI * R * 4 * map.Camera.aspect / (X(37.9) - X(37.3)), 2);
+            Assert.Equal((float)Math.Min(zoomX, zoomY), map.Zoom, 3);
+
+            // The frame: the main map's four ground corners, west/east edges along z, north/south along x.
+            var edges = map.BordersRoot.GetComponentsInChildren<MeshFilter>().Select(f => f.transform).ToArray();
+            Assert.Equal(4, edges.Length);
+            MapMaster main = MapControlScript.Instance.Map;
+            double width = main.UnitsToMeters(main.Intersections[2].x - main.Intersections[1].x);
+            Assert.Equal(map.MetersToUnits(width), edges[1].localScale.x * edges[1].GetComponent<MeshFilter>().sharedMesh.bounds.size.x, 2);
+            Assert.True(edges[0].GetComponent<MeshFilter>().sharedMesh.bounds.size.z > 0.9f && edges[0].localScale.x > 1);
+            Assert.Equal(Color.yellow.r, edges[0].GetComponent<Renderer>().sharedMaterial.color.r, 2);
+        }
+
+        [Fact]
+        public void BarFeedsItsSevenShaderSlotsAndHidesWithoutItems()
+        {
+            var scene = Run("MapBar");
+            var bar1 = View<MapBarControlScript>(scene, "bar1");
+            var material = bar1.transform.Find("mBar").GetComponent<Renderer>().sharedMaterial;
+            Near(new Color(0, 200 / 255f, 0), material.GetColor("_Color0"));
+            Assert.Equal(new[] { 0.5f, 0.3f, 0.2f, 0, 0, 0, 0 }, Enumerable.Range(0, 7).Select(i => material.GetFloat("_Amount" + i)));
+            Near(new Vector3(4, 1, 1), bar1.GetComponent<BoxCollider>().size);
+            var bar2 = View<MapBarControlScript>(scene, "bar2");
+            Assert.False(bar2.transform.Find("mBar").gameObject.activeSelf);   // no items
+            Assert.False(bar2.gameObject.activeSelf);                            // Disabled hides it
+        }
+
+        [Fact]
+        public void RoundBarFeedsFiveSlotsAndShowsByState()
+        {
+            var scene = Run("MapRoundBar");
+            var material = Find(scene, "RoundBar").GetComponent<Renderer>().sharedMaterial;
+            Assert.Equal(new[] { 10f, 5, 1, 0, 0 }, Enumerable.Range(0, 5).Select(i => material.GetFloat("_Amount" + i)));
+            Near(new Color(240 / 255f, 200 / 255f, 0), material.GetColor("_Color1"));
+            Assert.True(View<MapRoundBarControlScript>(scene, "round1").gameObject.activeSelf);
+            Assert.True(View<MapRoundBarControlScript>(scene, "round2").gameObject.activeSelf);   // hidden by default, shown when Disabled
+            View<MapPlacerControlScript>(scene, "lpu2").SetState(MapPointState.Normal);
+            Assert.False(View<MapRoundBarControlScript>(scene, "round2").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void SectoredRingMarkerScalesItsModelToTheFootprint()
+        {
+            var scene = Run("MapSectoredRingMarker");
+            var rings = View<MapSectoredRingMarkerControlScript>(scene, "marker1").transform.GetChild(0);
+            Near(new Vector3(3, 0, 2), rings.localPosition);
+            Near(new Vector3(60, 40, 10), rings.localScale);
+            Assert.False(View<MapSectoredRingMarkerControlScript>(scene, "marker2").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void IconCircleSpreadsItsIconsRoundTheCircle()
+        {
+            var scene = Run("MapIconCircle");
+            var circle = View<MapIconCircleControlScript>(scene, "icons1");
+            var icons = circle.transform.Find("mRoot").Cast<Transform>().ToArray();
+            Assert.Equal(new[] { "doctor", "nurse", "bed", "car" }, icons.Select(i => i.GetComponent<Renderer>().sharedMaterial.mainTexture.name));
+            Near(new Vector3(1, 0, 0), icons[0].localPosition);
+            Near(new Vector3(0, 0, -1), icons[1].localPosition);
+            Near(new Vector3(-1, 0, 0), icons[2].localPosition);
+            Assert.Equal("12", icons[0].GetComponentInChildren<TextMesh>().text);
+            Assert.False(icons[2].Find("Label").gameObject.activeSelf);   // no text
+            circle.SetArrangeMethod(MapArrangeMethod.Top);                // half a circle from -90°: 60° apart
+            Near(Quaternion.Euler(0, -30, 0) * Vector3.right, icons[1].localPosition);
+            Near(Quaternion.Euler(0, 90, 0) * Vector3.right, icons[3].localPosition);
+        }
+
+        [Fact]
+        public void StateMovesBetweenAreasAndBackResettingToDefaults()
+        {
+            var scene = Run("MapState");
+            var raised = Raised(scene);
+            var state = View<MapStateControlScript>(scene, "state");
+            Func<string, bool> title = id => View<MapTitleControlScript>(scene, id).gameObject.activeSelf;
+            Frames(scene, 3);
+            Assert.Equal("moscow", state.CurrentMapArea.ID);
+            Near(new Color(0, 0, 0, 0.5803922f), Fill(scene, "p: Central"));   // Active: not selected colours
+
+            // A click on the district goes down to its area (its select handler names it) and raises the event after
+            // the camera has flown to the area's active points.
+            ((IMapPolygon)MapControlScript.Instance.GetMapItem("cao").Locatable).Clicked(null);
+            Assert.Equal("cao", state.CurrentMapArea.ID);
+            Assert.False(InputMaster.Instance.InputEnabled);
+            Near(new Color(0, 0, 0, 0.28627452f), Fill(scene, "p: Central"));
+            Near(new Color(0, 0, 0, 0.28627452f), Fill(scene, "p: North"));     // NotSelected is drawn as Selected
+            Assert.True(title("lpu1Title") && title("lpu2Title"));
+            Assert.True(Front.Until(scene, () => InputMaster.Instance.InputEnabled));
+            Assert.Equal(new[] { "districtChosen" }, raised);
+            MapMaster map = MapControlScript.Instance.Map;
+            Assert.Equal((X(37.6175) + X(37.6400)) / 2, map.CenterMercator.X, 0);
+            Assert.Equal((Y(55.7520) + Y(55.7650)) / 2, map.CenterMercator.Y, 0);
+
+            Command("back");
+            Assert.Equal("moscow", state.CurrentMapArea.ID);
+            Assert.False(title("lpu1Title") || title("lpu2Title"));   // the points left behind take their Level1 defaults
+            Near(new Color(0, 0, 0, 0.5803922f), Fill(scene, "p: Central"));
+            // flies to fit the active district (the Central polygon's box)
+            Assert.True(Front.Until(scene, () => Math.Abs(map.CenterMercator.Y - (Y(55.74) + Y(55.77)) / 2) < 1 && Math.Abs(map.CenterMercator.X - X(37.62)) < 1));
+        }
+
+        [Fact]
+        public void SmartItemShowsItsFactValueRangeAndShareBar()
+        {
+            var scene = Run("SmartMapItem");
+            Frames(scene, 40);
+            var item = View<SmartMapItemControlScript>(scene, "lpu101");
+            var obj = item.GetTargetGameObject().transform;
+            Assert.Equal("[Markers]", obj.parent.name);
+            // Parameter state: title, the first fact's length text and its share bar; yellow for 45; the big six-sided marker.
+            Assert.True(obj.Find("gTitle").gameObject.activeSelf);
+            Assert.Equal("12 doctors", obj.Find("gFigure").GetComponent<TextMesh>().text);
+            Assert.Equal(new[] { 0.5f, 0.3f, 0.1f, 0.1f, 0f }, obj.Find("gPlanka").Cast<Transform>().Where(t => t.name == "bar(Clone)").Select(t => (float)Math.Round(t.localScale.x, 3)));
+            Assert.True(obj.Find("SixSideMesh").gameObject.activeSelf && !obj.Find("FourSideMesh").gameObject.activeSelf);
+            Near(new Color(1, 1, 0), obj.Find("SixSideMesh").GetComponent<Renderer>().sharedMaterial.color);
+            Near(Vector3.one * 1.5f, obj.Find("SixSideMesh").localScale);
+
+            var other = View<SmartMapItemControlScript>(scene, "lpu102").GetTargetGameObject().transform;
+            Assert.False(other.Find("gTitle").gameObject.activeSelf || other.Find("gPlanka").gameObject.activeSelf);   // Selected
+            Near(Color.red, other.Find("FourSideMesh").GetComponent<Renderer>().sharedMaterial.color);                   // 80
+            Assert.True(other.Find("Selection").gameObject.activeSelf);                                                  // highlighted
+
+            Command("select", "LpuID", "101");
+            Command("deselect", "LpuID", "102");
+            Frames(scene, 40);
+            Assert.True(obj.Find("Selection").gameObject.activeSelf);
+            Assert.False(other.Find("Selection").gameObject.activeSelf);
+            Command("selectTag", "Tag", "child");
+            Assert.True(obj.gameObject.activeSelf);
+            Assert.False(other.gameObject.activeSelf);   // no tags
+            Command("fact", "MapFact", "queue");
+            Assert.Equal("7 days", obj.Find("gFigure").GetComponent<TextMesh>().text);
+            Assert.False(obj.Find("gPlanka").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void BuildingShowsItsHouseAndPlateByTypeAndTitle()
+        {
+            var scene = Run("Building");
+            var tower = View<BuildingControlScript>(scene, "tower").transform.GetChild(0);
+            Assert.True(tower.Find("BigHouse").gameObject.activeSelf && !tower.Find("SmallHouse").gameObject.activeSelf);
+            Assert.False(tower.Find("BigPlate").gameObject.activeSelf);
+            var big = tower.Find("BigHouse").GetComponent<Renderer>().sharedMaterial;
+            Assert.Equal("medical_house_big", big.mainTexture.name);
+            Near(Color.white, big.color);
+            Near(new Color(0, 200 / 255f, 0), tower.Find("Bar").GetComponent<Renderer>().sharedMaterial.GetColor("_Color0"));
+            Assert.Equal(new Vector4(0.75f, 1, 1, 1), tower.Find("Bar").GetComponent<Renderer>().sharedMaterial.GetVector("_UVSlice"));
+            Assert.Equal("Hospital 13", tower.Find("Text").GetComponentInChildren<TextMesh>().text);
+
+            var house = View<BuildingControlScript>(scene, "house");
+            var small = house.transform.GetChild(0);
+            Assert.True(small.Find("SmallHouse").gameObject.activeSelf && small.Find("BigPlate").gameObject.activeSelf && !small.Find("SmallPlate").gameObject.activeSelf);
+            Assert.Equal("medical_house_deselect", small.Find("SmallHouse").GetComponent<Renderer>().sharedMaterial.mainTexture.name);
+            house.Highlighted = true;
+            Assert.Equal("medical_house_select_ALL", small.Find("SmallHouse").GetComponent<Renderer>().sharedMaterial.mainTexture.name);
+            Near(Color.gray, small.Find("SmallHouse").GetComponent<Renderer>().sharedMaterial.color);
+        }
+
+        [Fact]
+        public void BuildingTextTitlesItsHouseAndColoursItBySelection()
+        {
+            var scene = Run("BuildingText");
+            var selected = View<BuildingTextControlScript>(scene, "selected");
+            Assert.Equal("Polyclinic 5", selected.GetComponentInChildren<TextMesh>().text);
+            Assert.Equal("", View<BuildingTextControlScript>(scene, "plain").GetComponentInChildren<TextMesh>().text);
+            selected.Selected = true;
+            var house = selected.transform.GetChild(0).Find("HouseCenter").GetComponent<Renderer>().sharedMaterial;
+            Assert.Equal("house_colour", house.mainTexture.name);
+            var lit = View<BuildingTextControlScript>(scene, "lit");
+            lit.Highlighted = true;
+            Assert.Equal("house_light", lit.transform.GetChild(0).Find("HouseCenter").GetComponent<Renderer>().sharedMaterial.mainTexture.name);
+            Near(new Color(0, 1, 1), lit.GetComponentInChildren<TextMesh>().GetComponent<Renderer>().sharedMaterial.color);
+        }
+
+        [Fact]
+        public void TransportFillsItsSchemeAndSelectsByCommand()
+        {
+            var scene = Run("Transport");
+            Frames(scene, 2);
+            var transport = View<TransportControlScript>(scene, "transport");
+            Func<string, string> text = path => transport.transform.Find("Root/" + path).GetComponentInChildren<TextMesh>().text;
+            Assert.Equal("Taken", text("StartPoint/Caption"));
+            Assert.Equal("75%", text("CourierPoint/GreenPercent"));
+            Assert.Equal("118", text("FlowFromStartToResearch/EndText"));
+            Assert.Equal("Other CKDL\nlaboratory", text("OtherCKD/Caption"));
+            Assert.False(transport.FlowFromOtherLpuToResearch.activeSelf);   // Exists="false"
+            // Green shares at both ends of each segment: 90/100 and 60/80; none at the finished end (0 of 0).
+            Func<GameObject, int, float> slice = (go, i) => go.GetComponent<Renderer>().sharedMaterial.GetFloat("_UVSlice" + i);
+            Assert.Equal(0.9f, slice(transport.Segment1, 0), 4);
+            Assert.Equal(0.75f, slice(transport.Segment1, 1), 4);
+            Assert.Equal(0f, slice(transport.Segment3, 1), 4);
+            Assert.Equal(1f, slice(transport.SelfArrow, 0), 4);
+            Assert.Equal(0.75f, slice(transport.SelfArrow, 1), 4);
+
+            transport.Command(new evvoLin.Platform.Entity.Command { Name = "select", Params = new List<Param> { new Param { Key = "ID", Value = "toResearch" } } });
+            transport.Command(new evvoLin.Platform.Entity.Command { Name = "select", Params = new List<Param> { new Param { Key = "ID", Value = "OtherLpu" } } });
+            Assert.True(transport.FlowFromStartToResearch.transform.Find("SelectViewer").gameObject.activeSelf);
+            Assert.True(transport.OtherLpu.transform.Find("SelectViewer").gameObject.activeSelf);
+            Near(new Color(57f / 255, 222f / 255, 246f / 255), transport.OtherLpu.transform.Find("Caption").GetComponentInChildren<Renderer>().sharedMaterial.color);
+            transport.Command(new evvoLin.Platform.Entity.Command { Name = "deselect", Params = new List<Param>() });
+            Assert.False(transport.OtherLpu.transform.Find("SelectViewer").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void MapButtonTogglesRaisingTheEventOfTheStateItLeaves()
+        {
+            var scene = Run("MapButton");
+            var raised = Raised(scene);
+            FieldInfo state = typeof(NineRect).GetField("mState", BindingFlags.NonPublic | BindingFlags.Instance);
+            Func<string, NineButton> button = id => View<MapButtonControlScript>(scene, id).GetComponentInChildren<NineButton>();
+            Assert.Equal(SkinState.SelectedNormal, state.GetValue(button("districts")));
+            Assert.Equal(SkinState.Disabled, state.GetValue(button("off")));
+            Near(new Vector3(320f / 120, 81f / 40, 1), button("sized").transform.localScale);
+
+            foreach (var id in new[] { "districts", "districts", "off" }) Click(scene, button(id).GetComponent<Collider>());
+            Assert.Equal(new[] { "showClinics", "showDistricts" }, raised);
+            Assert.Equal(SkinState.SelectedNormal, state.GetValue(button("districts")));
+            View<MapButtonControlScript>(scene, "off").Command(new evvoLin.Platform.Entity.Command { Name = "enable" });
+            Click(scene, button("off").GetComponent<Collider>());
+            Assert.Equal("never", raised.Last());
+        }
+
+        [Fact]
+        public void RouteLoopsTheCameraThroughItsPointsOnePerTimeOffset()
+        {
+            string route = "";
+            var points = new[] { new[] { 55.75, 37.60, 11, 90, 0 }, new[] { 55.78, 37.65, 12, 60, 45 }, new[] { 55.73, 37.66, 13, 45, 90 } };
+            foreach (var p in points)
+                route += string.Format(System.Globalization.CultureInfo.InvariantCulture, "<Route Latitude='{0}' Longitude='{1}' ZoomLevel='{2}' Angle='{3}' Azimuth='{4}' TimeOffset='1' />", p[0], p[1], p[2], p[3], p[4]);
+            var scene = Run("Route", "<Response><Widget Name='Route'><MapControl ID='map' Latitude='55.75' Longitude='37.6' ZoomLevel='12'>" + route + "</MapControl></Widget></Response>", "1");
+            MapMaster map = MapControlScript.Instance.Map;
+            scene.Frame();
+            int k = Enumerable.Range(0, 3).Single(i => Math.Abs(map.CenterWGS84.Latitude - points[i][0]) < 1e-6);
+            for (int n = 0; n < 4; n++, k = (k + 1) % 3)
+            {
+                // Each one-second frame ends an interval exactly on its end point, with that point's zoom and angles.
+                Assert.Equal(points[k][0], map.CenterWGS84.Latitude, 6);
+                Assert.Equal(points[k][1], map.CenterWGS84.Longitude, 6);
+                Assert.Equal(points[k][2], map.Zoom, 4);
+                Assert.Equal(points[k][3], map.CameraAngle, 3);
+                Assert.Equal(points[k][4], map.CameraAzimuth, 3);
+                scene.Frame();
+            }
+        }
+
+        [Fact]
+        public void PolygonFillsItsOuterRingsAndTakesClicksInsideButNotInItsHoles()
+        {
+            var scene = Run("MapItem");
+            MapMaster map = MapControlScript.Instance.Map;
+            // A U (concave) around a square hole in its base, in degrees near the map's centre.
+            Func<double, double, GeoCoord> at = (north, east) => new GeoCoord(55.75 + north * 0.01, 37.60 + east * 0.01);
+            var u = new List<GeoCoord> { at(0, 0), at(0, 3), at(3, 3), at(3, 2), at(1, 2), at(1, 1), at(3, 1), at(3, 0) };
+            var hole = new List<GeoCoord> { at(0.2, 1.2), at(0.2, 1.8), at(0.8, 1.8), at(0.8, 1.2) };
+            var desc = new PolygonDescription { Name = "U", Contours = new List<List<GeoCoord>> { u, hole } };
+            desc.Holes.Add(at(0.5, 1.5));
+            var manager = new PolygonManager(map);
+            var polygon = manager.Add(desc);
+            var clicks = new List<string>();
+            polygon.Clicked = p => clicks.Add("U");
+
+            var mesh = Find(scene, "p: U").GetComponent<MeshFilter>().sharedMesh;
+            Assert.Equal(6 * 3, mesh.triangles.Length);   // an 8-gon in 6 triangles; the hole's ring is not filled
+            float area = 0;
+            for (int i = 0; i < mesh.triangles.Length; i += 3)
+            {
+                Vector3 a = mesh.vertices[mesh.triangles[i]], b = mesh.vertices[mesh.triangles[i + 1]], c = mesh.vertices[mesh.triangles[i + 2]];
+                float cross = (b.x - a.x) * (c.z - a.z) - (c.x - a.x) * (b.z - a.z);
+                Assert.True(cross < 0, "triangles face up (clockwise seen from above)");
+                area -= cross / 2;
+            }
+            // 3 x 3 cells minus the 1 x 2 notch, in units of the larger side (the north-south one in Mercator meters).
+            double w = X(37.63) - X(37.60), h = Y(55.78) - Y(55.75);
+            Assert.Equal((float)(7 * (w / 3) * (h / 3) / (h * h)), area, 4);
+
+            Func<double, double, Vector3> world = (north, east) =>
+            {
+                MercatorCoord m = at(north, east).ToMercator();
+                return map.transform.TransformPoint(new Vector3(map.MetersToUnits(m.X - map.CenterMercator.X), 0, map.MetersToUnits(m.Y - map.CenterMercator.Y)));
+            };
+            manager.ProcessClick(world(2, 0.5));   // left arm
+            manager.ProcessClick(world(2, 1.5));   // the notch
+            manager.ProcessClick(world(0.5, 1.5)); // the hole
+            manager.ProcessClick(world(0.5, 2.5)); // the base
+            manager.ProcessClick(world(5, 5));     // outside
+            Assert.Equal(new[] { "U", "U" }, clicks);
+        }
+    }
+}
