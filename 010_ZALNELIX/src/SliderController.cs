@@ -79,7 +79,7 @@ public class SliderController : MonoBehaviour
     public void Init(Vector2 size, bool collapsible, bool collapsed, Action<evvoLin.Platform.Entity.Event> raiser)
     {
         mCollapsible = collapsible;
-        mCollapsed = collapsed;
+        mCollapsed = collapsed && collapsible;
         mRaiser = raiser;
 
         mAnimatedCollapse = new AnimatedFloat(null, SetCollapseValue)
