@@ -85,6 +85,7 @@ namespace UnityHost
 			Root.SetActive(false);
 			Root.AddComponent<WidgetScript>();
 			Scene = Root.AddComponent<SceneScript>();
+			Root.AddComponent<SoundBlaster>();   // the scene's sound singleton: InputMaster plays its click on every button
 			var cameraObject = new GameObject("Main Camera") { tag = "MainCamera" };
 			cameraObject.transform.SetParent(Root.transform, false);
 			cameraObject.transform.localPosition = new Vector3(0f, 0f, -100f);
