@@ -248,5 +248,87 @@ namespace Front.Tests
             Near(scale, root.localScale.x);
             Near(legend.ActualSize.y, root.localPosition.y);
         }
+        // ---- rules of the prefab-built views ----
+
+        /// <summary>The pool's clock ranges: moving one end past the other pushes it, keeping the minimum span within the bounds.</summary>
+        [Fact]
+        public void Pool_IntRangeKeepsItsMinimumSpanByPushingTheOtherEndWithinItsBounds()
+        {
+            var range = new Assets.Controls.PoolControl.Scripts.IntRange(2, 5) { MaxValue = 10, MinRange = 2 };
+            Func<string> ends = () => range.From + ".." + range.To;
+            range.From = 7;
+            Assert.Equal("7..9", ends());
+            range.To = 3;
+            Assert.Equal("1..3", ends());
+            range.From = 20;
+            Assert.Equal("8..10", ends());
+            range.To = -5;
+            Assert.Equal("0..2", ends());
+            Assert.True(range.Includes(0) && range.Includes(2) && range.Includes(1.5f));
+            Assert.False(range.Includes(0, includeFrom: false) || range.Includes(2, includeTo: false) || range.Includes(3));
+            Assert.True(range.Includes(new Assets.Controls.PoolControl.Scripts.IntRange(0, 2)));
+            Assert.False(range.Includes(new Assets.Controls.PoolControl.Scripts.IntRange(1, 3)));
+        }
+
+        /// <summary>The fence graphs' Y axis: three to five round steps from 0 over the largest value; one tick when nothing is above 0.</summary>
+        [Theory]
+        [InlineData("12 37|5", "0 8 16 24 32 40")]
+        [InlineData("0|-4", "1")]
+        public void Fence_YAxisStepsRoundlyOverTheLargestValue(string points, string expected)
+        {
+            var data = points.Split('|').Select(p => new evvoLin.Platform.Entity.GraphPoint
+                { Value = p.Split(' ').Select(v => new Value { Value1 = float.Parse(v) }).ToList() }).ToList();
+            Assert.Equal(expected, string.Join(" ", FenceControlScript.YAxisHelper(data)));
+        }
+
+        /// <summary>Patrick's houses and figures: a pass hands out the clones of the last pass first and drops the ones left over.</summary>
+        [Fact]
+        public void Patrick_CloneHelperReusesTheLastPassesClonesAndDropsTheRest()
+        {
+            var scene = Front.Run("PondLegend");
+            var parent = new GameObject("houses");
+            var sample = new GameObject("house");
+            sample.SetParent(parent);
+            sample.SetActive(false);
+            var clones = new CloneHelper(sample);
+            Assert.Throws<Exception>(() => clones.GetNext());
+
+            clones.Begin();
+            var first = new[] { clones.GetNext(), clones.GetNext(), clones.GetNext() };
+            clones.End();
+            Assert.All(first, c => Assert.True(c.activeSelf && c.transform.parent == parent.transform));
+
+            clones.Begin();
+            Assert.Throws<Exception>(() => clones.Begin());
+            Assert.Throws<Exception>(() => clones.DestroyAll());
+            Assert.Same(first[0], clones.GetNext());
+            clones.End();
+            scene.Frame();
+            Assert.Equal(2, parent.transform.childCount);
+
+            clones.DestroyAll();
+            scene.Frame();
+            Assert.Equal(new[] { "house" }, Enumerable.Range(0, parent.transform.childCount).Select(i => parent.transform.GetChild(i).name));
+        }
+
+        /// <summary>The organ's and rastagun's selection box: the slot of the selected column, clipped to the visible strip.</summary>
+        [Theory]
+        [InlineData(0, 3, 2)]      // slot 1 of width 2 spans 2..4
+        [InlineData(-3, 0.5, 1)]   // scrolled left: 0..1 of it shows
+        [InlineData(7, 9.5, 1)]    // scrolled right: up to the strip's end at 10
+        [InlineData(-5, -1, 0)]    // scrolled out
+        public void Organ_SelectionCoversItsSlotClippedToTheStrip(float move, float x, float width)
+        {
+            var selection = new GameObject("selection").AddComponent<OrganumSelection>();
+            selection.Renderer = new List<Renderer>();
+            selection.Curve = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+            selection.Duration = 1;
+            selection.Init(2, 5, 10, 1);
+            selection.Select(1);
+            selection.Move = move;
+            Near(x, selection.transform.localPosition.x);
+            Near(width, selection.transform.localScale.x);
+            Near(1, selection.transform.localScale.z);
+        }
     }
 }
