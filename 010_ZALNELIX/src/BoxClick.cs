@@ -2,8 +2,6 @@ using System;
 
 #region Using Directives
 
-using Assets.Controls.MapGrid.Scripts.Protocol.Eventing;
-
 using DaMap;
 
 #endregion
