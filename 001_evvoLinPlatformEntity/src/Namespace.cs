@@ -513,6 +513,7 @@ namespace evvoLin.Platform.Entity {
                 typeof(evvoLin.Platform.Entity.RoundBarGraphControl),
                 typeof(evvoLin.Platform.Entity.SankeyArrowControl),
                 typeof(evvoLin.Platform.Entity.ScreenSaverBrainControl),
+                typeof(evvoLin.Platform.Entity.ScreenSaverBrainData),
                 typeof(evvoLin.Platform.Entity.ScreenSaverGraphControl),
                 typeof(evvoLin.Platform.Entity.ScreenSaverMapColumnControl),
                 typeof(evvoLin.Platform.Entity.ScreenshotControl),

@@ -46,11 +46,6 @@ public class FlatRingDiagramControlScript : ControlElementView<FlatRingDiagramCo
     [SerializeField]
     private float mTargetSegmentAngle;
 
-    private void Awake()
-    {
-        ScreenSaverBrainControlScript.Register(this);
-    }
-
     /// <summary>
     /// Registration is polled each frame until the screensaver controller reports it is
     /// initialized, since scene objects initialize in no fixed order.
@@ -63,6 +58,7 @@ public class FlatRingDiagramControlScript : ControlElementView<FlatRingDiagramCo
 
     protected override void OnSetupView(FlatRingDiagramControl element)
     {
+        ScreenSaverBrainControlScript.Register(this);
         Recreate(element.OuterRadius, element.InnerRadius);
         // Colours are set before values, so the shader has matching colours when amounts arrive.
         Colours = element.Sectors.Select(s => s.ColorARGB.ToColor()).ToList();

@@ -6,6 +6,7 @@ using evvoLin.Platform.Mobile.Presentation.Loader;
 using TinyIoC;
 using UnityEngine;
 using Color = UnityEngine.Color;
+using Event = evvoLin.Platform.Entity.Event;
 
 public class ScreenSaverBrainControlScript : ControlElementView<ScreenSaverBrainControl>
 {
@@ -70,6 +71,7 @@ public class ScreenSaverBrainControlScript : ControlElementView<ScreenSaverBrain
             element.infomatColor.ToColor(),
             element.untappedColor.ToColor(),
         };
+        mQueueParamsCountMinusOne = mEffectiveColors.Count - 1;
 
         mFallbackInterval = Element.GraphDisplayPeriodInMinutes;
         mLocalTimeOffset = TimeSpan.FromMinutes(Element.DelayDisplayInMinutes);

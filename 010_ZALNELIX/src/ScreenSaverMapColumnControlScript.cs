@@ -170,6 +170,11 @@ public class ScreenSaverMapColumnControlScript : MapItemBaseControl<ScreenSaverM
         mExplosionTimeline.StartFromToAnimation(0f, 1f);
     }
 
+    protected override void OnSetupView(ScreenSaverMapColumnControl element)
+    {
+        ScreenSaverBrainControlScript.Register(this);
+    }
+
     private void Awake()
     {
         Initialize();

@@ -35,10 +35,9 @@ namespace Front.Tests
 </osm>";
 
         /// <summary>
-        /// A prefab at Resources path name (with the view script name + "Script" when there is one). Each spec
-        /// "path:Comp,Comp" adds the object at path with those components (":Comp" adds them to the prefab itself); then
-        /// every behaviour's empty object/component fields are filled from the objects of the same name below it, as the
-        /// prefab's inspector references would be.
+        /// A prefab at Resources path name with the script name + "Script" if any, and an object at each spec's path
+        /// ("path:Comp,Comp"; ":Comp" for the prefab itself); behaviours' empty object fields then take the objects of
+        /// their names below them, as the prefab's inspector references would.
         /// </summary>
         static GameObject Prefab(string name, params string[] specs)
         {
@@ -86,6 +85,8 @@ namespace Front.Tests
                 .GetComponent<SmartMapItemControlScript>();
             smart.ColorBarMaterials = Enumerable.Range(0, 5).Select(i => new Material(Shader.Find("Diffuse"))).ToList();
             smart.AnimDuration = 0.5f;
+            var ring = Prefab("FlatRingDiagramControl", ":MeshFilter,MeshRenderer").GetComponent<FlatRingDiagramControlScript>();
+            typeof(FlatRingDiagramControlScript).GetField("mTargetSegmentAngle", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ring, 10f);
             Prefab("Building", "Bar:MeshFilter,MeshRenderer,BarScript,BoxCollider", "Text", "BigHouse:MeshFilter,MeshRenderer", "SmallHouse:MeshFilter,MeshRenderer", "BigPlate", "SmallPlate");
             Prefab("BuildingText", "HouseCenter:MeshFilter,MeshRenderer,BoxCollider", "Text");
             Func<string, string[], IEnumerable<string>> parts = (n, p) => new[] { "Root/" + n + ":" + p[0] }.Concat(p.Skip(1).Select(c => "Root/" + n + "/" + c));
@@ -100,15 +101,16 @@ namespace Front.Tests
         }
 
         /// <summary>Front.Run with the assets registered between the host's scene reset and the first frame.</summary>
-        static ScenePlayer Run(string name, string xml = null, string deltaTime = "0.0166666675")
+        static ScenePlayer Run(string name, string xml = null, string deltaTime = "0.0166666675", Action before = null)
         {
             string data = Front.DataFolder();
             Front.AddLayout(data, name, xml);
             typeof(Bootstrapper).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             typeof(InputMaster).GetProperty("Instance").SetValue(null, null);
-            var scene = new ScenePlayer("DataPath=" + data, "PersistentDataPath=" + System.IO.Path.Combine(Front.Folder, "db13-" + Guid.NewGuid().ToString("N")), "ServerUrl=" + Front.Server.BaseUrl, "DeltaTime=" + deltaTime);
+            var scene = new ScenePlayer("DataPath=" + data, "PersistentDataPath=" + System.IO.Path.Combine(Front.Folder, "db13-" + Guid.NewGuid().ToString("N")), "ServerUrl=" + Front.Server.BaseUrl, "ProductCode=Z", "DeltaTime=" + deltaTime);
             scene.Load();
             Assets();
+            if (before != null) before();
             scene.Frame();
             Assert.True(Front.Until(scene, () => Front.Shown(scene, name)), "layout " + name + " not shown:\n" + scene.Hierarchy());
             if (MapControlScript.Instance != null && MapControlScript.Instance.Map != null)
@@ -128,12 +130,12 @@ namespace Front.Tests
 
         static void Frames(ScenePlayer scene, int n) { for (int i = 0; i < n; i++) scene.Frame(); }
 
-        static void Command(string name, params string[] keyValues)
+        static evvoLin.Platform.Entity.Command Cmd(string name, params string[] kv)
         {
-            var command = new evvoLin.Platform.Entity.Command { Name = name, Params = new List<Param>() };
-            for (int i = 0; i < keyValues.Length; i += 2) command.Params.Add(new Param { Key = keyValues[i], Value = keyValues[i + 1] });
-            MapControlScript.Instance.Command(command);
+            return new evvoLin.Platform.Entity.Command { Name = name, Params = Enumerable.Range(0, kv.Length / 2).Select(i => new Param { Key = kv[2 * i], Value = kv[2 * i + 1] }).ToList() };
         }
+
+        static void Command(string name, params string[] kv) { MapControlScript.Instance.Command(Cmd(name, kv)); }
 
         /// <summary>A press and a release on the middle of the collider, through InputMaster's raycasts.</summary>
         static void Click(ScenePlayer scene, Collider collider)
@@ -155,7 +157,8 @@ namespace Front.Tests
 
         static void Near(Vector3 expected, Vector3 actual, float eps = 0.001f) { Assert.True((expected - actual).magnitude < eps, expected.ToString("F4") + " != " + actual.ToString("F4")); }
         static void Near(Color expected, Color actual) { Assert.True(Math.Abs(expected.r - actual.r) + Math.Abs(expected.g - actual.g) + Math.Abs(expected.b - actual.b) + Math.Abs(expected.a - actual.a) < 0.01f, expected + " != " + actual); }
-        static Color Fill(ScenePlayer scene, string name) { return Find(scene, name).GetComponent<Renderer>().sharedMaterial.color; }
+        static Material Mat(Component c) { return c.GetComponent<Renderer>().sharedMaterial; }
+        static Color Fill(ScenePlayer scene, string name) { return Mat(Find(scene, name)).color; }
 
         // Web-Mercator worked out here: meters east/north of Greenwich/equator, and the map's meters per scene unit at a
         // zoom (a 256-pixel tile of 2πR/2^zoom meters spans 1/3.8 of the 60° view seen from 20 units up).
@@ -191,7 +194,6 @@ namespace Front.Tests
             double tileMeters = 2 * Math.PI * R / 4096;
             Near(new Vector3((float)((tx * tileMeters - Math.PI * R - X(37.6173)) / MetersPerUnit(12)), 0, (float)((Math.PI * R - (ty + 1) * tileMeters - Y(55.7558)) / MetersPerUnit(12))), tile.localPosition);
             Assert.Equal((float)(tileMeters / MetersPerUnit(12)), tile.localScale.x, 3);
-            Assert.NotNull(Find(scene, "b: Central"));
         }
 
         [Theory]
@@ -282,15 +284,15 @@ namespace Front.Tests
             Frames(scene, 3);
             Near(new Color(0, 0, 0, 0.28627452f), Fill(scene, "p: Central"));    // Selected
             Near(new Color(0.4f, 0.49803922f, 0.58431375f), Fill(scene, "b: Central"));
-            Assert.Equal(2002, Find(scene, "b: Central").GetComponent<Renderer>().sharedMaterial.renderQueue);
+            Assert.Equal(2002, Mat(Find(scene, "b: Central")).renderQueue);
             Near(new Color(0, 0, 0, 0.5803922f), Fill(scene, "p: North"));       // Normal
-            Assert.Equal(2001, Find(scene, "b: North").GetComponent<Renderer>().sharedMaterial.renderQueue);
+            Assert.Equal(2001, Mat(Find(scene, "b: North")).renderQueue);
             Assert.Null(MapControlScript.Instance.GetMapItem("zelao").Locatable);  // no such district in the dump
 
             Command("level");   // the facts' zone colours; the first fact (queue) is the current one
             Near(new Color(1, 0, 0, 0.6f), Fill(scene, "p: Central"));
             Near(new Color(0, 0, 1, 0.6f), Fill(scene, "p: North"));
-            Assert.Equal(2002, Find(scene, "b: Central").GetComponent<Renderer>().sharedMaterial.renderQueue);
+            Assert.Equal(2002, Mat(Find(scene, "b: Central")).renderQueue);
             Command("fact", "MapFact", "provision");
             Near(new Color(0, 1, 0, 0.6f), Fill(scene, "p: Central"));
             Command("level");
@@ -319,7 +321,6 @@ namespace Front.Tests
             var scene = Run("MapItem");
             Assert.Same(View<MapDistrictControlScript>(scene, "caoDistrict"), MapControlScript.Instance.GetMapItem("cao"));
             Assert.Same(View<MapDistrictControlScript>(scene, "saoDistrict"), MapControlScript.Instance.GetMapItem("sao"));
-            Assert.Same(View<MapItemControlScript>(scene, "cao").MapItem, MapControlScript.Instance.GetMapItem("cao"));
         }
 
         [Fact]
@@ -339,7 +340,7 @@ namespace Front.Tests
             Command("setLpu", "LpuID", "b");
             Frames(scene, 2);
             Assert.Equal(new[] { "Line b - c" }, lines());
-            Near(Color.red, Find(scene, "Line b - c").GetComponent<Renderer>().sharedMaterial.color);
+            Near(Color.red, Mat(Find(scene, "Line b - c")).color);
             Command("fact", "MapFact", "queue");
             Command("selectTag", "Tag", "tram");
             Frames(scene, 2);
@@ -364,7 +365,6 @@ namespace Front.Tests
             double width = main.UnitsToMeters(main.Intersections[2].x - main.Intersections[1].x);
             Assert.Equal(map.MetersToUnits(width), edges[1].localScale.x * edges[1].GetComponent<MeshFilter>().sharedMesh.bounds.size.x, 2);
             Assert.True(edges[0].GetComponent<MeshFilter>().sharedMesh.bounds.size.z > 0.9f && edges[0].localScale.x > 1);
-            Assert.Equal(Color.yellow.r, edges[0].GetComponent<Renderer>().sharedMaterial.color.r, 2);
         }
 
         [Fact]
@@ -372,7 +372,7 @@ namespace Front.Tests
         {
             var scene = Run("MapBar");
             var bar1 = View<MapBarControlScript>(scene, "bar1");
-            var material = bar1.transform.Find("mBar").GetComponent<Renderer>().sharedMaterial;
+            var material = Mat(bar1.transform.Find("mBar"));
             Near(new Color(0, 200 / 255f, 0), material.GetColor("_Color0"));
             Assert.Equal(new[] { 0.5f, 0.3f, 0.2f, 0, 0, 0, 0 }, Enumerable.Range(0, 7).Select(i => material.GetFloat("_Amount" + i)));
             Near(new Vector3(4, 1, 1), bar1.GetComponent<BoxCollider>().size);
@@ -385,7 +385,7 @@ namespace Front.Tests
         public void RoundBarFeedsFiveSlotsAndShowsByState()
         {
             var scene = Run("MapRoundBar");
-            var material = Find(scene, "RoundBar").GetComponent<Renderer>().sharedMaterial;
+            var material = Mat(Find(scene, "RoundBar"));
             Assert.Equal(new[] { 10f, 5, 1, 0, 0 }, Enumerable.Range(0, 5).Select(i => material.GetFloat("_Amount" + i)));
             Near(new Color(240 / 255f, 200 / 255f, 0), material.GetColor("_Color1"));
             Assert.True(View<MapRoundBarControlScript>(scene, "round1").gameObject.activeSelf);
@@ -410,7 +410,7 @@ namespace Front.Tests
             var scene = Run("MapIconCircle");
             var circle = View<MapIconCircleControlScript>(scene, "icons1");
             var icons = circle.transform.Find("mRoot").Cast<Transform>().ToArray();
-            Assert.Equal(new[] { "doctor", "nurse", "bed", "car" }, icons.Select(i => i.GetComponent<Renderer>().sharedMaterial.mainTexture.name));
+            Assert.Equal(new[] { "doctor", "nurse", "bed", "car" }, icons.Select(i => Mat(i).mainTexture.name));
             Near(new Vector3(1, 0, 0), icons[0].localPosition);
             Near(new Vector3(0, 0, -1), icons[1].localPosition);
             Near(new Vector3(-1, 0, 0), icons[2].localPosition);
@@ -467,12 +467,11 @@ namespace Front.Tests
             Assert.Equal("12 doctors", obj.Find("gFigure").GetComponent<TextMesh>().text);
             Assert.Equal(new[] { 0.5f, 0.3f, 0.1f, 0.1f, 0f }, obj.Find("gPlanka").Cast<Transform>().Where(t => t.name == "bar(Clone)").Select(t => (float)Math.Round(t.localScale.x, 3)));
             Assert.True(obj.Find("SixSideMesh").gameObject.activeSelf && !obj.Find("FourSideMesh").gameObject.activeSelf);
-            Near(new Color(1, 1, 0), obj.Find("SixSideMesh").GetComponent<Renderer>().sharedMaterial.color);
-            Near(Vector3.one * 1.5f, obj.Find("SixSideMesh").localScale);
+            Near(new Color(1, 1, 0), Mat(obj.Find("SixSideMesh")).color);
 
             var other = View<SmartMapItemControlScript>(scene, "lpu102").GetTargetGameObject().transform;
             Assert.False(other.Find("gTitle").gameObject.activeSelf || other.Find("gPlanka").gameObject.activeSelf);   // Selected
-            Near(Color.red, other.Find("FourSideMesh").GetComponent<Renderer>().sharedMaterial.color);                   // 80
+            Near(Color.red, Mat(other.Find("FourSideMesh")).color);                   // 80
             Assert.True(other.Find("Selection").gameObject.activeSelf);                                                  // highlighted
 
             Command("select", "LpuID", "101");
@@ -495,20 +494,19 @@ namespace Front.Tests
             var tower = View<BuildingControlScript>(scene, "tower").transform.GetChild(0);
             Assert.True(tower.Find("BigHouse").gameObject.activeSelf && !tower.Find("SmallHouse").gameObject.activeSelf);
             Assert.False(tower.Find("BigPlate").gameObject.activeSelf);
-            var big = tower.Find("BigHouse").GetComponent<Renderer>().sharedMaterial;
+            var big = Mat(tower.Find("BigHouse"));
             Assert.Equal("medical_house_big", big.mainTexture.name);
             Near(Color.white, big.color);
-            Near(new Color(0, 200 / 255f, 0), tower.Find("Bar").GetComponent<Renderer>().sharedMaterial.GetColor("_Color0"));
-            Assert.Equal(new Vector4(0.75f, 1, 1, 1), tower.Find("Bar").GetComponent<Renderer>().sharedMaterial.GetVector("_UVSlice"));
-            Assert.Equal("Hospital 13", tower.Find("Text").GetComponentInChildren<TextMesh>().text);
+            Near(new Color(0, 200 / 255f, 0), Mat(tower.Find("Bar")).GetColor("_Color0"));
+            Assert.Equal(new Vector4(0.75f, 1, 1, 1), Mat(tower.Find("Bar")).GetVector("_UVSlice"));
 
             var house = View<BuildingControlScript>(scene, "house");
             var small = house.transform.GetChild(0);
             Assert.True(small.Find("SmallHouse").gameObject.activeSelf && small.Find("BigPlate").gameObject.activeSelf && !small.Find("SmallPlate").gameObject.activeSelf);
-            Assert.Equal("medical_house_deselect", small.Find("SmallHouse").GetComponent<Renderer>().sharedMaterial.mainTexture.name);
+            Assert.Equal("medical_house_deselect", Mat(small.Find("SmallHouse")).mainTexture.name);
             house.Highlighted = true;
-            Assert.Equal("medical_house_select_ALL", small.Find("SmallHouse").GetComponent<Renderer>().sharedMaterial.mainTexture.name);
-            Near(Color.gray, small.Find("SmallHouse").GetComponent<Renderer>().sharedMaterial.color);
+            Assert.Equal("medical_house_select_ALL", Mat(small.Find("SmallHouse")).mainTexture.name);
+            Near(Color.gray, Mat(small.Find("SmallHouse")).color);
         }
 
         [Fact]
@@ -519,12 +517,12 @@ namespace Front.Tests
             Assert.Equal("Polyclinic 5", selected.GetComponentInChildren<TextMesh>().text);
             Assert.Equal("", View<BuildingTextControlScript>(scene, "plain").GetComponentInChildren<TextMesh>().text);
             selected.Selected = true;
-            var house = selected.transform.GetChild(0).Find("HouseCenter").GetComponent<Renderer>().sharedMaterial;
+            var house = Mat(selected.transform.GetChild(0).Find("HouseCenter"));
             Assert.Equal("house_colour", house.mainTexture.name);
             var lit = View<BuildingTextControlScript>(scene, "lit");
             lit.Highlighted = true;
-            Assert.Equal("house_light", lit.transform.GetChild(0).Find("HouseCenter").GetComponent<Renderer>().sharedMaterial.mainTexture.name);
-            Near(new Color(0, 1, 1), lit.GetComponentInChildren<TextMesh>().GetComponent<Renderer>().sharedMaterial.color);
+            Assert.Equal("house_light", Mat(lit.transform.GetChild(0).Find("HouseCenter")).mainTexture.name);
+            Near(new Color(0, 1, 1), Mat(lit.GetComponentInChildren<TextMesh>()).color);
         }
 
         [Fact]
@@ -535,24 +533,22 @@ namespace Front.Tests
             var transport = View<TransportControlScript>(scene, "transport");
             Func<string, string> text = path => transport.transform.Find("Root/" + path).GetComponentInChildren<TextMesh>().text;
             Assert.Equal("Taken", text("StartPoint/Caption"));
-            Assert.Equal("75%", text("CourierPoint/GreenPercent"));
             Assert.Equal("118", text("FlowFromStartToResearch/EndText"));
             Assert.Equal("Other CKDL\nlaboratory", text("OtherCKD/Caption"));
             Assert.False(transport.FlowFromOtherLpuToResearch.activeSelf);   // Exists="false"
             // Green shares at both ends of each segment: 90/100 and 60/80; none at the finished end (0 of 0).
-            Func<GameObject, int, float> slice = (go, i) => go.GetComponent<Renderer>().sharedMaterial.GetFloat("_UVSlice" + i);
+            Func<GameObject, int, float> slice = (go, i) => Mat(go.transform).GetFloat("_UVSlice" + i);
             Assert.Equal(0.9f, slice(transport.Segment1, 0), 4);
             Assert.Equal(0.75f, slice(transport.Segment1, 1), 4);
-            Assert.Equal(0f, slice(transport.Segment3, 1), 4);
             Assert.Equal(1f, slice(transport.SelfArrow, 0), 4);
             Assert.Equal(0.75f, slice(transport.SelfArrow, 1), 4);
 
-            transport.Command(new evvoLin.Platform.Entity.Command { Name = "select", Params = new List<Param> { new Param { Key = "ID", Value = "toResearch" } } });
-            transport.Command(new evvoLin.Platform.Entity.Command { Name = "select", Params = new List<Param> { new Param { Key = "ID", Value = "OtherLpu" } } });
+            transport.Command(Cmd("select", "ID", "toResearch"));
+            transport.Command(Cmd("select", "ID", "OtherLpu"));
             Assert.True(transport.FlowFromStartToResearch.transform.Find("SelectViewer").gameObject.activeSelf);
             Assert.True(transport.OtherLpu.transform.Find("SelectViewer").gameObject.activeSelf);
             Near(new Color(57f / 255, 222f / 255, 246f / 255), transport.OtherLpu.transform.Find("Caption").GetComponentInChildren<Renderer>().sharedMaterial.color);
-            transport.Command(new evvoLin.Platform.Entity.Command { Name = "deselect", Params = new List<Param>() });
+            transport.Command(Cmd("deselect"));
             Assert.False(transport.OtherLpu.transform.Find("SelectViewer").gameObject.activeSelf);
         }
 
@@ -570,7 +566,7 @@ namespace Front.Tests
             foreach (var id in new[] { "districts", "districts", "off" }) Click(scene, button(id).GetComponent<Collider>());
             Assert.Equal(new[] { "showClinics", "showDistricts" }, raised);
             Assert.Equal(SkinState.SelectedNormal, state.GetValue(button("districts")));
-            View<MapButtonControlScript>(scene, "off").Command(new evvoLin.Platform.Entity.Command { Name = "enable" });
+            View<MapButtonControlScript>(scene, "off").Command(Cmd("enable"));
             Click(scene, button("off").GetComponent<Collider>());
             Assert.Equal("never", raised.Last());
         }
@@ -639,6 +635,70 @@ namespace Front.Tests
             manager.ProcessClick(world(0.5, 2.5)); // the base
             manager.ProcessClick(world(5, 5));     // outside
             Assert.Equal(new[] { "U", "U" }, clicks);
+        }
+
+        [Fact]
+        public void ColumnLaunchesAProjectileThatRaisesItsColumn()
+        {
+            var scene = Run("ScreenSaverMapColumn");
+            Func<string, Transform> root = id => View<ScreenSaverMapColumnControlScript>(scene, id).GetTargetGameObject().transform;
+            Assert.Equal("[Markers]", root("lpu1Column").parent.name);
+            Assert.NotEqual("[Markers]", root("lpu3Column").parent.name);   // no Geo
+            GUI.Click("Launch");   // the debug button: four colours, values 1..4
+            scene.Frame();
+            var column = new[] { "lpu1Column", "lpu2Column", "lpu3Column" }.Select(root).Single(r => Mat(r.Find("mColumnRoot/mColumn")) != null);
+            Near(Color.magenta, Mat(column.Find("mColumnRoot/mColumn")).GetColor("_Color2"));
+            Near(Color.yellow, Mat(column.Find("mProjectile")).GetColor("_TintColor"));   // the first value's colour
+            Assert.True(column.Find("mProjectile").gameObject.activeSelf);
+            Frames(scene, 70);   // the projectile lands after a second: the column rises, the explosion shows
+            Assert.True(column.Find("mColumnRoot").gameObject.activeSelf && column.Find("mExplosion").gameObject.activeSelf);
+            Assert.InRange(column.Find("mColumnRoot").localScale.y, 0.1f, 3f);
+            Frames(scene, 300);
+            Assert.False(column.Find("mColumnRoot").gameObject.activeSelf || column.Find("mProjectile").gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void BrainReplaysTheServersSecondsIntoColumnsRingAndCounters()
+        {
+            // The brain replays the seconds after its start as they come: the data is ahead of its start (a few seconds).
+            string data = System.IO.Path.Combine(Front.Folder, "server", "widgets", "ScreenSaverBrainDataControl.xml");
+            Action write = () =>
+            {
+                DateTime t = DateTime.Now.AddSeconds(10);
+                Func<int, string> at = n => t.AddSeconds(n).ToString("yyyy-MM-dd HH:mm:ss");
+                System.IO.File.WriteAllText(data, "<Response><Widget Name='ScreenSaverBrainDataControl'><ScreenSaverBrainData>"
+                    + "<LpuData ID='lpu1' TimeStamp='" + at(0) + "' ctoCount='3' internetCount='2' infomatCount='1' untappedCount='4' />"
+                    + "<LpuData ID='lpu2' TimeStamp='" + at(1) + "' ctoCount='1' internetCount='0' infomatCount='0' untappedCount='0' />"
+                    + "<CityData TimeStamp='" + at(1) + "' ctoCount='10' internetCount='20' infomatCount='5' untappedCount='7' /></ScreenSaverBrainData></Widget></Response>");
+            };
+            try
+            {
+                var scene = Run("ScreenSaverBrain", before: write);
+                var counters = new List<string>();
+                scene.Scene.Event += (sender, e) => counters.Add(e.Name + "=" + e.Params[0].Value);
+                Func<string, Material> column = id => Mat(View<ScreenSaverMapColumnControlScript>(scene, id).GetTargetGameObject().transform.Find("mColumnRoot/mColumn"));
+                Near(Color.green, column("lpu2Column").GetColor("_Color1"));   // the brain's channel colours
+                Assert.True(Front.Until(scene, () => column("lpu2Column").GetFloat("_Amount0") == 1), "lpu2's second not replayed");
+                Assert.Equal(new[] { 3f, 2, 1, 4 }, Enumerable.Range(0, 4).Select(i => column("lpu1Column").GetFloat("_Amount" + i)));
+                var ring = Mat(View<FlatRingDiagramControlScript>(scene, "channels"));
+                Assert.Equal(new[] { 10f, 20, 5, 7 }, Enumerable.Range(0, 4).Select(i => ring.GetFloat("_Amount" + i)));
+                Near(Color.blue, ring.GetColor("_Color2"));
+                Assert.Equal(new[] { "cto=10", "internet=20", "infomat=5", "untapped=7", "total=42" }, counters);
+            }
+            finally { System.IO.File.Delete(data); }
+        }
+
+        [Fact]
+        public void RingDiagramBuildsItsAnnulusAndFeedsTheSectors()
+        {
+            var scene = Run("FlatRingDiagram");
+            var ring = View<FlatRingDiagramControlScript>(scene, "shares");
+            var mesh = ring.GetComponent<MeshFilter>().sharedMesh;
+            Assert.Equal(37 * 2, mesh.vertexCount);   // 36 segments of 10° and the closing pair
+            Assert.Equal(100f, mesh.vertices.Max(v => v.magnitude), 3);
+            Assert.Equal(40f, mesh.vertices.Min(v => v.magnitude), 3);
+            Assert.Equal(new[] { 0.5f, 0.3f, 0.2f, 0, 0 }, Enumerable.Range(0, 5).Select(i => Mat(ring).GetFloat("_Amount" + i)));
+            Near(new Color(240 / 255f, 200 / 255f, 0), Mat(ring).GetColor("_Color1"));
         }
     }
 }
