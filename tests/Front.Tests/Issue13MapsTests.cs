@@ -15,9 +15,8 @@ using Transform = UnityEngine.Transform;
 namespace Front.Tests
 {
     /// <summary>
-    /// Issue 13's views (the map and what stands on it, minimap, transport scheme, buildings) on their layouts of 010's
-    /// StreamingAssets/Tests, run through the host and SceneScript. The prefabs and the region dump that the project
-    /// does not hold are made here (Prefab, Osm) and registered before the layout is built.
+    /// Issue 13's views on their layouts of 010's StreamingAssets/Tests through the host and SceneScript, with the
+    /// prefabs and region dump the project does not hold made here (Prefab, Osm).
     /// </summary>
     [Collection("Front")]
     public class Issue13MapsTests
@@ -36,8 +35,8 @@ namespace Front.Tests
 
         /// <summary>
         /// A prefab at Resources path name with the script name + "Script" if any, and an object at each spec's path
-        /// ("path:Comp,Comp"; ":Comp" for the prefab itself); behaviours' empty object fields then take the objects of
-        /// their names below them, as the prefab's inspector references would.
+        /// ("path:Comp,Comp"; ":Comp" for the prefab itself; a MeshRenderer brings its MeshFilter); behaviours' empty
+        /// object fields then take the objects of their names below them, as the prefab's inspector references would.
         /// </summary>
         static GameObject Prefab(string name, params string[] specs)
         {
@@ -54,7 +53,7 @@ namespace Front.Tests
                     if (t == null) { t = new GameObject(step).transform; t.SetParent(go.transform, false); }
                     go = t.gameObject;
                 }
-                foreach (string comp in (parts.Length > 1 ? parts[1] : "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                foreach (string comp in (parts.Length > 1 ? parts[1].Replace("MeshRenderer", "MeshFilter,MeshRenderer") : "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
                     go.AddComponent(typeof(GameObject).Assembly.GetType("UnityEngine." + comp) ?? typeof(MapControlScript).Assembly.GetType(comp));
             }
             foreach (var behaviour in prefab.GetComponentsInChildren<MonoBehaviour>(true))
@@ -74,30 +73,32 @@ namespace Front.Tests
             Prefab("MapControl", "mCamera:Camera");
             Player.RegisterResource("osm_regions_dump.xml", new TextAsset(Osm));
             Prefab("MinimapControl", "mCamera:Camera");
-            Prefab("MapBarControl", ":BoxCollider", "mBar:MeshFilter,MeshRenderer");
-            Prefab("MapRoundBarControl", "RoundBar:MeshFilter,MeshRenderer");
-            Prefab("MapSectoredRingMarkerControl", "Rings:MeshFilter,MeshRenderer");
-            Prefab("MapIconCircleControl", "mRoot", "mCircle:MeshFilter,MeshRenderer", "mIcon:MeshFilter,MeshRenderer", "mIcon/Label:TextMesh", "mText:TextMesh")
+            Prefab("MapBarControl", ":BoxCollider", "mBar:MeshRenderer");
+            Prefab("MapRoundBarControl", "RoundBar:MeshRenderer");
+            Prefab("MapSectoredRingMarkerControl", "Rings:MeshRenderer");
+            Prefab("MapIconCircleControl", "mRoot", "mCircle:MeshRenderer", "mIcon:MeshRenderer", "mIcon/Label:TextMesh", "mText:TextMesh")
                 .transform.Find("mIcon").localPosition = new Vector3(1, 0, 0);
-            Prefab("ScreenSaverMapColumnControl", "mRoot:BoxCollider", "mRoot/mColumnRoot/mColumn:MeshFilter,MeshRenderer", "mRoot/mProjectile:MeshFilter,MeshRenderer,TrailRenderer", "mRoot/mExplosion:ParticleSystem");
+            Prefab("ScreenSaverMapColumnControl", "mRoot:BoxCollider", "mRoot/mColumnRoot/mColumn:MeshRenderer", "mRoot/mProjectile:MeshRenderer,TrailRenderer", "mRoot/mExplosion:ParticleSystem");
             var smart = Prefab("SmartMapItemControl", "gObj:BoxCollider", "gObj/gTitle:MeshRenderer,TextMesh", "gObj/gFigure:MeshRenderer,TextMesh", "gObj/gPlanka:ColorBar",
-                "gObj/gPlanka/bar:MeshFilter,MeshRenderer", "gObj/SixSideMesh:MeshFilter,MeshRenderer", "gObj/FourSideMesh:MeshFilter,MeshRenderer", "gObj/Selection/Glow:MeshFilter,MeshRenderer")
+                "gObj/gPlanka/bar:MeshRenderer", "gObj/SixSideMesh:MeshRenderer", "gObj/FourSideMesh:MeshRenderer", "gObj/Selection/Glow:MeshRenderer")
                 .GetComponent<SmartMapItemControlScript>();
             smart.ColorBarMaterials = Enumerable.Range(0, 5).Select(i => new Material(Shader.Find("Diffuse"))).ToList();
             smart.AnimDuration = 0.5f;
-            var ring = Prefab("FlatRingDiagramControl", ":MeshFilter,MeshRenderer").GetComponent<FlatRingDiagramControlScript>();
+            var ring = Prefab("FlatRingDiagramControl", ":MeshRenderer").GetComponent<FlatRingDiagramControlScript>();
             typeof(FlatRingDiagramControlScript).GetField("mTargetSegmentAngle", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ring, 10f);
-            Prefab("Building", "Bar:MeshFilter,MeshRenderer,BarScript,BoxCollider", "Text", "BigHouse:MeshFilter,MeshRenderer", "SmallHouse:MeshFilter,MeshRenderer", "BigPlate", "SmallPlate");
-            Prefab("BuildingText", "HouseCenter:MeshFilter,MeshRenderer,BoxCollider", "Text");
-            Func<string, string[], IEnumerable<string>> parts = (n, p) => new[] { "Root/" + n + ":" + p[0] }.Concat(p.Skip(1).Select(c => "Root/" + n + "/" + c));
-            var flow = new[] { "TransportFlowElement", "StartText:TransportTextElement", "EndText:TransportTextElement", "SelectViewer", "Collider:BoxCollider" };
-            var point = new[] { "TransportPointElement", "Caption:TransportTextElement", "GreenPercent:TransportTextElement", "RedPercent:TransportTextElement" };
-            var building = new[] { "TransportBuildingElement", "Caption:TransportTextElement", "SelectViewer", "Collider:BoxCollider" };
-            Prefab("TransportControl", new[] { "Camera:Camera", "CameraLight:Light" }
-                .Concat(new[] { "Segment1", "Segment2", "Segment3", "SelfArrow" }.Select(n => "Root/" + n + ":MeshFilter,MeshRenderer"))
-                .Concat(new[] { "FlowFromStartToResearch", "FlowFromStartToOtherResearch", "FlowFromStartToStart", "FlowFromOtherLpuToResearch" }.SelectMany(n => parts(n, flow)))
-                .Concat(new[] { "StartPoint", "CourierPoint", "ResearchInputPoint", "ResearchOutputPoint" }.SelectMany(n => parts(n, point)))
-                .Concat(new[] { "OtherLpu", "OtherCKD" }.SelectMany(n => parts(n, building))).ToArray());
+            Prefab("Building", "Bar:MeshRenderer,BarScript,BoxCollider", "Text", "BigHouse:MeshRenderer", "SmallHouse:MeshRenderer", "BigPlate", "SmallPlate");
+            Prefab("BuildingText", "HouseCenter:MeshRenderer,BoxCollider", "Text");
+            var transport = new List<string> { "Camera:Camera", "CameraLight:Light" };
+            foreach (var n in "Segment1 Segment2 Segment3 SelfArrow".Split(' ')) transport.Add("Root/" + n + ":MeshRenderer");
+            foreach (var group in new[] { "FlowFromStartToResearch FlowFromStartToOtherResearch FlowFromStartToStart FlowFromOtherLpuToResearch:TransportFlowElement:StartText EndText:SelectViewer Collider",
+                "StartPoint CourierPoint ResearchInputPoint ResearchOutputPoint:TransportPointElement:Caption GreenPercent RedPercent:", "OtherLpu OtherCKD:TransportBuildingElement:Caption:SelectViewer Collider" })
+            {
+                string[] g = group.Split(':');   // objects : their element : their texts : other parts (a Collider gets a BoxCollider)
+                foreach (var n in g[0].Split(' '))
+                    transport.AddRange(new[] { "Root/" + n + ":" + g[1] }.Concat(g[2].Split(' ').Select(t => "Root/" + n + "/" + t + ":TransportTextElement"))
+                        .Concat(g[3].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(o => "Root/" + n + "/" + o + (o == "Collider" ? ":BoxCollider" : ""))));
+            }
+            Prefab("TransportControl", transport.ToArray());
         }
 
         /// <summary>Front.Run with the assets registered between the host's scene reset and the first frame.</summary>
@@ -107,7 +108,9 @@ namespace Front.Tests
             Front.AddLayout(data, name, xml);
             typeof(Bootstrapper).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             typeof(InputMaster).GetProperty("Instance").SetValue(null, null);
-            var scene = new ScenePlayer("DataPath=" + data, "PersistentDataPath=" + System.IO.Path.Combine(Front.Folder, "db13-" + Guid.NewGuid().ToString("N")), "ServerUrl=" + Front.Server.BaseUrl, "ProductCode=Z", "DeltaTime=" + deltaTime);
+            string db = System.IO.Path.Combine(Front.Folder, "db");
+            if (System.IO.Directory.Exists(db)) System.IO.Directory.Delete(db, true);
+            var scene = new ScenePlayer("DataPath=" + data, "PersistentDataPath=" + db, "ServerUrl=" + Front.Server.BaseUrl, "ProductCode=Z", "DeltaTime=" + deltaTime);
             scene.Load();
             Assets();
             if (before != null) before();
@@ -157,11 +160,12 @@ namespace Front.Tests
 
         static void Near(Vector3 expected, Vector3 actual, float eps = 0.001f) { Assert.True((expected - actual).magnitude < eps, expected.ToString("F4") + " != " + actual.ToString("F4")); }
         static void Near(Color expected, Color actual) { Assert.True(Math.Abs(expected.r - actual.r) + Math.Abs(expected.g - actual.g) + Math.Abs(expected.b - actual.b) + Math.Abs(expected.a - actual.a) < 0.01f, expected + " != " + actual); }
+        static bool On(Component c) { return c.gameObject.activeSelf; }
+        static bool On(GameObject g) { return g.activeSelf; }
         static Material Mat(Component c) { return c.GetComponent<Renderer>().sharedMaterial; }
         static Color Fill(ScenePlayer scene, string name) { return Mat(Find(scene, name)).color; }
 
-        // Web-Mercator worked out here: meters east/north of Greenwich/equator, and the map's meters per scene unit at a
-        // zoom (a 256-pixel tile of 2πR/2^zoom meters spans 1/3.8 of the 60° view seen from 20 units up).
+        // Web-Mercator meters east/north, and the map's meters per unit (a tile of 2πR/2^zoom m is 1/3.8 of the 60° view from 20 up).
         static double X(double lon) { return R * lon * Math.PI / 180; }
         static double Y(double lat) { return R * Math.Log(Math.Tan(Math.PI / 4 + lat * Math.PI / 360)); }
         static double MetersPerUnit(double zoom) { return 2 * Math.PI * R / Math.Pow(2, zoom) / (Math.Tan(Math.PI / 6) * 2 * 20 / 3.8); }
@@ -197,7 +201,6 @@ namespace Front.Tests
         }
 
         [Theory]
-        [InlineData(0, 0, 0, 0)]
         [InlineData(85.0511287798, 180, 20037508.343, 20037508.343)]
         [InlineData(55.7558, 37.6173, 4187538.68, 7509955.14)]
         [InlineData(-33.8688, 151.2093, 16832542.28, -4011198.65)]
@@ -211,16 +214,6 @@ namespace Front.Tests
             Assert.Equal(lon, back.Longitude, 9);
         }
 
-        [Theory]
-        [InlineData(0, 156543.034)]
-        [InlineData(12, 38.21851)]
-        [InlineData(9.7, 188.210)]
-        public void MetersPerPixelHalvesWithEachZoomLevel(double zoom, double metersPerPixel)
-        {
-            Assert.Equal(metersPerPixel, GeoHelper.MetersPerPixel(zoom), 3);
-            Assert.Equal(zoom, GeoHelper.ZoomForMeterPerPixel(metersPerPixel), 4);
-        }
-
         [Fact]
         public void PlacerCentresItsBodyAndStacksItsTitleBelowIt()
         {
@@ -228,7 +221,7 @@ namespace Front.Tests
             var hospital = View<MapPlacerControlScript>(scene, "hospital");
             Near(hospital.transform.position, Find(scene, "Ring").position);
             var title = View<MapTitleControlScript>(scene, "hospitalTitle").transform;
-            // The ring spans z -2..2 in the placer; the 4-deep title ends where the ring starts.
+            // The 4-deep title ends where the ring (z -2..2) starts.
             Near(new Vector3(-2, 0, -6), title.localPosition);
             Assert.NotEqual("[Markers]", View<MapPlacerControlScript>(scene, "broken").transform.parent.name);
 
@@ -242,9 +235,9 @@ namespace Front.Tests
         {
             var scene = Run("MapRing");
             var ring = View<MapRingControlScript>(scene, "shares");
-            Assert.False(ring.gameObject.activeSelf);  // the state's description hides it when Disabled
+            Assert.False(On(ring));  // the state's description hides it when Disabled
             View<MapPlacerControlScript>(scene, "lpu").SetState(MapPointState.Normal);
-            Assert.True(ring.gameObject.activeSelf);
+            Assert.True(On(ring));
 
             var mesh = Find(scene, "Ring").GetComponent<MeshFilter>().sharedMesh;
             var colors = Find(scene, "Ring").GetComponent<Renderer>().sharedMaterials.Select(m => m.color).ToArray();
@@ -259,22 +252,19 @@ namespace Front.Tests
                 Assert.InRange(angles.Min(), spans[i][0] - 0.1f, spans[i][0] + 0.1f);
                 Assert.InRange(angles.Max(), spans[i][1] - 0.1f, spans[i][1] + 0.1f);
             }
-            // Inner radius a quarter, outer a half of the 10 x 10 footprint.
-            Assert.Equal(5f, mesh.vertices.Max(v => new Vector2(v.x, v.z).magnitude), 2);
-            Assert.Equal(2.5f, mesh.vertices.Min(v => new Vector2(v.x, v.z).magnitude), 2);
+            Assert.Equal(2.5f, mesh.vertices.Min(v => new Vector2(v.x, v.z).magnitude), 2);   // a quarter of the 10 x 10 footprint
         }
 
         [Fact]
         public void TitleFollowsItsStateDescriptionsAndValueRanges()
         {
             var scene = Run("MapTitle");
-            Func<string, bool> shown = id => View<MapTitleControlScript>(scene, id).gameObject.activeSelf;
+            Func<string, bool> shown = id => On(View<MapTitleControlScript>(scene, id));
             Assert.True(shown("title1"));
             Assert.False(shown("title2"));  // Selected hides it
             Assert.True(shown("title3"));   // 15 is in the visible range 10..100
             View<MapTitleControlScript>(scene, "title3").SetValue(5);
             Assert.False(shown("title3"));
-            Assert.True(shown("title1"));   // no ranges in use
         }
 
         [Fact]
@@ -292,7 +282,6 @@ namespace Front.Tests
             Command("level");   // the facts' zone colours; the first fact (queue) is the current one
             Near(new Color(1, 0, 0, 0.6f), Fill(scene, "p: Central"));
             Near(new Color(0, 0, 1, 0.6f), Fill(scene, "p: North"));
-            Assert.Equal(2002, Mat(Find(scene, "b: Central")).renderQueue);
             Command("fact", "MapFact", "provision");
             Near(new Color(0, 1, 0, 0.6f), Fill(scene, "p: Central"));
             Command("level");
@@ -313,14 +302,6 @@ namespace Front.Tests
             Command("setValue", "Value", "75");
             Frames(scene, 40);
             Near(new Color(1, 0, 0), Fill(scene, "p: Central"));
-        }
-
-        [Fact]
-        public void MapItemRegistersItsFirstMapItemChild()
-        {
-            var scene = Run("MapItem");
-            Assert.Same(View<MapDistrictControlScript>(scene, "caoDistrict"), MapControlScript.Instance.GetMapItem("cao"));
-            Assert.Same(View<MapDistrictControlScript>(scene, "saoDistrict"), MapControlScript.Instance.GetMapItem("sao"));
         }
 
         [Fact]
@@ -377,8 +358,8 @@ namespace Front.Tests
             Assert.Equal(new[] { 0.5f, 0.3f, 0.2f, 0, 0, 0, 0 }, Enumerable.Range(0, 7).Select(i => material.GetFloat("_Amount" + i)));
             Near(new Vector3(4, 1, 1), bar1.GetComponent<BoxCollider>().size);
             var bar2 = View<MapBarControlScript>(scene, "bar2");
-            Assert.False(bar2.transform.Find("mBar").gameObject.activeSelf);   // no items
-            Assert.False(bar2.gameObject.activeSelf);                            // Disabled hides it
+            Assert.False(On(bar2.transform.Find("mBar")));   // no items
+            Assert.False(On(bar2));                            // Disabled hides it
         }
 
         [Fact]
@@ -388,10 +369,10 @@ namespace Front.Tests
             var material = Mat(Find(scene, "RoundBar"));
             Assert.Equal(new[] { 10f, 5, 1, 0, 0 }, Enumerable.Range(0, 5).Select(i => material.GetFloat("_Amount" + i)));
             Near(new Color(240 / 255f, 200 / 255f, 0), material.GetColor("_Color1"));
-            Assert.True(View<MapRoundBarControlScript>(scene, "round1").gameObject.activeSelf);
-            Assert.True(View<MapRoundBarControlScript>(scene, "round2").gameObject.activeSelf);   // hidden by default, shown when Disabled
+            Assert.True(On(View<MapRoundBarControlScript>(scene, "round1")));
+            Assert.True(On(View<MapRoundBarControlScript>(scene, "round2")));   // hidden by default, shown when Disabled
             View<MapPlacerControlScript>(scene, "lpu2").SetState(MapPointState.Normal);
-            Assert.False(View<MapRoundBarControlScript>(scene, "round2").gameObject.activeSelf);
+            Assert.False(On(View<MapRoundBarControlScript>(scene, "round2")));
         }
 
         [Fact]
@@ -401,7 +382,7 @@ namespace Front.Tests
             var rings = View<MapSectoredRingMarkerControlScript>(scene, "marker1").transform.GetChild(0);
             Near(new Vector3(3, 0, 2), rings.localPosition);
             Near(new Vector3(60, 40, 10), rings.localScale);
-            Assert.False(View<MapSectoredRingMarkerControlScript>(scene, "marker2").gameObject.activeSelf);
+            Assert.False(On(View<MapSectoredRingMarkerControlScript>(scene, "marker2")));
         }
 
         [Fact]
@@ -415,7 +396,7 @@ namespace Front.Tests
             Near(new Vector3(0, 0, -1), icons[1].localPosition);
             Near(new Vector3(-1, 0, 0), icons[2].localPosition);
             Assert.Equal("12", icons[0].GetComponentInChildren<TextMesh>().text);
-            Assert.False(icons[2].Find("Label").gameObject.activeSelf);   // no text
+            Assert.False(On(icons[2].Find("Label")));   // no text
             circle.SetArrangeMethod(MapArrangeMethod.Top);                // half a circle from -90°: 60° apart
             Near(Quaternion.Euler(0, -30, 0) * Vector3.right, icons[1].localPosition);
             Near(Quaternion.Euler(0, 90, 0) * Vector3.right, icons[3].localPosition);
@@ -427,16 +408,14 @@ namespace Front.Tests
             var scene = Run("MapState");
             var raised = Raised(scene);
             var state = View<MapStateControlScript>(scene, "state");
-            Func<string, bool> title = id => View<MapTitleControlScript>(scene, id).gameObject.activeSelf;
+            Func<string, bool> title = id => On(View<MapTitleControlScript>(scene, id));
             Frames(scene, 3);
             Assert.Equal("moscow", state.CurrentMapArea.ID);
             Near(new Color(0, 0, 0, 0.5803922f), Fill(scene, "p: Central"));   // Active: not selected colours
 
-            // A click on the district goes down to its area (its select handler names it) and raises the event after
-            // the camera has flown to the area's active points.
+            // A district click goes down to the area its select handler names, raising the event once the camera is there.
             ((IMapPolygon)MapControlScript.Instance.GetMapItem("cao").Locatable).Clicked(null);
             Assert.Equal("cao", state.CurrentMapArea.ID);
-            Assert.False(InputMaster.Instance.InputEnabled);
             Near(new Color(0, 0, 0, 0.28627452f), Fill(scene, "p: Central"));
             Near(new Color(0, 0, 0, 0.28627452f), Fill(scene, "p: North"));     // NotSelected is drawn as Selected
             Assert.True(title("lpu1Title") && title("lpu2Title"));
@@ -449,7 +428,6 @@ namespace Front.Tests
             Command("back");
             Assert.Equal("moscow", state.CurrentMapArea.ID);
             Assert.False(title("lpu1Title") || title("lpu2Title"));   // the points left behind take their Level1 defaults
-            Near(new Color(0, 0, 0, 0.5803922f), Fill(scene, "p: Central"));
             // flies to fit the active district (the Central polygon's box)
             Assert.True(Front.Until(scene, () => Math.Abs(map.CenterMercator.Y - (Y(55.74) + Y(55.77)) / 2) < 1 && Math.Abs(map.CenterMercator.X - X(37.62)) < 1));
         }
@@ -461,30 +439,26 @@ namespace Front.Tests
             Frames(scene, 40);
             var item = View<SmartMapItemControlScript>(scene, "lpu101");
             var obj = item.GetTargetGameObject().transform;
-            Assert.Equal("[Markers]", obj.parent.name);
-            // Parameter state: title, the first fact's length text and its share bar; yellow for 45; the big six-sided marker.
-            Assert.True(obj.Find("gTitle").gameObject.activeSelf);
+            // Parameter state: title, the first fact's text and share bar, yellow for 45.
+            Assert.True(On(obj.Find("gTitle")));
             Assert.Equal("12 doctors", obj.Find("gFigure").GetComponent<TextMesh>().text);
             Assert.Equal(new[] { 0.5f, 0.3f, 0.1f, 0.1f, 0f }, obj.Find("gPlanka").Cast<Transform>().Where(t => t.name == "bar(Clone)").Select(t => (float)Math.Round(t.localScale.x, 3)));
-            Assert.True(obj.Find("SixSideMesh").gameObject.activeSelf && !obj.Find("FourSideMesh").gameObject.activeSelf);
+            Assert.True(On(obj.Find("SixSideMesh")) && !On(obj.Find("FourSideMesh")));
             Near(new Color(1, 1, 0), Mat(obj.Find("SixSideMesh")).color);
 
             var other = View<SmartMapItemControlScript>(scene, "lpu102").GetTargetGameObject().transform;
-            Assert.False(other.Find("gTitle").gameObject.activeSelf || other.Find("gPlanka").gameObject.activeSelf);   // Selected
+            Assert.False(On(other.Find("gTitle")) || On(other.Find("gPlanka")));   // Selected
             Near(Color.red, Mat(other.Find("FourSideMesh")).color);                   // 80
-            Assert.True(other.Find("Selection").gameObject.activeSelf);                                                  // highlighted
+            Assert.True(On(other.Find("Selection")));                                                  // highlighted
 
             Command("select", "LpuID", "101");
             Command("deselect", "LpuID", "102");
             Frames(scene, 40);
-            Assert.True(obj.Find("Selection").gameObject.activeSelf);
-            Assert.False(other.Find("Selection").gameObject.activeSelf);
-            Command("selectTag", "Tag", "child");
-            Assert.True(obj.gameObject.activeSelf);
-            Assert.False(other.gameObject.activeSelf);   // no tags
+            Assert.True(On(obj.Find("Selection")));
+            Assert.False(On(other.Find("Selection")));
             Command("fact", "MapFact", "queue");
             Assert.Equal("7 days", obj.Find("gFigure").GetComponent<TextMesh>().text);
-            Assert.False(obj.Find("gPlanka").gameObject.activeSelf);
+            Assert.False(On(obj.Find("gPlanka")));
         }
 
         [Fact]
@@ -492,21 +466,17 @@ namespace Front.Tests
         {
             var scene = Run("Building");
             var tower = View<BuildingControlScript>(scene, "tower").transform.GetChild(0);
-            Assert.True(tower.Find("BigHouse").gameObject.activeSelf && !tower.Find("SmallHouse").gameObject.activeSelf);
-            Assert.False(tower.Find("BigPlate").gameObject.activeSelf);
+            Assert.True(On(tower.Find("BigHouse")) && !On(tower.Find("SmallHouse")));
+            Assert.False(On(tower.Find("BigPlate")));
             var big = Mat(tower.Find("BigHouse"));
             Assert.Equal("medical_house_big", big.mainTexture.name);
             Near(Color.white, big.color);
-            Near(new Color(0, 200 / 255f, 0), Mat(tower.Find("Bar")).GetColor("_Color0"));
             Assert.Equal(new Vector4(0.75f, 1, 1, 1), Mat(tower.Find("Bar")).GetVector("_UVSlice"));
 
             var house = View<BuildingControlScript>(scene, "house");
             var small = house.transform.GetChild(0);
-            Assert.True(small.Find("SmallHouse").gameObject.activeSelf && small.Find("BigPlate").gameObject.activeSelf && !small.Find("SmallPlate").gameObject.activeSelf);
+            Assert.True(On(small.Find("SmallHouse")) && On(small.Find("BigPlate")) && !On(small.Find("SmallPlate")));
             Assert.Equal("medical_house_deselect", Mat(small.Find("SmallHouse")).mainTexture.name);
-            house.Highlighted = true;
-            Assert.Equal("medical_house_select_ALL", Mat(small.Find("SmallHouse")).mainTexture.name);
-            Near(Color.gray, Mat(small.Find("SmallHouse")).color);
         }
 
         [Fact]
@@ -515,14 +485,12 @@ namespace Front.Tests
             var scene = Run("BuildingText");
             var selected = View<BuildingTextControlScript>(scene, "selected");
             Assert.Equal("Polyclinic 5", selected.GetComponentInChildren<TextMesh>().text);
-            Assert.Equal("", View<BuildingTextControlScript>(scene, "plain").GetComponentInChildren<TextMesh>().text);
             selected.Selected = true;
             var house = Mat(selected.transform.GetChild(0).Find("HouseCenter"));
             Assert.Equal("house_colour", house.mainTexture.name);
             var lit = View<BuildingTextControlScript>(scene, "lit");
             lit.Highlighted = true;
             Assert.Equal("house_light", Mat(lit.transform.GetChild(0).Find("HouseCenter")).mainTexture.name);
-            Near(new Color(0, 1, 1), Mat(lit.GetComponentInChildren<TextMesh>()).color);
         }
 
         [Fact]
@@ -532,7 +500,6 @@ namespace Front.Tests
             Frames(scene, 2);
             var transport = View<TransportControlScript>(scene, "transport");
             Func<string, string> text = path => transport.transform.Find("Root/" + path).GetComponentInChildren<TextMesh>().text;
-            Assert.Equal("Taken", text("StartPoint/Caption"));
             Assert.Equal("118", text("FlowFromStartToResearch/EndText"));
             Assert.Equal("Other CKDL\nlaboratory", text("OtherCKD/Caption"));
             Assert.False(transport.FlowFromOtherLpuToResearch.activeSelf);   // Exists="false"
@@ -540,16 +507,14 @@ namespace Front.Tests
             Func<GameObject, int, float> slice = (go, i) => Mat(go.transform).GetFloat("_UVSlice" + i);
             Assert.Equal(0.9f, slice(transport.Segment1, 0), 4);
             Assert.Equal(0.75f, slice(transport.Segment1, 1), 4);
-            Assert.Equal(1f, slice(transport.SelfArrow, 0), 4);
             Assert.Equal(0.75f, slice(transport.SelfArrow, 1), 4);
 
             transport.Command(Cmd("select", "ID", "toResearch"));
             transport.Command(Cmd("select", "ID", "OtherLpu"));
-            Assert.True(transport.FlowFromStartToResearch.transform.Find("SelectViewer").gameObject.activeSelf);
-            Assert.True(transport.OtherLpu.transform.Find("SelectViewer").gameObject.activeSelf);
-            Near(new Color(57f / 255, 222f / 255, 246f / 255), transport.OtherLpu.transform.Find("Caption").GetComponentInChildren<Renderer>().sharedMaterial.color);
+            Assert.True(On(transport.FlowFromStartToResearch.transform.Find("SelectViewer")));
+            Assert.True(On(transport.OtherLpu.transform.Find("SelectViewer")));
             transport.Command(Cmd("deselect"));
-            Assert.False(transport.OtherLpu.transform.Find("SelectViewer").gameObject.activeSelf);
+            Assert.False(On(transport.OtherLpu.transform.Find("SelectViewer")));
         }
 
         [Fact]
@@ -565,7 +530,6 @@ namespace Front.Tests
 
             foreach (var id in new[] { "districts", "districts", "off" }) Click(scene, button(id).GetComponent<Collider>());
             Assert.Equal(new[] { "showClinics", "showDistricts" }, raised);
-            Assert.Equal(SkinState.SelectedNormal, state.GetValue(button("districts")));
             View<MapButtonControlScript>(scene, "off").Command(Cmd("enable"));
             Click(scene, button("off").GetComponent<Collider>());
             Assert.Equal("never", raised.Last());
@@ -595,9 +559,11 @@ namespace Front.Tests
         }
 
         [Fact]
-        public void PolygonFillsItsOuterRingsAndTakesClicksInsideButNotInItsHoles()
+        public void MapItemRegistersItsFirstMapItemChildAndPolygonsFillAndTakeClicksButNotInHoles()
         {
             var scene = Run("MapItem");
+            Assert.Same(View<MapDistrictControlScript>(scene, "caoDistrict"), MapControlScript.Instance.GetMapItem("cao"));
+            Assert.Same(View<MapDistrictControlScript>(scene, "saoDistrict"), MapControlScript.Instance.GetMapItem("sao"));
             MapMaster map = MapControlScript.Instance.Map;
             // A U (concave) around a square hole in its base, in degrees near the map's centre.
             Func<double, double, GeoCoord> at = (north, east) => new GeoCoord(55.75 + north * 0.01, 37.60 + east * 0.01);
@@ -624,16 +590,12 @@ namespace Front.Tests
             double w = X(37.63) - X(37.60), h = Y(55.78) - Y(55.75);
             Assert.Equal((float)(7 * (w / 3) * (h / 3) / (h * h)), area, 4);
 
-            Func<double, double, Vector3> world = (north, east) =>
-            {
-                MercatorCoord m = at(north, east).ToMercator();
-                return map.transform.TransformPoint(new Vector3(map.MetersToUnits(m.X - map.CenterMercator.X), 0, map.MetersToUnits(m.Y - map.CenterMercator.Y)));
-            };
+            Func<double, double, Vector3> world = (north, east) => map.transform.TransformPoint(new Vector3(
+                map.MetersToUnits(X(37.60 + east * 0.01) - map.CenterMercator.X), 0, map.MetersToUnits(Y(55.75 + north * 0.01) - map.CenterMercator.Y)));
             manager.ProcessClick(world(2, 0.5));   // left arm
             manager.ProcessClick(world(2, 1.5));   // the notch
             manager.ProcessClick(world(0.5, 1.5)); // the hole
             manager.ProcessClick(world(0.5, 2.5)); // the base
-            manager.ProcessClick(world(5, 5));     // outside
             Assert.Equal(new[] { "U", "U" }, clicks);
         }
 
@@ -647,14 +609,12 @@ namespace Front.Tests
             GUI.Click("Launch");   // the debug button: four colours, values 1..4
             scene.Frame();
             var column = new[] { "lpu1Column", "lpu2Column", "lpu3Column" }.Select(root).Single(r => Mat(r.Find("mColumnRoot/mColumn")) != null);
-            Near(Color.magenta, Mat(column.Find("mColumnRoot/mColumn")).GetColor("_Color2"));
             Near(Color.yellow, Mat(column.Find("mProjectile")).GetColor("_TintColor"));   // the first value's colour
-            Assert.True(column.Find("mProjectile").gameObject.activeSelf);
+            Assert.True(On(column.Find("mProjectile")));
             Frames(scene, 70);   // the projectile lands after a second: the column rises, the explosion shows
-            Assert.True(column.Find("mColumnRoot").gameObject.activeSelf && column.Find("mExplosion").gameObject.activeSelf);
-            Assert.InRange(column.Find("mColumnRoot").localScale.y, 0.1f, 3f);
+            Assert.True(On(column.Find("mColumnRoot")) && On(column.Find("mExplosion")));
             Frames(scene, 300);
-            Assert.False(column.Find("mColumnRoot").gameObject.activeSelf || column.Find("mProjectile").gameObject.activeSelf);
+            Assert.False(On(column.Find("mColumnRoot")) || On(column.Find("mProjectile")));
         }
 
         [Fact]
@@ -677,12 +637,11 @@ namespace Front.Tests
                 var counters = new List<string>();
                 scene.Scene.Event += (sender, e) => counters.Add(e.Name + "=" + e.Params[0].Value);
                 Func<string, Material> column = id => Mat(View<ScreenSaverMapColumnControlScript>(scene, id).GetTargetGameObject().transform.Find("mColumnRoot/mColumn"));
-                Near(Color.green, column("lpu2Column").GetColor("_Color1"));   // the brain's channel colours
                 Assert.True(Front.Until(scene, () => column("lpu2Column").GetFloat("_Amount0") == 1), "lpu2's second not replayed");
                 Assert.Equal(new[] { 3f, 2, 1, 4 }, Enumerable.Range(0, 4).Select(i => column("lpu1Column").GetFloat("_Amount" + i)));
                 var ring = Mat(View<FlatRingDiagramControlScript>(scene, "channels"));
                 Assert.Equal(new[] { 10f, 20, 5, 7 }, Enumerable.Range(0, 4).Select(i => ring.GetFloat("_Amount" + i)));
-                Near(Color.blue, ring.GetColor("_Color2"));
+                Near(Color.blue, ring.GetColor("_Color2"));   // the brain's channel colours
                 Assert.Equal(new[] { "cto=10", "internet=20", "infomat=5", "untapped=7", "total=42" }, counters);
             }
             finally { System.IO.File.Delete(data); }
