@@ -108,6 +108,8 @@ namespace Front.Tests
             Front.AddLayout(data, name, xml);
             typeof(Bootstrapper).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             typeof(InputMaster).GetProperty("Instance").SetValue(null, null);
+            foreach (var registry in new[] { "mColumns", "mRaitings", "mRings", "mColumnDiagrams" })   // a fresh process's statics
+                ((System.Collections.IDictionary)typeof(ScreenSaverBrainControlScript).GetField(registry, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
             string db = System.IO.Path.Combine(Front.Folder, "db");
             if (System.IO.Directory.Exists(db)) System.IO.Directory.Delete(db, true);
             var scene = new ScenePlayer("DataPath=" + data, "PersistentDataPath=" + db, "ServerUrl=" + Front.Server.BaseUrl, "ProductCode=Z", "DeltaTime=" + deltaTime);
@@ -637,7 +639,7 @@ namespace Front.Tests
                 var counters = new List<string>();
                 scene.Scene.Event += (sender, e) => counters.Add(e.Name + "=" + e.Params[0].Value);
                 Func<string, Material> column = id => Mat(View<ScreenSaverMapColumnControlScript>(scene, id).GetTargetGameObject().transform.Find("mColumnRoot/mColumn"));
-                Assert.True(Front.Until(scene, () => column("lpu2Column").GetFloat("_Amount0") == 1), "lpu2's second not replayed");
+                Assert.True(Front.Until(scene, () => column("lpu2Column") != null && column("lpu2Column").GetFloat("_Amount0") == 1), "lpu2's second not replayed");
                 Assert.Equal(new[] { 3f, 2, 1, 4 }, Enumerable.Range(0, 4).Select(i => column("lpu1Column").GetFloat("_Amount" + i)));
                 var ring = Mat(View<FlatRingDiagramControlScript>(scene, "channels"));
                 Assert.Equal(new[] { 10f, 20, 5, 7 }, Enumerable.Range(0, 4).Select(i => ring.GetFloat("_Amount" + i)));
