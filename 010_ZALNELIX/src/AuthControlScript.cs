@@ -38,8 +38,9 @@ public class AuthControlScript : ControlElementView<Entity.AuthControl>
                 // The PIN and login branches use First, so AuthPin and AuthLogin must hold at
                 // least one event.
                 var evt = Element.AuthPin.First();
-                // Params are added to the stored event itself, so each check appends another copy
-                // of these keys.
+                // The event is the layout's own, kept by the caches with what an earlier check put
+                // in it: the keys are replaced, so each check raises the current values.
+                evt.Params.RemoveAll(p => p.Key == Element.LoginKey || p.Key == Element.DeviceIDKey || p.Key == Element.RememberKey);
                 evt.Params.Add(new Entity.Param() { Key = Element.LoginKey, Value = settings.Login });
                 evt.Params.Add(new Entity.Param() { Key = Element.DeviceIDKey, Value = systemInfo.DeviceID });
                 evt.Params.Add(new Entity.Param() { Key = Element.RememberKey, Value = settings.Remember.ToString() });
@@ -48,6 +49,7 @@ public class AuthControlScript : ControlElementView<Entity.AuthControl>
             else
             {
                 var evt = Element.AuthLogin.First();
+                evt.Params.RemoveAll(p => p.Key == Element.LoginKey || p.Key == Element.RememberKey);
                 evt.Params.Add(new Entity.Param() { Key = Element.LoginKey, Value = settings.Login });
                 evt.Params.Add(new Entity.Param() { Key = Element.RememberKey, Value = settings.Remember.ToString() });
                 Raise(evt);
