@@ -1,18 +1,11 @@
 using System;
 using System.Collections.Generic;
-using UnityEngine;
 
 /// <summary>
-/// Helpers the axis graph views call: the Unity colour of an entity colour as an extension, and
-/// the element with the largest key of a sequence.
+/// Helpers the axis graph views call: the element with the largest key of a sequence.
 /// </summary>
 public static partial class ExtensionHelpers
 {
-    public static Color GetColorFromEnum(this evvoLin.Platform.Entity.Color color)
-    {
-        return StaticHelpers.GetColorFromEnum(color);
-    }
-
     /// <summary>
     /// The first element whose key is the largest; an empty sequence throws, as Max does.
     /// </summary>

@@ -66,7 +66,7 @@ public static class StaticHelpers
     /// Converts a platform colour value to a Unity colour; every entry is opaque except
     /// Transparent.
     /// </summary>
-    public static Color GetColorFromEnum(evvoLin.Platform.Entity.Color colorEnum)
+    public static Color GetColorFromEnum(this evvoLin.Platform.Entity.Color colorEnum)
     {
         switch (colorEnum)
         {
