@@ -70,11 +70,17 @@ namespace Front.Tests
             else File.WriteAllText(file, xml);
         }
 
-        /// <summary>A fresh start of the program with these host settings; Start has run once it returns.</summary>
-        public static ScenePlayer Start(params string[] settings)
+        /// <summary>Resets the statics that a fresh process starts without: the app's one-time container set-up and InputMaster.</summary>
+        public static void Fresh()
         {
             typeof(Bootstrapper).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             typeof(InputMaster).GetProperty("Instance").SetValue(null, null);
+        }
+
+        /// <summary>A fresh start of the program with these host settings; Start has run once it returns.</summary>
+        public static ScenePlayer Start(params string[] settings)
+        {
+            Fresh();
             string db = Path.Combine(Folder, "db");
             if (Directory.Exists(db)) Directory.Delete(db, true);
             var scene = new ScenePlayer(new[] { "DataPath=" + Data, "PersistentDataPath=" + db, "ServerUrl=" + Server.BaseUrl, "ProductCode=Z" }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using CommonServiceLocator;
 using evvoLin.Platform.Mobile.BL;
 using evvoLin.Platform.Mobile.BL.Settings;
@@ -36,8 +35,7 @@ namespace Front.Tests
             string data = Front.DataFolder(), db = Path.Combine(Front.Folder, "issue10-db");
             Front.AddLayout(data, layout);
             if (!restart && Directory.Exists(db)) Directory.Delete(db, true);
-            typeof(Bootstrapper).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-            typeof(InputMaster).GetProperty("Instance").SetValue(null, null);
+            Front.Fresh();
             var scene = new ScenePlayer("DataPath=" + data, "PersistentDataPath=" + db, "ServerUrl=" + Front.Server.BaseUrl, "ProductCode=" + productCode);
             scene.Load();
             var skin = new GUISkin();

@@ -106,8 +106,7 @@ namespace Front.Tests
         {
             string data = Front.DataFolder();
             Front.AddLayout(data, name, xml);
-            typeof(Bootstrapper).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-            typeof(InputMaster).GetProperty("Instance").SetValue(null, null);
+            Front.Fresh();
             foreach (var registry in new[] { "mColumns", "mRaitings", "mRings", "mColumnDiagrams" })   // a fresh process's statics
                 ((System.Collections.IDictionary)typeof(ScreenSaverBrainControlScript).GetField(registry, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
             string db = System.IO.Path.Combine(Front.Folder, "db");

@@ -310,8 +310,7 @@ namespace Front.Tests
         /// </summary>
         static ScenePlayer StartWithTrendPrefab(string data)
         {
-            typeof(Bootstrapper).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-            typeof(InputMaster).GetProperty("Instance").SetValue(null, null);
+            Front.Fresh();
             var scene = new ScenePlayer("DataPath=" + data, "PersistentDataPath=" + Path.Combine(Front.Folder, "trend-db"), "ServerUrl=" + Front.Server.BaseUrl, "ProductCode=Z");
             scene.Load();
             GameObject prefab = Player.CreatePrefab("TrendReportGeneratorControl");

@@ -70,8 +70,7 @@ namespace Front.Tests
         {
             string data = Front.DataFolder();
             Front.AddLayout(data, name);
-            typeof(Bootstrapper).GetField("initialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
-            typeof(InputMaster).GetProperty("Instance").SetValue(null, null);
+            Front.Fresh();
             string db = Path.Combine(Front.Folder, "db15");
             if (Directory.Exists(db)) Directory.Delete(db, true);
             var scene = new ScenePlayer("DataPath=" + data, "PersistentDataPath=" + db, "ServerUrl=" + Front.Server.BaseUrl, "ProductCode=Z");
