@@ -142,7 +142,7 @@ namespace evvoLin.Tests
             log.Transition();
             log.Transition();   // the same page again is no transition
             log.Error("E1", "boom");
-            Thread.Sleep(300);
+            Until(() => App.Scene.Noted("error: System.Net.WebException: The log service did not take 3 entries"));
             Assert.Equal(3, rows.GetAll().Count());
 
             settings.ServerUrl = App.Server.BaseUrl;
@@ -159,6 +159,12 @@ namespace evvoLin.Tests
             Assert.Equal(new[] { "ok", null, null }, sent.Select(e => e.Name));
             Assert.Equal(new[] { "1", null, "boom" }, sent.Select(e => e.Value));
             Assert.All(sent, e => Assert.Equal("main?a=1|Home", e.Url + "|" + e.Title));
+
+            // Entries logged while a post is under way go in the posts after it, until less than a buffer waits.
+            for (int i = 0; i < 30; i++)
+                log.Action(new LogAction { Category = "Event", Action = "burst" });
+            Until(() => rows.GetAll().Count() == 1);
+            Assert.Equal(11, File.ReadAllLines(received).Count(l => l.EndsWith("POST /X/log")));
         }
 
         private static string FileList(params string[] namesAndTexts)

@@ -1,6 +1,7 @@
 namespace evvoLin.Platform.Mobile.Client.Services
 {
     using System;
+    using System.Collections.Generic;
     using System.Linq;
     using System.Threading;
 
@@ -14,7 +15,8 @@ namespace evvoLin.Platform.Mobile.Client.Services
     /// Records errors, page transitions and user actions as LogItem rows (each row's Data is the
     /// serialized LogModelBase) while IsStatisticEnabled is set. Once LogServiceBufferSize rows
     /// are waiting, they are sent through the log client on a pool thread and deleted once it took
-    /// them; when sending fails they stay for the next try. A transition is recorded only when the
+    /// them, a buffer at a time while full buffers wait (also those filled during a send); when
+    /// sending fails they stay for the next try. A transition is recorded only when the
     /// page's Url differs from the last one recorded.
     /// </summary>
     public class LogService : ILogService
@@ -98,9 +100,19 @@ namespace evvoLin.Platform.Mobile.Client.Services
             try
             {
                 var size = this.settings.LogServiceBufferSize;
-                var items = this.repository.Take(size);
-                if (items.Count > 0 && items.Count >= size)
+                while (true)
                 {
+                    List<LogItem> items;
+                    // Checked under the lock: an entry saved after this check finds sending off and starts a send itself.
+                    lock (this.locker)
+                    {
+                        items = this.repository.Take(size);
+                        this.sending = items.Count > 0 && items.Count >= size;
+                        if (!this.sending)
+                        {
+                            return;
+                        }
+                    }
                     this.client.Send(items.Select(c => this.serializer.Deserialize<LogModelBase>(c.Data)).ToList());
                     foreach (var item in items)
                     {
@@ -110,14 +122,11 @@ namespace evvoLin.Platform.Mobile.Client.Services
             }
             catch (Exception ex)
             {
-                this.log.Error(ex.ToString());
-            }
-            finally
-            {
                 lock (this.locker)
                 {
                     this.sending = false;
                 }
+                this.log.Error(ex.ToString());
             }
         }
 
