@@ -133,7 +133,7 @@ public class RepodumperCellItem
 			new XAttribute("Column", mColumns.First(c => c.Selected).CorrectedIndex),
 			new XAttribute("RowSpan", mRows.Count(r => r.Selected)),
 			new XAttribute("ColumnSpan", mColumns.Count(c => c.Selected)),
-			new XAttribute("Text", mCreationData.Text),
+			new XAttribute("Text", mCreationData.Text.Replace("\n", "\\n")),
 			new XAttribute("TextColour", string.Format("{0},{1},{2}", mCreationData.TextColor.R, mCreationData.TextColor.G, mCreationData.TextColor.B)),
 			new XAttribute("VerticalAlignment", ExtensionHelpers.ToVerticalAligment(mCreationData.VerticalAlignment).ToString()),
 			new XAttribute("HorizontalAlignment", ExtensionHelpers.ToHorizontalAligment(mCreationData.HorizontalAlignment).ToString()),

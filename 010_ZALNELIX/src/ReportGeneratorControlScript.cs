@@ -282,7 +282,7 @@ public class ReportGeneratorControlScript : ControlElementView<ReportGeneratorCo
         outer.Add(new XElement("Screenshot", new XAttribute("Data", TextureToBase64(mScreenshot))));
 
         foreach (string text in Element.ReportText) {
-            outer.Add(new XElement("SomeText", new XAttribute("Text", text)));
+            outer.Add(new XElement("SomeText", new XAttribute("Text", text.Replace("\n", "\\n"))));
         }
 
         foreach (RepodumperTable table in Tables) {

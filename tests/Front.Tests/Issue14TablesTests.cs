@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text;
 using System.Threading;
 using System.Xml.Linq;
 using CommonServiceLocator;
@@ -258,7 +260,11 @@ namespace Front.Tests
                 Assert.StartsWith(Path.Combine(work, "reports", "report_"), pdf);
                 Assert.True(File.Exists(pdf) && new FileInfo(pdf).Length > 1000, "no PDF: " + pdf);
                 Assert.Equal("Отчёт по отделениям", (string)xml.Attribute("HappyHeader"));
-                Assert.Equal(new[] { "Период: январь - февраль", "Источник: тестовые данные" }, xml.Elements("SomeText").Select(t => (string)t.Attribute("Text")));
+                Assert.Equal(new[] { "Период: январь - февраль", "Источник: тестовые данные\\n(выгрузка из журнала)" }, xml.Elements("SomeText").Select(t => (string)t.Attribute("Text")));
+                // A text and a cell of two lines keep their lines in the PDF.
+                var pdftotext = Process.Start(new ProcessStartInfo("pdftotext", "-layout \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true, StandardOutputEncoding = Encoding.UTF8 });
+                string[] lines = pdftotext.StandardOutput.ReadToEnd().Split('\n').Select(l => l.Trim()).ToArray();
+                Assert.Subset(new HashSet<string>(lines), new HashSet<string> { "Источник: тестовые данные", "(выгрузка из журнала)", "299", "(-6)" });
                 XElement table = xml.Element("Table");
                 Assert.Equal(3, table.Elements("ColumnDefinition").Count());
                 Assert.Equal(18, table.Elements("Cell").Count());
