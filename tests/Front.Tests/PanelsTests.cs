@@ -16,11 +16,11 @@ using TextAnchor = UnityEngine.TextAnchor;
 namespace Front.Tests
 {
     /// <summary>
-    /// Issue 8's views (panels, images, labels, uGUI elements) run from their layouts in 010's
+    /// The panel views (panels, images, labels, uGUI elements) run from their layouts in 010's
     /// StreamingAssets/Tests through the host and SceneScript (the screen is 1600 x 900 x 10).
     /// </summary>
     [Collection("Front")]
-    public class Issue08PanelsTests
+    public class PanelsTests
     {
         /// <summary>The view of type T built for the control with this ID.</summary>
         static T View<T>(ScenePlayer scene, string id) where T : ElementView

@@ -13,11 +13,11 @@ using Transform = UnityEngine.Transform;
 namespace Front.Tests
 {
     /// <summary>
-    /// Issue 12's views (diagrams, charts and legends) run from their layouts in 010's StreamingAssets/Tests through
+    /// The diagram views (diagrams, charts and legends) run from their layouts in 010's StreamingAssets/Tests through
     /// the host and SceneScript (the screen is 1600 x 900 x 10), and the pieces they are built from.
     /// </summary>
     [Collection("Front")]
-    public class Issue12DiagramsTests
+    public class DiagramsTests
     {
         static T View<T>(ScenePlayer scene, string id) where T : ElementView
         {

@@ -13,12 +13,12 @@ using Transform = UnityEngine.Transform;
 namespace Front.Tests
 {
     /// <summary>
-    /// Issue 16's views that build themselves from code (the clinic drums, the inquisition info panel, the
+    /// The darts-area views that build themselves from code (the clinic drums, the inquisition info panel, the
     /// containers of the darts graph and the chess board) on their layouts of 010's StreamingAssets/Tests, run
     /// through the host and SceneScript (screen 1600 x 900 x 10); then the rules the prefab-built views rest on.
     /// </summary>
     [Collection("Front")]
-    public class Issue16DartsTests
+    public class DartsTests
     {
         static T View<T>(ScenePlayer scene, string id) where T : ElementView
         {

@@ -11,11 +11,11 @@ using Color = UnityEngine.Color;
 namespace Front.Tests
 {
     /// <summary>
-    /// Issue 11's axis graph views run from their layouts in 010's StreamingAssets/Tests through the host and
+    /// The axis graph views run from their layouts in 010's StreamingAssets/Tests through the host and
     /// SceneScript, then the graph rules they rest on (Y axis steps, the graph data model and its visible range).
     /// </summary>
     [Collection("Front")]
-    public class Issue11GraphsTests
+    public class GraphsTests
     {
         static T View<T>(ScenePlayer scene) where T : ElementView
         {

@@ -12,11 +12,11 @@ using Color = UnityEngine.Color;
 namespace Front.Tests
 {
     /// <summary>
-    /// Issue 9's views (buttons, inputs, messages, app-level controls) on their layouts of 010's StreamingAssets/Tests,
+    /// The button views (buttons, inputs, messages, app-level controls) on their layouts of 010's StreamingAssets/Tests,
     /// run through the host and SceneScript (1600 x 900 x 10); clicks go through InputMaster's raycasts.
     /// </summary>
     [Collection("Front")]
-    public class Issue09ButtonsTests
+    public class ButtonsTests
     {
         static T View<T>(ScenePlayer scene, string id) where T : ElementView
         {

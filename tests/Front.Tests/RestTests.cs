@@ -13,12 +13,12 @@ using Transform = UnityEngine.Transform;
 namespace Front.Tests
 {
     /// <summary>
-    /// Issue 17's views that build themselves from code (the slider, the pond's info panel and legend) on their
+    /// The views of the rest of 010 that build themselves from code (the slider, the pond's info panel and legend) on their
     /// layouts of 010's StreamingAssets/Tests, run through the host and SceneScript (1600 x 900 x 10); then the rules
     /// the prefab-built pool, fence and sankey parts rest on.
     /// </summary>
     [Collection("Front")]
-    public class Issue17RestTests
+    public class RestTests
     {
         static T View<T>(ScenePlayer scene, string id) where T : ElementView
         {

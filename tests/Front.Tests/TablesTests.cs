@@ -21,11 +21,11 @@ using Color = UnityEngine.Color;
 namespace Front.Tests
 {
     /// <summary>
-    /// Issue 14's views (info cards, flat rating, rating table blocks, report export) run from their layouts in
+    /// The table views (info cards, flat rating, rating table blocks, report export) run from their layouts in
     /// 010's StreamingAssets/Tests through the host and SceneScript (the screen is 1600 x 900 x 10).
     /// </summary>
     [Collection("Front")]
-    public class Issue14TablesTests
+    public class TablesTests
     {
         static T View<T>(ScenePlayer scene, string id) where T : ElementView
         {

@@ -15,7 +15,7 @@ using Xunit;
 namespace Front.Tests
 {
     [Collection("Front")]
-    public class Issue15GanttTests
+    public class GanttTests
     {
         static readonly Assembly Zalnelix = typeof(GanttElement).Assembly;
 

@@ -17,11 +17,11 @@ using Event = evvoLin.Platform.Entity.Event;
 namespace Front.Tests
 {
     /// <summary>
-    /// Issue 10: the settings (SettingControl), login/PIN (AuthControl) and updater screens, run from the program's start
+    /// The settings (SettingControl), login/PIN (AuthControl) and updater screens, run from the program's start
     /// through the host and SceneScript on their layouts (StreamingAssets/Tests/Setting.xml, Auth.xml, Updater.xml).
     /// </summary>
     [Collection("Front")]
-    public class Issue10SettingsScreensTests
+    public class SettingsScreensTests
     {
         /// <summary>
         /// A start of the program on one layout, as Front.Start does, with a database that a restart keeps (so a second
@@ -32,7 +32,7 @@ namespace Front.Tests
         /// </summary>
         private static ScenePlayer Start(string layout, bool restart = false, string productCode = "U10")
         {
-            string data = Front.DataFolder(), db = Path.Combine(Front.Folder, "issue10-db");
+            string data = Front.DataFolder(), db = Path.Combine(Front.Folder, "settings-db");
             Front.AddLayout(data, layout);
             if (!restart && Directory.Exists(db)) Directory.Delete(db, true);
             Front.Fresh();
@@ -185,7 +185,7 @@ namespace Front.Tests
         /// </summary>
         private static string Installed(string code, string serverVersion)
         {
-            string app = Path.Combine(Front.Folder, "issue10-" + Guid.NewGuid().ToString("N"));
+            string app = Path.Combine(Front.Folder, "settings-" + Guid.NewGuid().ToString("N"));
             Write(app, "app.txt", "v1", code + "_hash.xml", FileList("app.txt", "v1"));
             if (serverVersion != null)
             {

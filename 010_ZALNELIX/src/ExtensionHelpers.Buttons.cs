@@ -1,6 +1,6 @@
 using System;
 
-// Issue 9's part of the product's extension helpers (buttons, inputs, calendar).
+// The buttons' part of the product's extension helpers (buttons, inputs, calendar).
 public static partial class ExtensionHelpers
 {
     /// <summary>

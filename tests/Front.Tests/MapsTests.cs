@@ -15,11 +15,11 @@ using Transform = UnityEngine.Transform;
 namespace Front.Tests
 {
     /// <summary>
-    /// Issue 13's views on their layouts of 010's StreamingAssets/Tests through the host and SceneScript, with the
+    /// The map views on their layouts of 010's StreamingAssets/Tests through the host and SceneScript, with the
     /// prefabs and region dump the project does not hold made here (Prefab, Osm).
     /// </summary>
     [Collection("Front")]
-    public class Issue13MapsTests
+    public class MapsTests
     {
         const double R = 6378137;
 
