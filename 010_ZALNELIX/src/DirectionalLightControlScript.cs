@@ -14,7 +14,7 @@ public class DirectionalLightControlScript : ControlElementView<DirectionalLight
 			mLight.type = LightType.Directional;
 		}
 		// Channels are bytes scaled to 0..1.
-		mLight.color = new UnityEngine.Color((float)(int)model.Color.R / 255f, (float)(int)model.Color.G / 255f, (float)(int)model.Color.B / 255f, (float)(int)model.Color.A / 255f);
+		mLight.color = new UnityEngine.Color(model.Color.R / 255f, model.Color.G / 255f, model.Color.B / 255f, model.Color.A / 255f);
 		mLight.intensity = model.Intensity;
 		mLight.transform.rotation = Quaternion.FromToRotation(Vector3.forward, new Vector3(model.Direction.X, model.Direction.Y, model.Direction.Z));
 		// An empty or null layer name falls back to Default.

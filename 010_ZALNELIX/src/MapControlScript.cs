@@ -110,7 +110,7 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
     {
         set
         {
-            ((Component)this.mMap).gameObject.SetActive(value);
+            this.mMap.gameObject.SetActive(value);
             base.Visibility = value;
         }
     }
@@ -191,11 +191,11 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
                 var blur = command.Params.FirstOrDefault(c => c.Key == "Blur");
                 if (blur != null)
                 {
-                    var bbb = false;
+                    var blurOn = false;
                     // A value that is not "true" or "false" parses as false, which switches the
                     // blur off.
-                    Boolean.TryParse(blur.Value, out bbb);
-                    GetComponentInChildren<FastBlur>().SwitchBlur(bbb);
+                    Boolean.TryParse(blur.Value, out blurOn);
+                    GetComponentInChildren<FastBlur>().SwitchBlur(blurOn);
                 }
                 break;
             default:             
@@ -250,7 +250,7 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
     protected override void OnSetupView(global::evvoLin.Platform.Entity.MapControl element)
     {
         base.transform.localPosition = Vector3.zero;
-        Camera[] componentsInChildren = ((Component)base.transform).GetComponentsInChildren<Camera>();
+        Camera[] componentsInChildren = base.transform.GetComponentsInChildren<Camera>();
         for (int i = 0; i < componentsInChildren.Length; i++)
         {
             Camera camera = componentsInChildren[i];
@@ -259,9 +259,9 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
                 this.mRect = camera.rect;
             }
             Vector3 actualSize = ((ElementView)SceneScript.Instance.PlaceHolder).ActualSize;
-            float num = Element.IsWideScreen ? 0.2f : this.mRect.Value.y;
+            float viewportY = Element.IsWideScreen ? 0.2f : this.mRect.Value.y;
             // The extra 0.01 of height is added on top of the size ratio.
-            camera.rect = new Rect(camera.rect.x, num, (float)this.ActualSize.x / actualSize.x, (float)this.ActualSize.y / actualSize.y + 0.01f);
+            camera.rect = new Rect(camera.rect.x, viewportY, this.ActualSize.x / actualSize.x, this.ActualSize.y / actualSize.y + 0.01f);
         }
         Resources.UnloadUnusedAssets();
         if (element.Route != null && element.Route.Count > 0)
@@ -282,7 +282,7 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
         {
             return;
         }
-        this.mMap.CenterWGS84 = new GeoCoord((double)double.Parse(Element.Latitude, NumberFormatInfo.InvariantInfo), (double)double.Parse(Element.Longitude, NumberFormatInfo.InvariantInfo));
+        this.mMap.CenterWGS84 = new GeoCoord(double.Parse(Element.Latitude, NumberFormatInfo.InvariantInfo), double.Parse(Element.Longitude, NumberFormatInfo.InvariantInfo));
         this.mCityCenter = this.mMap.CenterMercator;
         // Starts at 80% of the configured zoom. For example, a ZoomLevel of 12 starts at 9.6. The
         // map's MinimumZoom of 9.7 may clamp this.
@@ -469,7 +469,7 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
     /// </summary>
     private void ProcessLpuTitles()
     {
-        float num = 1.5f * this.mMap.GetScaleForZoom(13f);
+        float overlapDistance = 1.5f * this.mMap.GetScaleForZoom(13f);
         List<IMapItem> list = this.mMapItems.Values.ToList<IMapItem>();
         for (int i = 0; i < list.Count - 1; i++)
         {
@@ -483,8 +483,7 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
                     if (!(targetGameObject2 == null))
                     {
                         Vector3 position2 = targetGameObject2.transform.position;
-                        float num2 = Vector3.Distance(position, position2);
-                        if (num2 <= num)
+                        if (Vector3.Distance(position, position2) <= overlapDistance)
                         {
                             if (position.z > position2.z)
                             {
@@ -537,28 +536,28 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
 
     private void OnMapItemBarClicked(string id)
     {
-        IMapItem mapObject = (IMapItem)null;
+        IMapItem mapObject = null;
         if (!this.mMapItems.TryGetValue(id, out mapObject))
             return;
         MapPoint mapPoint = this.MapStateControlScript.FallDownIfPossible(mapObject);
         // A bar click raises an event only in the "provision" fact, using the point's first bar
         // handler.
-        evvoLin.Platform.Entity.Event selectEvent = mapPoint != null ? (this.mMapFact == "provision" ? mapPoint.MapPointBarHandleClick.FirstOrDefault<evvoLin.Platform.Entity.Event>() : (evvoLin.Platform.Entity.Event)null) : (evvoLin.Platform.Entity.Event)null;
+        evvoLin.Platform.Entity.Event selectEvent = mapPoint != null ? (this.mMapFact == "provision" ? mapPoint.MapPointBarHandleClick.FirstOrDefault<evvoLin.Platform.Entity.Event>() : null) : null;
         if (mapPoint == null || selectEvent == null || selectEvent.Params.Count == 0)
             return;
         // Input stays disabled until the fly animation finishes and the deferred event has been
         // raised.
         InputMaster.Instance.InputEnabled = false;
-        this.mDoAfterFlyDelegate = (MapControlScript.DoAfterFlyEventHandler)(() =>
+        this.mDoAfterFlyDelegate = () =>
        {
             InputMaster.Instance.InputEnabled = true;
             mapObject.Raise(selectEvent);
-       });
+       };
     }
 
     private void OnMapItemClicked(string id)
     {
-        IMapItem mapObject = (IMapItem)null;
+        IMapItem mapObject = null;
         if (!this.mMapItems.TryGetValue(id, out mapObject))
             return;
 
@@ -583,11 +582,11 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
         if (mapPoint == null || selectEvent == null || selectEvent.Params.Count == 0)
             return;
         InputMaster.Instance.InputEnabled = false;
-        this.mDoAfterFlyDelegate = (MapControlScript.DoAfterFlyEventHandler)(() =>
+        this.mDoAfterFlyDelegate = () =>
        {
             InputMaster.Instance.InputEnabled = true;
             mapObject.Raise(selectEvent);
-       });
+       };
     }
 
     private void OnPointDragCamera(Camera sCamera, InputMaster.PointerDragArgs args)
@@ -597,13 +596,12 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
         MercatorCoord centerMercator = this.mMap.CenterMercator;
         Ray ray1 = sCamera.ScreenPointToRay(args.ScreenPosition);
         Ray ray2 = sCamera.ScreenPointToRay(args.ScreenPosition - args.ScreenPositionDelta);
-        Vector3 vector3_1 = GeometryHelper.PlaneIntersect(this.mCamera, ray1);
-        Vector3 vector3_2 = GeometryHelper.PlaneIntersect(this.mCamera, ray2);
-        Vector3 vector3_3 = vector3_1 - vector3_2;
+        Vector3 groundPoint = GeometryHelper.PlaneIntersect(this.mCamera, ray1);
+        Vector3 previousGroundPoint = GeometryHelper.PlaneIntersect(this.mCamera, ray2);
+        Vector3 dragDelta = groundPoint - previousGroundPoint;
         // The map center is moved by the opposite of the drag's world delta on the ground plane,
         // so the map follows the finger.
-        MercatorCoord mercatorCoord = new MercatorCoord(centerMercator.X - this.mMap.UnitsToMeters(vector3_3.x), centerMercator.Y - this.mMap.UnitsToMeters(vector3_3.z));
-        this.mMap.CenterMercator = mercatorCoord;
+        this.mMap.CenterMercator = new MercatorCoord(centerMercator.X - this.mMap.UnitsToMeters(dragDelta.x), centerMercator.Y - this.mMap.UnitsToMeters(dragDelta.z));
     }
 
     private void OnDoublePointDragCamera(Camera cam, InputMaster.DoublePointerDragArgs args)
@@ -630,7 +628,7 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
             {
                 this.FillLocatableList(MapPointState.Enable);
             }
-            this.LocateCameraTo((IEnumerable<ILocatable>)this.mLocatableList);
+            this.LocateCameraTo(this.mLocatableList);
             this.mIsLocateCameraNeeded = false;
         }
         else
@@ -640,7 +638,7 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
         if (this.mCamera.pixelRect.Contains(Input.mousePosition))
         {
             float axis = Input.GetAxis("Mouse ScrollWheel");
-            if ((double)axis != 0.0)
+            if (axis != 0f)
             {
                 // Each wheel unit adds 1.5 zoom levels to the target.
                 this.mUserZoomAnimation.TargetValue += axis * 1.5f;
@@ -650,10 +648,10 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
         {
             // Frames longer than 0.2 s do not advance the animation, so a hitch cannot skip the
             // flight.
-            if ((double)Time.deltaTime < 0.200000002980232)
+            if (Time.deltaTime < 0.2f)
             {
                 this.mAnimCurrentTime += Time.deltaTime;
-                if ((double)this.mAnimCurrentTime >= (double)this.mAnimDuration)
+                if (this.mAnimCurrentTime >= this.mAnimDuration)
                 {
                     this.UpdateAnimation(1f);
                     this.mIsLocateAnimationInProgress = false;
@@ -667,7 +665,7 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
         else if (this.mDoAfterFlyDelegate != null)
         {
             this.mDoAfterFlyDelegate();
-            this.mDoAfterFlyDelegate = (MapControlScript.DoAfterFlyEventHandler)null;
+            this.mDoAfterFlyDelegate = null;
         }
         if (mPolygonTask != null && mPolygonTask.IsCompleted)
         {
@@ -682,15 +680,15 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
                     IMapBorder mapBorder = this.mMap.AddBorder(polygonDescription);
                     mapBorder.Colour = new Color(0.4f, 0.498039216f, 0.584313750f);
                     mapBorder.Width = 3f;
-                    MapControlScript.mPolygons.Add(vAreaCode, (DaMap.IMapPolygon)mapPolygon);
-                    MapControlScript.mBorders.Add(vAreaCode, (DaMap.IMapBorder)mapBorder);
+                    MapControlScript.mPolygons.Add(vAreaCode, mapPolygon);
+                    MapControlScript.mBorders.Add(vAreaCode, mapBorder);
                 }
             }
             finally
             {
                 // The task is cleared even if adding throws, so loading is attempted only once.
                 // Polygons added before an error remain.
-                mPolygonTask = (OsmPolygonExtractor.Task)null;
+                mPolygonTask = null;
             }
         }
         if (this.mRouteManager == null)
@@ -710,7 +708,7 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
                 if (iLocatable != null)
                     this.mLocatableList.Add(iLocatable);
                 else
-                    Debug.LogWarning((object)ExtensionHelpers.WithArgs("Locatable is null for {0}", (object)mapPoint.ControlID));
+                    Debug.LogWarning(ExtensionHelpers.WithArgs("Locatable is null for {0}", mapPoint.ControlID));
             }
         }
     }
@@ -719,7 +717,7 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
     {
         // Cosine ease-in-out: t of 0, 0.5 and 1 maps to 0, 0.5 and 1, and 0.25 maps to about
         // 0.146.
-        t = (float)(1.0 - (double)Mathf.Cos(t * 3.141593f)) * 0.5f;
+        t = (float)(1.0 - Mathf.Cos(t * 3.141593f)) * 0.5f;
         MercatorCoord a = MercatorCoord.Lerp(this.mAnimStartPosition, this.mAnimEndPosition, t);
         float zoom = Mathf.Lerp(this.mAnimStartZoom, this.mAnimEndZoom, t);
         this.mMap.CenterMercator = a;
