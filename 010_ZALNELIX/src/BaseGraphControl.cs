@@ -105,7 +105,7 @@ public class BaseGraphControl
         get
         {
             if (mGraphPoints != null)
-                return mGraphPoints.Select(pt => new KeyValuePair<DateTime, List<float>>(pt.Date, pt.Values.Cast<float>().ToList()))
+                return mGraphPoints.Select(pt => new KeyValuePair<DateTime, List<float>>(pt.Date, pt.Values.ToList()))
                     .ToList();
             return null;
         }

@@ -128,7 +128,7 @@ class GanttBar : GanttElement
 		// the status colours.
 		if (!isHorizontal)
 		{
-			var greenColor = new Color32(0, 120, 0, (byte)255);
+			var greenColor = new Color32(0, 120, 0, 255);
 			FactBar.GetComponent<Renderer>().material.SetColor("_Color0", greenColor);
 			FactBar.GetComponent<Renderer>().material.SetColor("_Color1", greenColor);
 			FactBar.GetComponent<Renderer>().material.SetColor("_Color2", greenColor);

@@ -257,8 +257,7 @@ public class Graph : GraphBase
         // Labels are rebuilt from scratch on every update; DestroyImmediate removes them in the
         // same frame so old and new labels never overlap.
         while (textAxisY.Count != 0) {
-            GameObject gameObject = this.textAxisY[0].gameObject;
-            DestroyImmediate(gameObject);
+            DestroyImmediate(this.textAxisY[0].gameObject);
             this.textAxisY.RemoveAt(0);
         }
         for (int i = 0; i < valuesAxisY.Count; i++) {
@@ -327,8 +326,7 @@ public class Graph : GraphBase
             textAxisX = new List<Transform>();
         }
         while (textAxisX.Count != 0) {
-            GameObject gameObject = this.textAxisX[0].gameObject;
-            DestroyImmediate(gameObject);
+            DestroyImmediate(this.textAxisX[0].gameObject);
             this.textAxisX.RemoveAt(0);
         }
 
@@ -336,7 +334,7 @@ public class Graph : GraphBase
         // labels, divided by the width of one sample. With thresholdAxisX 0.23 and ngs.x 0.05 the
         // step is round(4.6) = 5. Rounding can give 0 when samples are wide, so it is clamped to 1
         // below.
-        this.step = Mathf.RoundToInt((float)thresholdAxisX / (float)ngs.x);
+        this.step = Mathf.RoundToInt(thresholdAxisX / ngs.x);
         if (step == 0) {
             step = 1;
         }
@@ -349,7 +347,7 @@ public class Graph : GraphBase
         this.HideUnhideValues(step);
 
         for (int j = 0; j < this.valuesAxisXLabel.Count; j++) {
-            float n = (float)((this.valuesAxisXLabel[j]) * ngs.x + graphRoot.localPosition.x) * ws.x;
+            float n = ((this.valuesAxisXLabel[j]) * ngs.x + graphRoot.localPosition.x) * ws.x;
             // Skips labels past the visible right end (0.1 tolerance for float drift) and those
             // before the visible start rounded down to a multiple of step, so labels do not jump
             // as beginIndex scrolls.
@@ -451,11 +449,11 @@ public class Graph : GraphBase
 
         // Values are stacked: the label sits halfway up its own segment. For values 2, 3, 4 and
         // segment 1 that is 2 + 3 − 1.5 = 3.5.
-        float GetValueByIndex = (float)this.valuesAxisX[lastIndexTextClickPoint].Value[lastIndexYTextClickPoint];
+        float GetValueByIndex = this.valuesAxisX[lastIndexTextClickPoint].Value[lastIndexYTextClickPoint];
         for (int i = 0; i < lastIndexYTextClickPoint; i++) {
-            GetValueByIndex += (float)this.valuesAxisX[lastIndexTextClickPoint].Value[i];
+            GetValueByIndex += this.valuesAxisX[lastIndexTextClickPoint].Value[i];
         }
-        GetValueByIndex -= (float)this.valuesAxisX[lastIndexTextClickPoint].Value[lastIndexYTextClickPoint] * 0.5f;
+        GetValueByIndex -= this.valuesAxisX[lastIndexTextClickPoint].Value[lastIndexYTextClickPoint] * 0.5f;
         float GetIndex = ((float)lastIndexTextClickPoint) * this.graphRoot.localScale.x;
         this.textClickPoint.localPosition = new Vector3(GetIndex + graphRoot.localPosition.x, GetValueByIndex * this.graphRoot.localScale.y, 0);
     }
@@ -468,8 +466,8 @@ public class Graph : GraphBase
 
         // pos.x is taken as the 0 to 1 share of the window width, mapped to a sample index across
         // the visible range.
-        int index = (int)Mathf.RoundToInt(Mathf.Lerp(beginIndexPrecise, endIndexPrecise, pos.x));
-        int index2 = (int)this.valuesAxisX[index].Value.Count - 1;
+        int index = Mathf.RoundToInt(Mathf.Lerp(beginIndexPrecise, endIndexPrecise, pos.x));
+        int index2 = this.valuesAxisX[index].Value.Count - 1;
 
 
         // With several stacked values, picks the first segment whose running total exceeds the
@@ -477,8 +475,8 @@ public class Graph : GraphBase
         if (this.valuesAxisX[index].Value.Count > 1) {
             float GetValueByIndex = pos.y / this.graphRoot.localScale.y;
             float current = 0;
-            for (int i = 0; i < (int)this.valuesAxisX[index].Value.Count; i++) {
-                current += (float)this.valuesAxisX[index].Value[i];
+            for (int i = 0; i < this.valuesAxisX[index].Value.Count; i++) {
+                current += this.valuesAxisX[index].Value[i];
                 if (GetValueByIndex < current) {
                     index2 = i;
                     break;
@@ -509,31 +507,30 @@ public class Graph : GraphBase
             textClickPoint.GetComponent<Renderer>().material.renderQueue = textClickPoint.GetComponent<Renderer>().material.renderQueue + 1;
         }
 
-        float GetValueByIndex2 = (float) this.valuesAxisX[index].Value[index2];
+        float GetValueByIndex2 = this.valuesAxisX[index].Value[index2];
         for (int i = 0; i < index2; i++) {
-            GetValueByIndex2 += (float) this.valuesAxisX[index].Value[i];
+            GetValueByIndex2 += this.valuesAxisX[index].Value[i];
         }
-        GetValueByIndex2 -= (float) this.valuesAxisX[index].Value[index2] * 0.5f;
+        GetValueByIndex2 -= this.valuesAxisX[index].Value[index2] * 0.5f;
         float GetIndex2 = ((float) index)*this.graphRoot.localScale.x;
 
         textClickPoint.localPosition = new Vector3(GetIndex2 + graphRoot.localPosition.x,
             GetValueByIndex2*this.graphRoot.localScale.y, 0);
         ((TextMesh) this.textClickPoint.gameObject.GetComponent(typeof (TextMesh))).text =
             this.valuesAxisX[index].Value[index2].ToString();
-        lastIndexTextClickPoint = (int) index;
+        lastIndexTextClickPoint = index;
         lastIndexYTextClickPoint = index2;
 
         if (textBackPlatePointCur) {
             DestroyImmediate(this.textBackPlatePointCur.gameObject);
         }
 
-        var tempVar = this.textClickPoint.gameObject.GetComponent(typeof (Renderer)) as Renderer;
-        var textBounds = tempVar.bounds;
+        var textBounds = (this.textClickPoint.gameObject.GetComponent(typeof (Renderer)) as Renderer).bounds;
 
         // Copies the series' existing plate so it keeps that series' colour; index2 must be below
         // textBackplatePoint.Count.
         this.textBackPlatePointCur = Instantiate(this.textBackplatePoint[index2]) as Transform;
-        ((Transform) this.textBackPlatePointCur).parent = textClickPoint;
+        this.textBackPlatePointCur.parent = textClickPoint;
         this.textBackPlatePointCur.MoveToLayer(textClickPoint);
         
         this.textBackPlatePointCur.localPosition = new Vector3(0.0f, 0.67f, -1);

@@ -76,8 +76,7 @@ public class GraphLaunchpad : GraphBase
         // frame.
         while (textAxisX.Count != 0)
         {
-            GameObject go = textAxisX[0].gameObject;
-            GameObject.DestroyImmediate(go);
+            GameObject.DestroyImmediate(textAxisX[0].gameObject);
             textAxisX.RemoveAt(0);
         }
 
@@ -87,8 +86,7 @@ public class GraphLaunchpad : GraphBase
         }
         while(textMonth.Count != 0)
         {
-            GameObject go = textMonth[0].gameObject;
-            GameObject.DestroyImmediate(go);
+            GameObject.DestroyImmediate(textMonth[0].gameObject);
             textMonth.RemoveAt(0);
         }
 

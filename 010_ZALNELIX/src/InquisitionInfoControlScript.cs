@@ -115,16 +115,16 @@ public class InquisitionInfoControlScript : ControlElementView<InquisitionInfoCo
                     switch (color)
                     {
                         case Color.Red:
-                            ((Component)mRedCircle).GetComponent<Renderer>().material.color = colorVal;
+                            mRedCircle.GetComponent<Renderer>().material.color = colorVal;
                             break;
                         case Color.Yellow:
-                            ((Component)mYellowCircle).GetComponent<Renderer>().material.color = colorVal;
+                            mYellowCircle.GetComponent<Renderer>().material.color = colorVal;
                             break;
                         case Color.Green:
-                            ((Component)mGreenCircle).GetComponent<Renderer>().material.color = colorVal;
+                            mGreenCircle.GetComponent<Renderer>().material.color = colorVal;
                             break;
                         case Color.Gray:
-                            ((Component)mGrayCircle).GetComponent<Renderer>().material.color = colorVal;
+                            mGrayCircle.GetComponent<Renderer>().material.color = colorVal;
                             break;
                     }
                 }
@@ -139,16 +139,16 @@ public class InquisitionInfoControlScript : ControlElementView<InquisitionInfoCo
                     switch (color)
                     {
                         case Color.Red:
-                            ((Component)mRedSquare).GetComponent<Renderer>().material.color = colorVal;
+                            mRedSquare.GetComponent<Renderer>().material.color = colorVal;
                             break;
                         case Color.Yellow:
-                            ((Component)mYellowSquare).GetComponent<Renderer>().material.color = colorVal;
+                            mYellowSquare.GetComponent<Renderer>().material.color = colorVal;
                             break;
                         case Color.Green:
-                            ((Component)mGreenSquare).GetComponent<Renderer>().material.color = colorVal;
+                            mGreenSquare.GetComponent<Renderer>().material.color = colorVal;
                             break;
                         case Color.Gray:
-                            ((Component)mGraySquare).GetComponent<Renderer>().material.color = colorVal;
+                            mGraySquare.GetComponent<Renderer>().material.color = colorVal;
                             break;
                     }
                 }
@@ -209,14 +209,14 @@ public class InquisitionInfoControlScript : ControlElementView<InquisitionInfoCo
             mActiveColors[2][color] = true;
         }
 
-        ((Component)mRedCircle).GetComponent<Renderer>().material.color = mActiveColors[1][Color.Red] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        ((Component)mYellowCircle).GetComponent<Renderer>().material.color = mActiveColors[1][Color.Yellow] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        ((Component)mGreenCircle).GetComponent<Renderer>().material.color = mActiveColors[1][Color.Green] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        ((Component)mGrayCircle).GetComponent<Renderer>().material.color = mActiveColors[1][Color.Gray] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        ((Component)mRedSquare).GetComponent<Renderer>().material.color = mActiveColors[2][Color.Red] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        ((Component)mYellowSquare).GetComponent<Renderer>().material.color = mActiveColors[2][Color.Yellow] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        ((Component)mGreenSquare).GetComponent<Renderer>().material.color = mActiveColors[2][Color.Green] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        ((Component)mGraySquare).GetComponent<Renderer>().material.color = mActiveColors[2][Color.Gray] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mRedCircle.GetComponent<Renderer>().material.color = mActiveColors[1][Color.Red] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mYellowCircle.GetComponent<Renderer>().material.color = mActiveColors[1][Color.Yellow] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mGreenCircle.GetComponent<Renderer>().material.color = mActiveColors[1][Color.Green] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mGrayCircle.GetComponent<Renderer>().material.color = mActiveColors[1][Color.Gray] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mRedSquare.GetComponent<Renderer>().material.color = mActiveColors[2][Color.Red] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mYellowSquare.GetComponent<Renderer>().material.color = mActiveColors[2][Color.Yellow] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mGreenSquare.GetComponent<Renderer>().material.color = mActiveColors[2][Color.Green] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mGraySquare.GetComponent<Renderer>().material.color = mActiveColors[2][Color.Gray] ? UnityEngine.Color.white : UnityEngine.Color.gray;
     }
 
     private void Deselect()
@@ -227,14 +227,14 @@ public class InquisitionInfoControlScript : ControlElementView<InquisitionInfoCo
             mActiveColors[2][color] = false;
         }
 
-        ((Component)mRedCircle).GetComponent<Renderer>().material.color = mActiveColors[1][Color.Red] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        ((Component)mYellowCircle).GetComponent<Renderer>().material.color = mActiveColors[1][Color.Yellow] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        ((Component)mGreenCircle).GetComponent<Renderer>().material.color = mActiveColors[1][Color.Green] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        ((Component)mGrayCircle).GetComponent<Renderer>().material.color = mActiveColors[1][Color.Gray] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        ((Component)mRedSquare).GetComponent<Renderer>().material.color = mActiveColors[2][Color.Red] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        ((Component)mYellowSquare).GetComponent<Renderer>().material.color = mActiveColors[2][Color.Yellow] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        ((Component)mGreenSquare).GetComponent<Renderer>().material.color = mActiveColors[2][Color.Green] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        ((Component)mGraySquare).GetComponent<Renderer>().material.color = mActiveColors[2][Color.Gray] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mRedCircle.GetComponent<Renderer>().material.color = mActiveColors[1][Color.Red] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mYellowCircle.GetComponent<Renderer>().material.color = mActiveColors[1][Color.Yellow] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mGreenCircle.GetComponent<Renderer>().material.color = mActiveColors[1][Color.Green] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mGrayCircle.GetComponent<Renderer>().material.color = mActiveColors[1][Color.Gray] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mRedSquare.GetComponent<Renderer>().material.color = mActiveColors[2][Color.Red] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mYellowSquare.GetComponent<Renderer>().material.color = mActiveColors[2][Color.Yellow] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mGreenSquare.GetComponent<Renderer>().material.color = mActiveColors[2][Color.Green] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mGraySquare.GetComponent<Renderer>().material.color = mActiveColors[2][Color.Gray] ? UnityEngine.Color.white : UnityEngine.Color.gray;
     }
 
     private void SetupLayout()
@@ -432,7 +432,7 @@ public class InquisitionInfoControlScript : ControlElementView<InquisitionInfoCo
         mRedCircle.TouchScale = new Vector3(1.2f, 1.4f, 1f);
 
         InputMaster.Instance.AddPointClickEventHandler(
-            ((Component)mRedCircle).GetComponent<Collider>(),
+            mRedCircle.GetComponent<Collider>(),
             (col, args) => OnClick(DocIndex, Color.Red));
 
         mYellowCircle = NineUI.CreateImage(new IntSize(50, 50),
@@ -443,7 +443,7 @@ public class InquisitionInfoControlScript : ControlElementView<InquisitionInfoCo
         mYellowCircle.TouchScale = new Vector3(1.2f, 1.4f, 1f);
 
         InputMaster.Instance.AddPointClickEventHandler(
-            ((Component)mYellowCircle).GetComponent<Collider>(),
+            mYellowCircle.GetComponent<Collider>(),
             (col, args) => OnClick(DocIndex, Color.Yellow));
 
         mGreenCircle = NineUI.CreateImage(new IntSize(50, 50),
@@ -454,7 +454,7 @@ public class InquisitionInfoControlScript : ControlElementView<InquisitionInfoCo
         mGreenCircle.TouchScale = new Vector3(1.2f, 1.4f, 1f);
 
         InputMaster.Instance.AddPointClickEventHandler(
-            ((Component)mGreenCircle).GetComponent<Collider>(),
+            mGreenCircle.GetComponent<Collider>(),
             (col, args) => OnClick(DocIndex, Color.Green));
 
         mGrayCircle = NineUI.CreateImage(new IntSize(50, 50),
@@ -465,7 +465,7 @@ public class InquisitionInfoControlScript : ControlElementView<InquisitionInfoCo
         mGrayCircle.TouchScale = new Vector3(1.2f, 1.4f, 1f);
 
         InputMaster.Instance.AddPointClickEventHandler(
-            ((Component)mGrayCircle).GetComponent<Collider>(),
+            mGrayCircle.GetComponent<Collider>(),
             (col, args) => OnClick(DocIndex, Color.Gray));
 
         mRedSquare = NineUI.CreateImage(new IntSize(50, 40),
@@ -476,7 +476,7 @@ public class InquisitionInfoControlScript : ControlElementView<InquisitionInfoCo
         mRedSquare.TouchScale = new Vector3(1.2f, 1.6f, 1f);
 
         InputMaster.Instance.AddPointClickEventHandler(
-            ((Component)mRedSquare).GetComponent<Collider>(),
+            mRedSquare.GetComponent<Collider>(),
             (col, args) => OnClick(RegionIndex, Color.Red));
 
         mYellowSquare = NineUI.CreateImage(new IntSize(50, 40),
@@ -487,7 +487,7 @@ public class InquisitionInfoControlScript : ControlElementView<InquisitionInfoCo
         mYellowSquare.TouchScale = new Vector3(1.2f, 1.6f, 1f);
 
         InputMaster.Instance.AddPointClickEventHandler(
-            ((Component)mYellowSquare).GetComponent<Collider>(),
+            mYellowSquare.GetComponent<Collider>(),
             (col, args) => OnClick(RegionIndex, Color.Yellow));
 
         mGreenSquare = NineUI.CreateImage(new IntSize(50, 40),
@@ -498,7 +498,7 @@ public class InquisitionInfoControlScript : ControlElementView<InquisitionInfoCo
         mGreenSquare.TouchScale = new Vector3(1.2f, 1.6f, 1f);
 
         InputMaster.Instance.AddPointClickEventHandler(
-            ((Component)mGreenSquare).GetComponent<Collider>(),
+            mGreenSquare.GetComponent<Collider>(),
             (col, args) => OnClick(RegionIndex, Color.Green));
 
         mGraySquare = NineUI.CreateImage(new IntSize(50, 40),
@@ -509,7 +509,7 @@ public class InquisitionInfoControlScript : ControlElementView<InquisitionInfoCo
         mGraySquare.TouchScale = new Vector3(1.2f, 1.6f, 1f);
 
         InputMaster.Instance.AddPointClickEventHandler(
-            ((Component)mGraySquare).GetComponent<Collider>(),
+            mGraySquare.GetComponent<Collider>(),
             (col, args) => OnClick(RegionIndex, Color.Gray));
     }
 

@@ -117,7 +117,7 @@ public class IsometricColumnControlScript : ControlElementView<IsometricColumnCo
         mArgh.SetData(data, argTitle, tag);
 
         if (!ArghDragState)
-            mArgh.PositionX = ((float)(x + 0.5f) / (float)(mIsoColumns.Count - 1)) + mCurrentMove * mCeilSizeLocal;
+            mArgh.PositionX = ((x + 0.5f) / (float)(mIsoColumns.Count - 1)) + mCurrentMove * mCeilSizeLocal;
 
         mPointIndex = x;
     }
@@ -286,7 +286,7 @@ public class IsometricColumnControlScript : ControlElementView<IsometricColumnCo
         UpdateMoving();
 
         if (mArgh != null && !ArghDragState)
-            mArgh.PositionX = (float)(mPointIndex + 0.5f) / mVisibleCount + mCurrentMove;
+            mArgh.PositionX = (mPointIndex + 0.5f) / mVisibleCount + mCurrentMove;
     }
 
     protected override void OnSetupView(IsometricColumnControl element)
@@ -367,9 +367,9 @@ public class IsometricColumnControlScript : ControlElementView<IsometricColumnCo
         if (maxAxis > 0)
             foreach (var item in element.GraphPoints)
             {
-                float full = (float)item.Value[0].Value1;
-                float left = (float)item.Value[1].Value1;
-                float right = (float)item.Value[2].Value1;
+                float full = item.Value[0].Value1;
+                float left = item.Value[1].Value1;
+                float right = item.Value[2].Value1;
 
                 // Points with no total get no column but still take a slot, since the position
                 // advances anyway. mIsoColumns then has fewer entries than points.

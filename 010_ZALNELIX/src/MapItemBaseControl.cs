@@ -45,7 +45,7 @@ public class MapItemBaseControl<T> : ControlElementView<T>, IMapItem where T : C
     /// <returns>Ответ на запрос.</returns>
     public virtual GameObject GetTargetGameObject()
     {
-        return (GameObject)null;
+        return null;
     }
 
     /// <summary>
@@ -55,7 +55,7 @@ public class MapItemBaseControl<T> : ControlElementView<T>, IMapItem where T : C
     /// <returns>Ответ на запрос.</returns>
     public virtual GameObject GetAdditionalTargetGameObject()
     {
-        return (GameObject)null;
+        return null;
     }
 
     /// <summary>
@@ -111,7 +111,7 @@ public class MapItemBaseControl<T> : ControlElementView<T>, IMapItem where T : C
                 double[] vCoord = (from str in vGeo.Replace(" ", string.Empty).Split(new char[] { ',' }) select double.Parse(str, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
                 
                 this.mCoord = new GeoCoord(vCoord[0], vCoord[1]);
-                IMapMarker marker = MapControlScript.Instance.Map.AddMarker((GeoCoord)this.mCoord, vTargetGameObject);
+                IMapMarker marker = MapControlScript.Instance.Map.AddMarker(this.mCoord, vTargetGameObject);
                 // ConstantWorld scaling with reference zoom 13 gives the marker its natural size
                 // at zoom 13.
                 marker.ScaleMode = MarkerScaleMode.ConstantWorld;
@@ -143,7 +143,7 @@ public class MapItemBaseControl<T> : ControlElementView<T>, IMapItem where T : C
         {
             return;
         }
-        this.MapItemDestroyed((IMapItem)this);
+        this.MapItemDestroyed(this);
     }
 
     protected void RaiseItemClicked()

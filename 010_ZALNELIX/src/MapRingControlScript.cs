@@ -96,7 +96,7 @@ public class MapRingControlScript : ControlElementView<MapRingControl>, IMapPlac
             // Extrudes in steps of at most 10° so the curve looks smooth. For example, 95° becomes
             // 10 steps of 9.5° with 11 matrices.
             var stepCount = Mathf.CeilToInt(arcAngle / 10f);
-            var edgeAngle = (float)(arcAngle) / stepCount;
+            var edgeAngle = arcAngle / stepCount;
 
             var matrices = Enumerable.Range(0, stepCount + 1).Select(j => Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0f, angle + edgeAngle * j, 0f), Vector3.one)).ToArray();
 

@@ -214,7 +214,7 @@ public class OptionBracedControlScript: ControlElementView<OptionBracedControl>
 				var glow = new GameObject("Glow");
 				glow.SetParent(frontline, true);
 				// The glow reaches 3 units beyond the brackets on each side of the option.
-				CreateNRElement(new IntRect((int)x, (int)y, ((int)ZALNELIX_Radio_Top.Width + 3) * 2 + (int)OptionBracedItem[i], 108 - y), "ZALNELIX_Radio_SelectorU", glow);
+				CreateNRElement(new IntRect(x, y, (ZALNELIX_Radio_Top.Width + 3) * 2 + OptionBracedItem[i], 108 - y), "ZALNELIX_Radio_SelectorU", glow);
 				// Keeps the SelectorU piece so its depth can be set after alignment, when the
 				// root's scale is known.
 				selectorUs.Add(glow.transform.GetChild(0).gameObject);
@@ -255,7 +255,7 @@ public class OptionBracedControlScript: ControlElementView<OptionBracedControl>
 				int yy = 4;
 				var glow = new GameObject("Glow");
 				glow.SetParent(frontline, true);
-				CreateNRElement(new IntRect((int)xx, (int)yy, kAllWidth - xx * 2, 171 - yy), "ZALNELIX_Radio_SelectorU", glow);
+				CreateNRElement(new IntRect(xx, yy, kAllWidth - xx * 2, 171 - yy), "ZALNELIX_Radio_SelectorU", glow);
 				selectorUs.Add(glow.transform.GetChild(0).gameObject);
 				CreateNRElement(new IntRect(x - ZALNELIX_Radio_Circle.Width + ((ZALNELIX_Radio_Circle.Width - ZALNELIX_Radio_SelectorO.Width) >> 1), 137 + ((ZALNELIX_Radio_Circle.Height - ZALNELIX_Radio_SelectorO.Height) >> 1), ZALNELIX_Radio_SelectorO.Width, ZALNELIX_Radio_SelectorO.Height), "ZALNELIX_Radio_SelectorO", glow);
 				glow.SetActive(false);

@@ -293,7 +293,7 @@ public class OrganumControl : MonoBehaviour {
     }
     pos = mGraphRoot.InverseTransformPoint(pos);
     // mPrevX of zero marks the start of a drag, so the first event moves nothing.
-    if(mPrevX == 0) mPrevX = (float)pos.x;
+    if(mPrevX == 0) mPrevX = pos.x;
     var dx = (pos.x - mPrevX);
     mTargetMove += dx;
     // Allows an overscroll of 0.266 column width past either end; OnMouseUpEvent snaps back to

@@ -72,7 +72,7 @@ public class OrganumFactGraph: MonoBehaviour
 		mAxisTexts = new Dictionary<double, GameObject>();
 
 		mData = data;
-		mMaxValue = (float)data.Axis.ToValue;
+		mMaxValue = data.Axis.ToValue;
 		mMinValue = mMaxValue;
 		mLength = (ColumnPadding + ColumnSize) * ColumnCount;
 		mColor = data.ColorARGB.ToColor();

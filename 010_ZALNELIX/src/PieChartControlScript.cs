@@ -16,7 +16,7 @@ public class PieChartControlScript : ControlElementView<PieChartControl>
     {
         float total = 0;
         foreach (var sector in bindingElement.PieChartSector)
-            total += (float)sector.Value;
+            total += sector.Value;
 
         float offset = 0.0f;
         var possibleWidth = Mathf.Min(ActualSize.x, ActualSize.z);

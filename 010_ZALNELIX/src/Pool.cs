@@ -390,13 +390,13 @@ public class Pool : MonoBehaviour
 	{
         // Toggles against the target mode, so a second click during an animation still reverses
         // the first.
-        var mode = (PoolHistogramMode) (mTargetHistogramMode == PoolHistogramMode.Regular ? PoolHistogramMode.Extended : PoolHistogramMode.Regular);
+        var mode = mTargetHistogramMode == PoolHistogramMode.Regular ? PoolHistogramMode.Extended : PoolHistogramMode.Regular;
 		OnCurrentHistogramModeValueChanged(mode);
 	}
 
 	public void ChangeGraphMode()
 	{
-        var mode = (PoolGraphMode) (mTargetGraphMode == PoolGraphMode.Regular ? PoolGraphMode.Grouped : PoolGraphMode.Regular);
+        var mode = mTargetGraphMode == PoolGraphMode.Regular ? PoolGraphMode.Grouped : PoolGraphMode.Regular;
 		OnCurrentGraphModeValueChanged(mode);
 	}
 }

@@ -142,7 +142,7 @@ public class PoolHandleControlScript : ControlElementView<PoolHandleControl>
     {
         // Text size is divided by the parent's world scale so that the text keeps the same world
         // size whatever the parent is scaled to.
-        var textScale = (float)ActualSize.y/UnitText.transform.lossyScale.y/80;
+        var textScale = ActualSize.y/UnitText.transform.lossyScale.y/80;
         var textOptions = new TextOptions3D { Size = textScale, ExtrudeDepth = textScale / 10, Alignment = TextAlignment.Center, Anchor = TextAnchor.MiddleLeft, Color = Color.white };
         var textGameObject = TextFactory.GetText(Element.Unit, Vector3.zero, Quaternion.Euler(0, 180, 0), textOptions);
         textGameObject.SetParent(UnitText, true);
@@ -160,7 +160,7 @@ public class PoolHandleControlScript : ControlElementView<PoolHandleControl>
             nickRoot.SetParent(ClockMarking, true);
             nickRoot.transform.localPosition = new Vector3(0, 0.01f, 0);
 
-            var size = (float)ActualSize.y / ClockMarking.transform.lossyScale.y / 66;
+            var size = ActualSize.y / ClockMarking.transform.lossyScale.y / 66;
             var options = new TextOptions3D { Size = size, ExtrudeDepth = size / 10, Alignment = TextAlignment.Center, Anchor = TextAnchor.MiddleCenter, Color = Color.white };
             var text = TextFactory.GetText(nick.Title, Vector3.zero, Quaternion.Euler(270, 180 - angle, 0), options);
             text.SetParent(nickRoot.transform.FindChild("TextRoot"), true);

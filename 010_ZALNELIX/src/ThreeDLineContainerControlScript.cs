@@ -35,8 +35,7 @@ public class ThreeDLineContainerControlScript : ControlElementView<Entity.ThreeD
 	
 	protected override void OnSetupView(Entity.ThreeDLineContainerControl model)
 	{
-		// The model's Collapsed flag is cast straight to bool, so a null value throws here.
-		if((bool)model.Collapsed)
+		if(model.Collapsed)
 		{
 			Collapse = true;
 			foreach(var graph in mGraphs)

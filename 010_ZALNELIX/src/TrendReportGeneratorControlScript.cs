@@ -146,11 +146,11 @@ public class TrendReportGeneratorControlScript : ControlElementView<TrendReportG
 		int rows = table.ReportTableCell.Select(c => c.Row).Max() + 1;
 		// Invariant culture keeps numbers free of locale separators, e.g. a width of 1.5 never
 		// becomes "1,5".
-		var node = new XElement("Table", new XAttribute("HeaderRowCount", table.HeaderRows.ToString((IFormatProvider)CultureInfo.InvariantCulture)));
+		var node = new XElement("Table", new XAttribute("HeaderRowCount", table.HeaderRows.ToString(CultureInfo.InvariantCulture)));
 		node.Add(Enumerable.Repeat(new XElement("RowDefinition", new XAttribute("Height", "14.5")), rows));		
 		for(int i = 0; i < table.ReportTableColumn.Count; i++)
 		{
-			node.Add(new XElement("ColumnDefinition", new XAttribute("Width", table.ReportTableColumn[i].Size.ToString((IFormatProvider)CultureInfo.InvariantCulture))));
+			node.Add(new XElement("ColumnDefinition", new XAttribute("Width", table.ReportTableColumn[i].Size.ToString(CultureInfo.InvariantCulture))));
 		}
 		node.Add(table.ReportTableCell.Select(c=>GenerateCell(c)));
 		return node;

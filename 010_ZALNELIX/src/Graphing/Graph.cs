@@ -248,7 +248,7 @@ namespace Graphing
             Vector2 kEncodeMul = new Vector2(1.0f, 255.0f);
             float kEncodeBit = 1.0f/255.0f;
             Vector2 enc = kEncodeMul * v;
-            enc -= new Vector2((float)((int)enc.x),(float)((int)enc.y));
+            enc -= new Vector2((int)enc.x,(int)enc.y);
             enc.x -= enc.y*kEncodeBit;
             return enc;
         }

@@ -22,7 +22,7 @@ namespace ScrollTable
             // Random.Range with ints excludes the upper bound, so the angle is 15..24 degrees and
             // the sign is negative when the second draw is -1, positive when it is 0.
             RotateCamera(cam, gameObject.transform);
-            Transform storedParent = (Transform)gameObject.transform.parent;
+            Transform storedParent = gameObject.transform.parent;
             // Detaching from the parent before the layer change means the layer move applies to
             // this object's own hierarchy only.
             gameObject.transform.parent = null;

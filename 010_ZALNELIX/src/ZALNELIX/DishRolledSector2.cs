@@ -948,7 +948,7 @@ namespace ZALNELIX
         }
         static float ArcLengthToAngle(float length, float radius)
         {
-            float angle = length / (0.017453292f) / radius;
+            float angle = length / Mathf.Deg2Rad / radius;
             return angle;
         }
 

@@ -64,10 +64,10 @@ namespace ZALNELIX
             }
 
             // These click handlers are registered on every Rebuild call.
-            BoxCollider bcP = (BoxCollider)this.PeopleCountPlace.GetComponent<BoxCollider>();
+            BoxCollider bcP = this.PeopleCountPlace.GetComponent<BoxCollider>();
             InputMaster.Instance.AddPointClickEventHandler(bcP, this.CountClick);
 
-            BoxCollider bcV = (BoxCollider)this.ValuePlace.GetComponent<BoxCollider>();
+            BoxCollider bcV = this.ValuePlace.GetComponent<BoxCollider>();
             InputMaster.Instance.AddPointClickEventHandler(bcV, this.ValueClick);
 
             GameObject icon = null;

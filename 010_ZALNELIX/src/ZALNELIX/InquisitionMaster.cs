@@ -686,7 +686,7 @@ namespace ZALNELIX
                     {
                         total += currentCompress;                        
                     }
-                    ((BabyDishSector)blackHoleSector).transform.localRotation = Quaternion.Euler(0, total, 0);
+                    blackHoleSector.transform.localRotation = Quaternion.Euler(0, total, 0);
                     total += blackHoleSector.CurrentAngle;
                     if (compressAngle > 0)
                     {
@@ -698,7 +698,7 @@ namespace ZALNELIX
             // sector, because no split lies between two sectors.
             if (sectors.Count == 1)
             {
-                ((BabyDishSector)blackHoleSector).transform.localRotation = Quaternion.Euler(0, 180 + (sectors[0].CurrentAngle - blackHoleSector.CurrentAngle) * 0.5f, 0);
+                blackHoleSector.transform.localRotation = Quaternion.Euler(0, 180 + (sectors[0].CurrentAngle - blackHoleSector.CurrentAngle) * 0.5f, 0);
             }
         }
 
@@ -812,7 +812,7 @@ namespace ZALNELIX
             if (time < 0.9f)
                 return;
             float currentAngle = sectors[sectorSelected].OpenAngle * 0.5f + 180 + ((BabyDishSector)sectors[sectorSelected]).transform.localRotation.eulerAngles.y;
-            float blackHoleAngle = blackHoleSector.OpenAngle * 0.5f + ((BabyDishSector)blackHoleSector).transform.localRotation.eulerAngles.y;
+            float blackHoleAngle = blackHoleSector.OpenAngle * 0.5f + blackHoleSector.transform.localRotation.eulerAngles.y;
             compressAngle += -Mathf.DeltaAngle(blackHoleAngle, currentAngle) * 8f * Time.deltaTime;
 
             // Update help zone angles
