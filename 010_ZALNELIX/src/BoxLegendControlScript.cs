@@ -109,27 +109,19 @@ public class BoxLegendControlScript : ControlElementView<BoxLegendControl> {
         // Image sizes are in hundredths of a unit per cell, plus 80 for the taller last row.
         IntSize tableSize = new IntSize(model.ColumnCount * 100, model.RowCount * 100 + 80);
         if (this.mBackground == null) {
-            IntSize imageSize = tableSize;
-            Vector3 pos = Vector3.zero;
-            GameObject gameObject = this.gameObject;
-            this.mBackground = NineUI.CreateImage(imageSize, "ZALNELIX_BALANCE_table_back", pos, false, gameObject);
+            this.mBackground = NineUI.CreateImage(tableSize, "ZALNELIX_BALANCE_table_back", Vector3.zero, false, this.gameObject);
         }
         else
             this.mBackground.Size = tableSize;
         if (this.mHighlight == null) {
-            IntSize imageSize = tableSize;
-            Vector3 pos = Vector3.zero;
-            GameObject gameObject = this.gameObject;
-            this.mHighlight = NineUI.CreateImage(imageSize, "ZALNELIX_BoxLegend_Overlay", pos, false, gameObject);
+            this.mHighlight = NineUI.CreateImage(tableSize, "ZALNELIX_BoxLegend_Overlay", Vector3.zero, false, this.gameObject);
         }
         else
             this.mHighlight.Size = tableSize;
         if (this.mPoint == null) {
             // The marker image is half a cell square, also in hundredths.
             IntSize size = new IntSize((Vector2)(this.PointSize * 100f));
-            Vector3 pos = Vector3.zero;
-            GameObject gameObject = this.gameObject;
-            this.mPoint = NineUI.CreateImage(size, "ZALNELIX_BALANCE_table_point", pos, false, gameObject);
+            this.mPoint = NineUI.CreateImage(size, "ZALNELIX_BALANCE_table_point", Vector3.zero, false, this.gameObject);
         }
         else
             this.mPoint.Size = tableSize;

@@ -93,9 +93,8 @@ public class ColumnGraphSelectorArgh : MonoBehaviour
 			// that SetData restores.
 			color *= 0.8f;
 			color.a = 1;
-			var pdata = root;
 			var dui = NineUI.CreateImage(dataSize,
-				"ZALNELIX_timeline_data_plate", new Vector3(), false, pdata);
+				"ZALNELIX_timeline_data_plate", new Vector3(), false, root);
 			dui.transform.localPosition = dataPoint[0] + Vector3.up*(mRect.height - dist*(i + 0.5f));
 			dui.Colour = color;
 			dui.TextHorizontalAlignment = HorizontalAlignment.Center;
@@ -107,18 +106,16 @@ public class ColumnGraphSelectorArgh : MonoBehaviour
 			mColors.Add(key, color);
 			dui.transform.localScale = Vector3.one*mBgScale;
 		}
-		var pbrand = root;
 		mPlate = NineUI.CreateImage(bottomPlateSize,
-			"ZALNELIX_bottom_date_plate", new Vector3(), false, pbrand);
+			"ZALNELIX_bottom_date_plate", new Vector3(), false, root);
 		mPlate.transform.localPosition = bottomPlatePos;
 		mPlate.TextHorizontalAlignment = HorizontalAlignment.Center;
 		mPlate.TextVerticalAlignment = VerticalAlignment.Center;
 		mPlate.TextSize = mTextSize;
 		mPlate.Text = "00.00.0000";
 		mPlate.transform.localScale = Vector3.one*mScale;
-		var pline = root;
 		mCursor = NineUI.CreateImage(cursorSize,
-			"ZALNELIX_timeline_cursor_", new Vector3(), false, pline);
+			"ZALNELIX_timeline_cursor_", new Vector3(), false, root);
 		mCursor.transform.localPosition = cursorPos + Vector3.up*mRect.height;
 		mCursor.transform.localScale = Vector3.one*mScale;
 

@@ -72,8 +72,6 @@ public class GraphSelectorArgh : MonoBehaviour
         var plateSize = new IntSize(210, doubleLine ? 78 : 39);
         var cursorSize = new IntSize(65, 83);
 
-        var mainLayer = root;
-        GameObject layer;
         var boxCollider = root.AddComponent<BoxCollider>();
 
         // Covers the cursor sprite above the chart plus the full chart height, so dragging
@@ -97,9 +95,8 @@ public class GraphSelectorArgh : MonoBehaviour
         {
             var color = colors[i].LegendRectEnabledColor;
             var colorKey = colorKeys[i];
-            layer = mainLayer;
 
-            var back = NineUI.CreateImage(backSize, "ZALNELIX_timeline_data_plate", new Vector3(), false, layer);
+            var back = NineUI.CreateImage(backSize, "ZALNELIX_timeline_data_plate", new Vector3(), false, root);
             back.transform.localPosition = backPosition + Vector3.up * (mRect.height - delta * (i + 0.5f));
             back.Colour = color;
             back.TextHorizontalAlignment = HorizontalAlignment.Center;
@@ -112,8 +109,7 @@ public class GraphSelectorArgh : MonoBehaviour
             back.transform.localScale = Vector3.one * mBgScale;
         }
 
-        layer = mainLayer;
-        mPlate = NineUI.CreateImage(plateSize, "ZALNELIX_bottom_date_plate", new Vector3(), false, layer);
+        mPlate = NineUI.CreateImage(plateSize, "ZALNELIX_bottom_date_plate", new Vector3(), false, root);
         mPlate.transform.localPosition = platePosition;
         mPlate.TextHorizontalAlignment = HorizontalAlignment.Center;
         mPlate.TextVerticalAlignment = VerticalAlignment.Center;
@@ -121,8 +117,7 @@ public class GraphSelectorArgh : MonoBehaviour
         mPlate.Text = "00.00.0000";
         mPlate.transform.localScale = Vector3.one * mScale;
 
-        layer = mainLayer;
-        mCursor = NineUI.CreateImage(cursorSize, "ZALNELIX_timeline_cursor_", new Vector3(), false, layer);
+        mCursor = NineUI.CreateImage(cursorSize, "ZALNELIX_timeline_cursor_", new Vector3(), false, root);
         mCursor.transform.localPosition = cursorPosition + Vector3.up * mRect.height;
         mCursor.transform.localScale = Vector3.one * mScale;
 

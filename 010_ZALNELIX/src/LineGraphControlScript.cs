@@ -216,8 +216,7 @@ public class LineGraphControlScript : ControlElementView<LineGraphControl>
                       };
         // The Y axis is split into 5 to 7 intervals up to the maximum.
         columnsData.yValues = YAxisCalculator.EnumerateValuesFromData(yParams).ToList( );
-        var hm_ColumnsData = columnsData;
-        this.mPanel.SetColumnsData(hm_ColumnsData);
+        this.mPanel.SetColumnsData(columnsData);
     }
 
     #endregion
