@@ -340,8 +340,8 @@ arg =>
             }
             var _record = new BabyWeekItem.RecordSet();
             _record.PeopleCount = record.PeopleCount;
-            // Maps the enum by value; the bad state becomes 1 and everything else becomes 0.
-            _record.Satisfied = (BabyWeekItem.RecordSet.CornSatisfiedState)(record.Satisfied == CornData.CornGrainData.RecordSet.CornSatisfiedState.BadAsSmthngBad ? 1 : 0);
+            // The bad state stays bad and everything else becomes good.
+            _record.Satisfied = record.Satisfied == CornData.CornGrainData.RecordSet.CornSatisfiedState.BadAsSmthngBad ? BabyWeekItem.RecordSet.CornSatisfiedState.BadAsSmthngBad : BabyWeekItem.RecordSet.CornSatisfiedState.GoodAsPony;
             _record.TargetDate = record.TargetDate;
             component.records.Add(_record);
 

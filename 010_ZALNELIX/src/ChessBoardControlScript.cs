@@ -465,7 +465,7 @@ public class ChessBoardControlScript : ControlElementView<ChessBoardControl>
 
         // The selector floats just above the cell, at 0.15 of its width plus 5%, and covers 98% of
         // its footprint.
-        var center = new Vector3(selectedCell.ActualSize.x/2, selectedCell.ActualSize.x * 0.15f*1.05f, selectedCell.ActualSize.z/2);
+        var center = new Vector3(selectedCell.ActualSize.x/2, selectedCell.ActualSize.x * ChessCellControlScript.BoxHeightCoef*1.05f, selectedCell.ActualSize.z/2);
         var boundsSize = new Vector3(selectedCell.ActualSize.x, 0, selectedCell.ActualSize.z);
         boundsSize.Scale(new Vector3(0.98f, 1, 0.98f));
         CellSelector.AlignToBounds(new Bounds(center, boundsSize), false, AlignType.Stretch, AlignType.Bottom, AlignType.Stretch);
@@ -501,7 +501,7 @@ public class ChessBoardControlScript : ControlElementView<ChessBoardControl>
             {
                 // Bounds are local to the row header, reaching left across all columns. The depth
                 // is shrunk to 98% so neighbouring stripes do not touch.
-                var center = new Vector3(-mGridCellSize.x * mColumnsCount * 0.5f, mGridCellSize.x * 0.15f, mRowItemSize.z * 0.5f);
+                var center = new Vector3(-mGridCellSize.x * mColumnsCount * 0.5f, mGridCellSize.x * ChessCellControlScript.BoxHeightCoef, mRowItemSize.z * 0.5f);
                 var boundsSize = new Vector3(mGridCellSize.x * mColumnsCount, 0f, mGridCellSize.z);
                 boundsSize.Scale(new Vector3(1f, 1f, 0.98f));
                 mSelectedRows.Add(id, CreateSelector(new Bounds(center, boundsSize), row, true));
@@ -546,7 +546,7 @@ public class ChessBoardControlScript : ControlElementView<ChessBoardControl>
                 var column = mColumns.GetColumn(id);
                 // Bounds are local to the column header, reaching back across all rows. The width
                 // is shrunk to 98%.
-                var center = new Vector3(mColumnItemSize.x * 0.5f, mGridCellSize.x * 0.15f, mGridCellSize.z * mRowsCount * 0.5f + mColumnItemSize.z);
+                var center = new Vector3(mColumnItemSize.x * 0.5f, mGridCellSize.x * ChessCellControlScript.BoxHeightCoef, mGridCellSize.z * mRowsCount * 0.5f + mColumnItemSize.z);
                 var boundsSize = new Vector3(mGridCellSize.x, 0, mGridCellSize.z * mRowsCount);
                 boundsSize.Scale(new Vector3(0.98f, 1f, 1f));
                 mSelectedColumns.Add(id, CreateSelector(new Bounds(center, boundsSize), column, false));

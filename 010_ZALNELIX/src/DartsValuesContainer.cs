@@ -243,7 +243,7 @@ public class DartsValuesContainer : MonoBehaviour
 				ResetData();
 				// Switching mode drops any hourly selection back to the whole dial and raises the
 				// centre events, since the old hour no longer matches the new data.
-				if (SelectedSector != 0)
+				if (SelectedSector != ClockSector.Sector_8_20)
 				{
 					SelectedSector = ClockSector.Sector_8_20;
 					RaiseEventSectorClick(ClockSector.Sector_8_20);

@@ -110,8 +110,8 @@ public class InquisitionInfoControlScript : ControlElementView<InquisitionInfoCo
                 if (toggleParam != null)
                 {
                     var color = (Color) System.Enum.Parse(typeof (Color), toggleParam.Value);
-                    mActiveColors[1][color] = !mActiveColors[1][color];
-                    UnityEngine.Color colorVal = mActiveColors[1][color] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+                    mActiveColors[DocIndex][color] = !mActiveColors[DocIndex][color];
+                    UnityEngine.Color colorVal = mActiveColors[DocIndex][color] ? UnityEngine.Color.white : UnityEngine.Color.gray;
                     switch (color)
                     {
                         case Color.Red:
@@ -134,8 +134,8 @@ public class InquisitionInfoControlScript : ControlElementView<InquisitionInfoCo
                 if (toggleParam != null)
                 {
                     var color = (Color)System.Enum.Parse(typeof(Color), toggleParam.Value);
-                    mActiveColors[2][color] = !mActiveColors[2][color];
-                    UnityEngine.Color colorVal = mActiveColors[2][color] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+                    mActiveColors[RegionIndex][color] = !mActiveColors[RegionIndex][color];
+                    UnityEngine.Color colorVal = mActiveColors[RegionIndex][color] ? UnityEngine.Color.white : UnityEngine.Color.gray;
                     switch (color)
                     {
                         case Color.Red:
@@ -195,46 +195,46 @@ public class InquisitionInfoControlScript : ControlElementView<InquisitionInfoCo
         var docInfo = GetRow(data, 0);
         if (docInfo != null)
             mDocTitle.Text = docInfo.Name;
-        var activeDocInfo = GetRow(data, 1);
+        var activeDocInfo = GetRow(data, DocIndex);
         if (activeDocInfo != null)
             mActiveDocTitle.Text = activeDocInfo.Name;
-        var regionInfo = GetRow(data, 2);
+        var regionInfo = GetRow(data, RegionIndex);
         if (regionInfo != null)
             mRegionTitle.Text = regionInfo.Name;
         mLpuNameText.Text = data.Title;
 
         foreach (var color in new[] {Color.Red, Color.Yellow, Color.Green, Color.Gray})
         {
-            mActiveColors[1][color] = true;
-            mActiveColors[2][color] = true;
+            mActiveColors[DocIndex][color] = true;
+            mActiveColors[RegionIndex][color] = true;
         }
 
-        mRedCircle.GetComponent<Renderer>().material.color = mActiveColors[1][Color.Red] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        mYellowCircle.GetComponent<Renderer>().material.color = mActiveColors[1][Color.Yellow] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        mGreenCircle.GetComponent<Renderer>().material.color = mActiveColors[1][Color.Green] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        mGrayCircle.GetComponent<Renderer>().material.color = mActiveColors[1][Color.Gray] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        mRedSquare.GetComponent<Renderer>().material.color = mActiveColors[2][Color.Red] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        mYellowSquare.GetComponent<Renderer>().material.color = mActiveColors[2][Color.Yellow] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        mGreenSquare.GetComponent<Renderer>().material.color = mActiveColors[2][Color.Green] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        mGraySquare.GetComponent<Renderer>().material.color = mActiveColors[2][Color.Gray] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mRedCircle.GetComponent<Renderer>().material.color = mActiveColors[DocIndex][Color.Red] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mYellowCircle.GetComponent<Renderer>().material.color = mActiveColors[DocIndex][Color.Yellow] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mGreenCircle.GetComponent<Renderer>().material.color = mActiveColors[DocIndex][Color.Green] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mGrayCircle.GetComponent<Renderer>().material.color = mActiveColors[DocIndex][Color.Gray] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mRedSquare.GetComponent<Renderer>().material.color = mActiveColors[RegionIndex][Color.Red] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mYellowSquare.GetComponent<Renderer>().material.color = mActiveColors[RegionIndex][Color.Yellow] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mGreenSquare.GetComponent<Renderer>().material.color = mActiveColors[RegionIndex][Color.Green] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mGraySquare.GetComponent<Renderer>().material.color = mActiveColors[RegionIndex][Color.Gray] ? UnityEngine.Color.white : UnityEngine.Color.gray;
     }
 
     private void Deselect()
     {
         foreach (var color in new[] { Color.Red, Color.Yellow, Color.Green, Color.Gray })
         {
-            mActiveColors[1][color] = false;
-            mActiveColors[2][color] = false;
+            mActiveColors[DocIndex][color] = false;
+            mActiveColors[RegionIndex][color] = false;
         }
 
-        mRedCircle.GetComponent<Renderer>().material.color = mActiveColors[1][Color.Red] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        mYellowCircle.GetComponent<Renderer>().material.color = mActiveColors[1][Color.Yellow] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        mGreenCircle.GetComponent<Renderer>().material.color = mActiveColors[1][Color.Green] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        mGrayCircle.GetComponent<Renderer>().material.color = mActiveColors[1][Color.Gray] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        mRedSquare.GetComponent<Renderer>().material.color = mActiveColors[2][Color.Red] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        mYellowSquare.GetComponent<Renderer>().material.color = mActiveColors[2][Color.Yellow] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        mGreenSquare.GetComponent<Renderer>().material.color = mActiveColors[2][Color.Green] ? UnityEngine.Color.white : UnityEngine.Color.gray;
-        mGraySquare.GetComponent<Renderer>().material.color = mActiveColors[2][Color.Gray] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mRedCircle.GetComponent<Renderer>().material.color = mActiveColors[DocIndex][Color.Red] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mYellowCircle.GetComponent<Renderer>().material.color = mActiveColors[DocIndex][Color.Yellow] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mGreenCircle.GetComponent<Renderer>().material.color = mActiveColors[DocIndex][Color.Green] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mGrayCircle.GetComponent<Renderer>().material.color = mActiveColors[DocIndex][Color.Gray] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mRedSquare.GetComponent<Renderer>().material.color = mActiveColors[RegionIndex][Color.Red] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mYellowSquare.GetComponent<Renderer>().material.color = mActiveColors[RegionIndex][Color.Yellow] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mGreenSquare.GetComponent<Renderer>().material.color = mActiveColors[RegionIndex][Color.Green] ? UnityEngine.Color.white : UnityEngine.Color.gray;
+        mGraySquare.GetComponent<Renderer>().material.color = mActiveColors[RegionIndex][Color.Gray] ? UnityEngine.Color.white : UnityEngine.Color.gray;
     }
 
     private void SetupLayout()
@@ -653,16 +653,16 @@ public class InquisitionInfoControlScript : ControlElementView<InquisitionInfoCo
         float time = Mathf.Round(mCurrentAnimationTime * 10) / 10;
 
         mDocCount.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, 0), GetValue(mLpuData, 0), time)).ToString();
-        mActiveDocCount.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, 1), GetValue(mLpuData, 1), time)).ToString();
-        mRedCircleText.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, 1, Color.Red), GetValue(mLpuData, 1, Color.Red), time)).ToString();
-        mYellowCircleText.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, 1, Color.Yellow), GetValue(mLpuData, 1, Color.Yellow), time)).ToString();
-        mGreenCircleText.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, 1, Color.Green), GetValue(mLpuData, 1, Color.Green), time)).ToString();
-        mGrayCircleText.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, 1, Color.Gray), GetValue(mLpuData, 1, Color.Gray), time)).ToString();
-        mRegionCount.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, 2), GetValue(mLpuData, 2), time)).ToString();
-        mRedSquareText.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, 2, Color.Red), GetValue(mLpuData, 2, Color.Red), time)).ToString();
-        mYellowSquareText.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, 2, Color.Yellow), GetValue(mLpuData, 2, Color.Yellow), time)).ToString();
-        mGreenSquareText.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, 2, Color.Green), GetValue(mLpuData, 2, Color.Green), time)).ToString();
-        mGraySquareText.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, 2, Color.Gray), GetValue(mLpuData, 2, Color.Gray), time)).ToString();
+        mActiveDocCount.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, DocIndex), GetValue(mLpuData, DocIndex), time)).ToString();
+        mRedCircleText.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, DocIndex, Color.Red), GetValue(mLpuData, DocIndex, Color.Red), time)).ToString();
+        mYellowCircleText.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, DocIndex, Color.Yellow), GetValue(mLpuData, DocIndex, Color.Yellow), time)).ToString();
+        mGreenCircleText.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, DocIndex, Color.Green), GetValue(mLpuData, DocIndex, Color.Green), time)).ToString();
+        mGrayCircleText.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, DocIndex, Color.Gray), GetValue(mLpuData, DocIndex, Color.Gray), time)).ToString();
+        mRegionCount.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, RegionIndex), GetValue(mLpuData, RegionIndex), time)).ToString();
+        mRedSquareText.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, RegionIndex, Color.Red), GetValue(mLpuData, RegionIndex, Color.Red), time)).ToString();
+        mYellowSquareText.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, RegionIndex, Color.Yellow), GetValue(mLpuData, RegionIndex, Color.Yellow), time)).ToString();
+        mGreenSquareText.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, RegionIndex, Color.Green), GetValue(mLpuData, RegionIndex, Color.Green), time)).ToString();
+        mGraySquareText.Text = ((int)Mathf.Lerp(GetValue(mPrevLpuData, RegionIndex, Color.Gray), GetValue(mLpuData, RegionIndex, Color.Gray), time)).ToString();
     }
 
     private void OnDestroy()

@@ -299,7 +299,7 @@ public class PondInfoControlScript : ControlElementView<PondInfoControl>
             HorizontalAlignment.Center,
             VerticalAlignment.Top,
             Color.white,
-            15,
+            XLTextSize,
             mMyContentRoot);
 
         //текст под общим числом доступных для записи пациентов
@@ -310,7 +310,7 @@ public class PondInfoControlScript : ControlElementView<PondInfoControl>
             HorizontalAlignment.Center,
             VerticalAlignment.Top,
             Color.white,
-            10,
+            MTextSize,
             mMyContentRoot);
 
         //общее число доступных для записи пациентов
@@ -321,7 +321,7 @@ public class PondInfoControlScript : ControlElementView<PondInfoControl>
             HorizontalAlignment.Center,
             VerticalAlignment.Top,
             Color.white,
-            15,
+            XLTextSize,
             mMyContentRoot);
 
         //столбик

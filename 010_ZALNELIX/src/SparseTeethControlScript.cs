@@ -186,7 +186,7 @@ internal class SparseTeethControlScript : ControlElementView<SparseTeethControl>
         var deg = Mathf.Clamp(MaxCamera.yDeg, minAlignDegree, maxAlignDegree);
         // Maps the clamped camera pitch linearly onto 0..1, e.g. 5 degrees gives 0, 10 gives 0.5
         // and 15 or more gives 1.
-        var align = (deg - 5f)/10f;
+        var align = (deg - minAlignDegree)/(maxAlignDegree - minAlignDegree);
         foreach (var section in mSections.Values)
         {
             section.AlignAmount = align;

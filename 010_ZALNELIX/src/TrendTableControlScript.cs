@@ -315,7 +315,7 @@ public class TrendTableControlScript : ControlElementView<TrendTableControl>
 		// Angles are normalized, with one row equal to 1/11. A row counts as in view while the top
 		// of the view sits between the row's angle and 10/11 above it. For row 5 (0.4545), any
 		// view angle from -0.4545 to 0.4545 leaves it alone.
-		if (viewAngle > angle || viewAngle < angle - (10/11.0f) /*10 rows area*/)
+		if (viewAngle > angle || viewAngle < angle - (10 / mVisibleRowsCount) /*10 rows area*/)
 		{
 			// Moving the view to angle minus 3/11 puts the row three rows below the top. Row 5
 			// lands at 5/11 - 3/11 = 2/11.
@@ -379,7 +379,7 @@ public class TrendTableControlScript : ControlElementView<TrendTableControl>
 		var viewAngle = mHeaderColumn.GetAngleViaNormalize();
 		
 		// Uses the same window test as FocusOnRow, so a row that passes here is never moved by it.
-		return viewAngle <= selectedIndexAngle && viewAngle >= selectedIndexAngle - (10/11.0f);
+		return viewAngle <= selectedIndexAngle && viewAngle >= selectedIndexAngle - (10 / mVisibleRowsCount);
 	}
 	
 	public override void Command(Command command)

@@ -485,8 +485,8 @@ namespace DaMap
                 mWidthUnits                             = mHeightUnits * Camera.aspect;
                 mUnitsPerTile                           = mHeightUnits / mNumberOfTiles;
 
-                double tileSize                         = 256 * GeoHelper.MetersPerPixel(mZoom);
-                double tileSizeCurrent                  = 256 * GeoHelper.MetersPerPixel(CurrentLevel);
+                double tileSize                         = GeoHelper.TileSize * GeoHelper.MetersPerPixel(mZoom);
+                double tileSizeCurrent                  = GeoHelper.TileSize * GeoHelper.MetersPerPixel(CurrentLevel);
                 // mMetersPerUnit uses the fractional zoom for smooth scaling; the current-level
                 // value uses the floored zoom that tiles are loaded at.
                 mMetersPerUnit                          = tileSize / mUnitsPerTile;
@@ -528,8 +528,8 @@ namespace DaMap
             // The centre is offset by needX/needY, which equal the true spans unless a span was
             // raised to 1.
             center                                  = new MercatorCoord(bounds.Min.X + needX / 2, bounds.Min.Y + needY / 2);
-            double zoomY                            = GeoHelper.ZoomForMeterPerPixel((needY + margin) / mNumberOfTiles / 256);
-            double zoomX                            = GeoHelper.ZoomForMeterPerPixel((needX + margin) / mNumberOfTiles / 256 / Camera.aspect);
+            double zoomY                            = GeoHelper.ZoomForMeterPerPixel((needY + margin) / mNumberOfTiles / GeoHelper.TileSize);
+            double zoomX                            = GeoHelper.ZoomForMeterPerPixel((needX + margin) / mNumberOfTiles / GeoHelper.TileSize / Camera.aspect);
             // The smaller zoom is chosen so that both axes fit. Horizontal fit divides by the
             // aspect because width = height · aspect.
             zoom                                    = (float)Math.Min(zoomY, zoomX);
