@@ -180,12 +180,12 @@ public class ColumnGraphControlScript : ControlElementView<ColumnGraphControl>
 			switch ((ColumnGraphCommand)Enum.Parse(typeof(ColumnGraphCommand), command.Name))
 			{
 				case ColumnGraphCommand.select:
-					string param1 = command.GetParamValue(Element.SelectParamKey);
+					string selectTag = command.GetParamValue(Element.SelectParamKey);
 					// Points are matched by the tag of their first argument, and only the first
 					// match is used. If nothing matches, nothing happens.
 					for (int i = 0; i < Element.GraphPoints.Count; i++)
 					{
-						if (param1 == Element.GraphPoints[i].Argument[0].Tag)
+						if (selectTag == Element.GraphPoints[i].Argument[0].Tag)
 						{
 							mGraphControl.Select(i);
 							break;
@@ -193,13 +193,13 @@ public class ColumnGraphControlScript : ControlElementView<ColumnGraphControl>
 					}
 					break;
 				case ColumnGraphCommand.toggleLegend:
-					string param2 = command.GetParamValue(Element.LegendParamKey);
-					Toggle(param2);
+					string toggledKey = command.GetParamValue(Element.LegendParamKey);
+					Toggle(toggledKey);
 					break;
 				case ColumnGraphCommand.setLegendText:
-					string param21 = command.GetParamValue(Element.LegendParamKey);
-					string param22 = command.GetParamValue(Element.LegendTextParamKey);
-					mGraphControl.SetLegendText(param21, param22);
+					string legendKey = command.GetParamValue(Element.LegendParamKey);
+					string legendText = command.GetParamValue(Element.LegendTextParamKey);
+					mGraphControl.SetLegendText(legendKey, legendText);
 					break;
 				case ColumnGraphCommand.zoomIn:
 					mGraphControl.ZoomIn();
@@ -208,10 +208,10 @@ public class ColumnGraphControlScript : ControlElementView<ColumnGraphControl>
 					mGraphControl.ZoomOut();
 					break;
 				case ColumnGraphCommand.moveArgh:
-					string param3 = command.GetParamValue(Element.SliderParamKey);
+					string sliderTag = command.GetParamValue(Element.SliderParamKey);
 					for (int i = 0; i < Element.GraphPoints.Count; i++)
 					{
-						if (param3 == Element.GraphPoints[i].Argument[0].Tag)
+						if (sliderTag == Element.GraphPoints[i].Argument[0].Tag)
 						{
 							mGraphControl.ShowTitleOfPoint(i);
 							break;

@@ -530,7 +530,7 @@ public class DartsValuesContainer : MonoBehaviour
 	/// </summary>
 	private void SelectSector(ClockSector sector)
 	{
-		int num = (int)sector;
+		int sectorIndex = (int)sector;
 		for (int i = 0; i < 13; i++)
 		{
 			mSeparators[i].State = DartsSeparatorStick.States.Normal;
@@ -538,17 +538,17 @@ public class DartsValuesContainer : MonoBehaviour
 		}
 		for (int j = 0; j < 13; j++)
 		{
-			if (num != 0 && (num == j || num - 1 == j))
+			if (sectorIndex != 0 && (sectorIndex == j || sectorIndex - 1 == j))
 			{
 				mSeparators[j].State = DartsSeparatorStick.States.Glow;
 				mFigures[j].State = DartsFigure.States.Glow;
 			}
 		}
-		if (num > 0)
+		if (sectorIndex > 0)
 		{
 			GlowingSector.SetActive(true);
 			// The glow wedge takes the rotation of the sector's closing separator.
-			GlowingSector.transform.localRotation = mSeparators[num].transform.localRotation;
+			GlowingSector.transform.localRotation = mSeparators[sectorIndex].transform.localRotation;
 		}
 		else
 		{

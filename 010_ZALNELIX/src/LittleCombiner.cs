@@ -45,20 +45,20 @@ public class LittleCombiner
 
 	public void Add(int from, int to)
 	{
-		float num = (float)from / (float)mCurrentCapacity + mCurrentMinBorder;
-		float num2 = (float)to / (float)mCurrentCapacity + mCurrentMinBorder;
+		float scaledFrom = (float)from / (float)mCurrentCapacity + mCurrentMinBorder;
+		float scaledTo = (float)to / (float)mCurrentCapacity + mCurrentMinBorder;
 		// A range that starts where the last ended extends it instead of opening a new span.
-		if (Math.Abs(mTo - num) < 1E-05f)
+		if (Math.Abs(mTo - scaledFrom) < 1E-05f)
 		{
-			mTo = num2;
+			mTo = scaledTo;
 			return;
 		}
 		if (Math.Abs(mFrom - mTo) > 1E-05f)
 		{
 			mValues.Add(new KeyValuePair<float, float>(mFrom, mTo));
 		}
-		mFrom = num;
-		mTo = num2;
+		mFrom = scaledFrom;
+		mTo = scaledTo;
 	}
 
 	public List<KeyValuePair<float, float>> EndAndGet()
