@@ -76,7 +76,7 @@ namespace UnityEngine
 			set { mFontNames = value; }
 		}
 
-		public int fontSize { get { return 16; } }
+		public int fontSize { get { return TextMesh.DefaultFontSize; } }
 		public bool dynamic { get { return true; } }
 	}
 

@@ -26,7 +26,7 @@ namespace Front.Tests
         static string Param(ScenePlayer scene, string key)
         {
             var widget = scene.Root.GetComponentsInChildren<WidgetScript>(true).First(w => w.gameObject != scene.Root);
-            var param = ((Widget)widget.Element).RuntimeParams.LastOrDefault(p => p.Key == key);
+            var param = widget.Element.RuntimeParams.LastOrDefault(p => p.Key == key);
             return param != null ? param.Value : null;
         }
 

@@ -156,7 +156,7 @@ namespace Front.Tests
             Func<string, string> text = f => Field<NineRect>(info, f).Text;
             Func<string, string[]> counts = kind => new[] { "Red", "Yellow", "Green", "Gray" }.Select(c => text("m" + c + kind + "Text")).ToArray();
             Func<string, bool[]> lit = kind => new[] { "Red", "Yellow", "Green", "Gray" }
-                .Select(c => ((Component)Field<NineRect>(info, "m" + c + kind)).GetComponent<Renderer>().material.color == Color.white).ToArray();
+                .Select(c => Field<NineRect>(info, "m" + c + kind).GetComponent<Renderer>().material.color == Color.white).ToArray();
 
             // 400 x 450: the 200 x 300 panel is scaled by min(400/200, 450/300) and hangs from the top.
             Transform root = info.transform.GetChild(0);
@@ -171,7 +171,7 @@ namespace Front.Tests
             Assert.Equal(new[] { true, true, true, true }, lit("Circle"));
 
             // With every colour on, a click keeps only its own: the events of all the other cells that have one.
-            Click(scene, (Component)Field<NineRect>(info, "mRedCircle"));
+            Click(scene, Field<NineRect>(info, "mRedCircle"));
             Assert.Equal(new[] { "docYellow", "docGreen", "regionRed", "regionGreen" }, events);
             // The answer toggles colours by name.
             info.Command(Cmd("toggledoctor", "Color", "Yellow"));

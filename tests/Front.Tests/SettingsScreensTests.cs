@@ -116,7 +116,7 @@ namespace Front.Tests
             Assert.Contains("\"No event\"", scene.Hierarchy());
             GUI.Type("PIN", "98765");                         // cut to MaxLength 4
             Assert.True(Front.Until(scene, () => scene.Hierarchy().Contains("\"9876\"")), scene.Hierarchy());
-            var pinEvent = ((evvoLin.Platform.Entity.SettingControl)Settings(scene).Element).GroupSetting.Items
+            var pinEvent = Settings(scene).Element.GroupSetting.Items
                 .OfType<evvoLin.Platform.Entity.GroupSetting>().SelectMany(g => g.Items).OfType<evvoLin.Platform.Entity.PinCodeSetting>().Single().Event;
             Assert.Equal(new[] { "pin=9876", "device=" + Get<ISystemInfo>().DeviceID }, pinEvent.Params.Select(p => p.Key + "=" + p.Value));
 
