@@ -32,8 +32,7 @@ public abstract class BaseColorBarControlScript<T> : ControlElementView<T>, IHig
         set
         {
             // Both setters redraw at once so the texture follows the flag.
-            var element = Element;
-            element.Selected = value;
+            Element.Selected = value;
             UpdateTexture();
         }
     }
@@ -46,8 +45,7 @@ public abstract class BaseColorBarControlScript<T> : ControlElementView<T>, IHig
         }
         set
         {
-            var element = Element;
-            element.Highlighted = value;
+            Element.Highlighted = value;
             UpdateTexture();
         }
     }

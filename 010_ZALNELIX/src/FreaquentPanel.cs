@@ -215,8 +215,7 @@ public class FreaquentPanel : MonoBehaviour
 			
 			DashedLinesLabel.transform.localPosition = 32 * Vector3.left + 14 * Vector3.down;
 			DashedLinesLabel.gameObject.SetActive (true);
-			string formatStr = "ГОРИЗОНТ ЗАПИСИ";
-			DashedLinesLabel.text = formatStr;
+			DashedLinesLabel.text = "ГОРИЗОНТ ЗАПИСИ";
 			DashedLinesLabel.fontSize = 72;
 			DashedLinesLabel.color = Color.white;
 
