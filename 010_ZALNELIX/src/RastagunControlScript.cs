@@ -131,11 +131,11 @@ public class RastagunControlScript : ControlElementView<RastagunControl>
                 }
                 break;
             case "collapse":
-                var str = command.GetParamValue(Element.CollapseKey);
-                var flag = true;
+                var collapseValue = command.GetParamValue(Element.CollapseKey);
+                var collapsed = true;
                 // Unparseable values leave the collapsed state unchanged.
-                if (bool.TryParse(str, out flag))
-                    mControl.IsCollapsed = flag;
+                if (bool.TryParse(collapseValue, out collapsed))
+                    mControl.IsCollapsed = collapsed;
                 break;
             default:
                 break;

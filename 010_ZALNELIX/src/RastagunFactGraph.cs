@@ -123,7 +123,7 @@ public class RastagunFactGraph : MonoBehaviour
 		// behind the gridlines drawn one step earlier.
 		back.GetComponent<Renderer>().material.renderQueue -= 2;
 
-		var flag = data.Axis.FromValue < 0;
+		var axisBelowZero = data.Axis.FromValue < 0;
 
 		foreach (var axis in data.Axis.AxisValue)
 		{
@@ -151,7 +151,7 @@ public class RastagunFactGraph : MonoBehaviour
 
 			// Only when the axis dips below zero is the zero line marked with a glass quad and its
 			// height recorded for the columns. Otherwise mZeroPositon stays 0, the bottom edge.
-			if (flag && axis.Value == 0f)
+			if (axisBelowZero && axis.Value == 0f)
 			{
 				mZeroPositon = p;
 

@@ -257,17 +257,17 @@ namespace ZALNELIX
 
             foreach (var x in cells)
             {
-                bool flag = false;
+                bool hasDoc = false;
                 foreach (var doc in x.linkedDocs)
                 {
                     if ((string)doc.key == docId)
                     {
-                        flag = true;
+                        hasDoc = true;
                     }
                 }
                 // Fades the region only if it has the given doc linked. The search stops at the
                 // first match.
-                if ((string)x.key == key && flag)
+                if ((string)x.key == key && hasDoc)
                 {
                     x.isFade = true; return;
                 }

@@ -758,7 +758,7 @@ namespace ZALNELIX
         return;
       }
 
-      bool flag = false;
+      bool hasLpuSpline = false;
       // A first click on a facility isolates its links; clicking the same facility again restores
       // all lines and reports the root event.
       if (lpuCollider != col)
@@ -769,11 +769,11 @@ namespace ZALNELIX
         {
           if (spline.point2 == col.transform.parent)
           {
-            flag = true;
+            hasLpuSpline = true;
           }
         }
 
-        if (flag)
+        if (hasLpuSpline)
         {
           foreach (SplineGPU spline in splines)
           {

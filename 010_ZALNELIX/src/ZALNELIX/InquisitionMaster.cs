@@ -206,15 +206,15 @@ namespace ZALNELIX
             // Either way the request is then dropped, so it is tried once.
             if (requireSetItem)
             {
-                bool flag = true;
+                bool noSectorNeedsUpdate = true;
                 foreach (var sector in sectors)
                 {
                     if (sector.requireUpdate)
                     {
-                        flag = false;
+                        noSectorNeedsUpdate = false;
                     }
                 }
-                if (flag)
+                if (noSectorNeedsUpdate)
                 {
                     SetCurrentSelectedItem(requireItem);
                 }
@@ -297,10 +297,10 @@ namespace ZALNELIX
             CheckRegionColorEnabled((Entity.Color)evvoLin.Platform.Common.FlagColor.Red, colorList.Any(c => c == "Red"));
             CheckRegionColorEnabled((Entity.Color)evvoLin.Platform.Common.FlagColor.Yellow, colorList.Any(c => c == "Yellow"));
         }
-        private void CheckDocColorEnabled(Entity.Color color, bool flag)
+        private void CheckDocColorEnabled(Entity.Color color, bool enabled)
         {
             int colorId = GetColorId(color);
-            if (flag)
+            if (enabled)
             {
                 // Cell groups are indexed by colour id minus one.
                 BabyCellDoc.Alive(colorId - 1);
@@ -315,10 +315,10 @@ namespace ZALNELIX
         /// Only turns region colours on; the Die calls beforehand have already cleared the disabled
         /// ones.
         /// </summary>
-        private void CheckRegionColorEnabled(Entity.Color color, bool flag)
+        private void CheckRegionColorEnabled(Entity.Color color, bool enabled)
         {
             int colorId = GetColorId(color);
-            if (flag)
+            if (enabled)
             {
                 BabyCellConti.Alive(colorId - 1);
             }
@@ -341,7 +341,7 @@ namespace ZALNELIX
                 {
                     List<InquisitionRegion> regions = lpu.InquisitionRegion;
                     List<InquisitionLink> links = lpu.InquisitionLink;
-                    bool flag = false;
+                    bool hasLink = false;
                     List<int> cellFillColorIds = new List<int>();
                     List<object> cellData = new List<object>();
                     List<bool> cellSplinesState = new List<bool>();
@@ -353,16 +353,16 @@ namespace ZALNELIX
                         patientsCount.Add(regions[j].Count);
                         // A cell is marked as having splines when any link of the clinic points at
                         // its region.
-                        flag = false;
+                        hasLink = false;
                         for (int l = 0; l < links.Count; l++)
                         {
                             if (links[l].RegionID == regions[j].ID)
                             {
-                                flag = true;
+                                hasLink = true;
                                 break;
                             }
                         }
-                        cellSplinesState.Add(flag);
+                        cellSplinesState.Add(hasLink);
                     }
 
                     int count = regions.Count;
@@ -436,30 +436,30 @@ namespace ZALNELIX
         }
 
         /// <summary>
-        /// The flag is false when the item is already selected, so its unselect events are raised
+        /// isSelectionEvent is false when the item is already selected, so its unselect events are raised
         /// instead of its select events.
         /// </summary>
         public void RaiseEventsSelectedItem(SelectedItem item)
         {
-            bool flag = !(selectedItem.Type == item.Type && selectedItem.Key == item.Key);
+            bool isSelectionEvent = !(selectedItem.Type == item.Type && selectedItem.Key == item.Key);
 
             switch (item.Type)
             {
                 case SelectedItem.ItemType.ClusterDoctor:
-                    ClusterDoctorClicked(item.Key, flag);
+                    ClusterDoctorClicked(item.Key, isSelectionEvent);
                     break;
                 case SelectedItem.ItemType.RegionDoctor:
-                    RegionDoctorClicked(item.Key, flag);
+                    RegionDoctorClicked(item.Key, isSelectionEvent);
                     break;
                 case SelectedItem.ItemType.Region:
-                    RegionClicked(item.Key, flag);
+                    RegionClicked(item.Key, isSelectionEvent);
                     break;
                 case SelectedItem.ItemType.LpuDoctor:
-                    LpuDoctorClicked(item.Key, flag);
+                    LpuDoctorClicked(item.Key, isSelectionEvent);
                     break;
 
             }
-            if (!flag)
+            if (!isSelectionEvent)
             {
                 selectedItem.Type = item.Type;
             }
