@@ -53,8 +53,8 @@ public class ContingentControlScript : BaseColorBarControlScript<ContingentContr
 		rend.material.mainTexture = tex;
 		rend.material.color = Selected ? Color.white : Color.gray;
 		var color = Selected ? new Color(0f / 255f, 255f / 255f, 255f / 255f) : Color.white;
-		var rend2 = mBarGameObject.transform.FindChild("Text").GetComponentInChildren<MeshRenderer>();
-		rend2.material.color = color;
+		var textRenderer = mBarGameObject.transform.FindChild("Text").GetComponentInChildren<MeshRenderer>();
+		textRenderer.material.color = color;
 	}
 
 	protected override void OnSetupView(ContingentControl element)

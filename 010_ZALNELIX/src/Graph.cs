@@ -449,13 +449,13 @@ public class Graph : GraphBase
 
         // Values are stacked: the label sits halfway up its own segment. For values 2, 3, 4 and
         // segment 1 that is 2 + 3 − 1.5 = 3.5.
-        float GetValueByIndex = this.valuesAxisX[lastIndexTextClickPoint].Value[lastIndexYTextClickPoint];
+        float labelHeight = this.valuesAxisX[lastIndexTextClickPoint].Value[lastIndexYTextClickPoint];
         for (int i = 0; i < lastIndexYTextClickPoint; i++) {
-            GetValueByIndex += this.valuesAxisX[lastIndexTextClickPoint].Value[i];
+            labelHeight += this.valuesAxisX[lastIndexTextClickPoint].Value[i];
         }
-        GetValueByIndex -= this.valuesAxisX[lastIndexTextClickPoint].Value[lastIndexYTextClickPoint] * 0.5f;
-        float GetIndex = ((float)lastIndexTextClickPoint) * this.graphRoot.localScale.x;
-        this.textClickPoint.localPosition = new Vector3(GetIndex + graphRoot.localPosition.x, GetValueByIndex * this.graphRoot.localScale.y, 0);
+        labelHeight -= this.valuesAxisX[lastIndexTextClickPoint].Value[lastIndexYTextClickPoint] * 0.5f;
+        float labelX = ((float)lastIndexTextClickPoint) * this.graphRoot.localScale.x;
+        this.textClickPoint.localPosition = new Vector3(labelX + graphRoot.localPosition.x, labelHeight * this.graphRoot.localScale.y, 0);
     }
 
     protected void HideNShowPointTriple(Vector3 point) {
@@ -467,18 +467,18 @@ public class Graph : GraphBase
         // pos.x is taken as the 0 to 1 share of the window width, mapped to a sample index across
         // the visible range.
         int index = Mathf.RoundToInt(Mathf.Lerp(beginIndexPrecise, endIndexPrecise, pos.x));
-        int index2 = this.valuesAxisX[index].Value.Count - 1;
+        int segmentIndex = this.valuesAxisX[index].Value.Count - 1;
 
 
         // With several stacked values, picks the first segment whose running total exceeds the
         // tapped height; if the tap is above all of them the topmost segment stays selected.
         if (this.valuesAxisX[index].Value.Count > 1) {
-            float GetValueByIndex = pos.y / this.graphRoot.localScale.y;
+            float tappedHeight = pos.y / this.graphRoot.localScale.y;
             float current = 0;
             for (int i = 0; i < this.valuesAxisX[index].Value.Count; i++) {
                 current += this.valuesAxisX[index].Value[i];
-                if (GetValueByIndex < current) {
-                    index2 = i;
+                if (tappedHeight < current) {
+                    segmentIndex = i;
                     break;
                 }
             }
@@ -507,19 +507,19 @@ public class Graph : GraphBase
             textClickPoint.GetComponent<Renderer>().material.renderQueue = textClickPoint.GetComponent<Renderer>().material.renderQueue + 1;
         }
 
-        float GetValueByIndex2 = this.valuesAxisX[index].Value[index2];
-        for (int i = 0; i < index2; i++) {
-            GetValueByIndex2 += this.valuesAxisX[index].Value[i];
+        float labelHeight = this.valuesAxisX[index].Value[segmentIndex];
+        for (int i = 0; i < segmentIndex; i++) {
+            labelHeight += this.valuesAxisX[index].Value[i];
         }
-        GetValueByIndex2 -= this.valuesAxisX[index].Value[index2] * 0.5f;
-        float GetIndex2 = ((float) index)*this.graphRoot.localScale.x;
+        labelHeight -= this.valuesAxisX[index].Value[segmentIndex] * 0.5f;
+        float labelX = ((float) index)*this.graphRoot.localScale.x;
 
-        textClickPoint.localPosition = new Vector3(GetIndex2 + graphRoot.localPosition.x,
-            GetValueByIndex2*this.graphRoot.localScale.y, 0);
+        textClickPoint.localPosition = new Vector3(labelX + graphRoot.localPosition.x,
+            labelHeight*this.graphRoot.localScale.y, 0);
         ((TextMesh) this.textClickPoint.gameObject.GetComponent(typeof (TextMesh))).text =
-            this.valuesAxisX[index].Value[index2].ToString();
+            this.valuesAxisX[index].Value[segmentIndex].ToString();
         lastIndexTextClickPoint = index;
-        lastIndexYTextClickPoint = index2;
+        lastIndexYTextClickPoint = segmentIndex;
 
         if (textBackPlatePointCur) {
             DestroyImmediate(this.textBackPlatePointCur.gameObject);
@@ -527,9 +527,9 @@ public class Graph : GraphBase
 
         var textBounds = (this.textClickPoint.gameObject.GetComponent(typeof (Renderer)) as Renderer).bounds;
 
-        // Copies the series' existing plate so it keeps that series' colour; index2 must be below
+        // Copies the series' existing plate so it keeps that series' colour; segmentIndex must be below
         // textBackplatePoint.Count.
-        this.textBackPlatePointCur = Instantiate(this.textBackplatePoint[index2]) as Transform;
+        this.textBackPlatePointCur = Instantiate(this.textBackplatePoint[segmentIndex]) as Transform;
         this.textBackPlatePointCur.parent = textClickPoint;
         this.textBackPlatePointCur.MoveToLayer(textClickPoint);
         

@@ -20,24 +20,24 @@ public class Number3DControlScript : ControlElementView<Number3DControl>
                         Font = "PFDinDisplayPro-Regular",
                       };
 
-    GameObject text1 = TextFactory.GetText(element.Number.ToString(), p, Quaternion.identity, textOptions);
-    text1.name = "NumberDigit" + element.Number;
+    GameObject digitText = TextFactory.GetText(element.Number.ToString(), p, Quaternion.identity, textOptions);
+    digitText.name = "NumberDigit" + element.Number;
 
     textOptions.Size = 1;
     textOptions.ExtrudeDepth = 0.01f;
     textOptions.Anchor = TextAnchor.UpperCenter;
 
-    GameObject text2 = TextFactory.GetText(element.Title.ToString(), p, Quaternion.Euler(90, 0, 0), textOptions);
-    text2.name = "NumberText" + element.Number;
-    Vector3 textSize = text2.GetComponentInChildren<MeshFilter>().mesh.bounds.size;
+    GameObject titleText = TextFactory.GetText(element.Title.ToString(), p, Quaternion.Euler(90, 0, 0), textOptions);
+    titleText.name = "NumberText" + element.Number;
+    Vector3 textSize = titleText.GetComponentInChildren<MeshFilter>().mesh.bounds.size;
 
     // Drops the title to the bottom face, lifted by its extrude depth.
-    text2.transform.localPosition = p - new Vector3(0, ActualSize.y * 0.5f - textOptions.ExtrudeDepth, 0);
+    titleText.transform.localPosition = p - new Vector3(0, ActualSize.y * 0.5f - textOptions.ExtrudeDepth, 0);
 
-    text2.SetParent(gameObject);
+    titleText.SetParent(gameObject);
 
-    Bounds b = text1.GetComponentInChildren<MeshFilter>().mesh.bounds;
-    b.Encapsulate(text2.GetComponentInChildren<MeshFilter>().mesh.bounds);
+    Bounds b = digitText.GetComponentInChildren<MeshFilter>().mesh.bounds;
+    b.Encapsulate(titleText.GetComponentInChildren<MeshFilter>().mesh.bounds);
     textSize = b.size;
 
     // One scale is used for both texts, chosen so their combined bounds fill at most 75 percent of
@@ -46,16 +46,16 @@ public class Number3DControlScript : ControlElementView<Number3DControl>
     float scale = Mathf.Min(ActualSize.x / textSize.x * 0.75f, ActualSize.y /textSize.y * 0.75f);
     scale = Mathf.Min(scale, ActualSize.z / textSize.z * 0.75f);
 
-    text2.transform.localScale = new Vector3(scale, scale, scale);
+    titleText.transform.localScale = new Vector3(scale, scale, scale);
 
-    textSize = text1.GetComponentInChildren<MeshFilter>().mesh.bounds.size;
+    textSize = digitText.GetComponentInChildren<MeshFilter>().mesh.bounds.size;
 
-    text1.transform.localScale = new Vector3(scale, scale, scale);
+    digitText.transform.localScale = new Vector3(scale, scale, scale);
     // The number sits on the bottom with half of its scaled height above it, so its base touches
     // the bottom face.
-    text1.transform.localPosition = p - new Vector3(0, ActualSize.y * 0.5f - textSize.y * text1.transform.localScale.y / 2, 0);
+    digitText.transform.localPosition = p - new Vector3(0, ActualSize.y * 0.5f - textSize.y * digitText.transform.localScale.y / 2, 0);
 
-    text1.SetParent(gameObject);
+    digitText.SetParent(gameObject);
     
   }
 }

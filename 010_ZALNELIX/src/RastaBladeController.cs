@@ -247,20 +247,20 @@ public class RastabladeController : MonoBehaviour
         int counter = 0;
         foreach (var pair in mFactGraphs)
         {
-            var graph2 = pair.Value;
+            var factGraph = pair.Value;
             // Hidden graphs are still positioned, but every graph shifts by invisibleCount column
             // pitches, so the visible block ends at the same far edge and the buttons and corners,
             // moved by the same offset below, stay level with it.
-            graph2.transform.localPosition = new Vector3(0, 0, (counter + invisibleCount) * (graph2.ColumnSize + graph2.ColumnPadding));
+            factGraph.transform.localPosition = new Vector3(0, 0, (counter + invisibleCount) * (factGraph.ColumnSize + factGraph.ColumnPadding));
 
-            if (graph2.gameObject.activeSelf)
+            if (factGraph.gameObject.activeSelf)
             {
                 // maxValue is threaded through every visible graph in order, so each graph's
                 // checkers start where the previous one's left off; the extra term adds spacing
                 // when CheckSpacing is above 1.
-                maxValue = graph2.UpdateCheckerPositions(maxValue, ((mFactGraphs.Count - invisibleCount) * 0.5f - counter) * (FactGraphPrefab.ColumnSize + FactGraphPrefab.ColumnPadding));
+                maxValue = factGraph.UpdateCheckerPositions(maxValue, ((mFactGraphs.Count - invisibleCount) * 0.5f - counter) * (FactGraphPrefab.ColumnSize + FactGraphPrefab.ColumnPadding));
                 // With CheckSpacing of 1 or less, Mathf.Max makes this add nothing.
-                maxValue += Mathf.Max(0, mData.CheckSpacing - 1) * graph2.RightFrameSize;
+                maxValue += Mathf.Max(0, mData.CheckSpacing - 1) * factGraph.RightFrameSize;
                 ++counter;
             }
         }

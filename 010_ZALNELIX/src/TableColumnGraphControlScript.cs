@@ -110,15 +110,15 @@ public class TableColumnGraphControlScript : ControlElementView<TableColumnGraph
                 break;
 
             case TableColumnGraphCommand.ChangeModeParamSwitch:
-                var param = command.GetParamValue(Element.ModeParamKey, null);
+                var paramMode = command.GetParamValue(Element.ModeParamKey, null);
                 // Both mode commands pass whether the mode is in the disabled list. Only the last
                 // argument, false here and true below, tells the two apart.
-                mGraphFront.ChangeMode(param, mDisableButtonModeKeys.Exists(x => x == param), false);
+                mGraphFront.ChangeMode(paramMode, mDisableButtonModeKeys.Exists(x => x == paramMode), false);
                 break;
 
             case TableColumnGraphCommand.ChangeModeCommandSwitch:
-                var param1 = command.GetParamValue(Element.ModeParamKey, null);
-                mGraphFront.ChangeMode(param1, mDisableButtonModeKeys.Exists(x => x == param1), true);
+                var commandMode = command.GetParamValue(Element.ModeParamKey, null);
+                mGraphFront.ChangeMode(commandMode, mDisableButtonModeKeys.Exists(x => x == commandMode), true);
                 break;
 
             case TableColumnGraphCommand.ChangeSide:
