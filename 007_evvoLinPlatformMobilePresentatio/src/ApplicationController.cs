@@ -17,19 +17,19 @@ namespace evvoLin.Platform.Mobile.Presentation
         private readonly INavigations navigations;
         private readonly ISettings settings;
         private readonly IUserContext userContext;
-        private readonly IWidgetRepository widgetRequest;
+        private readonly IWidgetRepository widgetRepository;
         private readonly ICache cache;
         private readonly ILog log;
         private readonly ISerializer serializer;
         private readonly ISystemInfo systemInfo;
 
-        public ApplicationController(INavigations navigations, ISettings settings, IUserContext userContext, IWidgetRepository widgetRequest, ILog log, ISerializer serializer,
+        public ApplicationController(INavigations navigations, ISettings settings, IUserContext userContext, IWidgetRepository widgetRepository, ILog log, ISerializer serializer,
             IAppCommand command, ICache cache, ISystemInfo systemInfo)
         {
             this.navigations = navigations;
             this.settings = settings;
             this.userContext = userContext;
-            this.widgetRequest = widgetRequest;
+            this.widgetRepository = widgetRepository;
             this.cache = cache;
             this.log = log;
             this.serializer = serializer;
@@ -43,11 +43,11 @@ namespace evvoLin.Platform.Mobile.Presentation
             if (this.systemInfo.ScreenAspect != this.settings.ScreenAspect)
             {
                 this.settings.ScreenAspect = this.systemInfo.ScreenAspect;
-                this.widgetRequest.Cleanup();
+                this.widgetRepository.Cleanup();
             }
             else
             {
-                widgetRequest.CleanupExpired();
+                widgetRepository.CleanupExpired();
             }
 
             // Start-stop mode replays the last saved start request after clearing caches, so it
@@ -99,7 +99,7 @@ namespace evvoLin.Platform.Mobile.Presentation
         public void CacheCleanup()
         {
             this.cache.Cleanup();
-            this.widgetRequest.Cleanup();
+            this.widgetRepository.Cleanup();
         }
     }
 }

@@ -37,7 +37,7 @@ namespace evvoLin.Platform.Mobile.Presentation
         private readonly IElementViewProvider provider;
         private readonly BuilderContext builderContext;
         private readonly IWidgetClient client;
-        private readonly IWidgetRepository facade;
+        private readonly IWidgetRepository widgetRepository;
         private readonly ICache cacheProvider;
         private readonly ISerializer serializer;
         private readonly ICommandQueue commandQueue;
@@ -57,7 +57,7 @@ namespace evvoLin.Platform.Mobile.Presentation
         private readonly Dictionary<string, IElementView> placeHolders = new Dictionary<string, IElementView>();
 
         public ScenePresenter(ISceneView view, ILog log, IRequestFacade requestFacade, IElementViewProvider provider,
-            IDispatcher dispatcher, BuilderContext builderContext, IWidgetClient client, IWidgetRepository facade,
+            IDispatcher dispatcher, BuilderContext builderContext, IWidgetClient client, IWidgetRepository widgetRepository,
             ICache cacheProvider, ISerializer serializer, ICommandQueue commandQueue, ISettings settings,
             IAppCommand appCommand, ILogService logService, ILogServiceContext logServiceContext)
         {
@@ -68,7 +68,7 @@ namespace evvoLin.Platform.Mobile.Presentation
             this.builderContext = builderContext;
             this.dispatcher = dispatcher;
             this.client = client;
-            this.facade = facade;
+            this.widgetRepository = widgetRepository;
             this.cacheProvider = cacheProvider;
             this.serializer = serializer;
             this.commandQueue = commandQueue;
@@ -171,18 +171,15 @@ namespace evvoLin.Platform.Mobile.Presentation
                         () =>
                         {
                             this.view.Loaded = false;
-                            LoaderResult elementData;
-
                             foreach (var loaderResult in copyData)
                             {
-                                elementData = loaderResult;
-                                if (elementData.Response != null)
+                                if (loaderResult.Response != null)
                                 {
                                     // One failing response is logged and skipped so the rest of
                                     // the batch still builds.
                                     try
                                     {
-                                        this.Build(elementData.Request, elementData.Response);
+                                        this.Build(loaderResult.Request, loaderResult.Response);
                                     }
                                     catch (Exception ex)
                                     {
@@ -368,15 +365,15 @@ namespace evvoLin.Platform.Mobile.Presentation
                             if (this.settings.Version != setting.Value)
                             {
                                 this.log.Warning("Clean cache.");
-                                this.facade.Cleanup();
+                                this.widgetRepository.Cleanup();
                                 this.cacheProvider.Cleanup();
                                 this.settings.Version = setting.Value;
                             }
                             break;
                         case evvoLin.Platform.Mobile.BL.Settings.SettingCode.CACHEPERCENT:
-                            int maxCacheSize;
-                            if (int.TryParse(setting.Value, out maxCacheSize))
-                                this.settings.MemoryCachePercent = maxCacheSize;
+                            int memoryCachePercent;
+                            if (int.TryParse(setting.Value, out memoryCachePercent))
+                                this.settings.MemoryCachePercent = memoryCachePercent;
                             break;
                         case evvoLin.Platform.Mobile.BL.Settings.SettingCode.UPDATERFULLREDIRECT:
                             this.settings.UpdaterFullRedirect = setting.Value;

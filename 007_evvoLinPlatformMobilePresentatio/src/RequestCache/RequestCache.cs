@@ -42,13 +42,11 @@ namespace evvoLin.Platform.Mobile.Presentation.RequestCache
         /// </summary>
         private Request Clone(Request request)
         {
-            var r1 = new Request
+            return new Request
             {
                 Name = request.Name,
                 Params = request.Params
             };
-
-            return r1;
         }
 
         public void Save(Request request, Response obj)

@@ -210,23 +210,23 @@ namespace evvoLin.Platform.Updater.Updaters
 
 		void Move(string source, string destination, string fileName)
 		{
-			var tempFilePath = CombineWithin (source, fileName);
+			var sourcePath = CombineWithin (source, fileName);
 			var destination_filename = CombineWithin (destination, fileName);
-			if (!File.Exists (tempFilePath))
+			if (!File.Exists (sourcePath))
 				return;
 			Directory.CreateDirectory(Path.GetDirectoryName(destination_filename));
 			if (File.Exists(destination_filename))
 				File.Delete (destination_filename);
-			File.Move (tempFilePath, destination_filename);
+			File.Move (sourcePath, destination_filename);
 		}
 
 		void Remove(string fileName)
 		{
-			var tempFilePath = CombineWithin (AppPath, fileName);
-			if (!File.Exists (tempFilePath))
+			var filePath = CombineWithin (AppPath, fileName);
+			if (!File.Exists (filePath))
 				return;
-			if (File.Exists(tempFilePath))
-				File.Delete (tempFilePath);
+			if (File.Exists(filePath))
+				File.Delete (filePath);
 		}
 
 		private static string CombineWithin(string baseFolder, string fileName)

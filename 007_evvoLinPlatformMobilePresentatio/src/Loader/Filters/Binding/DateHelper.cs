@@ -63,8 +63,8 @@ namespace evvoLin.Platform.Mobile.Presentation.Loader.Filters.Binding
         /// </summary>
         public bool isDateInDayOfWeek(string date, string pattern, string daynumber)
         {
-            DayOfWeek dt = (DayOfWeek) Convert.ToInt32(daynumber);
-            return DateTime.ParseExact(date, pattern, new DateTimeFormatInfo()).DayOfWeek == dt;
+            DayOfWeek dayOfWeek = (DayOfWeek) Convert.ToInt32(daynumber);
+            return DateTime.ParseExact(date, pattern, new DateTimeFormatInfo()).DayOfWeek == dayOfWeek;
         }
     }
 }

@@ -375,12 +375,12 @@ namespace evvoLin.Platform.Mobile.Presentation.Loader.Filters.Binding
 
                     cachedFunction.Call();
 
-                    var igStringFunctionCache = (Dictionary<int, TablePair>) _initLua.Globals.Get("luaStringSourceCodeCache").UserData.Object;
+                    var sourceCodeCache = (Dictionary<int, TablePair>) _initLua.Globals.Get("luaStringSourceCodeCache").UserData.Object;
                     // Only the first registration of a hash is kept; the flag true makes
                     // CreateNewScript call the function right after loading it.
-                    if (!igStringFunctionCache.ContainsKey(hashCode))
+                    if (!sourceCodeCache.ContainsKey(hashCode))
                     {
-                        igStringFunctionCache[hashCode] = new TablePair(DynValue.NewString(expression), DynValue.NewBoolean(true));
+                        sourceCodeCache[hashCode] = new TablePair(DynValue.NewString(expression), DynValue.NewBoolean(true));
                     }
                 }
             }
