@@ -55,19 +55,19 @@ namespace evvoLin.Tests
         [Fact]
         public void Settings_persist_encrypted_across_a_restart_and_a_new_login_wipes_the_last_users_settings_and_requests()
         {
-            var c = App.Boot();
-            var settings = c.Resolve<ISettings>();
-            var user = c.Resolve<IUserContext>();
+            var container = App.Boot();
+            var settings = container.Resolve<ISettings>();
+            var user = container.Resolve<IUserContext>();
             user.Initialize(new User { Login = "alice", Password = "secret" });
             settings.Remember = true;
             user.AuthToken = "token";
             settings.ProxyPassword = "proxy";
             settings.MaxRequestTime = TimeSpan.FromHours(48);
             settings.IsStatisticEnabled = false;
-            c.Resolve<IWidgetRepository>().Save(new WidgetRequest { Name = "main", Params = new List<Param>() }, new Response());
+            container.Resolve<IWidgetRepository>().Save(new WidgetRequest { Name = "main", Params = new List<Param>() }, new Response());
 
             // Secrets are stored encrypted under the key made from the device ID.
-            var rows = c.Resolve<ISettingRepository>();
+            var rows = container.Resolve<ISettingRepository>();
             var secrets = new Dictionary<SettingCode, string> { { SettingCode.Password, "secret" }, { SettingCode.AuthToken, "token" }, { SettingCode.ProxyPassword, "proxy" } };
             foreach (var secret in secrets)
             {
@@ -76,9 +76,9 @@ namespace evvoLin.Tests
                 Assert.Equal(secret.Value, new EncryptService().Decrypt(stored, MD5.Get(App.Scene.DeviceID)));
             }
 
-            c = App.Boot();
-            settings = c.Resolve<ISettings>();
-            user = c.Resolve<IUserContext>();
+            container = App.Boot();
+            settings = container.Resolve<ISettings>();
+            user = container.Resolve<IUserContext>();
             Assert.Equal(new object[] { "alice", "secret", "proxy", "token", TimeSpan.FromHours(48), false, true },
                 new object[] { settings.Login, settings.Password, settings.ProxyPassword, user.AuthToken, settings.MaxRequestTime, settings.IsStatisticEnabled, settings.Remember });
 
@@ -88,7 +88,7 @@ namespace evvoLin.Tests
             user.Initialize(new User { Login = "bob", Password = "pw" });
             Assert.Equal(new object[] { "bob", "pw", "", "", TimeSpan.FromHours(240), true, false, DefaultParams.ServerUrl },
                 new object[] { settings.Login, settings.Password, settings.ProxyPassword, settings.AuthToken, settings.MaxRequestTime, settings.IsStatisticEnabled, settings.Remember, settings.ServerUrl });
-            Assert.Empty(c.Resolve<IRequestRepository>().GetAll());
+            Assert.Empty(container.Resolve<IRequestRepository>().GetAll());
         }
 
         [Fact]
@@ -97,10 +97,10 @@ namespace evvoLin.Tests
             Serve("widgets/pushed.xml", @"<Response><Widget Name=""pushed""><Settings>
   <Setting Key=""STARTINFORMER"" Value=""home"" /><Setting Key=""MAXREQUESTCOUNT"" Value=""5"" /><Setting Key=""CACHEPERCENT"" Value=""20"" />
   <Setting Key=""UPDATERFULLREDIRECT"" Value=""r?{0}&amp;{1}"" /><Setting Key=""VERSION"" Value=""7.5"" /></Settings></Widget></Response>");
-            var c = App.Boot();
-            var settings = c.Resolve<ISettings>();
-            var widgets = c.Resolve<IWidgetRepository>();
-            var memory = c.Resolve<ICache>();
+            var container = App.Boot();
+            var settings = container.Resolve<ISettings>();
+            var widgets = container.Resolve<IWidgetRepository>();
+            var memory = container.Resolve<ICache>();
             var old = new WidgetRequest { Name = "old", Params = new List<Param>() };
             widgets.Save(old, new Response());
             memory.Save(new Request { Name = "old" }, new Response());
@@ -120,11 +120,11 @@ namespace evvoLin.Tests
         [Fact]
         public void Log_entries_wait_as_rows_until_the_buffer_is_full_then_go_to_the_log_service()
         {
-            var c = App.Boot();
-            var settings = c.Resolve<ISettings>();
-            var log = c.Resolve<ILogService>();
-            var context = c.Resolve<ILogServiceContext>();
-            var rows = c.Resolve<ILogItemRepository>();
+            var container = App.Boot();
+            var settings = container.Resolve<ISettings>();
+            var log = container.Resolve<ILogService>();
+            var context = container.Resolve<ILogServiceContext>();
+            var rows = container.Resolve<ILogItemRepository>();
             rows.Clean();
             var received = Path.Combine(App.Server.Received, "log.txt");
             File.Delete(received);
@@ -153,7 +153,7 @@ namespace evvoLin.Tests
             Assert.EndsWith("POST /X/log", post[0]);
             var form = post[1].Split('&').Select(f => f.Split('=')).ToDictionary(f => f[0], f => Uri.UnescapeDataString(f[1]));
             Assert.Equal("client-1", form["ClientID"]);
-            var sent = c.Resolve<ISerializer>().Deserialize<List<LogModelBase>>(form["Data"]);
+            var sent = container.Resolve<ISerializer>().Deserialize<List<LogModelBase>>(form["Data"]);
             Assert.Equal(new[] { "Action", "Transition", "Error" }, sent.Select(e => e.Type));
             Assert.Equal(new[] { "click", null, "E1" }, sent.Select(e => e.Action));
             Assert.Equal(new[] { "ok", null, null }, sent.Select(e => e.Name));
@@ -194,11 +194,11 @@ namespace evvoLin.Tests
         /// <summary>LinuxUpdater, with the folders given instead of taken from the running program's path.</summary>
         private static IUpdater PartUpdater(string app, ProductInfo info = null)
         {
-            var c = App.Boot();
-            if (info != null) c.Register<ProductInfo>(info);
-            c.Register(new UpdaterParams(Path.Combine(app, "tmp"), app, Path.Combine(app, "run.sh")));
-            c.Register<IUpdater, PartUpdater>().AsSingleton();
-            return c.Resolve<IUpdater>();
+            var container = App.Boot();
+            if (info != null) container.Register<ProductInfo>(info);
+            container.Register(new UpdaterParams(Path.Combine(app, "tmp"), app, Path.Combine(app, "run.sh")));
+            container.Register<IUpdater, PartUpdater>().AsSingleton();
+            return container.Resolve<IUpdater>();
         }
 
         /// <summary>Runs an updater call and waits for its steps to end, in status end (or Error).</summary>
@@ -283,14 +283,14 @@ namespace evvoLin.Tests
         public void FullUpdater_on_a_phone_opens_the_redirect_page_for_the_new_version_then_exits()
         {
             Serve("updates/X/android/2.0.0/url.txt", "https://store.example/x?id=1&v=2");
-            var c = App.Boot();
-            var settings = c.Resolve<ISettings>();
+            var container = App.Boot();
+            var settings = container.Resolve<ISettings>();
             settings.Tenant = "t1";
             settings.UpdaterFullRedirect = App.Server.BaseUrl + "download/redirect?tenant={0}&url={1}";
             // SceneScript on Android.
-            c.Register<ProductInfo>(new ProductInfo { OS = "android", ProductCode = "X", CurrentVersion = DefaultParams.Version });
-            c.Register<IUpdater, AndroidUpdater>().AsSingleton();
-            var updater = c.Resolve<IUpdater>();
+            container.Register<ProductInfo>(new ProductInfo { OS = "android", ProductCode = "X", CurrentVersion = DefaultParams.Version });
+            container.Register<IUpdater, AndroidUpdater>().AsSingleton();
+            var updater = container.Resolve<IUpdater>();
             Run(updater, updater.Check, UpdaterStatusCode.UpdateChecked);
             Assert.Equal("2.0.0", updater.NewVersion);
 
