@@ -38,8 +38,7 @@ public class RastaColumnControlScript : ControlElementView<RastaColumnControl>
         trans.localPosition = new Vector3(0, 0, 0);
         trans.localScale = Vector3.one;
 
-        var gc = go.GetComponent<RastaGraphControl>();
-        mGraphControl = gc;
+        mGraphControl = go.GetComponent<RastaGraphControl>();
         // Init must run before Size is set, because the Size setter writes to the graph root that
         // Init creates.
         mGraphControl.Init();

@@ -26,8 +26,7 @@ public class RoundBarGraphControlScript : ControlElementView<evvoLin.Platform.En
         transform.MoveToLayer(gameObject.transform);
         transform.localPosition = new Vector3(0, 0, 0);
         transform.localScale = Vector3.one;
-        var graph = t.GetComponent(typeof(Graphing.RoundBarGraphControl)) as Graphing.RoundBarGraphControl;
-        mGraphControl = graph;
+        mGraphControl = t.GetComponent(typeof(Graphing.RoundBarGraphControl)) as Graphing.RoundBarGraphControl;
         // Must be set before the Set* calls, because they all size themselves from Size.
         mGraphControl.Size = ActualSize;
 

@@ -181,8 +181,7 @@ public class SliderController : MonoBehaviour
 
         while (mNicks.Count > 0)
         {
-            var k = mNicks[0];
-            Destroy(k.Key.gameObject);
+            Destroy(mNicks[0].Key.gameObject);
             mNicks.RemoveAt(0);
         }
 

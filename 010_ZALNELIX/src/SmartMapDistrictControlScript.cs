@@ -127,10 +127,9 @@ public class SmartMapDistrictControlScript : MapItemBaseControl<SmartMapDistrict
                 break;
             // fact
             case "fact":
-                // A missing "MapFact" key yields a null fact, which OnSetupView then replaces with
-                // the first fact name.
-                var fact = (command as EventHandlerAction).Params.FirstOrDefault(x => x.Key == "MapFact").Value;
-                mapFact = fact;
+                // A "MapFact" param without a value gives a null fact, which OnSetupView then
+                // replaces with the first fact name; a missing "MapFact" param throws here.
+                mapFact = (command as EventHandlerAction).Params.FirstOrDefault(x => x.Key == "MapFact").Value;
                 OnSetupView(Element);
                 RefreshState();
                 break;

@@ -338,15 +338,13 @@ class TableColumnGraphFront : MonoBehaviour
 
 			if (axis.AxisType == AxisType.X)
 			{
-				var line = mVerticalLineLong;
-				lineGameObject = (GameObject)Instantiate(line);
+				lineGameObject = (GameObject)Instantiate(mVerticalLineLong);
 				mVerticalLines.Add(lineGameObject);
 				mXAxisTexts.Add(value.Value, go);
 			}
 			else
 			{
-				var line = mHorizontalLineLong;
-				lineGameObject = (GameObject)Instantiate(line);
+				lineGameObject = (GameObject)Instantiate(mHorizontalLineLong);
 				mHorizontalLines.Add(lineGameObject);
 				mYAxisTexts.Add(value.Value, go);
 			}
