@@ -211,9 +211,9 @@ public class AutoYColumnGraphControlScript : ControlElementView<evvoLin.Platform
                 Toggle(toggle);
                 break;
             case ColumnGraphCommand.SetLegendText:
-                var key2 = command.GetParamValue(Element.LegendParamKey);
+                var legendKey = command.GetParamValue(Element.LegendParamKey);
                 var text = command.GetParamValue(Element.LegendTextParamKey);
-                mGraphControl.SetLegendText(key2, text);
+                mGraphControl.SetLegendText(legendKey, text);
                 break;
             case ColumnGraphCommand.ZoomInGraph:
                 mGraphControl.ZoomIn();
@@ -222,10 +222,10 @@ public class AutoYColumnGraphControlScript : ControlElementView<evvoLin.Platform
                 mGraphControl.ZoomOut();
                 break;
             case ColumnGraphCommand.UpdateSliderParam:
-                var selectItemTag2 = command.GetParamValue(Element.SliderParamKey);
+                var sliderTag = command.GetParamValue(Element.SliderParamKey);
                 for (int i = 0; i < Element.GraphPoints.Count; i++)
                 {
-                    if (selectItemTag2 == Element.GraphPoints[i].Argument[0].Tag)
+                    if (sliderTag == Element.GraphPoints[i].Argument[0].Tag)
                     {
                         mGraphControl.ShowTitleOfPoint(i);
                         break;

@@ -51,8 +51,8 @@ public class DartsControlScript : ControlElementView<DartsControl>
 		{
 			mMaster.Camera.SetActive(true);
 
-			Camera mCameraComponent = mMaster.Camera.GetComponent<Camera>();
-			mCameraComponent.aspect = ActualSize.x / ActualSize.y;
+			Camera camera = mMaster.Camera.GetComponent<Camera>();
+			camera.aspect = ActualSize.x / ActualSize.y;
 			mMaster.Light.gameObject.SetActive(true);
 
 			// For the offscreen pass the control is detached and put on layer 30, so only it is
@@ -64,14 +64,14 @@ public class DartsControlScript : ControlElementView<DartsControl>
 			
 			gameObject.MoveToLayer(30);
 			
-			mCameraComponent.cullingMask = 1 << 30;
-			mMaster.Light.cullingMask = mCameraComponent.cullingMask;
+			camera.cullingMask = 1 << 30;
+			mMaster.Light.cullingMask = camera.cullingMask;
 
 			// Below an aspect of 1.33, the camera is pushed back in proportion so the chart still
 			// fits across the width.
-			if (mCameraComponent.aspect < 1.33)
+			if (camera.aspect < 1.33)
 			{
-				mMaster.Camera.transform.localPosition = mCameraGoodPosition * 1.33f / mCameraComponent.aspect;
+				mMaster.Camera.transform.localPosition = mCameraGoodPosition * 1.33f / camera.aspect;
 			}
 			else
 			{
@@ -81,8 +81,8 @@ public class DartsControlScript : ControlElementView<DartsControl>
 			int textureWidth = (int) (ActualSize.x * mWonderScale);
 			int textureHeight = (int) (ActualSize.y * mWonderScale);
 			RenderTexture rndr = new RenderTexture(textureWidth, textureHeight, 24);
-			mCameraComponent.targetTexture = rndr;
-			mCameraComponent.Render();
+			camera.targetTexture = rndr;
+			camera.Render();
 			// ReadPixels copies from RenderTexture.active, so it must be set before reading. It is
 			// still set to rndr when rndr is destroyed.
 			RenderTexture.active = rndr;
@@ -180,12 +180,12 @@ public class DartsControlScript : ControlElementView<DartsControl>
 			{SkinState.Normal, new IntRect(0, 0, width, height)}
 		};
 
-		Material mWindowOvicMaterial = new Material(Shader.Find(Skinner.DefaultShader)) { mainTexture = text };
-		SkinDescriptor descriptor = new SkinDescriptor("darts", new IntSize(width, height), 0, 0, 0, 0, descriptorSkinStates, mWindowOvicMaterial);
+		Material material = new Material(Shader.Find(Skinner.DefaultShader)) { mainTexture = text };
+		SkinDescriptor descriptor = new SkinDescriptor("darts", new IntSize(width, height), 0, 0, 0, 0, descriptorSkinStates, material);
 
-		NineRect mDebtInfoForm = NineUI.CreateRect(new IntSize(width, height), descriptor, parent);
+		NineRect rect = NineUI.CreateRect(new IntSize(width, height), descriptor, parent);
 
-		return mDebtInfoForm;
+		return rect;
 	}
 
 	protected override void ApplyCrop(Bounds? bounds)

@@ -168,28 +168,28 @@ public class DartsDocotrsContainer : MonoBehaviour
 
         foreach (KeyValuePair<float, float> baseSector in baseSectors)
         {
-            IntervalsCombinationResult tmp = new IntervalsCombinationResult()
+            IntervalsCombinationResult combination = new IntervalsCombinationResult()
             {
                 ProceedInterval = baseSector,
                 NeedToProceed = true,
             };
             foreach (KeyValuePair<float, float> cutoutSector in cutoutSectors)
             {
-                tmp = CheckIntervals(tmp.ProceedInterval, cutoutSector);
-                if (tmp.HasToStore)
+                combination = CheckIntervals(combination.ProceedInterval, cutoutSector);
+                if (combination.HasToStore)
                 {
-                    returner.Add(tmp.StoreInterval);
+                    returner.Add(combination.StoreInterval);
                 }
-                if (!tmp.NeedToProceed)
+                if (!combination.NeedToProceed)
                 {
                     break;
                 }
             }
 
             // What is left after the last cutout is kept.
-            if (tmp.NeedToProceed)
+            if (combination.NeedToProceed)
             {
-                returner.Add(tmp.ProceedInterval);
+                returner.Add(combination.ProceedInterval);
             }
         }
 

@@ -251,8 +251,8 @@ public class DishCamera : MonoBehaviour
             // box corners lie on farClipPlane, then divided by lossyScale.z to get local units.
             // Example: fov 60, aspect 16/9, far 100, scale 1 gives distance ≈ 100/1.545 ≈ 64.7.
             var tg = Mathf.Tan(dishCamera.fieldOfView * 0.5f * Mathf.Deg2Rad);
-            var tgInvAsp = tg * dishCamera.aspect;
-            var dinstance = dishCamera.farClipPlane / Mathf.Sqrt(1.0f + tg * tg + tgInvAsp * tgInvAsp) / mOldScale.z;
+            var tanHFov = tg * dishCamera.aspect;
+            var dinstance = dishCamera.farClipPlane / Mathf.Sqrt(1.0f + tg * tg + tanHFov * tanHFov) / mOldScale.z;
             var height = tg * 2 * dinstance;
             var width = height * dishCamera.aspect;
             bc.size = new Vector3(width, height, 0.0001f);

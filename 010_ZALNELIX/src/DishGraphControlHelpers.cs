@@ -230,8 +230,8 @@ public class SimpleGrid : BoxGrid
     /// </summary>
     protected override void createHeaderText()
     {
-        var tm = transform.FindChild("HeaderText").gameObject;
-        var textMesh = tm.GetComponent<TextMesh>();
+        var headerText = transform.FindChild("HeaderText").gameObject;
+        var textMesh = headerText.GetComponent<TextMesh>();
         textMesh.text = this.ColumnsData.SmallTitle;
     }
 
@@ -245,8 +245,8 @@ public class SimpleGrid : BoxGrid
 
     public Texture RenderGridCamera()
     {
-        var mGrid = transform.FindChild("Rectangle192").gameObject;
-        MeshFilter mf = mGrid.GetComponent<MeshFilter>();
+        var grid = transform.FindChild("Rectangle192").gameObject;
+        MeshFilter mf = grid.GetComponent<MeshFilter>();
 
         // Texture width follows the mesh's X/Z ratio: bounds 4 × 2 give aspect 2 and width 512 at
         // height 256.

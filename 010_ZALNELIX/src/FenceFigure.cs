@@ -139,9 +139,9 @@ public class FenceFigure : MonoBehaviour
         mCaptionFromColor = IsSelected ? mCaptionRenderer.material.color : CaptionUnselectColor;
         mCaptionToColor = isConnected ? CaptionHighlightColor : CaptionSelectColor;
 
-        var tmp = Curve.Evaluate(mElapsedTime / Duration);
-        Color clr = Color.Lerp(mCaptionFromColor, mCaptionToColor, tmp);
-        mCaptionRenderer.material.SetColor("_Color", clr);
+        var curveValue = Curve.Evaluate(mElapsedTime / Duration);
+        Color newColor = Color.Lerp(mCaptionFromColor, mCaptionToColor, curveValue);
+        mCaptionRenderer.material.SetColor("_Color", newColor);
 
         // Set only after the start colour is chosen, since that choice reads the previous state.
         IsSelected = true;

@@ -73,10 +73,10 @@ public class FreaquentPanel : MonoBehaviour
 			dashedLinesXpos=0;
 			if (columnsData.xValues.Count>14 && columnsData.xValues.Count<=30) {
 				showFlag = true;
-				// temp1 is half the spacing between columns 13 and 14, so the marker sits 0.75 of
-				// a spacing past column 13 plus 0.5.
-				float temp1 = (diagramm.GetColumnCoordinates (14).x - diagramm.GetColumnCoordinates (13).x) * 0.5f;
-				dashedLinesXpos = diagramm.GetColumnCoordinates (13).x + temp1 + temp1 * 0.5f+0.5f;
+				// halfSpacing is half the spacing between columns 13 and 14, so the marker sits 0.75
+				// of a spacing past column 13 plus 0.5.
+				float halfSpacing = (diagramm.GetColumnCoordinates (14).x - diagramm.GetColumnCoordinates (13).x) * 0.5f;
+				dashedLinesXpos = diagramm.GetColumnCoordinates (13).x + halfSpacing + halfSpacing * 0.5f+0.5f;
 
 			} else if (columnsData.xValues.Count>0 && columnsData.xValues.Count<=14) {
 				showFlag = true;

@@ -48,11 +48,11 @@ class GanttBar : GanttElement
 				FactBar.GetComponent<Renderer>().material.GetFloat("_Amount0"),
 				FactBar.GetComponent<Renderer>().material.GetFloat("_Amount1"),
 				FactBar.GetComponent<Renderer>().material.GetFloat("_Amount2")),
-			(vector3) =>
+			(amounts) =>
 			{
-				FactBar.GetComponent<Renderer>().material.SetFloat("_Amount0", vector3.x);
-				FactBar.GetComponent<Renderer>().material.SetFloat("_Amount1", vector3.y);
-				FactBar.GetComponent<Renderer>().material.SetFloat("_Amount2", vector3.z);
+				FactBar.GetComponent<Renderer>().material.SetFloat("_Amount0", amounts.x);
+				FactBar.GetComponent<Renderer>().material.SetFloat("_Amount1", amounts.y);
+				FactBar.GetComponent<Renderer>().material.SetFloat("_Amount2", amounts.z);
 			});
 
 		// Render queue offsets fix the draw order: fact bar first, then plan bar, then the four

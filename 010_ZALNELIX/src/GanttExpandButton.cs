@@ -245,20 +245,20 @@ public class GanttGraphArea : ScrollPanelControlScript
             servicePanel.MinHeight = this.mBarSize.y * this.mMinClusters;
             this.mRootPanel.AddChild(servicePanel);
 
-            foreach (var service1 in service.GantItems)
+            foreach (var subservice in service.GantItems)
             {
                 var subserviceGO = new GameObject("GanttBarGroup");
                 var subserivceBar = subserviceGO.AddComponent<GanttBarGroup>();
-                subserivceBar.Item = service1;
+                subserivceBar.Item = subservice;
                 subserivceBar.Height = this.mBarSize.y;
                 subserivceBar.SetData(ganttControl, this.mBarSize, startDate, this.mBarSizeInTicks, this.mIsHorizontal);
                 subserivceBar.ExpansionChangedEvent += this.OnGanttBarGroupExpansionChanged;
                 // The cluster bar shows the subsection's summary pipe. The bars added below are
                 // its expandable detail rows.
-                subserivceBar.ClusterBar = this.CreateBar(startDate, this.mBarSizeInTicks, service1.Pipe, true);
+                subserivceBar.ClusterBar = this.CreateBar(startDate, this.mBarSizeInTicks, subservice.Pipe, true);
                 servicePanel.AddChild(subserivceBar);
 
-                foreach (var z in service1.GantItems)
+                foreach (var z in subservice.GantItems)
                 {
                     var zBar = this.CreateBar(startDate, this.mBarSizeInTicks, z.Pipe, false);
                     zBar.Item = z;

@@ -148,14 +148,14 @@ public class GraphLaunchpad : GraphBase
                 newTextMonth.localRotation = Quaternion.identity;
                 newTextMonth.name = "Month_Text_" + predMonth.ToString("MMMM");
                 newTextMonth.localScale = new Vector3(fontSize, fontSize, fontSize);
-                var textMesh1 = newTextMonth.GetComponent<TextMesh>();
+                var monthTextMesh = newTextMonth.GetComponent<TextMesh>();
                 // The caption names predMonth, the month that just ended, not the month of the
                 // current point.
-                textMesh1.text = this.IntToStringMonth(predMonth.Month);
-                textMesh1.anchor = TextAnchor.LowerCenter;
-                textMesh1.color = this.fontColor;
+                monthTextMesh.text = this.IntToStringMonth(predMonth.Month);
+                monthTextMesh.anchor = TextAnchor.LowerCenter;
+                monthTextMesh.color = this.fontColor;
 
-                bounds = textMesh1.GetComponent<Renderer>().bounds;
+                bounds = monthTextMesh.GetComponent<Renderer>().bounds;
                 bg = Instantiate(textBackPlateMonth) as Transform;
                 bg.parent = newTextMonth;
                 bg.MoveToLayer(newTextMonth);

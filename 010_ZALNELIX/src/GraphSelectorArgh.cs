@@ -167,11 +167,11 @@ public class GraphSelectorArgh : MonoBehaviour
             // padding; "12.5" gives 12 * 5 = 60.
             mBacks[value.Key].Size = new IntSize(mCharWidth * (valueText.Length + 1), mBacks[value.Key].Size.Height);
             mBacks[value.Key].Colour = valueColor;
-            Vector3 position1 = mBacks[value.Key].transform.localPosition;
+            Vector3 position = mBacks[value.Key].transform.localPosition;
             // Shifts the plate left by half its scaled width so it stays centred on the cursor
             // line.
-            position1.x = -(mCharWidth * (valueText.Length + 1)) * 0.5f * mBgScale;
-            mBacks[value.Key].transform.localPosition = position1;
+            position.x = -(mCharWidth * (valueText.Length + 1)) * 0.5f * mBgScale;
+            mBacks[value.Key].transform.localPosition = position;
         }
 
         mPlate.Text = text;

@@ -190,10 +190,10 @@ public class LSDBack : MonoBehaviour
             // switch runs.
             float currentTime = 1 - mElapsedSwitchTime / Duration;
 
-            float value1 = Curve.Evaluate(currentTime);
+            float titleAlpha = Curve.Evaluate(currentTime);
 
             var color = mTitleText.color;
-            color.a = value1;
+            color.a = titleAlpha;
             mTitleText.color = color;
 
             if (color.a == 0 && mTitleText.gameObject.activeSelf)

@@ -197,15 +197,15 @@ public class PatrickSpline
         var controlsList = new Vector3[valCount];
         for (int i = 0; i < cylCount; i++)
         {
-            var p = points[i];
-            var n = points[i + 1];
-            var n2 = points[i + 2];
-            var prev = points[i + 3];
+            var preleft = points[i];
+            var left = points[i + 1];
+            var right = points[i + 2];
+            var postright = points[i + 3];
             
             for (int j = 0; j < cSubdiv; j++)
             {
                 int k = (i) * cSubdiv + j;                
-                float v = GetInterpolateValue(p, n, n2, prev, (float)j / cSubdiv );
+                float v = GetInterpolateValue(preleft, left, right, postright, (float)j / cSubdiv );
                 // Overshoot below zero is clamped so the curve never crosses the centre.
                 if (v < 0)
                 {
@@ -227,24 +227,24 @@ public class PatrickSpline
         mtxList[valCount - 1] = Matrix4x4.TRS(controlsList[valCount - 1], Quaternion.LookRotation(controlsList[0] - controlsList[valCount - 2], Vector3.up), Vector3.one);
         mtxList[valCount] = mtxList[0];
 
-        var m2 = new Mesh();
+        var mesh = new Mesh();
         
         // The thin cross-section is drawn, while the wider mesh built below serves only as the
         // collider, to make the line easier to click.
         var triSize = new Vector2(0.003f, 0.002f);
         
-        Assets.Controls.SankeyArrowControl.Scripts.SankeyMeshGenerator.GenerateMesh(m2, triSize);
-        MeshExtrusion.ExtrudeMesh(m2, m2, mtxList, false, false);
+        Assets.Controls.SankeyArrowControl.Scripts.SankeyMeshGenerator.GenerateMesh(mesh, triSize);
+        MeshExtrusion.ExtrudeMesh(mesh, mesh, mtxList, false, false);
         
-        mRoot.AddComponent<MeshFilter>().mesh = m2;
+        mRoot.AddComponent<MeshFilter>().mesh = mesh;
         
         mRoot.AddComponent<MeshRenderer>().material = Resources.Load("Materials/PatrickSplineMaterial") as Material;
         
-        var m3 = new Mesh();
-        Assets.Controls.SankeyArrowControl.Scripts.SankeyMeshGenerator.GenerateMesh(m3, new Vector2(0.01f, 0.002f));
-        MeshExtrusion.ExtrudeMesh(m3, m3, mtxList, false, false);
+        var colliderMesh = new Mesh();
+        Assets.Controls.SankeyArrowControl.Scripts.SankeyMeshGenerator.GenerateMesh(colliderMesh, new Vector2(0.01f, 0.002f));
+        MeshExtrusion.ExtrudeMesh(colliderMesh, colliderMesh, mtxList, false, false);
         
-        mRoot.AddComponent<MeshCollider>().sharedMesh = m3;
+        mRoot.AddComponent<MeshCollider>().sharedMesh = colliderMesh;
     }
     
     /// <summary>

@@ -129,11 +129,11 @@ public class RastabladeColumnDescription : MonoBehaviour {
         var uiSizeX = Mathf.Max(bounds.size.z, bounds.size.x) / transform.parent.parent.lossyScale.x + BackOversize;
         var uiSizeY = texts.Count * (FontSize * 1.5f);
         mBackSize = new Vector2(uiSizeX, uiSizeY);
-        var go1 = GameObject.CreatePrimitive(PrimitiveType.Cube);
-        Destroy(go1.GetComponent<Collider>());
-        go1.GetComponent<Renderer>().sharedMaterial = BackMaterial;
-        go1.SetParent(gameObject);
-        mBack = go1.transform;
+        var back = GameObject.CreatePrimitive(PrimitiveType.Cube);
+        Destroy(back.GetComponent<Collider>());
+        back.GetComponent<Renderer>().sharedMaterial = BackMaterial;
+        back.SetParent(gameObject);
+        mBack = back.transform;
         var vec = new Vector3(mBackSize.x, mBackSize.y * Curve.Evaluate(mElapsedTime / Duration), 1);
         var loc = vec * 0.5f;
         loc.x = loc.x - BackOversize * 0.5f;

@@ -95,13 +95,13 @@ class RegionTable
         // and the 240 / 7 = 34 case shown is only an example of it. In that case each width is a
         // multiple of the factor, and a total above 240 gives a factor of 0, which shows the bar
         // as all gray.
-        var koofSum = sum > 0 ? length/ sum : 0;
-        var widthGreen = (int)(selectedRegionData.Bar.Green * koofSum);
-        var widthYellow =  (int)(selectedRegionData.Bar.Yellow * koofSum);
-        var widthRed = (int)(selectedRegionData.Bar.Red * koofSum);
-        var widthCrimson =  (int)(selectedRegionData.Bar.Crimson * koofSum);
+        var widthFactor = sum > 0 ? length/ sum : 0;
+        var widthGreen = (int)(selectedRegionData.Bar.Green * widthFactor);
+        var widthYellow =  (int)(selectedRegionData.Bar.Yellow * widthFactor);
+        var widthRed = (int)(selectedRegionData.Bar.Red * widthFactor);
+        var widthCrimson =  (int)(selectedRegionData.Bar.Crimson * widthFactor);
         // With no counts at all, the whole bar is drawn gray instead of leaving it empty.
-        var widthGray = koofSum == 0 ? length :(int)(selectedRegionData.Bar.Gray * koofSum);
+        var widthGray = widthFactor == 0 ? length :(int)(selectedRegionData.Bar.Gray * widthFactor);
         // Segments are laid end to end in the order green, yellow, red, crimson, gray. Each x
         // offset is the sum of the widths before it, so changing the order means changing every
         // offset.

@@ -487,42 +487,42 @@ public class RepodumperTable
             mScrollRect = new IntRect(0, topHeight + mIndicatorHeight, size.Width, size.Height - 2 * mIndicatorHeight - topHeight - bottomHeight);
             // upper shift of headers
             int idx = 0;
-            int wsize = 0;
+            int rowShift = 0;
             // Header rows are laid out from the top. This loop assumes the table has standard rows
             // and that headers come first, or the index runs off the list.
             while (mRows[idx].Type == ReportGeneratorControlScript.CellCollectionMajorityType.Header)
             {
-                mRows[idx].YPosition = wsize;
-                wsize += mRows[idx].Height;
+                mRows[idx].YPosition = rowShift;
+                rowShift += mRows[idx].Height;
                 idx++;
             }
             // lover shift of footers
             int last = mRows.Count - 1;
             // Footer rows are stacked up from the bottom edge of the table.
-            wsize = size.Height;
+            rowShift = size.Height;
             while (mRows[last].Type == ReportGeneratorControlScript.CellCollectionMajorityType.Footer)
             {
-                wsize -= mRows[last].Height;
-                mRows[last].YPosition = wsize;
+                rowShift -= mRows[last].Height;
+                mRows[last].YPosition = rowShift;
                 --last;
             }
 
             // Body rows start below the headers and the top indicator strip. They sit under the
             // scroll part, which is moved by the offset.
-            wsize = topHeight + mIndicatorHeight;
+            rowShift = topHeight + mIndicatorHeight;
             for (int i = idx; i <= last; i++)
             {
-                mRows[i].YPosition = wsize;
-                wsize += mRows[i].Height;
+                mRows[i].YPosition = rowShift;
+                rowShift += mRows[i].Height;
             }
         }
         else // Scroll is not needed
         {
-            int shift2 = 0;
+            int rowShift = 0;
             foreach (RepodumperRow r in mRows)
             {
-                r.YPosition = shift2;
-                shift2 += r.Height;
+                r.YPosition = rowShift;
+                rowShift += r.Height;
             }
         }
 

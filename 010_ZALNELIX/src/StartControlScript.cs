@@ -331,7 +331,7 @@ public class StartControlScript : ControlElementView<StartControl>
     /// </summary>
     private void SetupPositions(List<GameObject> buttonslist, float cellheight)
     {
-        float costyl = 1.0f;
+        float spareHeight = 1.0f;
         float start = mButtonUpperPosition;
         for (int i = 0; i < buttonslist.Count; i++)
         {
@@ -348,10 +348,10 @@ public class StartControlScript : ControlElementView<StartControl>
                 heigththatisgoingtobeused = cellheight;
                 // Spare height is the whole column height minus the height all buttons take; a
                 // negative value is ignored.
-                costyl = Mathf.Abs(mButtonLowerPosition - mButtonUpperPosition) - (cellheight * buttonslist.Count);
+                spareHeight = Mathf.Abs(mButtonLowerPosition - mButtonUpperPosition) - (cellheight * buttonslist.Count);
             }
-            else costyl = Mathf.Abs(mButtonLowerPosition - mButtonUpperPosition) - (buttonheight * buttonslist.Count);
-            if (costyl > 0) { heigththatisgoingtobeused += costyl / buttonslist.Count; }
+            else spareHeight = Mathf.Abs(mButtonLowerPosition - mButtonUpperPosition) - (buttonheight * buttonslist.Count);
+            if (spareHeight > 0) { heigththatisgoingtobeused += spareHeight / buttonslist.Count; }
             currentbutton.transform.localPosition = new Vector3(currentbutton.transform.localPosition.x, start, currentbutton.transform.localPosition.z);
             start -= heigththatisgoingtobeused;
         }

@@ -117,12 +117,12 @@ namespace DaMap
                 }
 
                 mesh.Clear();
-                var mData = CreateLineMesh(from, to, MaxDimension);
-                mesh.vertices = mData.Vertices;
-                mesh.uv = mData.TexCoords;
+                var meshData = CreateLineMesh(from, to, MaxDimension);
+                mesh.vertices = meshData.Vertices;
+                mesh.uv = meshData.TexCoords;
                 // Four normals, one per vertex produced by CreateLineMesh.
                 mesh.normals = new Vector3[] { Vector3.up, Vector3.up, Vector3.up, Vector3.up };
-                mesh.triangles = mData.Indices;
+                mesh.triangles = meshData.Indices;
                 mesh.RecalculateBounds();
             }
         }

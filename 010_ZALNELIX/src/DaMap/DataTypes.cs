@@ -48,26 +48,26 @@ namespace DaMap
 		/// </summary>
 		public MercatorMinMax ComputeBounds ()
 		{
-			var mMinX = Double.MaxValue;
-			var mMinY = Double.MaxValue;
-			var mMaxX = Double.MinValue;
-			var mMaxY = Double.MinValue;
+			var minX = Double.MaxValue;
+			var minY = Double.MaxValue;
+			var maxX = Double.MinValue;
+			var maxY = Double.MinValue;
 			
 			var coords = Contours.SelectMany (c => c);
 			
 			foreach (var coord in coords)
 			{
 				MercatorCoord mergeCoord = GeoHelper.ToMercator(coord);
-				mMinX = Math.Min(mMinX, mergeCoord.X);
-				mMinY = Math.Min(mMinY, mergeCoord.Y);
-				mMaxX = Math.Max(mMaxX, mergeCoord.X);
-				mMaxY = Math.Max(mMaxY, mergeCoord.Y);
+				minX = Math.Min(minX, mergeCoord.X);
+				minY = Math.Min(minY, mergeCoord.Y);
+				maxX = Math.Max(maxX, mergeCoord.X);
+				maxY = Math.Max(maxY, mergeCoord.Y);
 			}
 
 			return new MercatorMinMax 
 				{
-					Min = new MercatorCoord(mMinX, mMinY),
-					Max = new MercatorCoord(mMaxX, mMaxY),
+					Min = new MercatorCoord(minX, minY),
+					Max = new MercatorCoord(maxX, maxY),
 				};
 					
 		}

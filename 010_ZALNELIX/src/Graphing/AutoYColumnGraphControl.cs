@@ -634,11 +634,11 @@ namespace Graphing
             {
                 if (mEnableStates.Count > 0 && !mEnableStates[graph.Key]) continue;
                 float val = graph.GetSummatedValue(x);
-                float val2 = Mathf.Abs(val - y);
-                if (val2 < min)
+                float diff = Mathf.Abs(val - y);
+                if (diff < min)
                 {
                     nearestGraph = graph;
-                    min = val2;
+                    min = diff;
                 }
             }
 

@@ -89,16 +89,16 @@ namespace Graphing
 			{
 				// Out-of-range indices are clamped to the nearest end. An empty list still gives
 				// Count-1 = -1 and throws.
-				var iindex = Mathf.Clamp(index, 0, mValues.Count - 1);
+				var validIndex = Mathf.Clamp(index, 0, mValues.Count - 1);
 				if (!ParentComposite.SummationMode)
 				{
-					return mValues[iindex];
+					return mValues[validIndex];
 				}
 				else
 				{
 					// In summation mode this returns only this layer's increase over the layer
 					// below, floored at zero.
-					return Mathf.Max(0, mValues[iindex] - mPrevValues[iindex]);
+					return Mathf.Max(0, mValues[validIndex] - mPrevValues[validIndex]);
 				}
 			}
 			return 0;
@@ -108,8 +108,8 @@ namespace Graphing
 		{
 			if (mTitles != null)
 			{
-				var iindex = Mathf.Clamp(index, 0, mTitles.Count - 1);
-				return mTitles[iindex];
+				var validIndex = Mathf.Clamp(index, 0, mTitles.Count - 1);
+				return mTitles[validIndex];
 			}
 			return "NULL";
 		}
@@ -118,8 +118,8 @@ namespace Graphing
 		{
 			if (mValues != null)
 			{
-				var iindex = Mathf.Clamp(index, 0, mValues.Count - 1);
-				return mValues[iindex];
+				var validIndex = Mathf.Clamp(index, 0, mValues.Count - 1);
+				return mValues[validIndex];
 			}
 			return 0;
 		}

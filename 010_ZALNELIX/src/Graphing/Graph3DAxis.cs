@@ -89,15 +89,15 @@ namespace Graphing
                     // Only the component along mDirection is stretched by mScale, and the rest of
                     // the position is kept. With direction (1,0), local x 0.5 and scale 2, x
                     // becomes 1.0 before Move is added.
-                    Vector3 value1 = Vector3.Scale(mLocalPosition, Vector3.one - mDirection) +
+                    Vector3 position = Vector3.Scale(mLocalPosition, Vector3.one - mDirection) +
                                      Vector3.Scale(mLocalPosition,
                                          mDirection*mScale);
-                    value1.x += mMove;
-                    mTransform.localPosition = value1;
+                    position.x += mMove;
+                    mTransform.localPosition = position;
 
                     // The 0.001 tolerance keeps labels that sit exactly on an edge visible. The
                     // upper bound here is mScale, while the Scale setter uses 1.
-                    if (value1.x < -0.001f || value1.x > mScale + 0.001f)
+                    if (position.x < -0.001f || position.x > mScale + 0.001f)
                     {
                         mOutOfAreaHide = true;
                     }
@@ -113,15 +113,15 @@ namespace Graphing
                 set
                 {
                     mScale = value;
-                    Vector3 value1 = Vector3.Scale(mLocalPosition, Vector3.one - mDirection) +
+                    Vector3 position = Vector3.Scale(mLocalPosition, Vector3.one - mDirection) +
                                      Vector3.Scale(mLocalPosition,
                                          mDirection*mScale);
-                    value1.x += mMove;
-                    mTransform.localPosition = value1;
+                    position.x += mMove;
+                    mTransform.localPosition = position;
 
                     // This bound is fixed at 1 rather than mScale, so whichever setter ran last
                     // decides whether the label counts as out of area.
-                    if (value1.x < -0.001f || value1.x > 1.001f)
+                    if (position.x < -0.001f || position.x > 1.001f)
                     {
                         mOutOfAreaHide = true;
                     }
@@ -180,17 +180,17 @@ namespace Graphing
                             // The fade speeds up the further the label is past an edge: 0.01
                             // beyond 1 gives a multiplier of 3, so labels that slide off leave
                             // quickly.
-                            float temp = 1f;
+                            float fadeMultiplier = 1f;
                             if (mTransform.localPosition.x < 0f)
                             {
-                                temp -= mTransform.localPosition.x*200f;
+                                fadeMultiplier -= mTransform.localPosition.x*200f;
                             }
                             else if (mTransform.localPosition.x > 1f)
                             {
-                                temp += (mTransform.localPosition.x - 1f)*200f;
+                                fadeMultiplier += (mTransform.localPosition.x - 1f)*200f;
                             }
 
-                            color.a = Mathf.Max(0f, color.a - Time.deltaTime*mHideSpeed*temp);
+                            color.a = Mathf.Max(0f, color.a - Time.deltaTime*mHideSpeed*fadeMultiplier);
                         }
                         Text.color = color;
                         // The renderer is switched off only at full transparency, and switched

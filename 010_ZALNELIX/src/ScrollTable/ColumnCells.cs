@@ -241,26 +241,26 @@ namespace ScrollTable
 			// 1/11 ≈ 0.409.
 			float limit = 0.5f - (1f/(float)(FitCount*1.1));
 			var localPos = this.transform.InverseTransformPoint(cellSelection.transform.position);
-			var chaped = Mathf.Abs(localPos.y) < limit;
-			cellSelectionRenderer.enabled = chaped;
+			var insideLimit = Mathf.Abs(localPos.y) < limit;
+			cellSelectionRenderer.enabled = insideLimit;
 		}
 
 		void CellHiding(Cell cell)
 		{
 			float limit = 0.5f - (1f/(float)(FitCount*1.1));
 			var cellPos = this.transform.InverseTransformPoint(cell.transform.position);
-			var cellChaped = ( Mathf.Abs(cellPos.y) < limit );
+			var cellInside = ( Mathf.Abs(cellPos.y) < limit );
 			// The cell model stays visible a bit further out (1.3 × limit) than its text.
-			var cellShowChaped = ( Mathf.Abs(cellPos.y) < limit*1.3f );
-			if (cellChaped) {
+			var modelInside = ( Mathf.Abs(cellPos.y) < limit*1.3f );
+			if (cellInside) {
 				var invalidLimit = 0.5f - (1f/(float)(FitCount));
 				// Alpha is 0 at the limit and reaches 1 at 0.5 − 1/FitCount (0.4 for 10). Nearer
 				// the centre it goes above 1.
 				var alpha = (limit - Mathf.Abs(cellPos.y))/(limit - invalidLimit);
 				cell.textsAlpha = alpha;
 			}
-			cell.ShowModel = cellShowChaped;
-			cell.textEnabled = cellChaped;
+			cell.ShowModel = modelInside;
+			cell.textEnabled = cellInside;
 		}
 		#region get&del pointer handlers
 		/// <summary>

@@ -348,7 +348,7 @@ namespace ScrollTable
         private void RebuildColumnGroupes(ScrollTableValues tableValues, float height, float fullWidth)
         {
             List<float> localWidth = tableValues.groupWidth.Values.ToList();
-            List<ScrollColumnGroup> torem = ScrollTableData.ScrollColumnGroup;
+            List<ScrollColumnGroup> groups = ScrollTableData.ScrollColumnGroup;
             List<String> groupsID = ScrollTableData.ScrollColumnGroup.Select(g => g.GroupId).ToList();
 
             // Groups are laid from the left edge of the full width and placed below the title
@@ -360,7 +360,7 @@ namespace ScrollTable
             mGroups.RemoveAll(g => String.IsNullOrEmpty(groupsID.FirstOrDefault(id => id == g.GroupID)));
 
             int i = 0;
-            torem.ForEach(columngroup =>
+            groups.ForEach(columngroup =>
             {
                 string groupid = columngroup.GroupId;
                 var HeaderHeightGroups = GroupsHeaderHeight;
@@ -429,9 +429,9 @@ namespace ScrollTable
         private void RebuildColumns(ScrollTableValues tableValues, ColumnGroup group, float height, float headerHeight, bool noHeader)
         {
             string groupid = group.GroupID;
-            var torem = ScrollTableData.ScrollColumn.Where(c => ((ScrollColumnGroup)c).GroupId == groupid);
+            var groupColumns = ScrollTableData.ScrollColumn.Where(c => c.GroupId == groupid);
             List<float> localWidth = tableValues.columnWidth[groupid];
-            IEnumerable<string> columnIDs = torem.Select(item => item.ColumnId);
+            IEnumerable<string> columnIDs = groupColumns.Select(item => item.ColumnId);
             List<Color> cellColors = new List<Color>() { ScrollTableData.EvenRowColorARGB.ToColor(), ScrollTableData.OddRowColorARGB.ToColor() };
 
             float fullWidth = 0;
@@ -446,7 +446,7 @@ namespace ScrollTable
             Vector3 position = new Vector3(-fullWidth * 0.5f, (height - 1) * 0.5f, 0);
 
             int i = 0;
-            torem.ForEach(c =>
+            groupColumns.ForEach(c =>
             {
                 string columnid = c.ColumnId;
                 // Same half-before, half-after stepping as for groups, in this group's local

@@ -112,12 +112,12 @@ namespace ZALNELIX
                 pos.x += offsetX;
                 this.highlight.transform.localPosition = pos;
 
-                var cells = this.GetComponent<BoxCollider>();
-                if (cells != null)
+                var coll = this.GetComponent<BoxCollider>();
+                if (coll != null)
                 {
-                    pos = cells.center;
+                    pos = coll.center;
                     pos.x += offsetX;
-                    cells.center = pos;
+                    coll.center = pos;
                 }
 
                 for (var i = 0; i < renderers.Length; i++)

@@ -98,32 +98,32 @@ namespace ZALNELIX
             }
             if (flag != currentFlag)
             {
-                float df = 0;
+                float offsetX = 0;
                 if (flag == false)
                 {
-                    df = offset;
+                    offsetX = offset;
                 }
                 else
                 {
-                    df = -offset;
+                    offsetX = -offset;
                 }
                 
                 Vector3 pos = highlight.transform.localPosition;
-                pos.x += df;
+                pos.x += offsetX;
                 highlight.transform.localPosition = pos;
                 BoxCollider coll = GetComponent<BoxCollider>();
                 if (coll != null)
                 {
                     pos = coll.center;
-                    pos.x += df;
+                    pos.x += offsetX;
                     coll.center = pos;
                 }
                 for (int i = 0; i < renderers.Length; i++)
                 {
-                    Transform tt = renderers[i].transform;
-                    pos = tt.localPosition;
-                    pos.x += df;
-                    tt.localPosition = pos;
+                    Transform trans = renderers[i].transform;
+                    pos = trans.localPosition;
+                    pos.x += offsetX;
+                    trans.localPosition = pos;
                 }
             }
             // These two colors are grouped with DarkYellow, so calling Die or Alive with the

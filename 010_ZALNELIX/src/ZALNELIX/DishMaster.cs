@@ -1175,14 +1175,14 @@ namespace ZALNELIX
         indexes.Add(i);
       }
 
-      float temp = DishRolledSector2.GetCellWidth(angle, list, indexes);
+      float cellWidth = DishRolledSector2.GetCellWidth(angle, list, indexes);
 
       // An infinite width (no cells) is reported as 0 for the caller to handle.
-      if (temp == float.PositiveInfinity)
+      if (cellWidth == float.PositiveInfinity)
       {
-        temp = 0f;
+        cellWidth = 0f;
       }
-      return temp;
+      return cellWidth;
     }
   }
 }

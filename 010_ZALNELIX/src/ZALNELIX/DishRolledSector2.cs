@@ -332,7 +332,7 @@ namespace ZALNELIX
         /// <summary>
         /// Splits the free angle among all patients: each group reserves a fixed inner width twice,
         /// an outer width per cell plus one, and extra space when empty. The remainder is divided
-        /// by the total count; if every entry is zero, liner is zero and the float division yields
+        /// by the total count; if every entry is zero, totalCells is zero and the float division yields
         /// infinity or NaN.
         /// </summary>
         public static float GetCellWidth(float angle, List<int> list, List<int> indexes)
@@ -341,14 +341,14 @@ namespace ZALNELIX
             float coneWidthOuter = 0.2f;
 
             float tempWidth = 2f * coneWidthInner * list.Count;
-            float liner = 0;
+            float totalCells = 0;
             for (int i = 0; i < list.Count; i++)
             {
                 tempWidth += coneWidthOuter * (list[i] + 1) + (list[i] == 0 ? nullCellCountOverSize : 0f);
-                liner += list[i];
+                totalCells += list[i];
             }
-            float widtht = angle - tempWidth;
-            return widtht / liner;
+            float freeAngle = angle - tempWidth;
+            return freeAngle / totalCells;
         }
 
         /// <summary>

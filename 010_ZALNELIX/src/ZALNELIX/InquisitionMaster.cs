@@ -765,20 +765,20 @@ namespace ZALNELIX
 
         private void InsertBlackHoleSector()
         {
-            BabyDishSector sectorz = Instantiate(blackHoleObj) as BabyDishSector;
-            Transform easy = sectorz.transform;
-            easy.parent = this.transform;
-            easy.MoveToLayer(this.transform);
-            easy.localPosition = Vector3.zero;
-            blackHoleSector = sectorz;
-            var bbhs = sectorz.GetComponent<BabySectorSync>();
-            BabyDishSector sectorhz = Instantiate(innerBlackHoleObj) as BabyDishSector;
-            Transform hardit = sectorhz.transform;
-            hardit.parent = this.transform;
-            hardit.MoveToLayer(this.transform);
-            hardit.localPosition = Vector3.zero;
-            innerBlackHoleSector = sectorhz;
-            bbhs.dest = sectorhz;
+            BabyDishSector blackHole = Instantiate(blackHoleObj) as BabyDishSector;
+            Transform blackHoleTransform = blackHole.transform;
+            blackHoleTransform.parent = this.transform;
+            blackHoleTransform.MoveToLayer(this.transform);
+            blackHoleTransform.localPosition = Vector3.zero;
+            blackHoleSector = blackHole;
+            var blackHoleSync = blackHole.GetComponent<BabySectorSync>();
+            BabyDishSector innerBlackHole = Instantiate(innerBlackHoleObj) as BabyDishSector;
+            Transform innerBlackHoleTransform = innerBlackHole.transform;
+            innerBlackHoleTransform.parent = this.transform;
+            innerBlackHoleTransform.MoveToLayer(this.transform);
+            innerBlackHoleTransform.localPosition = Vector3.zero;
+            innerBlackHoleSector = innerBlackHole;
+            blackHoleSync.dest = innerBlackHole;
 
             blackHoleDataSetter.blackHole = blackHoleSector;
             blackHoleDataSetter.innerHole = innerBlackHoleSector;
