@@ -84,10 +84,10 @@ namespace evvoLin.Platform.Mobile.Client
             // инициализация кешей
             // глобальный кэш скриптов - для быстрого выполнения скриптов на первых итерациях (списки)
             Script s = new Script();
-            Table t = new Table(s);
-            Table cacheLuaScript = new Table(s);
+            Table cacheAllLuaScript = new Table(s);
+            Table globalLuaTable = new Table(s);
             // Lua code can reach this table as the global globalLuaTable.
-            s.Globals["globalLuaTable"] = cacheLuaScript;
+            s.Globals["globalLuaTable"] = globalLuaTable;
 
             // стандартные типы/функции которые понадобятся для работы
             UserData.RegisterType<evvoLin.Platform.Mobile.Presentation.Loader.Filters.Binding.Helper>(MoonSharp.Interpreter.InteropAccessMode.Default);
@@ -106,20 +106,20 @@ namespace evvoLin.Platform.Mobile.Client
             // Registered so that the nested Script stored in initLua can be passed into Lua as
             // userdata.
             UserData.RegisterType<Script>(InteropAccessMode.Default);
-            Script Code = new Script();
-            Code.Globals.Set("helper", helper);
-            Code.Globals.Set("datehelper", datehelper);
+            Script initLua = new Script();
+            initLua.Globals.Set("helper", helper);
+            initLua.Globals.Set("datehelper", datehelper);
             // These caches are keyed by int and live as globals of the helper script; Lua code
             // reaches them through initLua.
-            Code.Globals["luaFunctionCache"] = new Dictionary<int, Closure>();
-            Code.Globals["luaStringFunctionCache"] = new Dictionary<int, string>();
-            Code.Globals["luaStringSourceCodeCache"] = new Dictionary<int, TablePair>();
+            initLua.Globals["luaFunctionCache"] = new Dictionary<int, Closure>();
+            initLua.Globals["luaStringFunctionCache"] = new Dictionary<int, string>();
+            initLua.Globals["luaStringSourceCodeCache"] = new Dictionary<int, TablePair>();
 
             // The outer script exposes the helper script, a per-name list of scripts, and the
-            // shared table t to Lua code.
-            s.Globals["initLua"] = Code;
+            // shared table cacheAllLuaScript to Lua code.
+            s.Globals["initLua"] = initLua;
             s.Globals["cacheLuaScript"] = new Dictionary<string, List<Script>>();
-            s.Globals["cacheAllLuaScript"] = t;
+            s.Globals["cacheAllLuaScript"] = cacheAllLuaScript;
 
             // Registered as an instance, so every resolve of Script returns this one configured
             // interpreter.
