@@ -1,4 +1,4 @@
-// Added for Linux/Mono: PDFsharp's core build finds no system fonts by itself. This resolver serves
+// PDFsharp's core build finds no system fonts by itself on Linux/Mono. This resolver serves
 // every family the code names ("Arial") from Liberation Sans, its metric-compatible face (Debian
 // package fonts-liberation2).
 using System.IO;
