@@ -33,12 +33,12 @@ public class ArrowButtonScript : MonoBehaviour
         Toggle(opened);
         //Закроет все открытые (кроме этого) панели
 
-        var grObjects = FindObjectsOfType(this.GetType());
-        foreach (var grControlScript in grObjects)
+        var arrowButtons = FindObjectsOfType(this.GetType());
+        foreach (var found in arrowButtons)
         {
-            var scrCas = grControlScript as ArrowButtonScript;
-            if (!this.Equals(scrCas))
-                scrCas.Toggle(false);
+            var arrowButton = found as ArrowButtonScript;
+            if (!this.Equals(arrowButton))
+                arrowButton.Toggle(false);
         }
     }
 

@@ -113,11 +113,11 @@ public class GantSectoredPieControlScript : ControlElementView<GantSectoredPieCo
         
         for (int i = 0; i < sectors.Count; i++)
         {
-            var go = (GameObject)Instantiate(InnerSegmentRef);
-            AddToTrash(go);
-            go.SetActive(true);
-            go.SetParent(RootRef, true);
-            var piePart1 = go.GetComponent<SectoredPieSegment>();
+            var innerObject = (GameObject)Instantiate(InnerSegmentRef);
+            AddToTrash(innerObject);
+            innerObject.SetActive(true);
+            innerObject.SetParent(RootRef, true);
+            var piePart1 = innerObject.GetComponent<SectoredPieSegment>();
             // Half the gap is trimmed from each edge so neighbouring sectors are separated by the
             // full gap.
             piePart1.Selfgenerate(i * angle + 0.5f * mGapSize, (i + 1) * angle - 0.5f * mGapSize, smoothness);
@@ -127,11 +127,11 @@ public class GantSectoredPieControlScript : ControlElementView<GantSectoredPieCo
 
             if (!Element.IsSmallPreview)
             {
-                var go1 = (GameObject)Instantiate(OuterSegmentRef);
-                AddToTrash(go1);
-                go1.SetActive(true);
-                go1.SetParent(RootRef, true);
-                var piePart2 = go1.GetComponent<SectoredPieSegment>();
+                var outerObject = (GameObject)Instantiate(OuterSegmentRef);
+                AddToTrash(outerObject);
+                outerObject.SetActive(true);
+                outerObject.SetParent(RootRef, true);
+                var piePart2 = outerObject.GetComponent<SectoredPieSegment>();
                 piePart2.Selfgenerate(i * angle + 0.5f * mGapSize, (i + 1) * angle - 0.5f * mGapSize, smoothness);
 
                 piePart2.Text = sectors[i].OuterSectorText;
@@ -148,14 +148,14 @@ public class GantSectoredPieControlScript : ControlElementView<GantSectoredPieCo
             // The callout points at the middle of the sector's arc.
             float pointAngle = (i + 0.5f) * angle;
 
-            var go = (GameObject)Instantiate(PimpkaRef);
-            go.name = "point " + i;
-            AddToTrash(go);
-            go.SetActive(true);
-            go.SetParent(RootRef, true);
+            var pointObject = (GameObject)Instantiate(PimpkaRef);
+            pointObject.name = "point " + i;
+            AddToTrash(pointObject);
+            pointObject.SetActive(true);
+            pointObject.SetParent(RootRef, true);
 
-            go.transform.localEulerAngles = new Vector3(0, 0, pointAngle);
-            var pimpkaScript = go.GetComponent<SectoredPiePimpka>();
+            pointObject.transform.localEulerAngles = new Vector3(0, 0, pointAngle);
+            var pimpkaScript = pointObject.GetComponent<SectoredPiePimpka>();
             pimpkaScript.Colour = sectors[i].ColorARGB.ToColor();
             Quarters toRightPos = Quarters.I;
             // The quarter picks which side and direction the caption and frame grow so they stay
@@ -172,33 +172,33 @@ public class GantSectoredPieControlScript : ControlElementView<GantSectoredPieCo
             Vector3 captionAnchor = RootRef.transform.InverseTransformPoint( pimpkaScript.CaptionAnchor.transform.position );
             Vector3 pimpkaInRoot = RootRef.transform.InverseTransformPoint(pimpkaScript.CaptionCylinder.transform.position);
 
-            var go1 = new GameObject("text " + i);
-            AddToTrash(go1);
-            go1.SetParent(RootRef, true);
-            var captionScript = go1.AddComponent<SectoredPieTextElement>();
+            var textObject = new GameObject("text " + i);
+            AddToTrash(textObject);
+            textObject.SetParent(RootRef, true);
+            var captionScript = textObject.AddComponent<SectoredPieTextElement>();
             captionScript.TextSize = 0.015f;
             captionScript.Caption = sectors[i].Description.ReplaceNToNewLine();
             Vector3 captionSize = captionScript.Size;
             // Caption size is scaled into world units before it is used for layout and frame size.
-            captionSize.Scale(go1.transform.lossyScale);
-            AlignCaptionText(go1, captionAnchor, captionSize, toRightPos);
-            go1.transform.localEulerAngles = new Vector3(0, 180, 0);
+            captionSize.Scale(textObject.transform.lossyScale);
+            AlignCaptionText(textObject, captionAnchor, captionSize, toRightPos);
+            textObject.transform.localEulerAngles = new Vector3(0, 180, 0);
 
-            var go2 = (GameObject)Instantiate(FrameRef);
-            AddToTrash(go2);
-            go2.name = "frame " + i;
-            go2.SetParent(RootRef, true);
-            go2.SetActive(true);
-            GenerateFrame(go2, captionAnchor, pimpkaInRoot, captionSize, toRightPos);
-            go2.GetComponent<Renderer>().material.color = sectors[i].ColorARGB.ToColor();
+            var frameObject = (GameObject)Instantiate(FrameRef);
+            AddToTrash(frameObject);
+            frameObject.name = "frame " + i;
+            frameObject.SetParent(RootRef, true);
+            frameObject.SetActive(true);
+            GenerateFrame(frameObject, captionAnchor, pimpkaInRoot, captionSize, toRightPos);
+            frameObject.GetComponent<Renderer>().material.color = sectors[i].ColorARGB.ToColor();
             //handle background
 
-            var go3 = new GameObject("BG " + i);
+            var bgObject = new GameObject("BG " + i);
             // Parenting the background to the frame means it is destroyed with the frame through
             // the trash list.
-            go3.SetParent(go2, true);
-            GenerateBG(go3, captionAnchor, captionSize, toRightPos);
-            go3.GetComponent<Renderer>().material.color = sectors[i].ColorARGB.ToColor();
+            bgObject.SetParent(frameObject, true);
+            GenerateBG(bgObject, captionAnchor, captionSize, toRightPos);
+            bgObject.GetComponent<Renderer>().material.color = sectors[i].ColorARGB.ToColor();
 
         }
     }

@@ -74,15 +74,15 @@ public partial class RastaGraph : MonoBehaviour
     {
         // Indices are clamped, so an out-of-range index selects the first or last box. An empty
         // box list throws.
-        int Index = Mathf.Clamp(index, 0, mBoxes.Count - 1);
-        mBoxes[Index].Select();
+        int validIndex = Mathf.Clamp(index, 0, mBoxes.Count - 1);
+        mBoxes[validIndex].Select();
     }
 
     //Отменить выбор колонки по индексу
     public void Deselect(int index)
     {
-        int Index = Mathf.Clamp(index, 0, mBoxes.Count - 1);
-        mBoxes[Index].Deselect();
+        int validIndex = Mathf.Clamp(index, 0, mBoxes.Count - 1);
+        mBoxes[validIndex].Deselect();
     }
 	
 	public void SetColorEnabled(string colorKey, bool enabled)
