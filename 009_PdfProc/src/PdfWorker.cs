@@ -188,7 +188,7 @@ namespace PdfProc
 			}
 
 			// Total header height, used only to keep the header together with the first body row.
-			var headerRowHeight = table.Rows.Take(table.HeaderRow).Sum(r => r.Height);
+			var headerHeight = table.Rows.Take(table.HeaderRowCount).Sum(r => r.Height);
 
 			var starCount = table.Columns.Sum(c => c.Width);
 			// Converts weights to points. Example: weights 1,2,1 over 531pt give 132.75, 265.5 and
@@ -197,12 +197,12 @@ namespace PdfProc
 
 			// If the header and one standard row do not fit, start a new page so the header is
 			// never left alone at the page bottom.
-			if (!CursorCanFit(headerRowHeight + StandardRowHeight)) {
-				CursorMove(headerRowHeight + StandardRowHeight);
+			if (!CursorCanFit(headerHeight + StandardRowHeight)) {
+				CursorMove(headerHeight + StandardRowHeight);
 			}
 			// Starts at the first body row; the header rows are drawn inside DrawRows before that
 			// row.
-			DrawRows(table.HeaderRow, numRows, table);
+			DrawRows(table.HeaderRowCount, numRows, table);
 		}
 
 		void DrawRows(int startRow, int endRow, TableDesc table)
@@ -213,7 +213,7 @@ namespace PdfProc
 			int lastPageStartRow = 0;
 
 			for (int row = startRow; row < endRow; ++row) {
-				bool isHeader = row < table.HeaderRow;
+				bool isHeader = row < table.HeaderRowCount;
 				var rowHight = table.Rows[row].Height;
 
 				// If we have moved to a new page.
@@ -237,7 +237,7 @@ namespace PdfProc
 				// nested call covers only header rows, so it never draws the header again.
 				if (mIsPageChanged || lastPageStartRow == 0) {
 					if (!isHeader) {
-						DrawRows(0, table.HeaderRow, table);
+						DrawRows(0, table.HeaderRowCount, table);
 						lastPageStartRow = row;
 					}
 				}

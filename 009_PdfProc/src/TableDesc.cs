@@ -23,10 +23,10 @@ namespace PdfProc
 		public List<RowDesc> Rows { get; private set; }
 
 		/// <summary>
-		/// Gets the header row.
+		/// Gets the header row count.
 		/// </summary>
-		/// <value>The header row.</value>
-		public int HeaderRow { get; private set; }
+		/// <value>The header row count.</value>
+		public int HeaderRowCount { get; private set; }
 
 		/// <summary>
 		/// Gets the cells.
@@ -44,7 +44,7 @@ namespace PdfProc
 			var res = new TableDesc() {
 				Columns = elem.Elements("ColumnDefinition").Select(c => ColumnDesc.Parse(c)).ToList(),
 				Rows = elem.Elements("RowDefinition").Select(r => RowDesc.Parse(r)).ToList(),
-				HeaderRow = int.Parse(elem.Attribute("HeaderRowCount").Value),
+				HeaderRowCount = int.Parse(elem.Attribute("HeaderRowCount").Value),
 				Cells = elem.Elements("Cell").Select(c => CellDesc.Parse(c)).ToList(),
 			};
 
