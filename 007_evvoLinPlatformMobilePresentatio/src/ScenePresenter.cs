@@ -145,8 +145,7 @@ namespace evvoLin.Platform.Mobile.Presentation
                 // A response already marked Loaded is not fetched again on a later run.
                 if (!builder.Loaded)
                 {
-                    var data = loader.GetResult(request);
-                    builder.Data = data;
+                    builder.Data = loader.GetResult(request);
                     // An empty result list counts as not loaded, so nothing is built and only the
                     // progress count is released.
                     builder.Loaded = null != builder.Data && builder.Data.Count > 0;
@@ -442,8 +441,7 @@ namespace evvoLin.Platform.Mobile.Presentation
         /// </summary>
         private void DispatchPendingCommands(IElementView elementView)
         {
-            var el = elementView.Element;
-            Control controlElement = el as Control;
+            Control controlElement = elementView.Element as Control;
             IControlView controlView = elementView as IControlView;
 
             foreach (var child in elementView.Children)

@@ -60,7 +60,7 @@ namespace evvoLin.Platform.Common.BL
             if (disposing)
             {
                 stream.Dispose();
-                ((IDisposable)response).Dispose();
+                response.Dispose();
             }
             base.Dispose(disposing);
         }

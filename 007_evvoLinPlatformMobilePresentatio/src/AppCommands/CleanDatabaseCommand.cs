@@ -6,22 +6,22 @@ namespace evvoLin.Platform.Mobile.Presentation.AppCommands
 {
     public class CleanDatabaseCommand : IAppCommand
     {
-        private readonly IWidgetRepository requestRepository;
+        private readonly IWidgetRepository widgetRepository;
         private readonly ICache cache;
 
-        public CleanDatabaseCommand(IWidgetRepository requestRepository, ICache cache)
+        public CleanDatabaseCommand(IWidgetRepository widgetRepository, ICache cache)
         {
-            this.requestRepository = requestRepository;
+            this.widgetRepository = widgetRepository;
             this.cache = cache;
         }
 
         /// <summary>
-        /// Clears the request repository first and then the cache. Both are always cleared, and the
+        /// Clears the widget repository first and then the cache. Both are always cleared, and the
         /// command's parameters are never read.
         /// </summary>
         public void Process(ICommandContext context, Command command)
         {
-            requestRepository.Cleanup();            
+            widgetRepository.Cleanup();            
             cache.Cleanup();
         }
     }

@@ -20,7 +20,7 @@ namespace evvoLin.Platform.Mobile.Presentation.EventHandlers
 		private readonly ILog log;
 		private readonly ISettings settings;
 		private readonly ISerializer serializer;
-		private readonly IAppCommand command;
+		private readonly IAppCommand appCommand;
 		private readonly ILogServiceContext logServiceContext;
 		private readonly ILogService logService;
 
@@ -30,7 +30,7 @@ namespace evvoLin.Platform.Mobile.Presentation.EventHandlers
 		                       ILog log,
 		                       ISettings settings,
 		                       ISerializer serializer,
-		                       IAppCommand command,
+		                       IAppCommand appCommand,
 		                       ILogServiceContext logServiceContext,
 		                       ILogService logService)
 		{
@@ -40,7 +40,7 @@ namespace evvoLin.Platform.Mobile.Presentation.EventHandlers
 			this.log = log;
 			this.settings = settings;
 			this.serializer = serializer;
-			this.command = command;
+			this.appCommand = appCommand;
 			this.logServiceContext = logServiceContext;
 			this.logService = logService;
 		}
@@ -67,7 +67,7 @@ namespace evvoLin.Platform.Mobile.Presentation.EventHandlers
 				                                {
 					                                new ParamsHandler(view, log),
 					                                new AnimateHandler(view, log),
-					                                new CommandHandler(view, commandQueue, log, command),
+					                                new CommandHandler(view, commandQueue, log, appCommand),
 					                                new RequestHandler(view, requestExecutor, log),
 					                                new LogActionHandler(view, log, logService)
 				                                });

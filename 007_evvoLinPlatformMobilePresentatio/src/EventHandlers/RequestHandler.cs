@@ -6,12 +6,12 @@ namespace evvoLin.Platform.Mobile.Presentation.EventHandlers
 {
 	public class RequestHandler : WidgetHandler
 	{
-		private readonly IRequestExecutor listener;
+		private readonly IRequestExecutor requestExecutor;
 
-		public RequestHandler(IElementView sender, IRequestExecutor listener, ILog log)
+		public RequestHandler(IElementView sender, IRequestExecutor requestExecutor, ILog log)
 			: base(sender, log)
 		{
-			this.listener = listener;
+			this.requestExecutor = requestExecutor;
 		}
 
 		public override void ProcessHandler(Event e, EventHandlerAction action)
@@ -44,7 +44,7 @@ namespace evvoLin.Platform.Mobile.Presentation.EventHandlers
 				param.Value = eventParam.Value;
 			}
 
-			listener.ProcessRequest(request);
+			requestExecutor.ProcessRequest(request);
 		}
 	}
 }

@@ -7,7 +7,7 @@ namespace evvoLin.Platform.Mobile.Presentation.RequestCache
     /// </summary>
     public interface ICache
     {
-        void Save(Request key, Response obj);
+        void Save(Request key, Response response);
 
         Response Get(Request key);
 

@@ -49,7 +49,7 @@ namespace evvoLin.Platform.Mobile.Presentation.RequestCache
             };
         }
 
-        public void Save(Request request, Response obj)
+        public void Save(Request request, Response response)
         {
             lock (locker)
             {
@@ -65,20 +65,20 @@ namespace evvoLin.Platform.Mobile.Presentation.RequestCache
                     cache.Remove(key);
                 }
 
-                if (obj.Size == 0)
+                if (response.Size == 0)
                 {
-                    obj.Size = CalcSize(obj);
+                    response.Size = CalcSize(response);
                 }
 
                 cache[key] = new CacheValue
                 {
                     Date = DateTime.Now,
-                    Response = obj,
-                    Size = obj.Size,
+                    Response = response,
+                    Size = response.Size,
                     Key = key
                 };
 
-                cacheSize += obj.Size;
+                cacheSize += response.Size;
 
                 // Cleanup runs on an interval or when the limit is passed, and only from inside
                 // Save.

@@ -49,11 +49,10 @@ namespace evvoLin.Platform.Updater.Clients
                 }));
 
             using (var httpWebResponseStream = GetResponceStream(request))
-            using (var respStream = new StreamReader(httpWebResponseStream))
+            using (var reader = new StreamReader(httpWebResponseStream))
             {
-                var result = respStream.ReadToEnd();
-                var infos = JsonReader.Deserialize<ProductInfo>(result);
-                return infos;
+                var result = reader.ReadToEnd();
+                return JsonReader.Deserialize<ProductInfo>(result);
             }
         }
 
@@ -230,11 +229,10 @@ namespace evvoLin.Platform.Updater.Clients
                 }));
 
             using (var httpWebResponseStream = GetResponceStream(request))
-            using (var respStream = new StreamReader(httpWebResponseStream))
+            using (var reader = new StreamReader(httpWebResponseStream))
             {
-                var result = respStream.ReadToEnd();
-                var infos = JsonReader.Deserialize<ProductUrl>(result);
-                return infos;
+                var result = reader.ReadToEnd();
+                return JsonReader.Deserialize<ProductUrl>(result);
             }
 
         }

@@ -90,8 +90,7 @@ namespace evvoLin.Platform.Mobile.Presentation.Loader.Filters
 			finally
 			{
                 prepr.Dispose();
-                var dt = DateTime.Now;
-                var ms = (dt - dtStart).TotalMilliseconds;
+                var ms = (DateTime.Now - dtStart).TotalMilliseconds;
                 var logResult = string.Format("End PREPROCESS Time: {1} Start at: {2} url: {0} ", url , ms, dtStart.ToString("T"));
                 this._log.Info(logResult);
                 if (this.settings.LuaLogEnabled)

@@ -569,13 +569,13 @@ namespace evvoLin.Platform.Mobile.Presentation.Loader.Filters.Binding
         {
             _statistic.Start("GetFromGlobalLuaTable: ");
             // A missing name or a value that is not a table leaves the local global as it is.
-            var table = _globalLuaTable.Get(globalTableName);
-            if (table.Type != DataType.Table)
+            var dynValue = _globalLuaTable.Get(globalTableName);
+            if (dynValue.Type != DataType.Table)
             {
                 return;
             }
 
-            _lua.Globals[localTableName] = table;
+            _lua.Globals[localTableName] = dynValue;
             _statistic.End("GetFromGlobalLuaTable: ");
         }
 
@@ -589,8 +589,8 @@ namespace evvoLin.Platform.Mobile.Presentation.Loader.Filters.Binding
 
         public void RemoveGlobalLuaTable(string globalTableName)
         {
-            var table = _globalLuaTable.Get(globalTableName);
-            if (table.Type != DataType.Table)
+            var dynValue = _globalLuaTable.Get(globalTableName);
+            if (dynValue.Type != DataType.Table)
             {
                 return;
             }
