@@ -439,13 +439,13 @@ namespace Front.Tests
             var scene = Run("SmartMapItem");
             Frames(scene, 40);
             var item = View<SmartMapItemControlScript>(scene, "lpu101");
-            var obj = item.GetTargetGameObject().transform;
+            var target = item.GetTargetGameObject().transform;
             // Parameter state: title, the first fact's text and share bar, yellow for 45.
-            Assert.True(On(obj.Find("gTitle")));
-            Assert.Equal("12 doctors", obj.Find("gFigure").GetComponent<TextMesh>().text);
-            Assert.Equal(new[] { 0.5f, 0.3f, 0.1f, 0.1f, 0f }, obj.Find("gPlanka").Cast<Transform>().Where(t => t.name == "bar(Clone)").Select(t => (float)Math.Round(t.localScale.x, 3)));
-            Assert.True(On(obj.Find("SixSideMesh")) && !On(obj.Find("FourSideMesh")));
-            Near(new Color(1, 1, 0), Mat(obj.Find("SixSideMesh")).color);
+            Assert.True(On(target.Find("gTitle")));
+            Assert.Equal("12 doctors", target.Find("gFigure").GetComponent<TextMesh>().text);
+            Assert.Equal(new[] { 0.5f, 0.3f, 0.1f, 0.1f, 0f }, target.Find("gPlanka").Cast<Transform>().Where(t => t.name == "bar(Clone)").Select(t => (float)Math.Round(t.localScale.x, 3)));
+            Assert.True(On(target.Find("SixSideMesh")) && !On(target.Find("FourSideMesh")));
+            Near(new Color(1, 1, 0), Mat(target.Find("SixSideMesh")).color);
 
             var other = View<SmartMapItemControlScript>(scene, "lpu102").GetTargetGameObject().transform;
             Assert.False(On(other.Find("gTitle")) || On(other.Find("gPlanka")));   // Selected
@@ -455,11 +455,11 @@ namespace Front.Tests
             Command("select", "LpuID", "101");
             Command("deselect", "LpuID", "102");
             Frames(scene, 40);
-            Assert.True(On(obj.Find("Selection")));
+            Assert.True(On(target.Find("Selection")));
             Assert.False(On(other.Find("Selection")));
             Command("fact", "MapFact", "queue");
-            Assert.Equal("7 days", obj.Find("gFigure").GetComponent<TextMesh>().text);
-            Assert.False(On(obj.Find("gPlanka")));
+            Assert.Equal("7 days", target.Find("gFigure").GetComponent<TextMesh>().text);
+            Assert.False(On(target.Find("gPlanka")));
         }
 
         [Fact]
