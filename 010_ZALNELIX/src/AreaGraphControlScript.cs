@@ -191,13 +191,13 @@ public class AreaGraphControlScript : ControlElementView<AreaGraphControl>
 
         var graphs = new Dictionary<string, GraphControl.Data>();
 
-        var titles = new List<string>();
+        var tags = new List<string>();
         var argumentPairs = new Dictionary<float, string>();
         float toValue = 0f;
 
-        foreach (var graph in element.GraphPoints)
+        foreach (var point in element.GraphPoints)
         {
-            foreach (var value in graph.Value)
+            foreach (var value in point.Value)
             {
                 // Values whose key has no legend entry are dropped and never drawn.
                 if (colors.ContainsKey(value.Key))
@@ -221,8 +221,8 @@ public class AreaGraphControlScript : ControlElementView<AreaGraphControl>
 
             // Argument values must be unique across points, otherwise Add throws; the empty
             // caption is replaced later by a matching X axis title.
-            argumentPairs.Add(graph.Argument[0].Value, string.Empty);
-            titles.Add(graph.Argument[0].Tag);
+            argumentPairs.Add(point.Argument[0].Value, string.Empty);
+            tags.Add(point.Argument[0].Tag);
         }
 
         if (element.Axises.Count > 0)
@@ -237,45 +237,45 @@ public class AreaGraphControlScript : ControlElementView<AreaGraphControl>
             return;
         }
 
-        foreach (var axisType in element.Axises)
+        foreach (var axis in element.Axises)
         {
-            if (axisType.AxisType == AxisType.X)
+            if (axis.AxisType == AxisType.X)
             {
-                foreach (var axis in axisType.AxisValue)
+                foreach (var axisValue in axis.AxisValue)
                 {
-                    if (argumentPairs.ContainsKey(axis.Value))
+                    if (argumentPairs.ContainsKey(axisValue.Value))
                     {
-                        argumentPairs[axis.Value] = axis.Title;
+                        argumentPairs[axisValue.Value] = axisValue.Title;
                     }
                 }
 
-			    mGraphControl.GridXLines = axisType.Lines;
+			    mGraphControl.GridXLines = axis.Lines;
                 // Captions follow the insertion order of the argument dictionary, so one caption
                 // per point in point order, blank where no axis value matched.
                 mGraphControl.SetXAxis(argumentPairs.Values.ToList());
-			    mGraphControl.ZoomEnabled = axisType.Zoom;
-			    mGraphControl.SlideEnabled = axisType.Slide;
+			    mGraphControl.ZoomEnabled = axis.Zoom;
+			    mGraphControl.SlideEnabled = axis.Slide;
                 
             }
-            else if (axisType.AxisType == AxisType.Y)
+            else if (axis.AxisType == AxisType.Y)
             {
                 // The last Y axis sets the top value used to scale the series; with no Y axis it
                 // stays zero.
-                toValue = axisType.ToValue;
+                toValue = axis.ToValue;
                 var values = new List<float>();
                 var ytitles = new List<string>();
-                foreach (var axis in axisType.AxisValue)
+                foreach (var axisValue in axis.AxisValue)
                 {
-                    values.Add(axis.Value);
-                    ytitles.Add(axis.Title);
+                    values.Add(axisValue.Value);
+                    ytitles.Add(axisValue.Title);
                 }
 
-			    mGraphControl.GridYLines = axisType.Lines;
-                mGraphControl.SetYAxis(values, ytitles, axisType.FromValue, axisType.ToValue, axisType.Title);
+			    mGraphControl.GridYLines = axis.Lines;
+                mGraphControl.SetYAxis(values, ytitles, axis.FromValue, axis.ToValue, axis.Title);
             }
         }
 
-		mGraphControl.SetGraphPoints(graphs, toValue, element.GraphMode == GraphMode.Relative, titles);
+		mGraphControl.SetGraphPoints(graphs, toValue, element.GraphMode == GraphMode.Relative, tags);
 		// Only the first slider handler is passed on; an empty handler list throws here.
 		mGraphControl.SetSelector(colorKeys, element.SliderParamKey, element.SliderValueChanged[0], Raise);
 

@@ -59,7 +59,7 @@ public class AutoYColumnGraphControlScript : ControlElementView<evvoLin.Platform
 
         //Иниуиализация графиков
         var graphpoints = new Dictionary<string, Graphing.AutoYColumnGraphControl.Data>();
-        var labels = new List<string>();
+        var tags = new List<string>();
         var labelsData = new Dictionary<float, string>();
         foreach (var jsonGraphPoint in element.GraphPoints)
         {
@@ -85,7 +85,7 @@ public class AutoYColumnGraphControlScript : ControlElementView<evvoLin.Platform
             // Argument values must be unique across points, or Add throws; each X label starts
             // empty and is filled from the X axis below.
             labelsData.Add(jsonGraphPoint.Argument[0].Value, string.Empty);
-            labels.Add(jsonGraphPoint.Argument[0].Tag);
+            tags.Add(jsonGraphPoint.Argument[0].Tag);
         }
 
         if (element.Axises.Count > 0)
@@ -125,7 +125,7 @@ public class AutoYColumnGraphControlScript : ControlElementView<evvoLin.Platform
             }
         }
 
-        mGraphControl.SetGraphPoints(graphpoints, element.ColumnSkin, labels);
+        mGraphControl.SetGraphPoints(graphpoints, element.ColumnSkin, tags);
         mGraphControl.InitiateVisibleRange(element.Skip, element.Count, element.DefaultState);
         mGraphControl.UpdateMaxMin();
         

@@ -38,9 +38,8 @@ public class AutoYColumnGraphSelectorArgh : MonoBehaviour
         {
             // The value is a fraction of the rect width; for example, 0.25 in a rect at x = 10
             // with width 200 gives 60.
-            var relativePosX = mRect.x + mRect.width * value;
             var position = mRoot.localPosition;
-            position.x = relativePosX;
+            position.x = mRect.x + mRect.width * value;
             mRoot.localPosition = position;
         }
     }
@@ -81,7 +80,7 @@ public class AutoYColumnGraphSelectorArgh : MonoBehaviour
 
         // Plates split the rect height evenly and are placed top down at each slot's middle; for
         // example, height 300 with 3 colors puts them at 250, 150 and 50.
-        float scale = mRect.height / colors.Count;
+        float dist = mRect.height / colors.Count;
         mBacks = new Dictionary<string, NineRect>();
         mColors = new Dictionary<string, Color>();
 
@@ -93,7 +92,7 @@ public class AutoYColumnGraphSelectorArgh : MonoBehaviour
             c *= 0.8f;
             c.a = 1f;
             var back = NineUI.CreateImage(plateSize, "ZALNELIX_timeline_data_plate", parent: rootGameObject);
-            back.transform.localPosition = backPositionOffset + Vector3.up * (mRect.height - scale * (i + 0.5f));
+            back.transform.localPosition = backPositionOffset + Vector3.up * (mRect.height - dist * (i + 0.5f));
             back.Colour = c;
             back.TextHorizontalAlignment = HorizontalAlignment.Center;
             back.TextVerticalAlignment = VerticalAlignment.Center;

@@ -222,11 +222,11 @@ public class AxisX : MonoBehaviour
     /// about one second whatever the count. With zero columns this is infinity, but no column loop
     /// runs.
     /// </summary>
-    public void ShowAllColumns(bool _isAnimated)
+    public void ShowAllColumns(bool isAnimated)
     {
         needToShow = true;
 
-        if (_isAnimated)
+        if (isAnimated)
         {
             animationDelta = 1 / (float)mColumns.Count;
         }
@@ -235,7 +235,7 @@ public class AxisX : MonoBehaviour
         // when it gets to them.
         if (mCurrentProcess == null)
         {
-            mCurrentProcess = StartCoroutine(ShowProcess(_isAnimated));
+            mCurrentProcess = StartCoroutine(ShowProcess(isAnimated));
         }
     }
 
@@ -243,18 +243,18 @@ public class AxisX : MonoBehaviour
     /// The coroutine fades both axes and then deactivates this object and the Y axis, so ShowModule
     /// must reactivate them.
     /// </summary>
-    public void HideAllColumns(bool _isAnimated)
+    public void HideAllColumns(bool isAnimated)
     {
         needToShow = false;
 
-        if (_isAnimated)
+        if (isAnimated)
         {
             animationDelta = 1 / (float)mColumns.Count;
         }
 
         if (mCurrentProcess == null)
         {
-            mCurrentProcess = StartCoroutine(HideProcess(_isAnimated));
+            mCurrentProcess = StartCoroutine(HideProcess(isAnimated));
         }
     }
 
@@ -399,7 +399,7 @@ public class AxisX : MonoBehaviour
     /// Returns the local position of the column's left edge inside this axis. columnNumber must be
     /// a valid column index.
     /// </summary>
-    public Vector3 GetGetColumnCoordinates(int columnNumber)
+    public Vector3 GetColumnCoordinates(int columnNumber)
     {
         return mColumns[columnNumber].transform.localPosition;
     }

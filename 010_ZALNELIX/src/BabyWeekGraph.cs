@@ -47,11 +47,11 @@ public class BabyWeekGraph : MonoBehaviour
         {
             var grain = new CornData.CornGrainData();
 
-            var _date = DateTime.Now;
+            var grainDate = DateTime.Now;
 
-            _date=_date.AddDays(i);
+            grainDate=grainDate.AddDays(i);
 
-            grain.GrainDate=_date;
+            grain.GrainDate=grainDate;
 
             // Every seventh day is a child day; records only target such days.
             grain.IsChildDay = i % 7 == 0 ? true : false;
@@ -98,11 +98,11 @@ public class BabyWeekGraph : MonoBehaviour
         {
             return;
         }
-        var _date = Helper.ParseRDate(date, "yyyy-MM-dd");
+        var parsedDate = Helper.ParseRDate(date, "yyyy-MM-dd");
 
         foreach (var it in itemList)
         {
-            if (_date==it.date)
+            if (parsedDate==it.date)
             {
                 var tPos = root.localPosition;
                 // Shifts the strip so the matching day sits in the rightmost slot, half a slot in
@@ -338,12 +338,12 @@ arg =>
             {
                 component.records = new List<BabyWeekItem.RecordSet>();
             }
-            var _record = new BabyWeekItem.RecordSet();
-            _record.PeopleCount = record.PeopleCount;
+            var itemRecord = new BabyWeekItem.RecordSet();
+            itemRecord.PeopleCount = record.PeopleCount;
             // The bad state stays bad and everything else becomes good.
-            _record.Satisfied = record.Satisfied == CornData.CornGrainData.RecordSet.CornSatisfiedState.BadAsSmthngBad ? BabyWeekItem.RecordSet.CornSatisfiedState.BadAsSmthngBad : BabyWeekItem.RecordSet.CornSatisfiedState.GoodAsPony;
-            _record.TargetDate = record.TargetDate;
-            component.records.Add(_record);
+            itemRecord.Satisfied = record.Satisfied == CornData.CornGrainData.RecordSet.CornSatisfiedState.BadAsSmthngBad ? BabyWeekItem.RecordSet.CornSatisfiedState.BadAsSmthngBad : BabyWeekItem.RecordSet.CornSatisfiedState.GoodAsPony;
+            itemRecord.TargetDate = record.TargetDate;
+            component.records.Add(itemRecord);
 
             // Records with no people create no node. Records with the same target date and colour
             // share one node.
@@ -432,7 +432,7 @@ arg =>
         DestroyImmediate(component.gameObject);
     }
 
-    private BabyWeekNode CreateNode(GameObject item, bool isTopNode, System.DateTime date)
+    private BabyWeekNode CreateNode(GameObject nodePrefab, bool isTopNode, System.DateTime date)
     {
         if (nodeGreenList == null)
         {
@@ -444,7 +444,7 @@ arg =>
             nodeRedList = new List<BabyWeekNode>();
         }
 
-        var go = Instantiate(item) as GameObject;
+        var go = Instantiate(nodePrefab) as GameObject;
         go.transform.parent = root;
         go.MoveToLayer(root);
         go.transform.localPosition = Vector3.zero;
@@ -455,7 +455,7 @@ arg =>
 
         // The node list is chosen by comparing the prefab reference, so any prefab other than
         // itemNodeRed is filed as green.
-        if (item == itemNodeRed)
+        if (nodePrefab == itemNodeRed)
         {
             nodeRedList.Add(component);
         }

@@ -94,11 +94,9 @@ public class BabyWeekItem : MonoBehaviour
     {
         this.date = date;
         this.mControl = control;
-        var dataString = string.Empty;
         if (dateText != null)
         {
-            dataString = date.ToString("dd.MM");
-            dateText.text = dataString;
+            dateText.text = date.ToString("dd.MM");
             dateText.color = isHighlight ? dateHighlightColor : dateColor;
         }
         // With no nodes the bubble uses the default colour and a zero ratio.

@@ -284,11 +284,11 @@ public class BabyWeekNode : MonoBehaviour
 			newPositionX = Mathf.Lerp(leftX, rightX, 0.5f);
 			if(linkItem != null)
 			{
-				foreach(BabyWeekNode node in linkItem.nodeList)
+				foreach(BabyWeekNode otherNode in linkItem.nodeList)
 				{
 					// When another node on the same side shares the left day, the connector is
 					// shifted half a link offset and shortened by a full one.
-					if(node != this && node.isTopNode == isTopNode)
+					if(otherNode != this && otherNode.isTopNode == isTopNode)
 					{
 						newPositionX += linkOffsetX * 0.5f;
 						scale -= linkOffsetX;
@@ -297,17 +297,17 @@ public class BabyWeekNode : MonoBehaviour
 				}
 				if(linkItem.isChildDay)
 				{
-					bool b = false;
-					foreach(BabyWeekNode node in linkItem.nodeList)
+					bool hasSameSideNode = false;
+					foreach(BabyWeekNode otherNode in linkItem.nodeList)
 					{
-						if(node.isTopNode == isTopNode)
+						if(otherNode.isTopNode == isTopNode)
 						{
-							b = true;
+							hasSameSideNode = true;
 						}
 					}
 					// A child day with a node on this side pulls the connector in by the slope
 					// offset on the left and shortens it by that offset on both ends.
-					if(b)
+					if(hasSameSideNode)
 					{
 						newPositionX += linkSlopeNodeOffset;
 						scale -= linkSlopeNodeOffset * 2;
@@ -443,9 +443,9 @@ public class BabyWeekNode : MonoBehaviour
 				float scaleY = linkBoxSize.y;
 				if(item != null)
 				{
-					foreach(BabyWeekNode node in item.nodeList)
+					foreach(BabyWeekNode otherNode in item.nodeList)
 					{
-						if(node != this && node.isTopNode == isTopNode)
+						if(otherNode != this && otherNode.isTopNode == isTopNode)
 						{
 							newX = linkOffsetX;
 						}

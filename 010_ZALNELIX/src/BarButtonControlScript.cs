@@ -221,24 +221,24 @@ public class BarButtonControlScript : ControlElementView<BarButtonControl>
                                           where values.Keys.Contains(color)
                                           let amount = values[color]
                                           where amount > 0
-                                          select new { Item1 = color, Item2 = amount })
+                                          select new { Colour = color, Amount = amount })
                     {
-                        mColors[value.Item1].IsVisible = true;
-                        mColors[value.Item1].Position = mBarPosition;
-                        mColors[value.Item1].Size = mBarSize;
+                        mColors[value.Colour].IsVisible = true;
+                        mColors[value.Colour].Position = mBarPosition;
+                        mColors[value.Colour].Size = mBarSize;
                         // Each width is the remaining width times this share over the remaining
                         // total. Example: width 138, shares 1 and 1 give 69, then (138-70)*1/1 =
                         // 68. Each share is removed from the total, so the last segment fills what
                         // is left.
-                        var w = (int)(((mBarSize.Width - shiftX) * value.Item2) / full);
+                        var w = (int)(((mBarSize.Width - shiftX) * value.Amount) / full);
                         if (w < 0)
                         {
                             w = 0;
                         }
                         // Add throws if the colour already has a crop rect, so this assumes
                         // mColorsCropRect is empty when CheckValues runs.
-                        mColorsCropRect.Add(value.Item1, new IntRect(shiftX, 0, w, mBarSize.Height));
-                        full -= value.Item2;
+                        mColorsCropRect.Add(value.Colour, new IntRect(shiftX, 0, w, mBarSize.Height));
+                        full -= value.Amount;
                         // The extra 1 leaves a one-pixel gap between neighbouring segments.
                         shiftX += w + 1;
                     }

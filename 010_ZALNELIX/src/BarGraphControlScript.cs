@@ -29,12 +29,11 @@ public class BarGraphControlScript : ControlElementView<BarGraphControl>
 
     private void Generate(List<KeyValuePair<string, int>> pairs)
     {
-        var minValue = 0f;
+        var maxValue = 0f;
         foreach (var pair in pairs)
         {
-            // Despite its name this holds the maximum value, starting at 0, so negative values
-            // never become the scale.
-            minValue = pair.Value > minValue ? pair.Value : minValue;
+            // Holds the maximum value, starting at 0, so negative values never become the scale.
+            maxValue = pair.Value > maxValue ? pair.Value : maxValue;
         }
         var shiftY = 0;
         foreach (var pair in pairs)
@@ -63,11 +62,11 @@ public class BarGraphControlScript : ControlElementView<BarGraphControl>
             else
             {
                 tabNum.GetComponent<TextMesh>().text = pair.Value.ToString();
-                if (minValue != 0)
+                if (maxValue != 0)
                 {
                     // Share of the maximum, from 0 to 1. Example: 50 of a maximum of 200 gives
                     // 0.25, so the number sits 50 units right of the bar start.
-                    var barValue = pair.Value / minValue;
+                    var barValue = pair.Value / maxValue;
                     var valueOffset = (barValue <= 0.001) ? 0f : barValue * 200f;
                     tabNum.transform.localPosition = new Vector3(shiftX + valueOffset, 3.44f, 0);
                     // Shifting the texture by 1 - share shows only that fraction of the bar

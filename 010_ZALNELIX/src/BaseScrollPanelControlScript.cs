@@ -137,14 +137,14 @@ public class BaseScrollPanelControlScript<T> : ControlElementView<T> where T : S
 
         // Every child collider gets the handlers too, so dragging on an item scrolls the panel
         // rather than being swallowed by it.
-        var inputHandlers = GetComponentsInChildren<BoxCollider>(true);
-        for (var i = 0; i < inputHandlers.Length; i++)
+        var colliders = GetComponentsInChildren<BoxCollider>(true);
+        for (var i = 0; i < colliders.Length; i++)
         {
-            var handler = inputHandlers[i];
-            InputMaster.Instance.AddPointDragEventHandler(handler, OnPointDrag);
-            InputMaster.Instance.AddPointDownEventHandler(handler, OnPointDown);
-            InputMaster.Instance.AddPointUpEventHandler(handler, OnPointUp);
-            InputMaster.Instance.AddWheelScrollEventHandler(handler, OnWheelScroll);
+            var boxCollider = colliders[i];
+            InputMaster.Instance.AddPointDragEventHandler(boxCollider, OnPointDrag);
+            InputMaster.Instance.AddPointDownEventHandler(boxCollider, OnPointDown);
+            InputMaster.Instance.AddPointUpEventHandler(boxCollider, OnPointUp);
+            InputMaster.Instance.AddWheelScrollEventHandler(boxCollider, OnWheelScroll);
         }
 
         var childBounds = GetChildBoundsInternal();

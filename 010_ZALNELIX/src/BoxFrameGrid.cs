@@ -236,9 +236,9 @@ public class BoxFrameGrid : BoxGrid {
     protected override void createHeaderText() {
         // This requires a child named "Header" containing a child named "HeaderText" with a
         // TextMesh.
-        var line = this.transform.FindChild("Header").FindChild("HeaderText").gameObject;
-        var text = line.GetComponent<TextMesh>();
-        text.text = ColumnsData.Name;
+        var headerText = this.transform.FindChild("Header").FindChild("HeaderText").gameObject;
+        var textMesh = headerText.GetComponent<TextMesh>();
+        textMesh.text = ColumnsData.Name;
     }
 
     private void RotateGraphDown() {

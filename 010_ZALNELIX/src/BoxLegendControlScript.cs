@@ -130,7 +130,7 @@ public class BoxLegendControlScript : ControlElementView<BoxLegendControl> {
         this.ProceedMoveCommand(this.mOldMoveParamValue);
     }
 
-    private void ClearIntestine() {
+    private void ClearChildren() {
         int childCount = this.transform.childCount;
         while (childCount > 0)
             UnityEngine.Object.Destroy(this.transform.GetChild(--childCount).gameObject);

@@ -147,22 +147,22 @@ public class BoxUnit : MonoBehaviour {
     }
 
     /// <summary>
-    /// Replaces any earlier figure. num's decimal text must be a key in Figures_3D, or the lookup
-    /// throws.
+    /// Replaces any earlier figure. figure's decimal text must be a key in Figures_3D, or the
+    /// lookup throws.
     /// </summary>
-    private void showFigure3D(Color numColor, int num)
+    private void showFigure3D(Color numColor, int figure)
     {
         if (figure3DMesh)
             Destroy(figure3DMesh);
 
-        var figureNumber = Figures_3D.Insance.getFigure(num.ToString());
+        var figureNumber = Figures_3D.Insance.getFigure(figure.ToString());
 
         figure3DMesh = Instantiate(figureNumber.gameObject) as GameObject;
         figure3DMesh.transform.parent = text.gameObject.transform.parent;
         figure3DMesh.MoveToLayer(text.gameObject.transform.parent);
 
         // Negative numbers also take the single-digit position.
-        if (num < 10)
+        if (figure < 10)
             figure3DMesh.transform.localPosition = new Vector3(8f, 60, 0);
         else
             figure3DMesh.transform.localPosition = new Vector3(19f, 60, 0);

@@ -51,10 +51,10 @@ public class BuildingControlScript : BaseColorBarControlScript<BuildingControl>
 
         var texture = Resources.Load<Texture>("Textures/" + houseTexture);
 
-        var bigHouse = mBarGameObject.transform.FindChild(houseType).GetComponent<Renderer>();
-        bigHouse.material.mainTexture = texture;
+        var houseRenderer = mBarGameObject.transform.FindChild(houseType).GetComponent<Renderer>();
+        houseRenderer.material.mainTexture = texture;
         // Highlight alone changes the texture, but full brightness needs Selected.
-        bigHouse.material.color = Selected ? Color.white : Color.gray;
+        houseRenderer.material.color = Selected ? Color.white : Color.gray;
 
         var textColor = Selected || Highlighted ?  new Color(0, 1, 1) : Color.white;
         var textComponent = mBarGameObject.transform.FindChild("Text").GetComponentInChildren<MeshRenderer>();

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.Globalization;
-using System.Runtime.InteropServices;
 using UnityEngine;
 using Color = UnityEngine.Color;
 using evvoLin.Platform.Entity;
@@ -138,14 +137,14 @@ class CalendarControlScript : ControlElementView<CalendarControl>
 		switch ( command.Name )
 		{
 			case "setmode":
-				var _mode = command.GetParamValue( Element.SetModeKey, null );
+				var mode = command.GetParamValue( Element.SetModeKey, null );
 				// Only Month, Week and Day can be set by command; other mode names are ignored and
 				// the command still goes to the base handler.
-				if ( _mode == Element.MonthModeName )
+				if ( mode == Element.MonthModeName )
 					SelectingDate( CalendarIntervalType.Month, mSelectDate );
-				else if ( _mode == Element.WeekModeName )
+				else if ( mode == Element.WeekModeName )
 					SelectingDate( CalendarIntervalType.Week, mSelectDate );
-				else if ( _mode == Element.DayModeName )
+				else if ( mode == Element.DayModeName )
 					SelectingDate( CalendarIntervalType.Day, mSelectDate );
 				break;
 		}
@@ -238,7 +237,7 @@ class CalendarControlScript : ControlElementView<CalendarControl>
 				e.Params = new List<Param>();
 			}
 
-			DateTime a = selectedDate;
+			DateTime periodStart = selectedDate;
 			string calMode = Element.DayModeName;
 
 			// Only Month and Week are shifted to their first day; Day, Quarter, HalfYear and Year
@@ -246,11 +245,11 @@ class CalendarControlScript : ControlElementView<CalendarControl>
 			switch ( type )
 			{
 				case CalendarIntervalType.Month:
-					a = new DateTime( selectedDate.Year, selectedDate.Month, 1 );
+					periodStart = new DateTime( selectedDate.Year, selectedDate.Month, 1 );
 					calMode = Element.MonthModeName;
 					break;
 				case CalendarIntervalType.Week:
-					a = StartOfWeek( selectedDate, DayOfWeek.Monday );
+					periodStart = StartOfWeek( selectedDate, DayOfWeek.Monday );
 					calMode = Element.WeekModeName;
 					break;
 				case CalendarIntervalType.Quarter:
@@ -264,7 +263,7 @@ class CalendarControlScript : ControlElementView<CalendarControl>
 					break;
 			}
 
-			e.Params.Add( new Param() { Key = Element.EventKey, Value = a.ToString( "yyyy-MM-dd" ) } );
+			e.Params.Add( new Param() { Key = Element.EventKey, Value = periodStart.ToString( "yyyy-MM-dd" ) } );
 			e.Params.Add( new Param() { Key = Element.SetModeKey, Value = calMode } );
 			Raise( e );
 		}
@@ -296,10 +295,7 @@ class CalendarControlScript : ControlElementView<CalendarControl>
 						mSelectedDateText.TextSize = 9;
 						var startOfWeek = StartOfWeek( mSelectDate, DayOfWeek.Monday );
 						var endOfWeek = startOfWeek.AddDays( 6 );
-						var StartWeek = startOfWeek.ToString( "dd.MM.yyyy" );
-
-						var EndWeek = endOfWeek.ToString( "dd.MM.yyyy" );
-						mSelectedDateText.Text = string.Format( "{0} -\n{1}", StartWeek, EndWeek );
+						mSelectedDateText.Text = string.Format( "{0} -\n{1}", startOfWeek.ToString( "dd.MM.yyyy" ), endOfWeek.ToString( "dd.MM.yyyy" ) );
 						break;
 
 					case CalendarIntervalType.Month:
@@ -314,16 +310,16 @@ class CalendarControlScript : ControlElementView<CalendarControl>
 						mSelectedDateText.TextSize = 11;
 						// Month 1..12 maps to quarter 1..4, e.g. May gives ceil(5/3) = 2, so
 						// Quarters must hold at least four entries.
-						int iq = Mathf.CeilToInt( mSelectDate.Month / 3f );
-						mSelectedDateText.Text = string.Format( "{0} {1}", Element.Quarters[iq - 1].ShortName, mSelectDate.Year );
+						int quarter = Mathf.CeilToInt( mSelectDate.Month / 3f );
+						mSelectedDateText.Text = string.Format( "{0} {1}", Element.Quarters[quarter - 1].ShortName, mSelectDate.Year );
 						break;
 
 					case CalendarIntervalType.HalfYear:
 						mSelectedDateText.TextSize = 11;
 						// Month 1..12 maps to half 1..2, e.g. July gives ceil(7/6) = 2, so
 						// HalfYears must hold at least two entries.
-						int ih = Mathf.CeilToInt( mSelectDate.Month / 6f );
-						mSelectedDateText.Text = string.Format( "{0} {1}", Element.HalfYears[ih - 1].ShortName, mSelectDate.Year );
+						int half = Mathf.CeilToInt( mSelectDate.Month / 6f );
+						mSelectedDateText.Text = string.Format( "{0} {1}", Element.HalfYears[half - 1].ShortName, mSelectDate.Year );
 						break;
 
 					case CalendarIntervalType.Year:
@@ -341,7 +337,7 @@ class CalendarControlScript : ControlElementView<CalendarControl>
 	/// Sunday 2024-03-10 with Monday start gives diff -6, plus 7 is 6, so the result is Monday
 	/// 2024-03-04.
 	/// </summary>
-	public static DateTime StartOfWeek( DateTime dt, [Optional, DefaultParameterValue( DayOfWeek.Monday )] DayOfWeek startOfWeek )
+	public static DateTime StartOfWeek( DateTime dt, DayOfWeek startOfWeek = DayOfWeek.Monday )
 	{
 		var diff = dt.DayOfWeek - startOfWeek;
 		// DayOfWeek subtraction is negative when dt falls earlier in the enum than startOfWeek

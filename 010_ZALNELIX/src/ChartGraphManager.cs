@@ -119,6 +119,6 @@ public class ChartGraphManager : MonoBehaviour
 
     public Vector3 GetColumnCoordinates(int columnNumber)
     {
-        return axisX.GetGetColumnCoordinates(columnNumber);
+        return axisX.GetColumnCoordinates(columnNumber);
     }
 }

@@ -608,12 +608,12 @@ public class ChessBoardControlScript : ControlElementView<ChessBoardControl>
 
     private CubeWithStroke CreateHelpCube(LaunchpadHelpZoneName launchpadHelpZoneName)
     {
-        var name = launchpadHelpZoneName.ToString();
-        var gameObject = new GameObject(name);
-        gameObject.SetParent(base.gameObject, true);
-        var helpCube = gameObject.AddComponent<CubeWithStroke>();
+        var zoneName = launchpadHelpZoneName.ToString();
+        var helpCubeObject = new GameObject(zoneName);
+        helpCubeObject.SetParent(base.gameObject, true);
+        var helpCube = helpCubeObject.AddComponent<CubeWithStroke>();
         helpCube.Offset = 0.2f;
-        helpCube.Name = name;
+        helpCube.Name = zoneName;
         helpCube.Click = RaiseHelpZoneClick;
         return helpCube;
     }

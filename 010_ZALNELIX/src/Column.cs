@@ -30,9 +30,9 @@ public class Column : MonoBehaviour
         m_sizeX = sizeX;
         m_sizeY = sizeY;
 
-        foreach (Transform obj in columns)
+        foreach (Transform column in columns)
         {
-            Destroy(obj.gameObject);
+            Destroy(column.gameObject);
         }
 
         columns.Clear(); 
@@ -87,9 +87,9 @@ public class Column : MonoBehaviour
 
     public void ShowColumn(int index)
     {
-        foreach (Transform obj in columns)
+        foreach (Transform column in columns)
         {
-            Destroy(obj.gameObject);
+            Destroy(column.gameObject);
         }
 
         columns.Clear(); 
@@ -136,9 +136,9 @@ public class Column : MonoBehaviour
 
     public void HideColumn(int index)
     {
-        foreach (Transform obj in columns)
+        foreach (Transform column in columns)
         {
-            Destroy(obj.gameObject);
+            Destroy(column.gameObject);
         }
 
         columns.Clear(); 

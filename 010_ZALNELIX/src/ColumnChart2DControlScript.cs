@@ -88,9 +88,7 @@ public class ColumnChart2DControlScript : ControlElementView<ColumnChart2DContro
 		var columnSpacing = barGraphWidth / model.Legends.Count;
 
 
-		var skin = Skinner.DefaultSkin;
-
-		NineRect barGraphRect = NineUI.CreateRect(new IntSize(width, screenHeight), skin, mColumnBarGameObject);
+		NineRect barGraphRect = NineUI.CreateRect(new IntSize(width, screenHeight), Skinner.DefaultSkin, mColumnBarGameObject);
 		// The rect is kept only for its size and bounds; its renderer is removed so it draws
 		// nothing.
 		GameObject.Destroy(barGraphRect.gameObject.GetComponent<MeshRenderer>());

@@ -113,15 +113,15 @@ public class ColumnGraphControlScript : ControlElementView<ColumnGraphControl>
 					// SetGraphPoints.
 					vAxisFrom = axis.FromValue;
 					vAxisTo = axis.ToValue;
-					var point = new List<float>();
-					var value = new List<string>();
+					var values = new List<float>();
+					var titles = new List<string>();
 					foreach (AxisValue av in axis.AxisValue)
 					{
-						point.Add(av.Value);
-						value.Add(av.Title);
+						values.Add(av.Value);
+						titles.Add(av.Title);
 					}
 					mGraphControl.GridYLines = axis.Lines;
-					mGraphControl.SetYAxis(point, value, axis.FromValue, axis.ToValue, axis.Title);
+					mGraphControl.SetYAxis(values, titles, axis.FromValue, axis.ToValue, axis.Title);
 				}
 			}
 			mGraphControl.SetGraphPoints(data, vAxisFrom, vAxisTo,

@@ -43,9 +43,9 @@ public class ColumnGraphSelectorArgh : MonoBehaviour
 	{
 		set
 		{
-			var p = mRoot.localPosition;
-			p.x = mRect.x + mRect.width * value;
-			mRoot.localPosition = p;
+			var position = mRoot.localPosition;
+			position.x = mRect.x + mRect.width * value;
+			mRoot.localPosition = position;
 		}
 	}
 
@@ -93,18 +93,18 @@ public class ColumnGraphSelectorArgh : MonoBehaviour
 			// that SetData restores.
 			color *= 0.8f;
 			color.a = 1;
-			var dui = NineUI.CreateImage(dataSize,
+			var back = NineUI.CreateImage(dataSize,
 				"ZALNELIX_timeline_data_plate", new Vector3(), false, root);
-			dui.transform.localPosition = dataPoint[0] + Vector3.up*(mRect.height - dist*(i + 0.5f));
-			dui.Colour = color;
-			dui.TextHorizontalAlignment = HorizontalAlignment.Center;
-			dui.TextVerticalAlignment = VerticalAlignment.Center;
-			dui.TextSize = mBgTextSize;
-			dui.TextColor = Color.black;
-			dui.Text = key;
-			mBacks.Add(key, dui);
+			back.transform.localPosition = dataPoint[0] + Vector3.up*(mRect.height - dist*(i + 0.5f));
+			back.Colour = color;
+			back.TextHorizontalAlignment = HorizontalAlignment.Center;
+			back.TextVerticalAlignment = VerticalAlignment.Center;
+			back.TextSize = mBgTextSize;
+			back.TextColor = Color.black;
+			back.Text = key;
+			mBacks.Add(key, back);
 			mColors.Add(key, color);
-			dui.transform.localScale = Vector3.one*mBgScale;
+			back.transform.localScale = Vector3.one*mBgScale;
 		}
 		mPlate = NineUI.CreateImage(bottomPlateSize,
 			"ZALNELIX_bottom_date_plate", new Vector3(), false, root);
@@ -154,15 +154,15 @@ public class ColumnGraphSelectorArgh : MonoBehaviour
 			var isEmpty = emptyValues[kvp.Key];
 			var value = isEmpty ? mIsEmptyValueText : kvp.Value;
 			var colour = isEmpty ? mIsEmptyValueColor : mColors[kvp.Key];
-			var nr = mBacks[kvp.Key];
-			nr.Text = value;
+			var back = mBacks[kvp.Key];
+			back.Text = value;
 			// The plate width grows with the text length. For a 3-character value it is 12 × 4 =
 			// 48 units, centred by shifting it left by half of the scaled width.
-			nr.Size = new IntSize(mCharWidth*(value.Length+1), nr.Size.Height);
-			nr.Colour = colour;
-			var r = nr.transform.localPosition;
-			r.x = -(mCharWidth*(value.Length+1))*0.5f*mBgScale;
-			nr.transform.localPosition = r;
+			back.Size = new IntSize(mCharWidth*(value.Length+1), back.Size.Height);
+			back.Colour = colour;
+			var pos = back.transform.localPosition;
+			pos.x = -(mCharWidth*(value.Length+1))*0.5f*mBgScale;
+			back.transform.localPosition = pos;
 		}
 		mPlate.Text = text;
 		mVisible = true;
@@ -204,16 +204,16 @@ public class ColumnGraphSelectorArgh : MonoBehaviour
 		mPlate.Colour = col;
 		mPlate.TextColor = col;
 		mCursor.Colour = col;
-		foreach (var nr in mBacks)
+		foreach (var back in mBacks)
 		{
-			col = nr.Value.Colour;
+			col = back.Value.Colour;
 			// Value plates fade in up to 80% opacity only, while the line, cursor and text reach
 			// full opacity.
 			col.a = f*0.8f;
-			nr.Value.Colour = col;
+			back.Value.Colour = col;
 			col = Color.black;
 			col.a = f;
-			nr.Value.TextColor = col;
+			back.Value.TextColor = col;
 		}
 	}
 
@@ -260,14 +260,14 @@ public class ColumnGraphSelectorArgh : MonoBehaviour
 		if (mPrevX == 0)
 			mPrevX = newPoint.x;
 		var delta = newPoint.x - mPrevX;
-		var p = mRoot.localPosition;
-		p.x += delta;
+		var position = mRoot.localPosition;
+		position.x += delta;
 		// The position is kept just inside the rect, so Update never treats the cursor as out of
 		// range while it is being dragged.
-		p.x = Mathf.Clamp(p.x, mRect.x + 0.001f, mRect.x + mRect.width - 0.001f);
-		mRoot.localPosition = p;
+		position.x = Mathf.Clamp(position.x, mRect.x + 0.001f, mRect.x + mRect.width - 0.001f);
+		mRoot.localPosition = position;
 
-		mControl.SetArghPositionX((p.x - mRect.x)/mRect.width);
+		mControl.SetArghPositionX((position.x - mRect.x)/mRect.width);
 
 		mPrevX = newPoint.x;
 	}

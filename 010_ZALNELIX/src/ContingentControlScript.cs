@@ -62,9 +62,9 @@ public class ContingentControlScript : BaseColorBarControlScript<ContingentContr
 		base.OnSetupView(element);
 		// The flag is true for special groups, and in that case the normal child is hidden, so the
 		// child that matches the type stays visible.
-		bool isNormalContingent = element.ContingentTypeSpecified && element.ContingentType == ContingentType.contingentTypeSpecial;
-		string name = isNormalContingent ? "NormalContingent" : "SpecialContingent";
-		mBarGameObject.transform.FindChild(name).gameObject.SetActive(false);
+		bool isSpecialContingent = element.ContingentTypeSpecified && element.ContingentType == ContingentType.contingentTypeSpecial;
+		string hiddenChild = isSpecialContingent ? "NormalContingent" : "SpecialContingent";
+		mBarGameObject.transform.FindChild(hiddenChild).gameObject.SetActive(false);
 		// This is set after the bar is built so that its texture can be applied.
 		Selected = element.Selected;
     }

@@ -60,7 +60,7 @@ public abstract class ControlElementView<TBindingElement> : ElementView<TBinding
                 break;
             case "selectContextHelpZone":
                     // A missing ZoneId is passed on as null to the highlight hook.
-                    var p = ((EventHandlerAction)command).Params.FirstOrDefault(p1 => p1.Key == "ZoneId");
+                    var p = command.Params.FirstOrDefault(p1 => p1.Key == "ZoneId");
                     HighliteHelpZone(p != null ? p.Value : null);
                 break;
             default:

@@ -53,9 +53,9 @@ public class CubePanel : MonoBehaviour
 		initialCubeSize = cube.localScale.x;
 		previousCubeSize = 0f;
 
-		foreach (Transform obj in installedCubes)
+		foreach (Transform installedCube in installedCubes)
 		{
-			Destroy(obj.gameObject);
+			Destroy(installedCube.gameObject);
 		}
 		installedCubes.Clear();
 
@@ -167,9 +167,9 @@ public class CubePanel : MonoBehaviour
 		// again.
 		previousCubeSize = 0f;
 
-		foreach (Transform obj in installedCubes)
+		foreach (Transform installedCube in installedCubes)
 		{
-			Destroy(obj.gameObject);
+			Destroy(installedCube.gameObject);
 		}
 		installedCubes.Clear();
 

@@ -126,7 +126,7 @@ public class DartsControlScript : ControlElementView<DartsControl>
 				mMaster.SelectedSector = DartsValuesContainer.ClockSector.Sector_8_20;
 				break;
 			case "select":
-				Param par = ((EventHandlerAction) command).Params.FirstOrDefault(p => p.Key == "SectorId");
+				Param par = command.Params.FirstOrDefault(p => p.Key == "SectorId");
 				if (par != null)
 				{
 					DartsSector sec = Element.DartsSectorGroup.SelectMany(c=>c.DartsSector).FirstOrDefault(s => s.SectorKey == par.Value);

@@ -415,9 +415,9 @@ public class DartsValuesContainer : MonoBehaviour
 		{
 			return;
 		}
-		foreach (KeyValuePair<Collider, ClockSector> mCollider in mColliders)
+		foreach (KeyValuePair<Collider, ClockSector> entry in mColliders)
 		{
-			InputMaster.Instance.RemovePointClickHandler(mCollider.Key);
+			InputMaster.Instance.RemovePointClickHandler(entry.Key);
 		}
 		InputMaster.Instance.RemovePointClickHandler(mDayNightCollider);
 	}
@@ -516,10 +516,10 @@ public class DartsValuesContainer : MonoBehaviour
 		mSeparators.Add(SeparatorStick.GetComponent<DartsSeparatorStick>());
 		for (int i = 1; i < 12; i++)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(SeparatorStick);
-			gameObject.transform.Rotate(new Vector3(0f, i * 30, 0f));
-			gameObject.SetParent(SeparatorStick.transform.parent, true);
-			mSeparators.Add(gameObject.GetComponent<DartsSeparatorStick>());
+			GameObject stickObject = (GameObject)UnityEngine.Object.Instantiate(SeparatorStick);
+			stickObject.transform.Rotate(new Vector3(0f, i * 30, 0f));
+			stickObject.SetParent(SeparatorStick.transform.parent, true);
+			mSeparators.Add(stickObject.GetComponent<DartsSeparatorStick>());
 		}
 		mSeparators.Add(SeparatorStick.GetComponent<DartsSeparatorStick>());
 	}

@@ -171,12 +171,12 @@ public class DishCamera : MonoBehaviour
                 // only accumulates.
                 mScreenPositionDelta += args.ScreenPositionDelta;
 
-                var axisX = System.Math.Abs(mScreenPositionDelta.x);
+                var deltaX = System.Math.Abs(mScreenPositionDelta.x);
                 var deltaY = System.Math.Abs(mScreenPositionDelta.y);
 
-                if (axisX > deltaY)
+                if (deltaX > deltaY)
                 {
-                    if (axisX > 10f)
+                    if (deltaX > 10f)
                     {
                         rotationMode = RotationMode.Dish;
                     }
@@ -272,11 +272,11 @@ public class DishCamera : MonoBehaviour
 
         //////////////////////////////////////////////////////////////////////
         // delta
-        var localRotation = dishGO.transform.rotation.eulerAngles;
+        var dishAngles = dishGO.transform.rotation.eulerAngles;
         // The dish yaw gets delta each frame while delta decays toward zero, which gives inertia.
         // Outside overlord the factor is 1, so delta clears at once and alignment snaps in one
         // frame.
-        localRotation.y += delta;
+        dishAngles.y += delta;
         float deltaLerpValue = 1f;
         float alignLerpValue = 1f;
         if (DishMaster.Instance.isActiveInOverlord)
@@ -289,7 +289,7 @@ public class DishCamera : MonoBehaviour
         if (alignMode != AlignMode.Any)
         {
 
-            float targetY = localRotation.y;
+            float targetY = dishAngles.y;
             if (alignMode == AlignMode.Lpu)
             {
                 targetY = 0f;
@@ -301,10 +301,10 @@ public class DishCamera : MonoBehaviour
 
             // LerpAngle takes the short way across 0/360. Within 2 degrees of the target the mode
             // returns to Any, so alignment can stop up to 2 degrees short.
-            localRotation.y = Mathf.LerpAngle(localRotation.y, targetY, alignLerpValue);
-            if (localRotation.y > targetY - 2f && localRotation.y < targetY + 2f) alignMode = AlignMode.Any;
+            dishAngles.y = Mathf.LerpAngle(dishAngles.y, targetY, alignLerpValue);
+            if (dishAngles.y > targetY - 2f && dishAngles.y < targetY + 2f) alignMode = AlignMode.Any;
         }
-        dishGO.transform.rotation = Quaternion.Euler(localRotation);
+        dishGO.transform.rotation = Quaternion.Euler(dishAngles);
     }
 
     /// <summary>

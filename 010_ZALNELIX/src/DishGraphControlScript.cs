@@ -85,7 +85,7 @@ public class DishGraphControlScript : ControlElementView<DishGraphControl>
         if (command.Name == StrShow)
         {
             // A null DishGraphID value falls back to the main graph.
-            var graphId = ((EventHandlerAction)command).Params.Where(c => c.Key == "DishGraphID").FirstOrDefault().Value ?? Element.MainGraphID;
+            var graphId = command.Params.Where(c => c.Key == "DishGraphID").FirstOrDefault().Value ?? Element.MainGraphID;
             // The main box data stays as it is; only the shown state and any open pop-up are
             // refreshed.
             UpdateControl(graphId, false);

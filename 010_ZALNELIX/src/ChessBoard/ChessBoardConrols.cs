@@ -299,7 +299,7 @@ namespace ChessBoard
 		/// </summary>
 		public ChessColumnControlScript GetColumn (string columnId)
 		{
-			return mColumns.FirstOrDefault (cell => cell.ColumnId == columnId);
+			return mColumns.FirstOrDefault (column => column.ColumnId == columnId);
 		}
 	}
 

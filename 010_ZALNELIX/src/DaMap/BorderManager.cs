@@ -411,14 +411,14 @@ namespace DaMap
 
         private static MeshData CreateLineMesh(MercatorCoord from, MercatorCoord to, double maxDimension)
         {
-            var A = new Vector3((float)((to.X - from.X) / maxDimension), 0, (float)((to.Y - from.Y) / maxDimension));
+            var end = new Vector3((float)((to.X - from.X) / maxDimension), 0, (float)((to.Y - from.Y) / maxDimension));
             // Perpendicular to the line in the ground plane; the two ends get opposite signs so
             // the line can be widened across its direction.
-            var prev = new Vector2(A.z, -A.x).normalized;
+            var perpendicular = new Vector2(end.z, -end.x).normalized;
             return new MeshData
             {
-                Vertices = new Vector3[] { Vector3.zero, Vector3.zero, A, A },
-                TexCoords = new Vector2[] { prev, -prev, prev, -prev },
+                Vertices = new Vector3[] { Vector3.zero, Vector3.zero, end, end },
+                TexCoords = new Vector2[] { perpendicular, -perpendicular, perpendicular, -perpendicular },
                 Indices = new int[] { 0, 1, 3, 0, 3, 2 }
             };
         }

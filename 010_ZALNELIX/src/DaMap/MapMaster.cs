@@ -285,24 +285,22 @@ namespace DaMap
         /// <summary>
         /// Pinch zoom. The zoom changes by log2 of the ratio of the finger gaps on the ground
         /// plane, and the first finger's old ground point is kept under its new screen position.
-        /// The variable names do not match the points they hold: old1P/new1P are the two old finger
-        /// hits, old2P/new2P the two new ones.
         /// </summary>
         public void ZoomFromFingers(Vector3 position1, Vector3 position2, Vector3 delta1, Vector3 delta2)
         {
-            Vector3 old1                            = position1 - delta1;
-            Vector3 old2                            = position2 - delta2;
-            Vector3 old1P                           = Camera.PlaneIntersect(Camera.ScreenPointToRay(old1));
-            Vector3 new1P                           = Camera.PlaneIntersect(Camera.ScreenPointToRay(old2));
-            Vector3 old2P                           = Camera.PlaneIntersect(Camera.ScreenPointToRay(position1));
-            Vector3 new2P                           = Camera.PlaneIntersect(Camera.ScreenPointToRay(position2));
+            Vector3 oldScreen1                      = position1 - delta1;
+            Vector3 oldScreen2                      = position2 - delta2;
+            Vector3 oldGround1                      = Camera.PlaneIntersect(Camera.ScreenPointToRay(oldScreen1));
+            Vector3 oldGround2                      = Camera.PlaneIntersect(Camera.ScreenPointToRay(oldScreen2));
+            Vector3 newGround1                      = Camera.PlaneIntersect(Camera.ScreenPointToRay(position1));
+            Vector3 newGround2                      = Camera.PlaneIntersect(Camera.ScreenPointToRay(position2));
 
-            float    oldDist                        = (new1P - old1P).magnitude;
-            float    newDist                        = (new2P - old2P).magnitude;
+            float    oldDist                        = (oldGround2 - oldGround1).magnitude;
+            float    newDist                        = (newGround2 - newGround1).magnitude;
             
             MercatorCoord oldPos                    = new MercatorCoord(
-                                                        mCenter.X + UnitsToMeters(old1P.x),
-                                                        mCenter.Y + UnitsToMeters(old1P.z)
+                                                        mCenter.X + UnitsToMeters(oldGround1.x),
+                                                        mCenter.Y + UnitsToMeters(oldGround1.z)
                                                       );
             
             // Example: if the gap grows from 100 to 200 units, log2(0.5) = -1, so zoom rises by
@@ -310,8 +308,8 @@ namespace DaMap
             Zoom                                    = mZoom - Mathf.Log(oldDist / newDist, 2f);
             CenterMercator
                                                     = new MercatorCoord(
-                                                        oldPos.X - UnitsToMeters(old2P.x),
-                                                        oldPos.Y - UnitsToMeters(old2P.z)
+                                                        oldPos.X - UnitsToMeters(newGround1.x),
+                                                        oldPos.Y - UnitsToMeters(newGround1.z)
                                                       );
         }
 

@@ -210,36 +210,36 @@ namespace DaMap
                 UnityEngine.Debug.LogWarning(string.Format("key not found {0}", lastNode.Id));
                 return false;
             }
-            foreach (var currentNode in lookup[lastNode].Where(w => !usageMap[w]))
+            foreach (var way in lookup[lastNode].Where(w => !usageMap[w]))
             {
-                usageMap[currentNode] = true;
+                usageMap[way] = true;
                 // If this way begins at the current end, it is walked forwards. Otherwise it ends
                 // there and is walked backwards, so its first node becomes the new end.
-                if (currentNode.Points.First() == lastNode)
+                if (way.Points.First() == lastNode)
                 {
-                    currentRing.AddLast(new KeyValuePair<Way, bool>(currentNode, true));
-                    if (currentNode.Points.Last() == firstNode)
+                    currentRing.AddLast(new KeyValuePair<Way, bool>(way, true));
+                    if (way.Points.Last() == firstNode)
                     {
                         return true;
                     }
-                    if (TraverseWayPath(lookup, firstNode, currentNode.Points.Last(), ref currentRing, usageMap))
+                    if (TraverseWayPath(lookup, firstNode, way.Points.Last(), ref currentRing, usageMap))
                     {
                         return true;
                     }
                 }
                 else
                 {
-                    currentRing.AddLast(new KeyValuePair<Way, bool>(currentNode, false));
-                    if (currentNode.Points.First() == firstNode)
+                    currentRing.AddLast(new KeyValuePair<Way, bool>(way, false));
+                    if (way.Points.First() == firstNode)
                     {
                         return true;
                     }
-                    if (TraverseWayPath(lookup, firstNode, currentNode.Points.First(), ref currentRing, usageMap))
+                    if (TraverseWayPath(lookup, firstNode, way.Points.First(), ref currentRing, usageMap))
                     {
                         return true;
                     }
                 }
-                usageMap[currentNode] = false;
+                usageMap[way] = false;
                 currentRing.RemoveLast();
             }
             UnityEngine.Debug.LogWarning("could not close ring:\n" + 
