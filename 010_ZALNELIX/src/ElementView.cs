@@ -372,8 +372,7 @@ public class ElementView : MonoBehaviour, IElementView
     {
         // Only controls are scaled by their relative size; other elements take the base size
         // unchanged.
-        var transform = ControlTransform;
-        if (transform != null)
+        if (ControlTransform != null)
         {
             return Vector3.Scale(baseSize, mRelativeSize);
         }

@@ -88,7 +88,7 @@ public class FenceControlScript : ControlElementView<evvoLin.Platform.Entity.Fen
                                         {
                                             // Each argument title must parse as a date; only day
                                             // and month are shown, e.g. "07.03".
-                                            var columnValues = cont.GraphControl.GraphPoints.Select(
+                                            var xPoints = cont.GraphControl.GraphPoints.Select(
                                                 pnt => new XPoint
                                                            {
                                                                text =
@@ -99,7 +99,7 @@ public class FenceControlScript : ControlElementView<evvoLin.Platform.Entity.Fen
                                                            }).ToList();
                                             return new ColumnsData
                                                        {
-                                                           xValues = columnValues,
+                                                           xValues = xPoints,
                                                            yValues = YAxisHelper(cont.GraphControl.GraphPoints)
                                                        };
                                         }).ToList(),

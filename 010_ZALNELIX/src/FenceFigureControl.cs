@@ -33,10 +33,10 @@ public class FenceFigureControl : MonoBehaviour
             figure.gameObject.SetParent(gameObject);
             figure.Init(plank);
 
-            Transform transform = figure.transform;
-            transform.localPosition = new Vector3(0, 0, index);
-            transform.localRotation = Quaternion.identity;
-            transform.localScale = Vector3.one;
+            Transform figureTransform = figure.transform;
+            figureTransform.localPosition = new Vector3(0, 0, index);
+            figureTransform.localRotation = Quaternion.identity;
+            figureTransform.localScale = Vector3.one;
 
             mFigures.Add(figure);
             ++index;

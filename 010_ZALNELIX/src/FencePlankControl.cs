@@ -72,19 +72,19 @@ public class FencePlankControl : MonoBehaviour
         mPlanks = new System.Collections.Generic.List<FencePlank>();
 
         var index = 0;
-        foreach (var planksData in data)
+        foreach (var plankData in data)
         {
-            var planks = Instantiate(PlankPrefab) as FencePlank;
-            planks.gameObject.SetParent(gameObject, true);
-            var planksTransform = planks.transform;
+            var plank = Instantiate(PlankPrefab) as FencePlank;
+            plank.gameObject.SetParent(gameObject, true);
+            var plankTransform = plank.transform;
             // Plank i occupies z from i to i+1, matching the unit depth each plank builds for
             // itself.
-            planksTransform.localPosition = new Vector3(0f, 0f, index);
-            planksTransform.localRotation = Quaternion.identity;
-            planksTransform.localScale = Vector3.one;
+            plankTransform.localPosition = new Vector3(0f, 0f, index);
+            plankTransform.localRotation = Quaternion.identity;
+            plankTransform.localScale = Vector3.one;
             var isLast = index == data.Count - 1;
-            planks.Init(planksData, index, isLast, raiser, planksData.Event, mFigureControl, mLinkControl, TargetCameraToPlank);
-            mPlanks.Add(planks);
+            plank.Init(plankData, index, isLast, raiser, plankData.Event, mFigureControl, mLinkControl, TargetCameraToPlank);
+            mPlanks.Add(plank);
             index++;
         }
     }

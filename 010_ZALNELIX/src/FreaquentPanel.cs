@@ -19,7 +19,7 @@ public class FreaquentPanel : MonoBehaviour
 		public Transform DashedLinesRoot;
 		public TextMesh DashedLinesLabel;
 		float dashedLinesXpos;
-		bool showFlag;
+		bool showDashedLines;
 
     void Awake()
     {
@@ -72,25 +72,25 @@ public class FreaquentPanel : MonoBehaviour
 			// for 1 to 14 points, and is hidden otherwise.
 			dashedLinesXpos=0;
 			if (columnsData.xValues.Count>14 && columnsData.xValues.Count<=30) {
-				showFlag = true;
+				showDashedLines = true;
 				// halfSpacing is half the spacing between columns 13 and 14, so the marker sits 0.75
 				// of a spacing past column 13 plus 0.5.
 				float halfSpacing = (diagramm.GetColumnCoordinates (14).x - diagramm.GetColumnCoordinates (13).x) * 0.5f;
 				dashedLinesXpos = diagramm.GetColumnCoordinates (13).x + halfSpacing + halfSpacing * 0.5f+0.5f;
 
 			} else if (columnsData.xValues.Count>0 && columnsData.xValues.Count<=14) {
-				showFlag = true;
+				showDashedLines = true;
 			// With 14 or fewer points the marker sits 9.8 units right of the last column.
 			dashedLinesXpos = diagramm.GetColumnCoordinates (columnsData.xValues.Count-1).x+9.3f+0.5f;
 				
 			} else if(columnsData.xValues.Count==0)
 			{
-				showFlag=false;
+				showDashedLines=false;
 				dashedLinesXpos=0;
 			}
             else
             {
-				showFlag=false;
+				showDashedLines=false;
 				dashedLinesXpos=0;
 			}
         // The trimmed list is drawn, so every series index k stays below five.
@@ -191,10 +191,9 @@ public class FreaquentPanel : MonoBehaviour
 			}
 			dashedLines.Clear();
 		DashedLinesLabel.gameObject.SetActive (false);
-			if (showFlag) {
-				float xpos = dashedLinesXpos;
+			if (showDashedLines) {
 				float ypos = 90;
-                DashedLinesRoot.transform.localPosition = xpos * Vector3.right;
+                DashedLinesRoot.transform.localPosition = dashedLinesXpos * Vector3.right;
 
 				// Twenty-seven short dashes step down by 10 from y 90, giving a vertical dashed
 				// marker.

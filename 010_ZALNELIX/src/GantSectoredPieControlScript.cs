@@ -117,13 +117,13 @@ public class GantSectoredPieControlScript : ControlElementView<GantSectoredPieCo
             AddToTrash(innerObject);
             innerObject.SetActive(true);
             innerObject.SetParent(RootRef, true);
-            var piePart1 = innerObject.GetComponent<SectoredPieSegment>();
+            var innerSegment = innerObject.GetComponent<SectoredPieSegment>();
             // Half the gap is trimmed from each edge so neighbouring sectors are separated by the
             // full gap.
-            piePart1.Selfgenerate(i * angle + 0.5f * mGapSize, (i + 1) * angle - 0.5f * mGapSize, smoothness);
-            piePart1.Colour = sectors[i].ColorARGB.ToColor();
+            innerSegment.Selfgenerate(i * angle + 0.5f * mGapSize, (i + 1) * angle - 0.5f * mGapSize, smoothness);
+            innerSegment.Colour = sectors[i].ColorARGB.ToColor();
 
-            piePart1.Text = sectors[i].InnerSectorText;
+            innerSegment.Text = sectors[i].InnerSectorText;
 
             if (!Element.IsSmallPreview)
             {
@@ -131,10 +131,10 @@ public class GantSectoredPieControlScript : ControlElementView<GantSectoredPieCo
                 AddToTrash(outerObject);
                 outerObject.SetActive(true);
                 outerObject.SetParent(RootRef, true);
-                var piePart2 = outerObject.GetComponent<SectoredPieSegment>();
-                piePart2.Selfgenerate(i * angle + 0.5f * mGapSize, (i + 1) * angle - 0.5f * mGapSize, smoothness);
+                var outerSegment = outerObject.GetComponent<SectoredPieSegment>();
+                outerSegment.Selfgenerate(i * angle + 0.5f * mGapSize, (i + 1) * angle - 0.5f * mGapSize, smoothness);
 
-                piePart2.Text = sectors[i].OuterSectorText;
+                outerSegment.Text = sectors[i].OuterSectorText;
             }
         }
     }
@@ -157,15 +157,15 @@ public class GantSectoredPieControlScript : ControlElementView<GantSectoredPieCo
             pointObject.transform.localEulerAngles = new Vector3(0, 0, pointAngle);
             var pimpkaScript = pointObject.GetComponent<SectoredPiePimpka>();
             pimpkaScript.Colour = sectors[i].ColorARGB.ToColor();
-            Quarters toRightPos = Quarters.I;
+            Quarters quarter = Quarters.I;
             // The quarter picks which side and direction the caption and frame grow so they stay
             // outside the pie.
             if (pointAngle > 270)
-                toRightPos = Quarters.II;
+                quarter = Quarters.II;
             else if (pointAngle > 180)
-                toRightPos = Quarters.III;
+                quarter = Quarters.III;
             else if (pointAngle > 90)
-                toRightPos = Quarters.IV;
+                quarter = Quarters.IV;
 
             // Anchor points are taken in root space because all callout geometry is built in that
             // space.
@@ -181,7 +181,7 @@ public class GantSectoredPieControlScript : ControlElementView<GantSectoredPieCo
             Vector3 captionSize = captionScript.Size;
             // Caption size is scaled into world units before it is used for layout and frame size.
             captionSize.Scale(textObject.transform.lossyScale);
-            AlignCaptionText(textObject, captionAnchor, captionSize, toRightPos);
+            AlignCaptionText(textObject, captionAnchor, captionSize, quarter);
             textObject.transform.localEulerAngles = new Vector3(0, 180, 0);
 
             var frameObject = (GameObject)Instantiate(FrameRef);
@@ -189,7 +189,7 @@ public class GantSectoredPieControlScript : ControlElementView<GantSectoredPieCo
             frameObject.name = "frame " + i;
             frameObject.SetParent(RootRef, true);
             frameObject.SetActive(true);
-            GenerateFrame(frameObject, captionAnchor, pimpkaInRoot, captionSize, toRightPos);
+            GenerateFrame(frameObject, captionAnchor, pimpkaInRoot, captionSize, quarter);
             frameObject.GetComponent<Renderer>().material.color = sectors[i].ColorARGB.ToColor();
             //handle background
 
@@ -197,7 +197,7 @@ public class GantSectoredPieControlScript : ControlElementView<GantSectoredPieCo
             // Parenting the background to the frame means it is destroyed with the frame through
             // the trash list.
             bgObject.SetParent(frameObject, true);
-            GenerateBG(bgObject, captionAnchor, captionSize, toRightPos);
+            GenerateBG(bgObject, captionAnchor, captionSize, quarter);
             bgObject.GetComponent<Renderer>().material.color = sectors[i].ColorARGB.ToColor();
 
         }

@@ -230,8 +230,8 @@ public class GanttGraphArea : ScrollPanelControlScript
         // of 7 days over a 14-day range it is 0.5, so the bar length along time is ActualSize.x /
         // 0.5, twice the visible width, and the view scrolls across the rest. The other axis holds
         // visibleBars rows.
-        var pixelYPerTick = this.mGanttAreaWidth.Ticks / this.mBarSizeInTicks;
-        this.mBarSize = new Vector3(this.ActualSize.x / pixelYPerTick, this.ActualSize.y / this.mVisibleBars, this.ActualSize.z);
+        var visibleFraction = this.mGanttAreaWidth.Ticks / this.mBarSizeInTicks;
+        this.mBarSize = new Vector3(this.ActualSize.x / visibleFraction, this.ActualSize.y / this.mVisibleBars, this.ActualSize.z);
 
         foreach (var service in control.RootItem.GantItems)
         {
@@ -293,8 +293,8 @@ public class GanttGraphArea : ScrollPanelControlScript
 
         // This is the same ratio as in the horizontal layout, but here time runs along y and the
         // rows run along x.
-        var pixelXPerTick = this.mGanttAreaWidth.Ticks / this.mBarSizeInTicks;
-        this.mBarSize = new Vector3(this.ActualSize.x / this.mVisibleBars, this.ActualSize.y / pixelXPerTick, this.ActualSize.z);
+        var visibleFraction = this.mGanttAreaWidth.Ticks / this.mBarSizeInTicks;
+        this.mBarSize = new Vector3(this.ActualSize.x / this.mVisibleBars, this.ActualSize.y / visibleFraction, this.ActualSize.z);
 
         // Sections alternate green and blue so that neighbouring sections can be told apart.
         bool greenColor = true;

@@ -149,21 +149,21 @@ class GanttGraphAxis : ScrollPanelControlScript
                 float y = Element.Horizontal ? ActualSize.y / 3 : ActualSize.y * positionByTime;
 
                 // Создать отметку на шкале
-                var obj = TextFactory.GetText(eventDate.Title, 
+                var dateObject = TextFactory.GetText(eventDate.Title, 
                     new Vector3(x, y, ActualSize.z / 2.01f), Quaternion.Euler(Element.Horizontal ? 45 : 0, 0, 0), textOptions);
                 // This raises the render queue so the text draws after the panels, whose queue is
                 // raised by only 4.
-                obj.GetComponent<Renderer>().material.renderQueue += 5;
+                dateObject.GetComponent<Renderer>().material.renderQueue += 5;
                 // The world position is kept when reparenting, so the local coordinates computed
                 // above are only correct if mRoot's transform matches the space they were computed
                 // in.
-                obj.SetParent(mRoot, true);
+                dateObject.SetParent(mRoot, true);
 
                 // Добавить хэндлер на ивент отметки
-                InputMaster.Instance.AddPointClickEventHandler(obj.AddComponent<BoxCollider>(), (col, args) => SceneScript.Instance.Raise(mGanttControl, eventDate.Event));
+                InputMaster.Instance.AddPointClickEventHandler(dateObject.AddComponent<BoxCollider>(), (col, args) => SceneScript.Instance.Raise(mGanttControl, eventDate.Event));
 
                 // Запомнить созданную отметку в предке
-                mDates[eventDate] = obj;
+                mDates[eventDate] = dateObject;
             }
         }
         else
@@ -214,16 +214,16 @@ class GanttGraphAxis : ScrollPanelControlScript
                 offset.x += totalWidth / 2;
 
                 // Создать текст отметки
-                var obj = TextFactory.GetText(service.Title, offset, Quaternion.Euler(45, 0, 0), textOptions);
+                var serviceObject = TextFactory.GetText(service.Title, offset, Quaternion.Euler(45, 0, 0), textOptions);
                 // +5 draws the title above the sub-service panels (+4).
-                obj.GetComponent<Renderer>().material.renderQueue += 5;
-                obj.SetParent(mRoot, true);
+                serviceObject.GetComponent<Renderer>().material.renderQueue += 5;
+                serviceObject.SetParent(mRoot, true);
 
                 // Созранить объект
-                mServices[service] = obj;
+                mServices[service] = serviceObject;
 
                 // Добавить хэндлер на ивент отметки
-                InputMaster.Instance.AddPointClickEventHandler(obj.AddComponent<BoxCollider>(), (col, args) => SceneScript.Instance.Raise(mGanttControl, service.Event));
+                InputMaster.Instance.AddPointClickEventHandler(serviceObject.AddComponent<BoxCollider>(), (col, args) => SceneScript.Instance.Raise(mGanttControl, service.Event));
 
                 // Вычислить смещение первого подсервиса
                 var subserviceOffset = new Vector3(-totalWidth * (service.SubServices.Count - 1) / (service.SubServices.Count * 2), ActualSize.y / 2, 0);
@@ -242,7 +242,7 @@ class GanttGraphAxis : ScrollPanelControlScript
                         new Vector3(0, 0, ActualSize.z * 0.05f), 
                         new Vector3(totalWidth / service.SubServices.Count, ActualSize.y / 2, ActualSize.z) * 0.98f);
                     subserviceObject.SubServicePanel.AlignToBounds(bounds);
-                    subserviceObject.gameObject.SetParent(obj, true);
+                    subserviceObject.gameObject.SetParent(serviceObject, true);
                     // The parent title is tilted by 45 degrees; -45 cancels that so the panel
                     // faces the camera.
                     subserviceObject.transform.localRotation = Quaternion.Euler(-45, 0, 0);
@@ -326,8 +326,7 @@ class GanttGraphAxis : ScrollPanelControlScript
     {
         // The child bounds come from the background quad, which spans the stretched axis, so
         // scrolling reaches the whole range.
-        var size = ExtensionHelpers.BoundsToLocal(transform.parent.gameObject, mBackground.Quad.GetMeshBounds()).Value;
-        return size;
+        return ExtensionHelpers.BoundsToLocal(transform.parent.gameObject, mBackground.Quad.GetMeshBounds()).Value;
     }
     #endregion
 }

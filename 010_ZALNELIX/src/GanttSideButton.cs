@@ -133,7 +133,7 @@ class GanttSideButton : GanttBaseButton
     protected override void ArrangeOverride(Vector3 position, Vector3 size)
     {
         // Вычислить размер закладки заголовка
-        var buttonSize = new Vector3(size.x * (ButtonWidth + SeparatorWidth) / TotalWidth, 0, 0);
+        var childPosition = new Vector3(size.x * (ButtonWidth + SeparatorWidth) / TotalWidth, 0, 0);
 
         // На какое количество дожерних элементов плотность рубленная, уже размещенная
         var dummyFields = 0;
@@ -151,10 +151,10 @@ class GanttSideButton : GanttBaseButton
             }
             
             // Разместить дитя
-            child.Arrange(buttonSize, child.Size);
+            child.Arrange(childPosition, child.Size);
 
             // Переместить следующую позицию дитя
-            buttonSize.y -= child.Size.y;
+            childPosition.y -= child.Size.y;
             realHeight += child.Size.y;
         }
 
@@ -163,8 +163,8 @@ class GanttSideButton : GanttBaseButton
         var dummySize = new Vector3(size.x * ChildrenWidth / TotalWidth, (size.y - realHeight) / dummyFields, size.z);
         foreach (var filler in mChildren.OfType<GanttDummy>())
         {
-            filler.Arrange(buttonSize, dummySize);
-            buttonSize.y -= dummySize.y;
+            filler.Arrange(childPosition, dummySize);
+            childPosition.y -= dummySize.y;
         }
 
         // Расположить кнопку

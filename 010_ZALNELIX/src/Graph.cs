@@ -347,7 +347,7 @@ public class Graph : GraphBase
         this.HideUnhideValues(step);
 
         for (int j = 0; j < this.valuesAxisXLabel.Count; j++) {
-            float n = ((this.valuesAxisXLabel[j]) * ngs.x + graphRoot.localPosition.x) * ws.x;
+            float x = ((this.valuesAxisXLabel[j]) * ngs.x + graphRoot.localPosition.x) * ws.x;
             // Skips labels past the visible right end (0.1 tolerance for float drift) and those
             // before the visible start rounded down to a multiple of step, so labels do not jump
             // as beginIndex scrolls.
@@ -355,13 +355,13 @@ public class Graph : GraphBase
                 continue;
             }
             // A negative x would place the label left of the axis window.
-            if (n < 0) {
+            if (x < 0) {
                 continue;
             }
             Transform textAxis = Instantiate(this.textPrefab) as Transform;
             textAxis.parent = this.windowAxisX;
             textAxis.MoveToLayer(this.windowAxisX);
-            textAxis.localPosition = new Vector3(n, 0, 0);
+            textAxis.localPosition = new Vector3(x, 0, 0);
             textAxis.localRotation = Quaternion.identity;
             textAxis.name = "Axis_X_Text_" + this.valuesAxisX[this.valuesAxisXLabel[j]].Key.ToString("dd.MM.yyyy");
             textAxis.localScale = new Vector3(this.fontSize, this.fontSize, this.fontSize);
@@ -394,13 +394,13 @@ public class Graph : GraphBase
         // Only indices strictly between beginIndex and endIndex are searched. If none exist the
         // markers keep float.MaxValue and MinValue and are placed far off screen.
         for (int i = this.beginIndex + 1; i < this.endIndex; i++) {
-            float xMin = i * ngs.x;
+            float x = i * ngs.x;
             if (valueMin > valuesAxisX[i].Value[0]) {
-                xMinValue = xMin;
+                xMinValue = x;
                 valueMin = valuesAxisX[i].Value[0];
             }
             if (valueMax < valuesAxisX[i].Value[0]) {
-                xMaxValue = xMin;
+                xMaxValue = x;
                 valueMax = valuesAxisX[i].Value[0];
             }
         }

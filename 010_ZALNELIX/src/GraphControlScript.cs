@@ -77,12 +77,12 @@ public class GraphControlScript : ControlElementView<GraphControl>
     
     private void CreateGraph(Vector3 position, IntSize size)
     {
-        var prefab = Instantiate(Resources.Load("Graph"), Vector3.zero, Quaternion.identity) as GameObject;// создание копии префаба
-        prefab.transform.parent = transform;
-        ExtensionHelpers.MoveToLayer(prefab, transform);
-        prefab.transform.localPosition = position;
-        prefab.transform.localScale = transform.localScale;
-        graph = prefab.GetComponent<Graph>();
+        var graphObject = Instantiate(Resources.Load("Graph"), Vector3.zero, Quaternion.identity) as GameObject;// создание копии префаба
+        graphObject.transform.parent = transform;
+        ExtensionHelpers.MoveToLayer(graphObject, transform);
+        graphObject.transform.localPosition = position;
+        graphObject.transform.localScale = transform.localScale;
+        graph = graphObject.GetComponent<Graph>();
 		graph.ParentScale = Parent.transform.localScale;
 		graph.windowGraph.localScale = new Vector3(size.Width, size.Height, 1);
 		graph.windowLegend.localPosition = new Vector3(size.Width, 0, 0);

@@ -151,17 +151,17 @@ public class GraphLegend : MonoBehaviour
                 Destroy(plane.GetComponent<Collider>());
                 
             }
-		    var actualSize = text.GetComponent<Renderer>().bounds;
+		    var bounds = text.GetComponent<Renderer>().bounds;
             // The click area joins the caption and tile bounds, so clicking either one toggles the
             // entry.
-            actualSize.Encapsulate(plane.GetComponent<Renderer>().bounds);
+            bounds.Encapsulate(plane.GetComponent<Renderer>().bounds);
 
             var boxCollider = plane.AddComponent<BoxCollider>();
-		    boxCollider.center = plane.transform.InverseTransformPoint(actualSize.center);
+		    boxCollider.center = plane.transform.InverseTransformPoint(bounds.center);
 		    // Bounds are in world space while the collider size is local to the tile, hence the
 		    // division by the tile's world scale.
-		    boxCollider.size = new Vector3(actualSize.size.x / plane.transform.lossyScale.x,
-		        actualSize.size.y / plane.transform.lossyScale.y, actualSize.size.z/plane.transform.lossyScale.z);
+		    boxCollider.size = new Vector3(bounds.size.x / plane.transform.lossyScale.x,
+		        bounds.size.y / plane.transform.lossyScale.y, bounds.size.z/plane.transform.lossyScale.z);
 
             //создание значений цветов в квадах
 		    var colorText = (GameObject)Instantiate(mTextPrefab);

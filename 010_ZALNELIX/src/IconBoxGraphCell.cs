@@ -169,14 +169,14 @@ internal class IconBoxGraphCell : MonoBehaviour
     private void Start()
     {
         // The bottom line is a strip 4% of the cell height, 90% of the way down the cell.
-        var openCloseButtonPosition = new Vector3(0, -Size.y * 0.9f, 0);
-        var openCloseButtonSize = new Vector3(Size.x, Size.y * 0.04f, Size.z);
+        var bottomLinePosition = new Vector3(0, -Size.y * 0.9f, 0);
+        var bottomLineSize = new Vector3(Size.x, Size.y * 0.04f, Size.z);
 
-        mBottomLine = NineUI.CreateImage(new IntSize(openCloseButtonSize * 100),
-            "ZALNELIX_Balance_BottomLine", openCloseButtonPosition, false,
+        mBottomLine = NineUI.CreateImage(new IntSize(bottomLineSize * 100),
+            "ZALNELIX_Balance_BottomLine", bottomLinePosition, false,
             gameObject);
 
-        mBottomLine.AlignToBounds(new Bounds(openCloseButtonPosition + openCloseButtonSize * 0.5f, openCloseButtonSize), true, AlignType.Center,
+        mBottomLine.AlignToBounds(new Bounds(bottomLinePosition + bottomLineSize * 0.5f, bottomLineSize), true, AlignType.Center,
             AlignType.Bottom, AlignType.Center);
 
         if (!mBackground)

@@ -211,8 +211,7 @@ public class IconBoxGraphControlScript : ControlElementView<IconBoxGraphControl>
     private void SelectCell(string valueToSelect)
     {
         // An unknown value leaves no cell selected, and the previous selection is still cleared.
-        var selectedCell = mCells.FirstOrDefault(cell => cell.IconBoxGraphPoint.Value == valueToSelect);
-        SelectedCell = selectedCell;
+        SelectedCell = mCells.FirstOrDefault(cell => cell.IconBoxGraphPoint.Value == valueToSelect);
         
         if (SelectedCell != null)
         {

@@ -132,7 +132,7 @@ public class InputMaster
 	/// <summary>
 	/// Делегат колеса мыши
 	/// </summary>
-	public delegate void WheelScrollCameraEventHandler(Camera col, WheelScrollArgs args);
+	public delegate void WheelScrollCameraEventHandler(Camera camera, WheelScrollArgs args);
 
 	#endregion
 
@@ -744,12 +744,12 @@ public class InputMaster
 	/// <summary>
 	/// Регистрация обработчиков на колесо мыши на камеру
 	/// </summary>
-	/// <param name="collider">Камера, к которой привязывается обработчик</param>
+	/// <param name="camera">Камера, к которой привязывается обработчик</param>
 	/// <param name="hndl">Метод-обработчик</param>
-	public void AddWheelScrollCameraEventHandler(Camera collider, WheelScrollCameraEventHandler hndl)
+	public void AddWheelScrollCameraEventHandler(Camera camera, WheelScrollCameraEventHandler hndl)
 	{
-		if (collider != null)
-			mWheelScrollCameraHndl[collider] = hndl;
+		if (camera != null)
+			mWheelScrollCameraHndl[camera] = hndl;
 	}
 
 	/// <summary>
@@ -783,8 +783,8 @@ public class InputMaster
 	/// <returns>Место нажатия</returns>
 	public RaycastHit GetRaycastHitedInfo()
 	{
-		Camera camer;
-		return GetRayHitInfo(out camer);
+		Camera camera;
+		return GetRayHitInfo(out camera);
 	}
 
 	#region Выполнение событий
@@ -830,8 +830,8 @@ public class InputMaster
 		// into the same space; nothing fires while the pointer is still.
 		if (GetMousePosition() != tf)
 		{
-			Camera camer;
-			var hit = GetRayHitInfo(out camer);
+			Camera camera;
+			var hit = GetRayHitInfo(out camera);
 
 			PointerDragArgs args;
 
@@ -953,9 +953,9 @@ public class InputMaster
 		{
 			var arg = new DoublePointerDragArgs();
 
-			Camera camer;
+			Camera camera;
 			// The first ray is cast from touch 0 rather than the mouse position.
-			var hit = GetRayHitInfo(out camer, true);
+			var hit = GetRayHitInfo(out camera, true);
 			if (hit.collider != null && hit.collider == mCurCollider)
 			{
 				arg.HitPoint1 = hit.point;
@@ -1062,16 +1062,16 @@ public class InputMaster
 
 	private void ProceedMouseWheel()
     {
-        Camera camer;
-		var hit = GetRayHitInfo(out camer);
+        Camera camera;
+		var hit = GetRayHitInfo(out camera);
         // Wheel events need an object under the pointer; scrolling over empty space reaches
         // neither object nor camera handlers.
         if (hit.collider == null)
             return;
         var args = new WheelScrollArgs() { HitPoint = hit.point, ScreenPosition = GetInvTransformPosition(Input.mousePosition), WheelDelta = Input.GetAxis("Mouse ScrollWheel") };
 		FireWheelScroll(hit.collider, args);
-		if (camer != null)
-			FireWheelScrollCamera(camer, args);
+		if (camera != null)
+			FireWheelScrollCamera(camera, args);
 	}
 
 	public void Update()

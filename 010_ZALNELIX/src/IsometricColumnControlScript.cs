@@ -331,8 +331,8 @@ public class IsometricColumnControlScript : ControlElementView<IsometricColumnCo
         // The clamp gives 0 when all points fit, so there is no scrolling.
         mMaxMove = (float)(1.0 / mVisibleCount) * Mathf.Clamp((float)pointsCount - mVisibleCount, 0, pointsCount);
 
-        GameObject mGridGo = (GameObject)Instantiate(Resources.Load<GameObject>("iccGrid"));
-        mGrid = new GridICC(mGridGo, graphRootTr, graphSize, mVisibleCount, element.Axises[1].Count);
+        GameObject gridGo = (GameObject)Instantiate(Resources.Load<GameObject>("iccGrid"));
+        mGrid = new GridICC(gridGo, graphRootTr, graphSize, mVisibleCount, element.Axises[1].Count);
         mGridT = mGrid.gridTransform;
 
         Transform columnsTr = new GameObject("Columns").transform;

@@ -73,9 +73,9 @@ public class IsometricColumnSelectorArgh : MonoBehaviour
         collider.size = new Vector3(72 * mBgScale, 83 * mScale + mRect.height);
         collider.center = new Vector3(0, collider.size.y * 0.5f);
 
-        Vector3 platePos = new Vector3(-36, 16) * mBgScale;
-        Vector3 cursorPos = new Vector3(-105, -4) * mScale;
-        Vector3 bottomPos = new Vector3(-32.5f, 83) * mScale;
+        Vector3 backPos = new Vector3(-36, 16) * mBgScale;
+        Vector3 platePos = new Vector3(-105, -4) * mScale;
+        Vector3 cursorPos = new Vector3(-32.5f, 83) * mScale;
 
         // The plates split the rect height evenly, centred from the top down in colour order.
         float bgStep = mRect.height / colors.Count;
@@ -91,22 +91,22 @@ public class IsometricColumnSelectorArgh : MonoBehaviour
             color.a = 1;
 
             // Duplicate keys make Dictionary.Add throw.
-            var e = NineUI.CreateImage(bgSize, "ZALNELIX_timeline_data_plate", Vector3.zero, false, root);
-            e.transform.localPosition = platePos + Vector3.up * (mRect.height - (bgStep * (i + 0.5f)));
-            e.Colour = color;
-            e.TextHorizontalAlignment = HorizontalAlignment.Center;
-            e.TextVerticalAlignment = VerticalAlignment.Center;
-            e.TextSize = mBgTextSize;
-            e.TextColor = Color.black;
-            e.Text = key;
+            var back = NineUI.CreateImage(bgSize, "ZALNELIX_timeline_data_plate", Vector3.zero, false, root);
+            back.transform.localPosition = backPos + Vector3.up * (mRect.height - (bgStep * (i + 0.5f)));
+            back.Colour = color;
+            back.TextHorizontalAlignment = HorizontalAlignment.Center;
+            back.TextVerticalAlignment = VerticalAlignment.Center;
+            back.TextSize = mBgTextSize;
+            back.TextColor = Color.black;
+            back.Text = key;
 
-            mBacks.Add(key, e);
+            mBacks.Add(key, back);
 
-            e.transform.localScale = Vector3.one * mBgScale;
+            back.transform.localScale = Vector3.one * mBgScale;
         }
 
         mPlate = NineUI.CreateImage(plateSize, "ZALNELIX_bottom_date_plate", Vector3.zero, false, root);
-        mPlate.transform.localPosition = cursorPos;
+        mPlate.transform.localPosition = platePos;
         mPlate.TextHorizontalAlignment = HorizontalAlignment.Center;
         mPlate.TextVerticalAlignment = VerticalAlignment.Center;
         mPlate.TextSize = mTextSize;
@@ -114,7 +114,7 @@ public class IsometricColumnSelectorArgh : MonoBehaviour
         mPlate.transform.localScale = Vector3.one * mScale;
 
         mCursor = NineUI.CreateImage(cursorSize, "ZALNELIX_timeline_cursor_", Vector3.zero, false, root);
-        mCursor.transform.localPosition = bottomPos + Vector3.up * mRect.height;
+        mCursor.transform.localPosition = cursorPos + Vector3.up * mRect.height;
         mCursor.transform.localScale = Vector3.one * mScale;
 
         GameObject lineGo = GameObject.CreatePrimitive(PrimitiveType.Quad);
@@ -148,15 +148,15 @@ public class IsometricColumnSelectorArgh : MonoBehaviour
         foreach (var item in values)
         {
             // Every value key must match a legend key from Init, or the lookup throws.
-            var old = mBacks[item.Key];
-            old.Text = item.Value;
+            var back = mBacks[item.Key];
+            back.Text = item.Value;
 
             // Plates are sized to the text, one character wider, and centred on the line.
-            old.Size = new IntSize(mCharWidth * (item.Value.Length + 1), old.Size.Height);
+            back.Size = new IntSize(mCharWidth * (item.Value.Length + 1), back.Size.Height);
 
-            var pos = old.transform.localPosition;
+            var pos = back.transform.localPosition;
             pos.x =  -(mCharWidth * (item.Value.Length + 1)) * 0.5f * mBgScale;
-            old.transform.localPosition = pos;
+            back.transform.localPosition = pos;
         }
 
         mPlate.Text = text;

@@ -261,10 +261,8 @@ namespace FlyingText3D
                         }
                         p = idx2;
                     }
-                    // These inline comments are swapped. triangleCount is the current vertex
-                    // position and earVertex counts failed tries since the last clip.
-                    int triangleCount = 0;//index of the vertex tested as an ear
-                    int earVertex = -1;//number of tries at finding an ear
+                    int earIndex = 0;//index of the vertex tested as an ear
+                    int earTries = -1;//number of tries at finding an ear
                     while (true)
                     {
                         Vector2 curPoint, prevPoint, nextPoint;
@@ -274,28 +272,28 @@ namespace FlyingText3D
 
                         // A whole lap with no clip means the polygon is degenerate or
                         // self-intersecting, so the method gives up.
-                        if ((++earVertex) == vertexCount)
+                        if ((++earTries) == vertexCount)
                         {
                             Debug.LogWarning("Couldn't complete triangulation");
                             return false;
                         }
-                        if (triangleCount == vertexCount)
-                            triangleCount = 0;
-                        curPointIndex = vertices[triangleCount];
+                        if (earIndex == vertexCount)
+                            earIndex = 0;
+                        curPointIndex = vertices[earIndex];
                         curPoint = points[curPointIndex];
-                        p2 = triangleCount - 1;
+                        p2 = earIndex - 1;
                         if (p2 < 0)
                             p2 = vertexCount - 1;
                         prevPointIndex = vertices[p2];
                         prevPoint = points[prevPointIndex];
-                        n = triangleCount + 1;
+                        n = earIndex + 1;
                         if (n > vertexCount - 1)
                             n = 0;
                         nextPointIndex = vertices[n];
                         nextPoint = points[nextPointIndex];
                         if (IsReflex(ref prevPoint, ref curPoint, ref nextPoint))
                         {
-                            triangleCount++;
+                            earIndex++;
                             continue;
                         }
                         //test for ears - this is a triangle that contains no other points from the polygon, use it to make a mesh triangle, remove corner from the stack, and advance
@@ -330,28 +328,28 @@ namespace FlyingText3D
                         }
                         if (reflexInside)
                         {
-                            triangleCount++;
+                            earIndex++;
                             continue;
                         }
                         //earClip point
-                        earVertex = -1;
+                        earTries = -1;
                         p2 = p2 - 1;
                         if (p2 < 0)
                             p2 = vertexCount - 1;
-                        Vector2 secondLastPoint;
+                        Vector2 prevPrevPoint;
                         if ((n = n + 1) > vertexCount - 1)
                             n = 0;
-                        Vector2 secondPrevPoint;
-                        secondLastPoint = points[vertices[p2]];
-                        secondPrevPoint = points[vertices[n]];
+                        Vector2 nextNextPoint;
+                        prevPrevPoint = points[vertices[p2]];
+                        nextNextPoint = points[vertices[n]];
                         //add 3 indices
                         meshTriangles[triIdx] = prevPointIndex + triAdd;
                         meshTriangles[triIdx + 1] = curPointIndex + triAdd;
                         meshTriangles[triIdx + 2] = nextPointIndex + triAdd;
                         triIdx += 3;
                         //remove ear vertex from array
-                        if (triangleCount < vertexCount - 1)
-                            System.Array.Copy(vertices, triangleCount + 1, vertices, triangleCount, (--vertexCount) - triangleCount);
+                        if (earIndex < vertexCount - 1)
+                            System.Array.Copy(vertices, earIndex + 1, vertices, earIndex, (--vertexCount) - earIndex);
                         else
                             vertexCount--;
                         if (vertexCount == 3)//if only one triangle left, we're finished
@@ -363,7 +361,7 @@ namespace FlyingText3D
                             break;
                         }
                         //remove reflex status from neigboring points, and remove reflex vertex from array
-                        if (p2Loc != -1 && !IsReflex(ref secondLastPoint, ref prevPoint, ref nextPoint))
+                        if (p2Loc != -1 && !IsReflex(ref prevPrevPoint, ref prevPoint, ref nextPoint))
                         {
                             if (p2Loc < (reflexCount - 1))
                                 System.Array.Copy(reflex, p2Loc + 1, reflex, p2Loc, reflexCount - p2Loc - 1);
@@ -373,7 +371,7 @@ namespace FlyingText3D
                             if (nLoc > p2Loc)
                                 nLoc--;
                         }
-                        if (nLoc != -1 && !IsReflex(ref prevPoint, ref nextPoint, ref secondPrevPoint))
+                        if (nLoc != -1 && !IsReflex(ref prevPoint, ref nextPoint, ref nextNextPoint))
                         {
                             if (nLoc < (reflexCount - 1))
                                 System.Array.Copy(reflex, nLoc + 1, reflex, nLoc, reflexCount - nLoc - 1);

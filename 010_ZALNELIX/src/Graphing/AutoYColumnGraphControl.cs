@@ -232,9 +232,7 @@ namespace Graphing
             if (count == 1 && mEnableStates[key]) return;
             mEnableStates[key] = !mEnableStates[key];
 
-            bool state = mEnableStates[key];
-
-            mGraphs.First(v => v.Key == key).gameObject.SetActive(state);
+            mGraphs.First(v => v.Key == key).gameObject.SetActive(mEnableStates[key]);
 
             List<Single> totals = null;
             foreach (KeyValuePair<String, Data> pair in mData)
@@ -323,21 +321,21 @@ namespace Graphing
                     }
                 }
 
-                var obj = (AutoYColumnGraph)Instantiate(Graph);
-                obj.name = "Graph_" + colorKey;
-                var t = obj.transform;
+                var graph = (AutoYColumnGraph)Instantiate(Graph);
+                graph.name = "Graph_" + colorKey;
+                var t = graph.transform;
                 t.parent = mGraphRoot;
                 t.MoveToLayer(mGraphRoot);
                 t.localPosition = new Vector3(0, -1f, d * i);
                 t.localScale = Vector3.one;
-                obj.Values = values;
-                obj.Titles = titles;
-                obj.EmptyValues = emptyValues;
-                obj.Skin = skin;
-                obj.GradientMode = CurrentGradientMode.ToString();
+                graph.Values = values;
+                graph.Titles = titles;
+                graph.EmptyValues = emptyValues;
+                graph.Skin = skin;
+                graph.GradientMode = CurrentGradientMode.ToString();
                 ColorSet set = mColorSets[colorKey];
-                obj.SetColors(set.MainColor, set.DownColor,set.LineColor , set.Name);
-                mGraphs.Add(obj);
+                graph.SetColors(set.MainColor, set.DownColor,set.LineColor , set.Name);
+                mGraphs.Add(graph);
                 i++;
             }
             if (totals != null) mCount = totals.Count;
@@ -381,13 +379,13 @@ namespace Graphing
                 // At least two ticks are needed so that the step values[1]-values[0] exists.
                 float yCount = values.Count - (1 - (toValue - values[values.Count - 1])/ (values[1] - values[0]));
                 mGrid.YCount = yCount;
-                var ob = new GameObject("Y_Axis");
-                ob.transform.parent = mTransform;
-                ob.MoveToLayer(mTransform);
-                ob.transform.localPosition = new Vector3(Margins.x * mSize.y, -1f + Margins.w * mSize.y, 0);
-                ob.transform.localRotation = Quaternion.identity;
-                ob.transform.localScale = new Vector3(mGraphRoot.localScale.x, mGraphRoot.localScale.y, 1f);
-                mYAxis = ob.AddComponent<GraphAxis>();
+                var axisObj = new GameObject("Y_Axis");
+                axisObj.transform.parent = mTransform;
+                axisObj.MoveToLayer(mTransform);
+                axisObj.transform.localPosition = new Vector3(Margins.x * mSize.y, -1f + Margins.w * mSize.y, 0);
+                axisObj.transform.localRotation = Quaternion.identity;
+                axisObj.transform.localScale = new Vector3(mGraphRoot.localScale.x, mGraphRoot.localScale.y, 1f);
+                mYAxis = axisObj.AddComponent<GraphAxis>();
             }
 
             SetValues(values, titles, fromValue, toValue, Color.white, new Color(0.67f, 0.67f, 0.67f, 1f), isSecondary);

@@ -213,9 +213,8 @@ namespace Graphing
             }
 
             mEnableStates[key] = !mEnableStates[key];
-            bool enabled = mEnableStates[key];
 
-            mGraphs.First(v => v.Key == key).gameObject.SetActive(enabled);
+            mGraphs.First(v => v.Key == key).gameObject.SetActive(mEnableStates[key]);
             List<float> pValues = null;
             foreach (var pair in mData)
             {
@@ -356,16 +355,16 @@ namespace Graphing
                     }
                 }
 
-                ColumnGraph obj = (ColumnGraph)Instantiate(Graph);
-                obj.name = "Graph_" + key;
-                obj.SetValues(pValues, values, titles, emptyValues, minValue, maxValue, skin);
-                obj.GradientMode = CurrentGradientMode.ToString();
+                ColumnGraph graph = (ColumnGraph)Instantiate(Graph);
+                graph.name = "Graph_" + key;
+                graph.SetValues(pValues, values, titles, emptyValues, minValue, maxValue, skin);
+                graph.GradientMode = CurrentGradientMode.ToString();
                 // Every data key needs a ColorSet with the same Name. A missing one throws.
                 var colorSet = mColorSets[key];
-                obj.SetColors(colorSet.MainColor, colorSet.DownColor, colorSet.LineColor, colorSet.Name);
-                mGraphs.Add(obj);
+                graph.SetColors(colorSet.MainColor, colorSet.DownColor, colorSet.LineColor, colorSet.Name);
+                mGraphs.Add(graph);
 
-                Transform graphTransform = obj.transform;
+                Transform graphTransform = graph.transform;
                 graphTransform.parent = mGraphRoot;
                 graphTransform.MoveToLayer(mGraphRoot);
                 graphTransform.localPosition = new Vector3(0, -1, pOffset * currentPos);
@@ -402,13 +401,13 @@ namespace Graphing
             // beforehand, so SetLegend must come first to suppress it.
             if (data.Count == 1 && mLegend == null)
             {
-                GameObject obj = new GameObject("End Point");
-                obj.transform.localScale = Vector3.one;
-                obj.transform.parent = mGraphRoot;
-                obj.transform.gameObject.MoveToLayer(mGraphRoot);
-                obj.transform.localPosition = Vector3.zero;
-                obj.transform.localRotation = Quaternion.identity;
-                mEndPoint = obj.AddComponent<GraphPoint>();
+                GameObject endPoint = new GameObject("End Point");
+                endPoint.transform.localScale = Vector3.one;
+                endPoint.transform.parent = mGraphRoot;
+                endPoint.transform.gameObject.MoveToLayer(mGraphRoot);
+                endPoint.transform.localPosition = Vector3.zero;
+                endPoint.transform.localRotation = Quaternion.identity;
+                mEndPoint = endPoint.AddComponent<GraphPoint>();
                 mEndPoint.CharacterSize = CharacterSize * mSize.y * mTransform.lossyScale.y;
                 mEndPoint.DisableOutOfRange = true;
                 mEndPoint.Init(true);
@@ -445,13 +444,13 @@ namespace Graphing
 
             if (mYAxis == null)
             {
-                GameObject obj = new GameObject("Y_Axis");
-                obj.transform.parent = mTransform;
-                obj.gameObject.MoveToLayer(mTransform);
-                obj.transform.localPosition = new Vector3(Margins.x * mSize.y, -1 + (Margins.w * mSize.y), 0);
-                obj.transform.localRotation = Quaternion.identity;
-                obj.transform.localScale = new Vector3(mGraphRoot.localScale.x, mGraphRoot.localScale.y, 1);
-                mYAxis = obj.AddComponent<GraphAxis>();
+                GameObject axisObj = new GameObject("Y_Axis");
+                axisObj.transform.parent = mTransform;
+                axisObj.gameObject.MoveToLayer(mTransform);
+                axisObj.transform.localPosition = new Vector3(Margins.x * mSize.y, -1 + (Margins.w * mSize.y), 0);
+                axisObj.transform.localRotation = Quaternion.identity;
+                axisObj.transform.localScale = new Vector3(mGraphRoot.localScale.x, mGraphRoot.localScale.y, 1);
+                mYAxis = axisObj.AddComponent<GraphAxis>();
             }
 
             // Adds toValue as a final unlabeled tick so the axis reaches the top of the scale.
@@ -989,14 +988,14 @@ namespace Graphing
         {
             mTransform = transform;
 
-            GameObject obj = new GameObject("Graphs_root");
-            mGraphRoot = obj.transform;
+            GameObject graphsRoot = new GameObject("Graphs_root");
+            mGraphRoot = graphsRoot.transform;
             mGraphRoot.parent = mTransform;
             mGraphRoot.MoveToLayer(mTransform);
             mGraphRoot.localPosition = Vector3.zero;
             mGraphRoot.localRotation = Quaternion.identity;
             mGraphRoot.localScale = Vector3.one;
-            BoxCollider collider = obj.AddComponent<BoxCollider>();
+            BoxCollider collider = graphsRoot.AddComponent<BoxCollider>();
             // A thin box centred at (0.5, -0.5) covers the unit area from the root's top-left
             // corner, so it hits the whole plot after scaling.
             collider.size = new Vector3(collider.size.x, collider.size.y, 0.01f);

@@ -455,8 +455,7 @@ namespace Graphing
                 go.GetComponent<TextMesh>().text = title.Replace("\\n", Environment.NewLine);
                 go.GetComponent<TextMesh>().anchor = textAnchor;
                 go.GetComponent<TextMesh>().alignment = TextAlignment.Center;
-                Point point1 = new Point(go.GetComponent<TextMesh>(), Direction, CharacterOffset, 39);
-                mPoints.Add(point1);
+                mPoints.Add(new Point(go.GetComponent<TextMesh>(), Direction, CharacterOffset, 39));
                 index++;
             }
 
@@ -546,8 +545,7 @@ namespace Graphing
                     notch.transform.localScale = Vector3.one*CharacterSize*0.3f;
                     notch.transform.localRotation = Quaternion.identity;
                 }
-                Point point1 = new Point(textMesh, Direction, CharacterOffset, 39f);
-                mPoints.Add(point1);
+                mPoints.Add(new Point(textMesh, Direction, CharacterOffset, 39f));
                 index++;
             }
 

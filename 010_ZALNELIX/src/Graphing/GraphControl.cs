@@ -229,10 +229,9 @@ namespace Graphing
 
 
             this.mEnableStates[key] = !this.mEnableStates[key];
-            var value = this.mEnableStates[key];
             
             // Графики
-            this.mGraphs.First(v => v.Key == key).gameObject.SetActive(value);
+            this.mGraphs.First(v => v.Key == key).gameObject.SetActive(this.mEnableStates[key]);
 
             List<Single> summationResult = null;
             foreach (var pair in this.mData)
@@ -319,14 +318,14 @@ namespace Graphing
         public void Init(List<AreaGraphControlScript.ColorSet> colorSets)
         {
             this.mTransform = this.transform;
-            var obj = new GameObject("Graphs_root");
-            this.mGraphRoot = obj.transform;
+            var graphsRoot = new GameObject("Graphs_root");
+            this.mGraphRoot = graphsRoot.transform;
             this.mGraphRoot.parent = this.mTransform;
             this.mGraphRoot.MoveToLayer(this.mTransform);
             this.mGraphRoot.localPosition = Vector3.zero;
             this.mGraphRoot.localRotation = Quaternion.identity;
             this.mGraphRoot.localScale = Vector3.one;
-            var boxCollider = obj.AddComponent<BoxCollider>();
+            var boxCollider = graphsRoot.AddComponent<BoxCollider>();
             boxCollider.size = new Vector3(boxCollider.size.x, boxCollider.size.y, 0.01f);
             // Centers the collider on the unit square that hangs down and right from the root's
             // origin, matching the plot area. The depth is kept thin.
@@ -389,13 +388,13 @@ namespace Graphing
                 graph.SetColors(colorSet.GraphTopColor, colorSet.GraphDownColor, colorSet.GraphLineColor, colorSet.Name);
                 this.mGraphs.Add(graph);
 
-                var transform = graph.transform;
-                transform.parent = this.mGraphRoot;
-                transform.MoveToLayer(this.mGraphRoot);
+                var graphTransform = graph.transform;
+                graphTransform.parent = this.mGraphRoot;
+                graphTransform.MoveToLayer(this.mGraphRoot);
                 // Each graph gets a further -0.01 z step, so later series sit in front and
                 // overlapping areas do not fight for depth.
-                transform.localPosition = new Vector3(0.5f, -0.5f, z*k);
-                transform.localScale = Vector3.one;
+                graphTransform.localPosition = new Vector3(0.5f, -0.5f, z*k);
+                graphTransform.localScale = Vector3.one;
                 
                 if (summationMode)
                 {

@@ -220,13 +220,13 @@ namespace Graphing
                 var set = mColorSets[key];
                 g.SetColors(set.MainColor, set.DownColor, set.LineColor, set.Name);
                 mGraphs.Add(g);
-                Transform pi = g.transform;
-                pi.parent = mGraphRoot;
-                pi.MoveToLayer(mGraphRoot);
+                Transform graphTransform = g.transform;
+                graphTransform.parent = mGraphRoot;
+                graphTransform.MoveToLayer(mGraphRoot);
                 // Each later graph is pushed 0.05 further along -z, so later keys draw in front of
                 // earlier ones.
-                pi.localPosition = new Vector3(0.5f, -0.5f, distanceBetweenGraph * index);
-                pi.localScale = Vector3.one;
+                graphTransform.localPosition = new Vector3(0.5f, -0.5f, distanceBetweenGraph * index);
+                graphTransform.localScale = Vector3.one;
                 // Each series becomes the baseline of the next one. Without summation the bands
                 // are overlaid from zero of their own previous series rather than stacked.
                 lowerValues = values;

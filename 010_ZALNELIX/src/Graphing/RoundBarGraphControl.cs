@@ -145,17 +145,16 @@ namespace Graphing {
                 }
 
                 RoundBarGraph graph = Instantiate(Graph) as RoundBarGraph;
-                Transform transform = graph.transform;
-                transform.parent = mGraphRoot;
-                transform.MoveToLayer(mGraphRoot);
-                transform.localPosition = new Vector3(0, -1, 0);
-                transform.localScale = Vector3.one;
+                Transform graphTransform = graph.transform;
+                graphTransform.parent = mGraphRoot;
+                graphTransform.MoveToLayer(mGraphRoot);
+                graphTransform.localPosition = new Vector3(0, -1, 0);
+                graphTransform.localScale = Vector3.one;
                 graph.name = "Graph_" + key;
 
                 graph.SetValues(prev, points, maxValue);
 
-                ColorSet color = mColorSets[key];
-                graph.Color = color.MainColor;
+                graph.Color = mColorSets[key].MainColor;
 
                 mGraphs.Add(graph);
 
