@@ -111,10 +111,10 @@ public class LSDBack : MonoBehaviour
     {
         transform.localPosition = new Vector3(-0.5f, 0, 0.5f);
 
-        var mRootGO = new GameObject("Root");
-        mRootGO.SetParent(gameObject);
+        var rootObject = new GameObject("Root");
+        rootObject.SetParent(gameObject);
 
-        mRoot = mRootGO.transform;
+        mRoot = rootObject.transform;
         mRoot.localScale = new Vector3(count + (count - 1) * padding, height, 1);
 
         mTextMeshes = new List<TextMesh>();
@@ -225,9 +225,7 @@ public class LSDBack : MonoBehaviour
 
         // Each later text and line uses a higher power of the curve value, so items further down
         // fade in later and out sooner.
-        float currentTime2 = mElapsedTime / Duration;
-
-        float value = Curve.Evaluate(currentTime2);
+        float value = Curve.Evaluate(mElapsedTime / Duration);
         int index = 0;
 
         foreach (var textMesh in mTextMeshes)

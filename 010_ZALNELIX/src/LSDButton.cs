@@ -175,14 +175,14 @@ public class LSDButton : MonoBehaviour
         var quaternion = Quaternion.AngleAxis(angle, Axis);
         Obj.localRotation = quaternion;
 
-        foreach (var mSelectRenderer in mSelectRenderers)
+        foreach (var selectRenderer in mSelectRenderers)
         {
-            mSelectRenderer.material.SetFloat("_Alpha", percent);
+            selectRenderer.material.SetFloat("_Alpha", percent);
         }
 
-        foreach (var mSelectRenderer in mRowSelectRenderers)
+        foreach (var rowSelectRenderer in mRowSelectRenderers)
         {
-            mSelectRenderer.material.SetFloat("_Alpha", percent);
+            rowSelectRenderer.material.SetFloat("_Alpha", percent);
         }
 
         // Overlays are turned off only when fully faded out and on as soon as the fade-in starts.

@@ -117,17 +117,17 @@ public class LSDCell : MonoBehaviour
     /// </summary>
     void Create()
     {
-        var mRootGO = new GameObject("Root");
-        mRootGO.SetParent(gameObject);
+        var rootObject = new GameObject("Root");
+        rootObject.SetParent(gameObject);
 
-        mRoot = mRootGO.transform;
+        mRoot = rootObject.transform;
         mColumn = (LSDColumn)Instantiate(ColumnPrefab, Vector3.zero, Quaternion.identity);
-        mColumn.gameObject.SetParent(mRootGO);
+        mColumn.gameObject.SetParent(rootObject);
         mColumn.transform.localScale = new Vector3(ColumnSize, 1, ColumnSize);
         mColumn.Init(mData, Height);
 
         mLegend = (LSDLegend)Instantiate(LegendPrefab, Vector3.zero, Quaternion.identity);
-        mLegend.gameObject.SetParent(mRootGO);
+        mLegend.gameObject.SetParent(rootObject);
         // The legend moves left by 0.025 for each horizontal column; e.g. 4 columns put it at x
         // 0.4.
         mLegend.transform.localPosition = new Vector3(0.5f - 0.025f * mData.HorizontalColumns.Count, 0, -ColumnSize * 1.5f);
@@ -163,16 +163,16 @@ public class LSDCell : MonoBehaviour
             mElapsedRotateTime += Time.deltaTime;
             mElapsedRotateTime = Mathf.Min(mElapsedRotateTime, RotateDuration);
 
-            float index = RotateCurve.Evaluate(mElapsedRotateTime / RotateDuration);
-            mRoot.localRotation = Quaternion.AngleAxis(90 * index, Vector3.up);
+            float progress = RotateCurve.Evaluate(mElapsedRotateTime / RotateDuration);
+            mRoot.localRotation = Quaternion.AngleAxis(90 * progress, Vector3.up);
         }
         else if (!UseRotation && mElapsedRotateTime != 0)
         {
             mElapsedRotateTime -= Time.deltaTime;
             mElapsedRotateTime = Mathf.Max(mElapsedRotateTime, 0);
 
-            float index = RotateCurve.Evaluate(mElapsedRotateTime / RotateDuration);
-            mRoot.localRotation = Quaternion.AngleAxis(90 * index, Vector3.up);
+            float progress = RotateCurve.Evaluate(mElapsedRotateTime / RotateDuration);
+            mRoot.localRotation = Quaternion.AngleAxis(90 * progress, Vector3.up);
         }
 
         if (Hide && mElapsedHideTime != HideDuration)
@@ -180,10 +180,10 @@ public class LSDCell : MonoBehaviour
             mElapsedHideTime += Time.deltaTime;
             mElapsedHideTime = Mathf.Min(mElapsedHideTime, HideDuration);
 
-            float index = HideCurve.Evaluate(mElapsedHideTime / HideDuration);
+            float progress = HideCurve.Evaluate(mElapsedHideTime / HideDuration);
             // While hiding, X and Z use a power of 0.1 so they stay near full size while height
             // collapses first.
-            mRoot.localScale = new Vector3(Mathf.Pow(index, 0.1f), index, Mathf.Pow(index, 0.1f));
+            mRoot.localScale = new Vector3(Mathf.Pow(progress, 0.1f), progress, Mathf.Pow(progress, 0.1f));
             if (mElapsedHideTime == HideDuration)
             {
                 mRoot.gameObject.SetActive(false);
@@ -196,8 +196,8 @@ public class LSDCell : MonoBehaviour
 
             // Showing runs the curve backwards and uses a power of 0.33, so width returns more
             // slowly than on hiding.
-            float index = 1 - HideCurve.Evaluate(1 - mElapsedHideTime / HideDuration);
-            mRoot.localScale = new Vector3(Mathf.Pow(index, 0.33f), index, Mathf.Pow(index, 0.33f));
+            float progress = 1 - HideCurve.Evaluate(1 - mElapsedHideTime / HideDuration);
+            mRoot.localScale = new Vector3(Mathf.Pow(progress, 0.33f), progress, Mathf.Pow(progress, 0.33f));
 
             if (!mRoot.gameObject.activeSelf)
             {
@@ -226,9 +226,9 @@ public class LSDCell : MonoBehaviour
         }
 
         // Overlay alpha follows elapsed time linearly, not through a curve.
-        foreach (var mSelectRenderer in mSelectRenderers)
+        foreach (var selectRenderer in mSelectRenderers)
         {
-            mSelectRenderer.material.SetFloat("_Alpha", mElapsedTime / Duration);
+            selectRenderer.material.SetFloat("_Alpha", mElapsedTime / Duration);
         }
 
         if (mElapsedTime == 0 && Select.activeSelf)

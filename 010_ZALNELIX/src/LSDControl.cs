@@ -422,7 +422,7 @@ public class LSDControl : MonoBehaviour
 		bool draw = false;
 		int count = 0;
 		int fill = 0;
-		foreach (LSDCell.Data del in data)
+		foreach (LSDCell.Data cellData in data)
 		{
 			if (count >= mIndex && count <= mIndex + VisibleCount - 1)
 			{
@@ -433,7 +433,7 @@ public class LSDControl : MonoBehaviour
 				draw = false;
 			}
 
-			if (del.IsWeekend && !data[Mathf.Min(data.Count - 1, count + 1)].IsWeekend)
+			if (cellData.IsWeekend && !data[Mathf.Min(data.Count - 1, count + 1)].IsWeekend)
 			{
 				fill = 1;
 			}
@@ -441,7 +441,7 @@ public class LSDControl : MonoBehaviour
 			// All cells are created; those outside the window get draw set to false so rewinding
 			// can switch them on.
 			LSDCell cell = GameObject.Instantiate(CellPrefab, Vector3.zero, Quaternion.identity) as LSDCell;
-			cell.Init(LSDCell.CellColor.Light, del, draw, RaiseCellClickEvent, Height, mRowCount, count);
+			cell.Init(LSDCell.CellColor.Light, cellData, draw, RaiseCellClickEvent, Height, mRowCount, count);
 			cell.transform.localPosition = new Vector3(count * (1 + Padding), 0, 0);
 			cell.gameObject.SetParent(root);
 			

@@ -44,17 +44,17 @@ public class LabelCollection : MonoBehaviour
 			else
 			{
 				// Instantiate the original label
-				var SimpleLabelTextMesh = transform.parent.FindChild("LabelText").gameObject;
-				var simpleLabelTextMesh = (GameObject) Instantiate(SimpleLabelTextMesh);
+				var labelTemplate = transform.parent.FindChild("LabelText").gameObject;
+				var labelClone = (GameObject) Instantiate(labelTemplate);
 
-				textMesh = simpleLabelTextMesh.GetComponent<TextMesh>();
+				textMesh = labelClone.GetComponent<TextMesh>();
 
 				textMesh.transform.parent = gameObject.transform;
 				ExtensionHelpers.MoveToLayer(textMesh.transform, gameObject);
 
 				textMesh.GetComponent<MeshRenderer>().enabled = true;
 
-				textMesh.transform.localRotation = SimpleLabelTextMesh.transform.localRotation;
+				textMesh.transform.localRotation = labelTemplate.transform.localRotation;
 				textMesh.transform.localScale = Vector3.one;
 
 				TextMeshes.Add(textMesh);

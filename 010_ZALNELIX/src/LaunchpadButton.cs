@@ -83,8 +83,7 @@ public class LaunchpadButton : MonoBehaviour
             GameObject mesh = (GameObject)Instantiate(go);
             mesh.SetParent(MeshRoot, true);
 
-            Transform tr = mesh.transform;
-            tr.localPosition = new Vector3(0, 0, 0);
+            mesh.transform.localPosition = new Vector3(0, 0, 0);
         }
         else
         {

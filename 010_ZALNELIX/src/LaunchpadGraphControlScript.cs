@@ -39,10 +39,10 @@ public class LaunchpadGraphControlScript : ControlElementView<LaunchpadGraphCont
         if (control == null || !control.GraphPoints.Any())
             return false;
 
-        DataSheet graph = new DataSheet();
+        DataSheet graphSheet = new DataSheet();
         DataSheet legend = new DataSheet();
 
-        graph.Points = new List<DataPoint>();
+        graphSheet.Points = new List<DataPoint>();
 
         control.GraphPoints.ForEach(
             p =>
@@ -55,39 +55,39 @@ public class LaunchpadGraphControlScript : ControlElementView<LaunchpadGraphCont
                 {
                     point.SetValue(val.Key, val.Value1);
                 }
-                graph.Points.Add(point);
+                graphSheet.Points.Add(point);
             });
 
         BaseGraphControl.LoadedData data;
         data = new BaseGraphControl.LoadedData();
-        data.GraphData = graph;
+        data.GraphData = graphSheet;
         data.LegendData = legend;
 
-        BaseGraphControl graph1 = new BaseGraphControl();
+        BaseGraphControl graphControl = new BaseGraphControl();
 
         // Parameters
-        LordGraphExternalAdapter adapter = graph1.Adapter;
+        LordGraphExternalAdapter adapter = graphControl.Adapter;
 
-        graph1.AutoupdateEnabled = true;
-        graph1.MinYCount = 5;
-        graph1.MaxYCount = 7;
-        graph1.DateColumnName = "rdate";
-        graph1.ValueColumnsName = new List<string>();
-        graph1.ValueColumnsName.Add("min_time");
+        graphControl.AutoupdateEnabled = true;
+        graphControl.MinYCount = 5;
+        graphControl.MaxYCount = 7;
+        graphControl.DateColumnName = "rdate";
+        graphControl.ValueColumnsName = new List<string>();
+        graphControl.ValueColumnsName.Add("min_time");
         
         // The handlers are subscribed before CreateDate and SelectDate, so the first data and
         // selection events reach the graph.
         adapter.DataChangedEvent += this.graph.SetData;
         adapter.SelectedIndexChangedEvent += this.graph.SetCurrentIndex;
 
-        graph1.CreateDate(data);
-        graph1.OnActivateGraph();
+        graphControl.CreateDate(data);
+        graphControl.OnActivateGraph();
 
 
         DateTime dateTime=DateTime.Today;
         // If parsing fails, TryParse sets dateTime to default, not to Today.
         DateTime.TryParse(Element.Date, out dateTime);
-        graph1.SelectDate(dateTime);
+        graphControl.SelectDate(dateTime);
        return true;
     }
 

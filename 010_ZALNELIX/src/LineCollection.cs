@@ -26,15 +26,15 @@ public class LineCollection : MonoBehaviour
 			else
 			{
 				// Instantiate the original line
-				var SimpleLine = transform.FindChild(lineName).gameObject;
-				lineCloneObj = (GameObject) Instantiate(SimpleLine);
+				var lineTemplate = transform.FindChild(lineName).gameObject;
+				lineCloneObj = (GameObject) Instantiate(lineTemplate);
 
 				lineCloneObj.transform.parent = gameObject.transform;
 				ExtensionHelpers.MoveToLayer(lineCloneObj, gameObject);
 
 				lineCloneObj.GetComponent<MeshRenderer>().enabled = true;
 
-				lineCloneObj.transform.localRotation = SimpleLine.transform.localRotation;
+				lineCloneObj.transform.localRotation = lineTemplate.transform.localRotation;
 				lineCloneObj.transform.localScale = Vector3.one;
 
 				Lines.Add(lineCloneObj);
@@ -44,8 +44,8 @@ public class LineCollection : MonoBehaviour
 		}
 
 		// Keeps exactly as many lines as positions were placed; ceil(3 - 0.5) = 3.
-		var restLabelObjects = Lines.Skip((int)Math.Ceiling(lineCount - FirstLineOffset)).ToList();
-		restLabelObjects.ForEach((line) =>
+		var restLines = Lines.Skip((int)Math.Ceiling(lineCount - FirstLineOffset)).ToList();
+		restLines.ForEach((line) =>
 		{
 			Lines.Remove(line);
 			DestroyImmediate(line.gameObject);

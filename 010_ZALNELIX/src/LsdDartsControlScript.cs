@@ -295,15 +295,15 @@ public class LsdDartsControlScript : ControlElementView<LsdDartsControl>
     private void UpdateSectors()
     {
         var ringSizeEnumerator = mRingSizeList.GetEnumerator();
-        int isCenterOffset = 0;
+        int ringIndex = 0;
         Dictionary<string, List<LsdDartsSector>> newSectors = new Dictionary<string, List<LsdDartsSector>>();
         foreach (var ring in mCurrentRingGroup.LsdRing)
         {
             // Ring order is fixed by mRingSizeList: reception, appointments, schedules, centre.
             // The fourth ring is the centre and the third is schedules.
-            var centerCircle = isCenterOffset == 3;
-            var scheduleCircle = isCenterOffset == 2;
-            isCenterOffset++;
+            var centerCircle = ringIndex == 3;
+            var scheduleCircle = ringIndex == 2;
+            ringIndex++;
 
             // Rings beyond the four known sizes are not drawn, and the method returns before the
             // old sectors are destroyed.
@@ -460,9 +460,8 @@ public class LsdDartsControlScript : ControlElementView<LsdDartsControl>
     private LsdDartsSector CreateSector(LsdTimeSectorItem sector, float height, float bottom, float firstSectorStart)
     {
         var hoursCount = mCurrentRingGroup.LsdHourSector.Count;
-        var offset = FirstSectorOffset;
 
-        var start = offset + sector.Start * 360f / hoursCount;
+        var start = FirstSectorOffset + sector.Start * 360f / hoursCount;
         var length = (sector.End - sector.Start) * 360 / hoursCount;
         var rect = new Rect(start, bottom, length, height);
 

@@ -36,16 +36,16 @@ public class LsdGraphColumnControlScript : ControlElementView<LsdGraphColumnCont
 			Destroy (mControl.gameObject);
 		}
 
-		var prefab = (GameObject)Instantiate (Resources.Load<GameObject> ("LSDControl"));
-		prefab.SetParent (gameObject, true);
-		mControl = prefab.GetComponent<LSDControl> ();		
+		var chart = (GameObject)Instantiate (Resources.Load<GameObject> ("LSDControl"));
+		chart.SetParent (gameObject, true);
+		mControl = chart.GetComponent<LSDControl> ();		
 		mControl.Init (this, Raise);
 		
 		var bindings = new List<bool> ();
 		var time = new List<string> ();
 		
 		foreach (var row in bindingElement.LsdRows) {
-			var rowl = new List<LSDCell.Data> ();
+			var rowCells = new List<LSDCell.Data> ();
 			// bindings and time are cleared per row, so after the loop they hold only the last
 			// row's weekend flags and tags for the X axis.
 			bindings.Clear ();
@@ -85,12 +85,12 @@ public class LsdGraphColumnControlScript : ControlElementView<LsdGraphColumnCont
 				columnItem.HorizontalColumns = series;
 				columnItem.VerticalColumns = vals;
 				
-				rowl.Add (columnItem);
+				rowCells.Add (columnItem);
 				bindings.Add (columnItem.IsWeekend);
 				time.Add (item.Argument [0].Tag);			
 			}
 
-			mControl.AddRow (rowl, row.Title, row.Event);
+			mControl.AddRow (rowCells, row.Title, row.Event);
 		}
 		
 		if (!bindingElement.RenderToTexture) {
@@ -107,7 +107,7 @@ public class LsdGraphColumnControlScript : ControlElementView<LsdGraphColumnCont
 			                   bindingElement.LsdGraphHandleClick [0], Raise);
 		}
 
-		prefab.AlignToBounds (new Bounds (ActualSize * 0.5f, ActualSize),
+		chart.AlignToBounds (new Bounds (ActualSize * 0.5f, ActualSize),
 		                    true, AlignType.Center, AlignType.Bottom, AlignType.Center);
 		
 		// Alignment must happen before the render-to-texture branch, because the camera captures
@@ -144,12 +144,12 @@ public class LsdGraphColumnControlScript : ControlElementView<LsdGraphColumnCont
 			// active first.
 			RenderTexture.active = rt;
 			
-			var viewSize = (int)ActualSize.y;
-			var texSize = (int)ActualSize.x;
+			var texHeight = (int)ActualSize.y;
+			var texWidth = (int)ActualSize.x;
 
-			var tex = new Texture2D (texSize, viewSize, TextureFormat.ARGB32, false);
+			var tex = new Texture2D (texWidth, texHeight, TextureFormat.ARGB32, false);
 			tex.wrapMode = TextureWrapMode.Clamp;
-			tex.ReadPixels (new Rect (0.0f, 0.0f, texSize, viewSize), 0, 0);
+			tex.ReadPixels (new Rect (0.0f, 0.0f, texWidth, texHeight), 0, 0);
 			
 			tex.Apply ();
 			Destroy (rt);
@@ -158,7 +158,7 @@ public class LsdGraphColumnControlScript : ControlElementView<LsdGraphColumnCont
 			// visible and clickable.
 			mControl.gameObject.SetActive (false);
 			
-			mNineRect = CreateNineRect (texSize, viewSize, tex, this.gameObject);
+			mNineRect = CreateNineRect (texWidth, texHeight, tex, this.gameObject);
 			mNineRect.AlignToBounds (new Bounds (ActualSize / 2, ActualSize), false, AlignType.Center, AlignType.Bottom, AlignType.Center);
 			// The image is lifted 50 units above its bottom-aligned position.
 			mNineRect.Position = new Vector3 (mNineRect.Position.x, mNineRect.Position.y + 50);

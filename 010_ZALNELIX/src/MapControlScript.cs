@@ -174,15 +174,15 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
                 // "RatingSelected" is a comma-separated list of codes. Each code is sent to the
                 // items as its own "select" with a "RatingSelectedID" parameter. With no list, the
                 // method returns before base.Command runs.
-                var mRatingCodes = command.Params.FirstOrDefault(x => x.Key == "RatingSelected");
-                if (mRatingCodes == null || String.IsNullOrEmpty(mRatingCodes.Value))
+                var ratingCodes = command.Params.FirstOrDefault(x => x.Key == "RatingSelected");
+                if (ratingCodes == null || String.IsNullOrEmpty(ratingCodes.Value))
                     return;
                     
-                string[] mCodes = mRatingCodes.Value.Split(new char[] { ',' });
+                string[] codes = ratingCodes.Value.Split(new char[] { ',' });
 
-                foreach(var mCode in mCodes)
+                foreach(var code in codes)
                 {
-                    var cmd = new Command() { Name = MapControlScript.SelectCommand, Params = new List<Param>() {new Param {Key = "RatingSelectedID", Value = mCode}} };
+                    var cmd = new Command() { Name = MapControlScript.SelectCommand, Params = new List<Param>() {new Param {Key = "RatingSelectedID", Value = code}} };
                     CommandToItems(cmd);
                 }
                 
@@ -225,9 +225,9 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
 
     public DaMap.IMapBorder GetBorder(string id)
     {
-        DaMap.IMapBorder iMapPolygon = null;
-        MapControlScript.mBorders.TryGetValue(id, out iMapPolygon);
-        return iMapPolygon;
+        DaMap.IMapBorder iMapBorder = null;
+        MapControlScript.mBorders.TryGetValue(id, out iMapBorder);
+        return iMapBorder;
     }
 
     /// <summary>
@@ -250,18 +250,18 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
     protected override void OnSetupView(global::evvoLin.Platform.Entity.MapControl element)
     {
         base.transform.localPosition = Vector3.zero;
-        Camera[] componentsInChildren = base.transform.GetComponentsInChildren<Camera>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        Camera[] cameras = base.transform.GetComponentsInChildren<Camera>();
+        for (int i = 0; i < cameras.Length; i++)
         {
-            Camera camera = componentsInChildren[i];
+            Camera camera = cameras[i];
             if (!this.mRect.HasValue)
             {
                 this.mRect = camera.rect;
             }
-            Vector3 actualSize = ((ElementView)SceneScript.Instance.PlaceHolder).ActualSize;
+            Vector3 placeHolderSize = ((ElementView)SceneScript.Instance.PlaceHolder).ActualSize;
             float viewportY = Element.IsWideScreen ? 0.2f : this.mRect.Value.y;
             // The extra 0.01 of height is added on top of the size ratio.
-            camera.rect = new Rect(camera.rect.x, viewportY, this.ActualSize.x / actualSize.x, this.ActualSize.y / actualSize.y + 0.01f);
+            camera.rect = new Rect(camera.rect.x, viewportY, this.ActualSize.x / placeHolderSize.x, this.ActualSize.y / placeHolderSize.y + 0.01f);
         }
         Resources.UnloadUnusedAssets();
         if (element.Route != null && element.Route.Count > 0)
@@ -303,7 +303,7 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
     /// </summary>
     protected override void OnAfterChildren()
     {
-        var eventParameters = new Command
+        var factCommand = new Command
         {
             Name = MapFactCommand, Params =  new List<Param> { new Param { Key = "MapFact", Value = this.mMapFact } } };
         var setLpuCommand = new Command
@@ -324,7 +324,7 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
                 // AddMapItem ignores IDs that are already present.
                 this.RemoveMapItem(mapItem.ID);
                 this.AddMapItem(mapItem);
-                mapItem.Command(eventParameters);                
+                mapItem.Command(factCommand);                
                 mapItem.Command(setLpuCommand);
                 mapItem.Command(resetLevelCommand);
 
@@ -349,7 +349,7 @@ public class MapControlScript : ControlElementView<global::evvoLin.Platform.Enti
             {
                 this.RemoveMapItem(mapPlacerControlScript.ID);
                 this.AddMapItem(mapPlacerControlScript);                
-                mapPlacerControlScript.Command(eventParameters);                
+                mapPlacerControlScript.Command(factCommand);                
                 mapPlacerControlScript.Command(setLpuCommand);
                 mapPlacerControlScript.Command(resetLevelCommand);
 

@@ -130,8 +130,7 @@ public class MapDistrictControlScript : MapItemBaseControl<MapDistrictControl>
                 RefreshState();
                 break;
             case "fact":
-                var fact = command.Params.FirstOrDefault(x => x.Key == "MapFact").Value;
-                mapFact = fact;
+                mapFact = command.Params.FirstOrDefault(x => x.Key == "MapFact").Value;
                 // Re-reads the colour for the new fact before redrawing.
                 OnSetupView(Element);
                 RefreshState();

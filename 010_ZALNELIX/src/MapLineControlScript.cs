@@ -50,14 +50,12 @@ public class MapLineControlScript : MapItemBaseControl<MapLineControl>
         switch (command.Name)
         {
             case "fact":
-                var fact = command.Params.FirstOrDefault(x => x.Key == "MapFact").Value;
-                mMapFact = fact;
+                mMapFact = command.Params.FirstOrDefault(x => x.Key == "MapFact").Value;
                 DrawAllLines(Element);
                 break;
             case "setLpu":
                 // First throws when the command has no LpuID parameter.
-                var lpu = command.Params.First(x => x.Key == "LpuID").Value;
-                mMapLpu = lpu;
+                mMapLpu = command.Params.First(x => x.Key == "LpuID").Value;
 
                 // The selected facility only affects the drawing for the near facts, so other
                 // facts skip the redraw.
@@ -67,8 +65,7 @@ public class MapLineControlScript : MapItemBaseControl<MapLineControl>
                 }
                 break;
             case "selectTag":
-                var tag = command.Params.First(x => x.Key == "Tag").Value;
-                mTag = tag;
+                mTag = command.Params.First(x => x.Key == "Tag").Value;
                 DrawAllLines(Element);
                 break;
         }

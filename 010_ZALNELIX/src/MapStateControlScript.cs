@@ -78,8 +78,8 @@ public class MapStateControlScript : ControlElementView<MapStateControl>
   {
     if (CurrentMapAreaRoots.Count > 1)
     {
-      MapArea roodPlus = CurrentMapAreaRoots[1];
-      Relocate(roodPlus.ID);
+      MapArea parentArea = CurrentMapAreaRoots[1];
+      Relocate(parentArea.ID);
       return true;
     }
     return false;

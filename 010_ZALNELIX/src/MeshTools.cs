@@ -56,9 +56,9 @@ public static class MeshTools
             {
                 for (int n = 0; n < index.Length; n++)
                 {
-                    // The offsets in index are relative to slice i-1, and +6 reaches the same
-                    // position in slice i. So vertInSide and the 6 here must stay equal.
-                    ind[(i - 1) * index.Length + n] = (i - 1) * 6 + index[n];
+                    // The offsets in index are relative to slice i-1, and + vertInSide reaches the
+                    // same position in slice i. index is written for 6 vertices a slice.
+                    ind[(i - 1) * index.Length + n] = (i - 1) * vertInSide + index[n];
                 }
             }
         }
@@ -148,7 +148,7 @@ public static class MeshTools
             {
                 for (int n = 0; n < index.Length; n++)
                 {
-                    ind[(i - 1) * index.Length + n] = (i - 1) * 6 + index[n];
+                    ind[(i - 1) * index.Length + n] = (i - 1) * vertInSide + index[n];
                 }
             }
         }
@@ -457,10 +457,9 @@ public static class MeshTools
         int[] orgtris = mesh.triangles;
 
         //make the changes
-        int[] tris = orgtris;
         // Each triangle corner becomes its own vertex, so the vertex count becomes
         // triangles.Length. For example, 44 triangles give 132 vertices.
-        int max = tris.Length;
+        int max = orgtris.Length;
 
         // UVs are only carried over when there is one per vertex. A mesh with no UVs skips this.
         if (mesh.uv != null && orguv.Length == mesh.vertexCount)

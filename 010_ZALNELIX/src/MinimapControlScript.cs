@@ -21,13 +21,13 @@ public class MinimapControlScript : ControlElementView<MinimapControl>
 
     // The bottom-left and top-right corners are combined into one box, so the order of the corners
     // does not matter.
-    var coordTL = new GeoCoord(element.Bottom, element.Left).ToMercator();
-    var coordBR = new GeoCoord(element.Top, element.Right).ToMercator();
+    var coordBL = new GeoCoord(element.Bottom, element.Left).ToMercator();
+    var coordTR = new GeoCoord(element.Top, element.Right).ToMercator();
 
     var mmm = new MercatorMinMax();
-    mmm.Min = coordTL;
-    mmm.Max = coordTL;
-    mmm.Encapsulate(coordBR);
+    mmm.Min = coordBL;
+    mmm.Max = coordBL;
+    mmm.Encapsulate(coordTR);
 
     float zoom;
     MercatorCoord center;

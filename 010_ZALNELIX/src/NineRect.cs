@@ -79,11 +79,11 @@ public class NineRect : MonoBehaviour
             }
             // The inverse texture size is cached for the texture coordinate builders; without a
             // texture it is 1 so coordinates stay in pixels.
-            Texture mat = mSkin.Material != null ? mSkin.Material.mainTexture : null;
-            if (mSkin.Material != null && mat != null)
+            Texture texture = mSkin.Material != null ? mSkin.Material.mainTexture : null;
+            if (mSkin.Material != null && texture != null)
             {
-                mCachedInverseTextureSize.x = 1.0f / mat.width;
-                mCachedInverseTextureSize.y = 1.0f / mat.height;
+                mCachedInverseTextureSize.x = 1.0f / texture.width;
+                mCachedInverseTextureSize.y = 1.0f / texture.height;
             }
             else
             {

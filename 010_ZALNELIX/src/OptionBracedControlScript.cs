@@ -109,34 +109,34 @@ public class OptionBracedControlScript: ControlElementView<OptionBracedControl>
 		// 6-unit margin on each side are taken out.
 		int tWidth = kAllWidth - ZALNELIX_Radio_Top.Width * (elements.Count + 1) - 6 - 6; 
 
-		var OptionBracedItem = new int[elements.Count];
+		var optionWidths = new int[elements.Count];
 		var circleOffset = new int[elements.Count];
 		
 		// Spreads the free width so the parts differ by at most one, with the remainder going to
 		// the later items, e.g. 10 over 3 gives 3, 3, 4.
-		for (int i = OptionBracedItem.Length; i > 0; i--)
+		for (int i = optionWidths.Length; i > 0; i--)
 		{
 			int val = tWidth / i;
 			tWidth -= val;
-			OptionBracedItem[i - 1] = val;
+			optionWidths[i - 1] = val;
 		}
 		{ // side
 			int x = 6 + ZALNELIX_Radio_Top.Width;
-			for (int i = 0; i < OptionBracedItem.Length; i++)
+			for (int i = 0; i < optionWidths.Length; i++)
 			{
 				// Left edge of the circle that is centered in the gap between bracket i and
 				// bracket i+1.
-				circleOffset[i] = x + ((OptionBracedItem[i] - ZALNELIX_Radio_Circle.Width) >> 1);
-				x += ZALNELIX_Radio_Top.Width + OptionBracedItem[i];
+				circleOffset[i] = x + ((optionWidths[i] - ZALNELIX_Radio_Circle.Width) >> 1);
+				x += ZALNELIX_Radio_Top.Width + optionWidths[i];
 			}
 		}
 		{ // top
 			var x = 6;
 			var y = 7;
 			CreateNRElement(new IntRect(x, y, ZALNELIX_Radio_Top.Width, ZALNELIX_Radio_Top.Height), "ZALNELIX_Radio_Top", stuff);
-			for (int i = 0; i < OptionBracedItem.Length; i++)
+			for (int i = 0; i < optionWidths.Length; i++)
 			{
-				x += ZALNELIX_Radio_Top.Width + OptionBracedItem[i];
+				x += ZALNELIX_Radio_Top.Width + optionWidths[i];
 				CreateNRElement(new IntRect(x, y, ZALNELIX_Radio_Top.Width, ZALNELIX_Radio_Top.Height), "ZALNELIX_Radio_Top", stuff);
 			}
 		}
@@ -154,9 +154,9 @@ public class OptionBracedControlScript: ControlElementView<OptionBracedControl>
 				CreateNRElement(new IntRect(x, y, circleOffset[0] - x, 108 - y), "EMAS_Radio_LeftCross", stuff);
 			}
 			x = 6 + (ZALNELIX_Radio_Top.Width >> 1);
-			for (int i = 0; i < OptionBracedItem.Length - 1; i++)
+			for (int i = 0; i < optionWidths.Length - 1; i++)
 			{
-				x += ZALNELIX_Radio_Top.Width + OptionBracedItem[i];
+				x += ZALNELIX_Radio_Top.Width + optionWidths[i];
 				CreateNRElement(new IntRect(circleOffset[i] + ZALNELIX_Radio_Circle.Width, y, x - circleOffset[i] - ZALNELIX_Radio_Circle.Width, 105 - y), "ZALNELIX_Radio_BottomCrossL", stuff);
 				CreateNRElement(new IntRect(x, y, circleOffset[i + 1] - x, 105 - y), "ZALNELIX_Radio_BottomCrossR", stuff);
 			}
@@ -180,10 +180,10 @@ public class OptionBracedControlScript: ControlElementView<OptionBracedControl>
 		{ // text
 			var x = 6 + (ZALNELIX_Radio_Top.Width >> 1);
 			var y = 7;
-			for (int i = 0; i < OptionBracedItem.Length; i++)
+			for (int i = 0; i < optionWidths.Length; i++)
 			{
-				CreateNRText(new IntRect(x, y, ZALNELIX_Radio_Top.Width + OptionBracedItem[i], 80 - y), elements[i].Title, stuff);
-				x += ZALNELIX_Radio_Top.Width + OptionBracedItem[i];
+				CreateNRText(new IntRect(x, y, ZALNELIX_Radio_Top.Width + optionWidths[i], 80 - y), elements[i].Title, stuff);
+				x += ZALNELIX_Radio_Top.Width + optionWidths[i];
 			}
 		}
 		{ // hiding cols
@@ -192,9 +192,9 @@ public class OptionBracedControlScript: ControlElementView<OptionBracedControl>
 			// object's position.
 			var x = 6 + (ZALNELIX_Radio_Top.Width >> 1);
 			var y = 7;
-			for (int i = 0; i < OptionBracedItem.Length; i++)
+			for (int i = 0; i < optionWidths.Length; i++)
 			{
-				int w = ZALNELIX_Radio_Top.Width + OptionBracedItem[i];
+				int w = ZALNELIX_Radio_Top.Width + optionWidths[i];
 				int h = 74 + ZALNELIX_Radio_Circle.Height - y;
 				GameObject newObj = new GameObject("Col"); //Create the GameObject
 				newObj.SetParent(frontline, true);
@@ -209,12 +209,12 @@ public class OptionBracedControlScript: ControlElementView<OptionBracedControl>
 		{ // selectorUs
 			int x = 3;
 			int y = 4;
-			for (int i = 0; i < OptionBracedItem.Length; i++)
+			for (int i = 0; i < optionWidths.Length; i++)
 			{
 				var glow = new GameObject("Glow");
 				glow.SetParent(frontline, true);
 				// The glow reaches 3 units beyond the brackets on each side of the option.
-				CreateNRElement(new IntRect(x, y, (ZALNELIX_Radio_Top.Width + 3) * 2 + OptionBracedItem[i], 108 - y), "ZALNELIX_Radio_SelectorU", glow);
+				CreateNRElement(new IntRect(x, y, (ZALNELIX_Radio_Top.Width + 3) * 2 + optionWidths[i], 108 - y), "ZALNELIX_Radio_SelectorU", glow);
 				// Keeps the SelectorU piece so its depth can be set after alignment, when the
 				// root's scale is known.
 				selectorUs.Add(glow.transform.GetChild(0).gameObject);
@@ -222,7 +222,7 @@ public class OptionBracedControlScript: ControlElementView<OptionBracedControl>
 				glow.SetActive(false);
 				// Keyed by item ID, so if IDs repeat only the last glow can ever be shown.
 				mSelectors[elements[i].ID] = glow;
-				x += ZALNELIX_Radio_Top.Width + OptionBracedItem[i];
+				x += ZALNELIX_Radio_Top.Width + optionWidths[i];
 			}
 		}
 		if (elementAll != null)

@@ -16,11 +16,11 @@ public class OrganControlScript : ControlElementView<OrganControl>
 		// one.
 		if (mControl != null)
 			UnityEngine.Object.Destroy(mControl.gameObject);
-		var obj = (GameObject)Instantiate(Resources.Load<GameObject>("OrganumControl"));
-		obj.SetParent(gameObject, true);
-		mControl = obj.GetComponent<OrganumControl>();
+		var organum = (GameObject)Instantiate(Resources.Load<GameObject>("OrganumControl"));
+		organum.SetParent(gameObject, true);
+		mControl = organum.GetComponent<OrganumControl>();
 		mControl.Init(bindingElement, Raise);
-		obj.AlignToBounds(new Bounds(ActualSize * 0.5f, ActualSize), true, AlignType.Center, AlignType.Bottom, AlignType.Center);
+		organum.AlignToBounds(new Bounds(ActualSize * 0.5f, ActualSize), true, AlignType.Center, AlignType.Bottom, AlignType.Center);
 	}
 
 	public override void Command(Command command)

@@ -145,14 +145,14 @@ public class OrganumColumn: MonoBehaviour
 			rend.material.color = mColor;
 		}
 
-		var obj = GameObject.CreatePrimitive(PrimitiveType.Quad);
+		var shadow = GameObject.CreatePrimitive(PrimitiveType.Quad);
 		// The collider is removed so the shadow quad never takes clicks.
-		Destroy(obj.GetComponent<Collider>());
-		obj.SetParent(gameObject, true);
-		obj.GetComponent<Renderer>().sharedMaterial = BlobshadowMaterial;
-		obj.transform.localPosition = new Vector3(0.0f, 0.001f, 0.0f);
-		obj.transform.localRotation = Quaternion.AngleAxis(-90.0f, Vector3.right);
-		obj.transform.localScale = new Vector3(2.0f * mSize, mSize, 1.0f);
+		Destroy(shadow.GetComponent<Collider>());
+		shadow.SetParent(gameObject, true);
+		shadow.GetComponent<Renderer>().sharedMaterial = BlobshadowMaterial;
+		shadow.transform.localPosition = new Vector3(0.0f, 0.001f, 0.0f);
+		shadow.transform.localRotation = Quaternion.AngleAxis(-90.0f, Vector3.right);
+		shadow.transform.localScale = new Vector3(2.0f * mSize, mSize, 1.0f);
 
 		mIsCreated = true;
 		UpdateValues();

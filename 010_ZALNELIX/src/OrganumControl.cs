@@ -271,9 +271,9 @@ public class OrganumControl : MonoBehaviour {
     norm /= mLength;
     // Column width as a fraction is 1/mColumnCount; subtracting half a width turns rounding into
     // flooring, e.g. norm 0.35 with 5 columns gives 1.
-    var col2 = Mathf.RoundToInt((norm - 1.0f / 2 / mColumnCount) * mColumnCount);
-    if(col2 >= 0 && col2 < mItemEvents.Count) {
-      mRaiser(mItemEvents[col2]);
+    var columnIndex = Mathf.RoundToInt((norm - 1.0f / 2 / mColumnCount) * mColumnCount);
+    if(columnIndex >= 0 && columnIndex < mItemEvents.Count) {
+      mRaiser(mItemEvents[columnIndex]);
     }
   }
 

@@ -81,9 +81,9 @@ public class OrganumFactGraph: MonoBehaviour
 		mRightBorder = mLength + ColumnSize * 0.5f;
 
 		{
-			GameObject obj = new GameObject("root");
-			obj.SetParent(gameObject, true);
-			mRoot = obj.transform;
+			GameObject root = new GameObject("root");
+			root.SetParent(gameObject, true);
+			mRoot = root.transform;
 		}
 
 		mRoot.localScale = new Vector3(1, Height, 1);
@@ -136,10 +136,10 @@ public class OrganumFactGraph: MonoBehaviour
 			btn.gameObject.SetParent(gameObject, true);
 			btn.transform.localPosition = new Vector3(mLength + RightFrameSize * 0.5f, Height * 0.1f, 0);
 			btn.transform.localScale = new Vector3(RightFrameSize, RightFrameSize, RightFrameSize);
-			OrganumPushButton ascSortBtn = btn;
+			OrganumPushButton descSortBtn = btn;
 			btn.Init(mColor, OrganumPushButton.ButtonIconType.SortDesc, () => 
             {
-				control.Sort(false, mData.Key, ascSortBtn);
+				control.Sort(false, mData.Key, descSortBtn);
 			});
 			mButtons.Add(btn);
 		}
@@ -149,10 +149,10 @@ public class OrganumFactGraph: MonoBehaviour
 			btn.gameObject.SetParent(gameObject, true);
 			btn.transform.localPosition = new Vector3(mLength + RightFrameSize * 0.5f, Height * 0.5f, 0);
 			btn.transform.localScale = new Vector3(RightFrameSize, RightFrameSize, RightFrameSize);
-			OrganumPushButton descSortBtn = btn;
+			OrganumPushButton ascSortBtn = btn;
 			btn.Init(mColor, OrganumPushButton.ButtonIconType.SortAsc, () => 
             {
-				control.Sort(true, mData.Key, descSortBtn);
+				control.Sort(true, mData.Key, ascSortBtn);
 			});
 			mButtons.Add(btn);
 		}
