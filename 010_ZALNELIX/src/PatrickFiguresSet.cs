@@ -46,7 +46,6 @@ public class PatrickFiguresSet : MonoBehaviour
 		var rotationVector = new Vector3(90f, -OriginAngle - RelativeAngle, 0f);
 
 		mFigure75.transform.localEulerAngles = rotationVector;
-		rotationVector = rotationVector;
 		mFigure50.transform.localEulerAngles = rotationVector;
 		trt.localEulerAngles = rotationVector;
 	}

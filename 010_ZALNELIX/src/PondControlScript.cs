@@ -466,20 +466,20 @@ public class PondControlScript : ControlElementView<PondControl>
     private void InitializeCells()
     {
         // Starts at the constant so the scale below never exceeds 1 when all counts are small.
-        var MaxHeight = MaxHeightTickets;
+        var maxHeight = MaxHeightTickets;
 
         foreach (var region in Regions)
         {
             foreach (var pondCell in region.Region.PondCell)
             {
-                if (pondCell.TotalTickets > MaxHeight) MaxHeight = pondCell.TotalTickets;
+                if (pondCell.TotalTickets > maxHeight) maxHeight = pondCell.TotalTickets;
             }
         }
 
         // Columns keep full scale until some cell exceeds 150 tickets; beyond that all columns
         // shrink together. Example: a top value of 300 gives a scale of 0.5, so 300 tickets are
         // drawn as high as 150 were.
-        var baseColumnScale = Math.Min(MaxHeightTickets / MaxHeight, 1f);
+        var baseColumnScale = Math.Min(MaxHeightTickets / maxHeight, 1f);
 
         var cells = Regions.SelectMany((region, i) =>
             Dates.Select((date, j) =>
@@ -744,11 +744,11 @@ public class PondControlScript : ControlElementView<PondControl>
         var i = Regions.FindIndex(r => r.Region == region.Region);
 
         // Centers the clicked row along Z, offset by 80; an unknown row goes to 0.
-        var y = i == -1
+        var z = i == -1
             ? 0f
             : (Regions.Count * .5f - 1 - i) * mRegionOffset.z + 80f;
 
-        mAnimatedCameraPosition.TargetValue = new Vector3(mMaxCamera.target.localPosition.x, mMaxCamera.target.localPosition.y, y);
+        mAnimatedCameraPosition.TargetValue = new Vector3(mMaxCamera.target.localPosition.x, mMaxCamera.target.localPosition.y, z);
     }
 
     private void OnRegionClick(PondRegion region, bool fireEvent = true)

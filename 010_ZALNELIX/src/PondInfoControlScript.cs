@@ -465,14 +465,11 @@ public class PondInfoControlScript : ControlElementView<PondInfoControl>
         //масштаб высоты столбика
         var value = (float)freeTickets / (float)(totalTickets); //0..1           
         
-        //значение смещения треугольника по уровню allTickets
-        var offset = mColumnOffset; //смещение треугольника
-
         //высота столба в пикселях
         var newTotalHeight = totalHeight * value;
 
         //высота столбика на контейнере
-        int clipY = (int)(offset * mColumnTotalHeight + newTotalHeight);
+        int clipY = (int)(mColumnOffset * mColumnTotalHeight + newTotalHeight);
 
         //обрезка столбика (изменение высоты)
         mColumn.CropRect = new IntRect(0, 0, 40, clipY);

@@ -157,7 +157,7 @@ public class PondPanelControlScript : ControlElementView<PondPanelControl>
         }
 
         //настраиваем положение свернутой панели
-        var parentName = Collapsed.transform.localPosition;
+        var collapsedPosition = Collapsed.transform.localPosition;
         // The collapsed offset is computed only on the first setup. Later setups reuse the
         // anchor's current position.
         if (!isFloorLayout && !mIsInitialized)
@@ -167,18 +167,18 @@ public class PondPanelControlScript : ControlElementView<PondPanelControl>
             {
                 // Unless CollapseFully is set, a strip two arrow-widths wide stays on screen.
                 // Example: width 300 with arrow 9 gives an offset of 282.
-                parentName = Element.CollapseFully ? new Vector3(ActualSize.x, 0) : new Vector3(ActualSize.x - mArrowSize.x * 2, 0);
+                collapsedPosition = Element.CollapseFully ? new Vector3(ActualSize.x, 0) : new Vector3(ActualSize.x - mArrowSize.x * 2, 0);
             }
             else
             {
-                parentName = Element.CollapseFully ? new Vector3(0, ActualSize.y) : new Vector3(0, ActualSize.y - mArrowSize.x * 2);
+                collapsedPosition = Element.CollapseFully ? new Vector3(0, ActualSize.y) : new Vector3(0, ActualSize.y - mArrowSize.x * 2);
             }
 
             // Up and Right slides move the collapsed anchor in the negative direction.
             if (Element.Slide == Slide.Up || Element.Slide == Slide.Right)
-                parentName *= -1;   // invert side
+                collapsedPosition *= -1;   // invert side
         }
-        Collapsed.transform.localPosition = parentName;
+        Collapsed.transform.localPosition = collapsedPosition;
 
         //Проверяем стартовый статус панели и перемещаем ее 
         //Если mVisible == true - панель активирована

@@ -137,12 +137,12 @@ public class Pool : MonoBehaviour
 				var box = boxes[index++];
 				// Bar height as a share of the axis scale; a zero scale gives height 0 instead of
 				// a division by zero.
-				var colText = poolData.DataScale == 0 ? 0f : pair.Value / (float)poolData.DataScale;
+				var boxScale = poolData.DataScale == 0 ? 0f : pair.Value / (float)poolData.DataScale;
 
 				box.Range = rangeSelector(pair.Key);
 				// Evenly aligned boxes pass a null container, so they keep the align range set
 				// when they were created.
-				box.SetData(pair.Value, colText, alignEvenly ? null : container, false);
+				box.SetData(pair.Value, boxScale, alignEvenly ? null : container, false);
 				box.SetColor(colorSelector(pair.Key));
 			}
 		}
@@ -178,7 +178,7 @@ public class Pool : MonoBehaviour
 
 	private PoolBox CreateBox(GameObject parent, IntRange range, int value, int dataScale, IHaveRangeAndBones container, Color color, IntRange alignRange = null)
 	{
-		var colTextColKash = dataScale == 0 ? 0f : value / (float)dataScale;
+		var boxScale = dataScale == 0 ? 0f : value / (float)dataScale;
 		var box = ((GameObject)Instantiate(mPoolBoxToInstantiate)).GetComponent<PoolBox>();
 
 		// Hidden at creation; the mode switch decides when each set is shown.
@@ -189,7 +189,7 @@ public class Pool : MonoBehaviour
 		box.Floor = mFloor;
 
 		box.SetColor(color);
-		box.SetData(value, colTextColKash, container, false);
+		box.SetData(value, boxScale, container, false);
 
 		return box;
 	}
@@ -230,9 +230,9 @@ public class Pool : MonoBehaviour
                 mDoctorTitleText.GetComponent<Renderer>().material.color = Color.white;
 
                 // Only as many clocks move as there are positions; the rest keep their place.
-                mClocks.ZipDo(mTwoLadiesClockPositions, (clock, o) =>
+                mClocks.ZipDo(mTwoLadiesClockPositions, (clock, clockPosition) =>
                 {
-                    clock.transform.position = o.transform.position;
+                    clock.transform.position = clockPosition.transform.position;
                     clock.gameObject.SetActive(true);
                 });
                 mHistogramButton.SetActive(true);
@@ -269,10 +269,10 @@ public class Pool : MonoBehaviour
         }
         else
         {
-            value.ZipDo(mClocks, (groups, clock) =>
+            value.ZipDo(mClocks, (group, clock) =>
             {
                 clock.MaxTime = 120;
-                clock.PoolValueGroups = new[] { groups };
+                clock.PoolValueGroups = new[] { group };
             });
         }
 
@@ -319,9 +319,9 @@ public class Pool : MonoBehaviour
 			// Throws if a box range has no matching key in the histogram data; keys match by From
 			// and To.
 			var count = mHistogramData.Data.First(pair => pair.Key == box.Range).Value;
-			var colKash = mHistogramData.DataScale == 0 ? 0f : count / (float)mHistogramData.DataScale;
+			var boxScale = mHistogramData.DataScale == 0 ? 0f : count / (float)mHistogramData.DataScale;
 
-			box.SetData(0, colKash, mFloor, false);
+			box.SetData(0, boxScale, mFloor, false);
 		}
 	}
 
@@ -329,13 +329,13 @@ public class Pool : MonoBehaviour
 	{
         mFloor.SetMode(value, mTargetHistogramMode);
 
-	    var group = value == PoolGraphMode.Grouped;
+	    var grouped = value == PoolGraphMode.Grouped;
 		// Captured before the target changes, to tell whether the boxes were already grouped.
 		var prevGrouped = mCurrentGraphMode == PoolGraphMode.Grouped;
 	    mTargetGraphMode = value;
 
-        mHistogramButton.GetComponent<BoxCollider>().enabled = !group;
-        mButtonScale.TargetValue = group ? Vector3.zero : Vector3.one;
+        mHistogramButton.GetComponent<BoxCollider>().enabled = !grouped;
+        mButtonScale.TargetValue = grouped ? Vector3.zero : Vector3.one;
 
 		var histBoxes = mHistogramBoxes.Concat(mHistogramExtendedBoxes);
         mFirstBone = histBoxes.Any() ? histBoxes.First().BoneLB : null;
@@ -344,10 +344,10 @@ public class Pool : MonoBehaviour
 		{
             var boxes = histBoxes.Where(box => groupBox.Range.Includes(box.Range));
             foreach (var box in boxes)
-				box.SetData(0, groupBox.BoxScale, groupBox, group && boxes.Count() > 1, !prevGrouped);
+				box.SetData(0, groupBox.BoxScale, groupBox, grouped && boxes.Count() > 1, !prevGrouped);
 		}
 
-        if (group)
+        if (grouped)
         {
             mGroupBoxes.ForEach(box => box.RendererEnabled = true);
 
@@ -373,9 +373,9 @@ public class Pool : MonoBehaviour
                 box.RendererEnabled = true;
 
                 var count = mHistogramData.Data.First(pair => pair.Key == box.Range).Value;
-                var colKash = mHistogramData.DataScale == 0 ? 0f : count / (float) mHistogramData.DataScale;
+                var boxScale = mHistogramData.DataScale == 0 ? 0f : count / (float) mHistogramData.DataScale;
 
-                box.SetData(count, colKash, mFloor, false);
+                box.SetData(count, boxScale, mFloor, false);
             });
             mGroupBoxes.ForEach(box => box.RendererEnabled = false);
 

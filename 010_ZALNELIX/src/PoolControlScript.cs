@@ -83,19 +83,19 @@ public class PoolControlScript : ControlElementView<PoolControl>
             if (selectParam == null || String.IsNullOrEmpty(selectParam.Value))
                 return;
 
-            var colors = selectParam.Value.Split(',');
+            var boundaries = selectParam.Value.Split(',');
             LinqExtensions.ForEach(mPoolValueGroups, (@group, i) =>
             {
                 // The list holds boundaries: group i takes its start from entry i - 1 and its end
                 // from entry i, so the first group keeps its start; missing or unparsable entries
                 // leave that bound unchanged.
-                var fromValue = colors.ElementAtOrDefault(i - 1);
+                var fromValue = boundaries.ElementAtOrDefault(i - 1);
                 var parsedFromValue = 0;
                 if (Int32.TryParse(fromValue, out parsedFromValue))
                 {
                     @group.Range.From = parsedFromValue;
                 }
-                var toValue = colors.ElementAtOrDefault(i);
+                var toValue = boundaries.ElementAtOrDefault(i);
                 var parsedToValue = 0;
                 if (Int32.TryParse(toValue, out parsedToValue))
                 {
@@ -114,10 +114,8 @@ public class PoolControlScript : ControlElementView<PoolControl>
     /// <param name="mode">The mode.</param>
     private void ChangeRange(PoolGraphMode? mode = null)
     {
-        var data = CreateHistogramData(Element.PoolValue, Element.Axis, Element.AxisExtended);
-        Pool.HistogramData = data;
-        var groupedData = CreateGroupedData(mPoolValueGroups, Element.PoolValue);
-        Pool.GroupedData = groupedData;
+        Pool.HistogramData = CreateHistogramData(Element.PoolValue, Element.Axis, Element.AxisExtended);
+        Pool.GroupedData = CreateGroupedData(mPoolValueGroups, Element.PoolValue);
         Pool.SetGroups(mPoolValueGroups, Element.Type);
         if (mode.HasValue)
             Pool.OnCurrentGraphModeValueChanged(mode.Value);

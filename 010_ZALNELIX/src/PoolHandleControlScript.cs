@@ -85,7 +85,7 @@ public class PoolHandleControlScript : ControlElementView<PoolHandleControl>
             var values = rangeString.Split(',').Select(s => int.Parse(s));
             // Passing false skips step rounding, so values set by command are applied exactly as
             // given.
-            values.ZipDo(mPoolValueGroups, (f, pair) => ChangeRange(pair, f, false));
+            values.ZipDo(mPoolValueGroups, (to, group) => ChangeRange(group, to, false));
         }
 
         base.Command(command);

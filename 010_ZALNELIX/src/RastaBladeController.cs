@@ -500,14 +500,14 @@ public class RastabladeController : MonoBehaviour
         float x = pt.x;
         x /= mLength;
 
-        int Lin = this.mColumnCount;
+        int columnCount = this.mColumnCount;
         // Maps the hit to a column index: x is the hit's fraction of mLength, so column i's centre
         // sits at (i + 0.5) / count and rounding picks the nearest one. With 4 columns, x = 0.6
         // gives (0.6 - 0.125) * 4 = 1.9, which rounds to column 2. A hit at or past either end can
         // round to -1 or count, which is outside mItemEvents.
-        int col2 = Mathf.RoundToInt(((x - (0.5f / Lin)) * Lin));
+        int columnIndex = Mathf.RoundToInt(((x - (0.5f / columnCount)) * columnCount));
         // mItemEvents is indexed by on-screen position, so after sorting this raises the events of
         // whichever institution now stands at that slot.
-        mItemEvents[col2].ForEach(ev => mRaiser(ev));
+        mItemEvents[columnIndex].ForEach(ev => mRaiser(ev));
     }
 }

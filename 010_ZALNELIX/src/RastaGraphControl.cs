@@ -99,15 +99,15 @@ public class RastaGraphControl : MonoBehaviour
         mYAxis = go.transform;
 
         //create text
-        var o = new TextOptions2D();
-        o.LineSpacing = 0.67f;
-        o.Alignment = TextAlignment.Right;
-        o.Anchor = TextAnchor.MiddleRight;
+        var options = new TextOptions2D();
+        options.LineSpacing = 0.67f;
+        options.Alignment = TextAlignment.Right;
+        options.Anchor = TextAnchor.MiddleRight;
         // The text size follows the world scale of the root so that labels keep a constant
         // proportion.
-        o.Size = TextSize * mGraphRoot.lossyScale.y;
-        o.Color = UnityEngine.Color.white;
-        var textT = TextFactory.GetText(string.Empty, Vector3.zero, Quaternion.identity, o, false);
+        options.Size = TextSize * mGraphRoot.lossyScale.y;
+        options.Color = UnityEngine.Color.white;
+        var textTemplate = TextFactory.GetText(string.Empty, Vector3.zero, Quaternion.identity, options, false);
 
         //create texts with lines
         var i = 0;
@@ -123,7 +123,7 @@ public class RastaGraphControl : MonoBehaviour
         foreach (var value in values)
         {
             //create
-            var copy = (GameObject) Instantiate(textT);
+            var copy = (GameObject) Instantiate(textTemplate);
             // titles must be at least as long as values.
             copy.GetComponent<TextMesh>().text = titles[i];
 
@@ -154,23 +154,23 @@ public class RastaGraphControl : MonoBehaviour
             i++;
         }
         //destroy template
-        Destroy(textT);
+        Destroy(textTemplate);
 
         //create y line
-        var l = GameObject.CreatePrimitive(PrimitiveType.Quad);
-        Destroy(l.GetComponent<Collider>());
-        l.SetParent(mYAxis.gameObject);
+        var axisLine = GameObject.CreatePrimitive(PrimitiveType.Quad);
+        Destroy(axisLine.GetComponent<Collider>());
+        axisLine.SetParent(mYAxis.gameObject);
         
 
 
         // Centres the axis line between from and to and extends it downward by LineTail. For
         // example, from=-50, to=100, scale=100 and tail=0.1 give a centre of 0.5*(0.5-0.1)=0.2 and
         // a length of 1.6.
-        l.transform.localPosition = new Vector3(0, scale != 0 ? 0.5f*((from + to)/scale - LineTail)*mGraphRoot.localScale.y : 0, 0);
-        l.transform.localScale = new Vector3(LineWidth * mGraphRoot.localScale.y * 0.5f, scale != 0 ? ((to - from) / scale + LineTail) * mGraphRoot.localScale.y : 0, 1f);
-        l.transform.localRotation = Quaternion.AngleAxis(0, Vector3.right);
-        l.GetComponent<Renderer>().sharedMaterial = LineMaterial;
-        l.GetComponent<Renderer>().material.renderQueue -= 3;
+        axisLine.transform.localPosition = new Vector3(0, scale != 0 ? 0.5f*((from + to)/scale - LineTail)*mGraphRoot.localScale.y : 0, 0);
+        axisLine.transform.localScale = new Vector3(LineWidth * mGraphRoot.localScale.y * 0.5f, scale != 0 ? ((to - from) / scale + LineTail) * mGraphRoot.localScale.y : 0, 1f);
+        axisLine.transform.localRotation = Quaternion.AngleAxis(0, Vector3.right);
+        axisLine.GetComponent<Renderer>().sharedMaterial = LineMaterial;
+        axisLine.GetComponent<Renderer>().material.renderQueue -= 3;
     }
 
     /// <summary>
@@ -181,12 +181,12 @@ public class RastaGraphControl : MonoBehaviour
     {
         // Each call instantiates a new graph without destroying the previous one.
         mGraph = (global::RastaGraph) Instantiate(GraphPrefab);
-        var mgt = mGraph.transform;
-        mgt.gameObject.SetParent(mGraphRoot.gameObject);
+        var graphTransform = mGraph.transform;
+        graphTransform.gameObject.SetParent(mGraphRoot.gameObject);
         // The root origin is the top edge, so -1 places the graph base at the bottom of the plot
         // area.
-        mgt.localPosition = new Vector3(0, -1, 0);
-        mgt.localScale = UnityEngine.Vector3.one;
+        graphTransform.localPosition = new Vector3(0, -1, 0);
+        graphTransform.localScale = UnityEngine.Vector3.one;
         mGraph.name = "Graph";
         mGraph.ColumnCount = Count;
         mGraph.Move = mCurrentMove;

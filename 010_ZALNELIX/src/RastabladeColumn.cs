@@ -88,7 +88,7 @@ public class RastabladeColumn : MonoBehaviour {
 		public void Update()
 		{
             var change = false;
-            var isPositive = false;
+            var fadingIn = false;
             if (Enabled && mAlpha != 1.0f)
 			{
 				// Fade rate is (0.33 / value)^0.6 per second, so small segments fade faster. A
@@ -97,7 +97,7 @@ public class RastabladeColumn : MonoBehaviour {
 				mAlpha += Time.deltaTime * Mathf.Pow(mSpeed/mValue, 0.6f);
 				mAlpha = Mathf.Min (1.0f, mAlpha);
 				change = true;
-			    isPositive = true;
+			    fadingIn = true;
 			}
 			else if (!Enabled && mAlpha != 0.0f) 
 			{
@@ -111,7 +111,7 @@ public class RastabladeColumn : MonoBehaviour {
 				// Fading in uses 1 - curve(1 - alpha) and fading out uses curve(alpha), so both
 				// directions run along the same curve. Either way, alpha 1 gives the full value
 				// and alpha 0 gives none, provided the curve runs from 0 to 1.
-				mCurrentValue = mValue * (isPositive ? 1.0f - mCurve.Evaluate(1.0f - mAlpha) : mCurve.Evaluate(mAlpha));
+				mCurrentValue = mValue * (fadingIn ? 1.0f - mCurve.Evaluate(1.0f - mAlpha) : mCurve.Evaluate(mAlpha));
 				var c = mMaterial.GetColor ("_Color" + mIndex.ToString ());
 				c.a = mCurrentValue;
 				
@@ -127,9 +127,8 @@ public class RastabladeColumn : MonoBehaviour {
 			set
 			{
 				Enabled = value;
-                var isPositive = Enabled;
                 mAlpha = Enabled ? 1.0f : 0.0f;
-				mCurrentValue = mValue * (isPositive ? 1.0f - mCurve.Evaluate(1.0f - mAlpha) : mCurve.Evaluate(mAlpha));
+				mCurrentValue = mValue * (Enabled ? 1.0f - mCurve.Evaluate(1.0f - mAlpha) : mCurve.Evaluate(mAlpha));
 				var c = mMaterial.GetColor ("_Color" + mIndex.ToString ());
 				c.a = mCurrentValue;
 				
@@ -402,8 +401,7 @@ public class RastabladeColumn : MonoBehaviour {
         column.SetParent(mRoot, moveToLayer: true);
         column.transform.localScale = new Vector3(ColumnSize, 1f, ColumnSize);
 			
-		var colRend = column.GetComponent<Renderer> ();
-		var colMat = colRend.material;
+		var colMat = column.GetComponent<Renderer> ().material;
         mColumn = column.transform;
 		
 		Material negMat = null;

@@ -151,9 +151,7 @@ public class RastabladeFactGraph : MonoBehaviour
                 continue;
             }
             float x = mLength + ColumnSize * 0.5f + RightFrameSize;
-            float y = offsetY;
-            float z = offsetZ;
-            c.transform.localPosition = new Vector3(x, y, z);
+            c.transform.localPosition = new Vector3(x, offsetY, offsetZ);
             offsetY += RightFrameSize;
         }
 

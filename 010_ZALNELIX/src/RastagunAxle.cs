@@ -20,7 +20,7 @@ public class RastagunAxle : MonoBehaviour
     private float mExpandedSize;
     private float mCurrentSize;
     private float mLength;
-    private float mCount;
+    private float mVisibleCount;
     private float mMove;
     private Action<Event> mRaiser;
     private Transform mRoot;
@@ -98,7 +98,7 @@ public class RastagunAxle : MonoBehaviour
         mExpandedSize = length / count;
         mCurrentSize = mSize;
         mLength = length;
-        mCount = visibleCount;
+        mVisibleCount = visibleCount;
         mRaiser = raiser;
 
         mMaxSelectedCount = maxSelectedCount;
@@ -188,7 +188,7 @@ public class RastagunAxle : MonoBehaviour
 
         b.Position = mButtons.Count;
 
-        b.Obj.gameObject.SetActive(mButtons.Count < mCount);
+        b.Obj.gameObject.SetActive(mButtons.Count < mVisibleCount);
 
         var t = b.transform;
         t.localPosition = new Vector3((mButtons.Count + 0.5f) * mSize, -mCurrentSize * 0.5f, 0f);

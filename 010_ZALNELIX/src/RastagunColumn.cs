@@ -298,7 +298,7 @@ public class RastagunColumn : MonoBehaviour
         public void Update()
         {
             bool anim = false;
-            bool changed = false;
+            bool fadingIn = false;
             if (Enabled && mAlpha != 1f)
             {
                 // Fade speed grows as the value shrinks, e.g. value 0.33 gives a rate of 1 per
@@ -306,7 +306,7 @@ public class RastagunColumn : MonoBehaviour
                 mAlpha += Time.deltaTime*Mathf.Pow(mSpeed/mValue, 0.6f);
                 mAlpha = Mathf.Min(1f, mAlpha);
                 anim = true;
-                changed = true;
+                fadingIn = true;
             }
             else if (!Enabled && mAlpha != 0f)
             {
@@ -319,7 +319,7 @@ public class RastagunColumn : MonoBehaviour
             {
                 // Fading in runs the curve backwards from full, fading out runs it forwards from
                 // zero.
-                mCurrentValue = mValue*(changed ? 1f - mCurve.Evaluate(1f - mAlpha) : mCurve.Evaluate(mAlpha));
+                mCurrentValue = mValue*(fadingIn ? 1f - mCurve.Evaluate(1f - mAlpha) : mCurve.Evaluate(mAlpha));
 
                 var col = mMaterial.GetColor("_Color" + mIndex);
                 col.a = mCurrentValue;
@@ -333,10 +333,8 @@ public class RastagunColumn : MonoBehaviour
             {
                 Enabled = value;
 
-                var oldEnabled = Enabled;
-
                 mAlpha = Enabled ? 1f : 0f;
-                mCurrentValue = mValue*(oldEnabled ? 1f - mCurve.Evaluate(1f - mAlpha) : mCurve.Evaluate(mAlpha));
+                mCurrentValue = mValue*(Enabled ? 1f - mCurve.Evaluate(1f - mAlpha) : mCurve.Evaluate(mAlpha));
 
                 var col = mMaterial.GetColor("_Color" + mIndex);
                 col.a = mCurrentValue;

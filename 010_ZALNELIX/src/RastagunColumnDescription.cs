@@ -147,16 +147,16 @@ public class RastagunColumnDescription : MonoBehaviour
         // Adds a quarter FontSize of padding on each side of the text row.
         var width = bounds.size.x / transform.parent.parent.lossyScale.x + FontSize * 0.5f;
 
-        var relatively = FontSize / 0.67f;
+        var height = FontSize / 0.67f;
 
-        mBackSize = new Vector2(width, relatively);
+        mBackSize = new Vector2(width, height);
 
-        GameObject cylinder = GameObject.CreatePrimitive(PrimitiveType.Quad);
-        Destroy(cylinder.GetComponent<Collider>());
-        cylinder.GetComponent<Renderer>().sharedMaterial = BackMaterial;
-        cylinder.GetComponent<Renderer>().material.renderQueue += RenderQueueIncrease;
-        cylinder.SetParent(gameObject, true);
-        mBack = cylinder.transform;
+        GameObject back = GameObject.CreatePrimitive(PrimitiveType.Quad);
+        Destroy(back.GetComponent<Collider>());
+        back.GetComponent<Renderer>().sharedMaterial = BackMaterial;
+        back.GetComponent<Renderer>().material.renderQueue += RenderQueueIncrease;
+        back.SetParent(gameObject, true);
+        mBack = back.transform;
 
         // Starts at the current animation point so a rebuild mid-animation does not jump.
         var scale = new Vector3(mBackSize.x, mBackSize.y * Curve.Evaluate(mElapsedTime / Duration), 1);

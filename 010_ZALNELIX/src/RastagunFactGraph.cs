@@ -125,10 +125,10 @@ public class RastagunFactGraph : MonoBehaviour
 
 		var axisBelowZero = data.Axis.FromValue < 0;
 
-		foreach (var axis in data.Axis.AxisValue)
+		foreach (var axisValue in data.Axis.AxisValue)
 		{
-			var title = axis.Title;
-			var value = axis.Value;
+			var title = axisValue.Title;
+			var value = axisValue.Value;
 			// The top axis value gets no gridline or label, since the title and header take that
 			// edge.
 			if (value == data.Axis.ToValue) continue;
@@ -151,7 +151,7 @@ public class RastagunFactGraph : MonoBehaviour
 
 			// Only when the axis dips below zero is the zero line marked with a glass quad and its
 			// height recorded for the columns. Otherwise mZeroPositon stays 0, the bottom edge.
-			if (axisBelowZero && axis.Value == 0f)
+			if (axisBelowZero && axisValue.Value == 0f)
 			{
 				mZeroPositon = p;
 
@@ -160,10 +160,10 @@ public class RastagunFactGraph : MonoBehaviour
 				glass.GetComponent<Renderer>().sharedMaterial = LineGlassMaterial;
 				glass.GetComponent<Renderer>().material.renderQueue--;
 				GameObject.Destroy(glass.GetComponent<Collider>());
-				var a = glass.transform;
-				a.localPosition = new Vector3(0.5f * mLength, p * Height, ColumnSize * 0.5f);
-				a.localRotation = Quaternion.identity;
-				a.localScale = new Vector3(mLength, LineWidth / data.Axis.AxisValue.Count, ColumnSize);
+				var glassTransform = glass.transform;
+				glassTransform.localPosition = new Vector3(0.5f * mLength, p * Height, ColumnSize * 0.5f);
+				glassTransform.localRotation = Quaternion.identity;
+				glassTransform.localScale = new Vector3(mLength, LineWidth / data.Axis.AxisValue.Count, ColumnSize);
 			}
 
 			// The trailing space keeps right-aligned labels from touching the left frame.

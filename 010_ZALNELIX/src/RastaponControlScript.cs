@@ -21,13 +21,13 @@ public class RastaponControlScript : ControlElementView<RastaponControl>
 	{
 		if(mControl != null)
 			Destroy(mControl.gameObject);
-		GameObject obj = (GameObject)Instantiate(Resources.Load<GameObject>("RastabladeController"));
-		obj.SetParent(gameObject, true);
-		mControl = obj.GetComponent<RastabladeController>();
+		GameObject control = (GameObject)Instantiate(Resources.Load<GameObject>("RastabladeController"));
+		control.SetParent(gameObject, true);
+		mControl = control.GetComponent<RastabladeController>();
         mControl.Init(bindingElement, Raise);
-        obj.AlignToBounds(new Bounds(ActualSize * 0.5f, ActualSize), true, AlignType.Center, AlignType.Bottom, AlignType.Center);
+        control.AlignToBounds(new Bounds(ActualSize * 0.5f, ActualSize), true, AlignType.Center, AlignType.Bottom, AlignType.Center);
         // Height is converted into the controller's local units by dividing by its y scale.
-        mControl.UpdateHeight(ActualSize.y / obj.transform.localScale.y);
+        mControl.UpdateHeight(ActualSize.y / control.transform.localScale.y);
         if (mCommands != null)
         {
             foreach (var c in mCommands)

@@ -20,13 +20,13 @@ public class RoundBarGraphControlScript : ControlElementView<evvoLin.Platform.En
             Destroy(mGraphControl.gameObject);
         }
         var loadObj = Resources.Load<GameObject>("RoundBarGraphPrefab");
-        var t = Instantiate(loadObj) as GameObject;
-        var transform = t.transform;
-        transform.parent = gameObject.transform;
-        transform.MoveToLayer(gameObject.transform);
-        transform.localPosition = new Vector3(0, 0, 0);
-        transform.localScale = Vector3.one;
-        mGraphControl = t.GetComponent(typeof(Graphing.RoundBarGraphControl)) as Graphing.RoundBarGraphControl;
+        var graphObject = Instantiate(loadObj) as GameObject;
+        var graphTransform = graphObject.transform;
+        graphTransform.parent = gameObject.transform;
+        graphTransform.MoveToLayer(gameObject.transform);
+        graphTransform.localPosition = new Vector3(0, 0, 0);
+        graphTransform.localScale = Vector3.one;
+        mGraphControl = graphObject.GetComponent(typeof(Graphing.RoundBarGraphControl)) as Graphing.RoundBarGraphControl;
         // Must be set before the Set* calls, because they all size themselves from Size.
         mGraphControl.Size = ActualSize;
 

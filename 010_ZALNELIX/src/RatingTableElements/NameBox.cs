@@ -124,8 +124,8 @@ namespace RatingTableElements
 		{
 			if (textMesh)
 			{
-				var layoutElements = string.IsNullOrEmpty(LayoutElement.RelativeIds) ? new string[] { } : LayoutElement.RelativeIds.Split(',');
-				bool isSelected = layoutElements.Any(item => item == value);
+				var relativeIds = string.IsNullOrEmpty(LayoutElement.RelativeIds) ? new string[] { } : LayoutElement.RelativeIds.Split(',');
+				bool isSelected = relativeIds.Any(item => item == value);
 				var nameBox = (RatingTableNameBox)LayoutElement;
 				textMesh.color = isSelected ? selectedTextColor : textColor;
 			}

@@ -97,13 +97,13 @@ namespace RatingTableElements
 			}
 			var size = new IntSize(width, height);
 			SkinDescriptor skin = string.IsNullOrEmpty(skinName) ? Skinner.DefaultSkin : Skinner.GetSkin(skinName);
-			var nineUI = NineUI.CreateRect(size, skin, parent.gameObject);
-			var gameObject = nineUI.gameObject;
+			var nineRect = NineUI.CreateRect(size, skin, parent.gameObject);
+			var gameObject = nineRect.gameObject;
 
 			gameObject.transform.localPosition = new Vector3(-0.5f, 0.5f, 0);
 			gameObject.transform.localScale = new Vector3(1f / width, 1f / height, 1);
 
-			return nineUI;
+			return nineRect;
 		}
 		/// <summary>
 		/// Increases or decreases the contrast of a color.
