@@ -252,8 +252,7 @@ public class SceneScript : MonoBehaviour, ISystemInfo, ILog, IUrlEncoder, IUpdat
 
 		if (TestMode)
 		{
-			string testsPath = TestsPath;
-			TestNames = GetTestNames(testsPath);
+			TestNames = GetTestNames(TestsPath);
 			if (TestNames.Length > 0)
 			{
 				TestFixture = TestNames[0];
@@ -530,10 +529,10 @@ public class SceneScript : MonoBehaviour, ISystemInfo, ILog, IUrlEncoder, IUpdat
 			// as missing and is rebuilt.
 			if (!go)
 			{
-				GameObject obj = Resources.Load(className) as GameObject;
+				GameObject prefab = Resources.Load(className) as GameObject;
 				// Without a prefab of the same name in Resources an empty GameObject is made and
 				// gets its script component below.
-				go = obj == null ? new GameObject(className) : (GameObject)Instantiate(obj);
+				go = prefab == null ? new GameObject(className) : (GameObject)Instantiate(prefab);
 				if (!go)
 				{
 					return null;

@@ -165,9 +165,9 @@ public class ScreenSaverBrainControlScript : ControlElementView<ScreenSaverBrain
         // at the last available second.
         if (widgetContents.Count > 0
             && widgetContents[0].Response.Widget.Count > 0
-            && ((List<object>)widgetContents[0].Response.Widget[0].Items).Count > 0)
+            && widgetContents[0].Response.Widget[0].Items.Count > 0)
         {
-            ApplyDataToDictionaries((ScreenSaverBrainData)((List<object>)widgetContents[0].Response.Widget[0].Items)[0]);
+            ApplyDataToDictionaries((ScreenSaverBrainData)widgetContents[0].Response.Widget[0].Items[0]);
         }
 
         if (loadPair.Value)

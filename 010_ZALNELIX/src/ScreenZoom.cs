@@ -97,15 +97,15 @@ public class ScreenZoom : MonoBehaviour
 	{
 		Vector3 startPos0 = pos0 - delta0;
 		Vector3 startPos1 = pos1 - delta1;
-		Vector3 startDist = pos1 - pos0;
-		Vector3 endDist = startPos1 - startPos0;
-		float scalar1 = startDist.magnitude;
-		float scalar2 = endDist.magnitude;
-		// Ratio of old to new finger distance; identical start points give a zero denominator and
+		Vector3 newSpan = pos1 - pos0;
+		Vector3 oldSpan = startPos1 - startPos0;
+		float newSpanLength = newSpan.magnitude;
+		float oldSpanLength = oldSpan.magnitude;
+		// Ratio of new to old finger distance; identical start points give a zero denominator and
 		// an infinite or NaN scale.
-		float scalar = scalar1 / scalar2;
+		float spanRatio = newSpanLength / oldSpanLength;
 		float oldScale = this.mAnimScale.CurrentValue;
-		float scale = oldScale * scalar;
+		float scale = oldScale * spanRatio;
 		// Scale stays between 1, no zoom-out past the full screen, and MaximumScale.
 		scale = Mathf.Clamp(scale, 1, this.MaximumScale);
 		Vector3 offset = this.mAnimOffset.CurrentValue;

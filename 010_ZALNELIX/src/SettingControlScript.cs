@@ -90,7 +90,7 @@ public class SettingControlScript : ControlElementView<SettingControl>
     /// <summary>
     /// Высота строк в правом столбце
     /// </summary>
-    private int mColumnRightWidth;
+    private int mRightRowHeight;
     /// <summary>
     /// Корневые вершины дерева конфигурации настроек
     /// </summary>
@@ -349,9 +349,9 @@ public class SettingControlScript : ControlElementView<SettingControl>
         // right rows, and 2048 wide gives a 524 left column.
         mHeaderHeight = (int)(WindowSize.height / 15);
         mColumnLeftWidth = (int)(WindowSize.width / 4) + 12;
-        mColumnRightWidth = (int)(WindowSize.height / 20);
+        mRightRowHeight = (int)(WindowSize.height / 20);
 
-        Debug.Log("Column Size: " + mColumnRightWidth);
+        Debug.Log("Column Size: " + mRightRowHeight);
 
         mScaleUI = new Vector3();
         oldMat = GUI.matrix;
@@ -562,7 +562,7 @@ public class SettingControlScript : ControlElementView<SettingControl>
     /// </summary>
     private void DrawRightColumnHeader()
     {
-        GUILayout.Label("RightColumnCaption", SettingsGuiSkin.window, GUILayout.Height(mColumnRightWidth));
+        GUILayout.Label("RightColumnCaption", SettingsGuiSkin.window, GUILayout.Height(mRightRowHeight));
     }
 
     /// <summary>
@@ -987,8 +987,7 @@ public class SettingControlScript : ControlElementView<SettingControl>
 
                 if (GUILayout.Button(btn.Description, GUILayout.MaxWidth(350)))
                 {
-                    var evt = btn.Event;
-                    Raise(evt);
+                    Raise(btn.Event);
                 }
                 GUILayout.EndHorizontal();
                 GUILayout.EndVertical();

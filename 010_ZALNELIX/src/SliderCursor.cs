@@ -74,10 +74,10 @@ public class SliderCursor : MonoBehaviour
         {
             var plane = new Plane(transform.TransformDirection(new Vector3(0, 0, -1).normalized), transform.position);
             var ray = InputMaster.Instance.CurrentCamera.ScreenPointToRay(args.ScreenPosition);
-            var pos = 0f;
-            if (plane.Raycast(ray, out pos))
+            var dist = 0f;
+            if (plane.Raycast(ray, out dist))
             {
-                worldPoint = ray.GetPoint(pos);
+                worldPoint = ray.GetPoint(dist);
             }
         }
         else

@@ -226,8 +226,8 @@ internal class SparseTeethControlScript : ControlElementView<SparseTeethControl>
 
         // The texture keeps the view's aspect at a fixed height of 256, e.g. a 2:1 view gives
         // 512x256.
-        var scale = ActualSize.x/ActualSize.y;
-        rttCamera.aspect = scale;
+        var aspect = ActualSize.x/ActualSize.y;
+        rttCamera.aspect = aspect;
 
         var oldLayer = gameObject.layer;
         var oldParent = gameObject.transform.parent;
@@ -238,7 +238,7 @@ internal class SparseTeethControlScript : ControlElementView<SparseTeethControl>
         rttCamera.cullingMask = 1 << 30;
 
         var height = 256;
-        var width = (int)(height * scale);
+        var width = (int)(height * aspect);
         var renderTexture = new RenderTexture(width, height, 24);
         rttCamera.targetTexture = renderTexture;
         rttCamera.Render();
@@ -355,10 +355,10 @@ internal class SparseTeethControlScript : ControlElementView<SparseTeethControl>
             }
         }
 
-        foreach (var obejct in mTopButtons.Skip(i))
+        foreach (var surplusButton in mTopButtons.Skip(i))
         {
-            InputMaster.Instance.RemovePointClickHandler(obejct.ButtonRect.GetComponent<Collider>());
-            Destroy(obejct.gameObject);
+            InputMaster.Instance.RemovePointClickHandler(surplusButton.ButtonRect.GetComponent<Collider>());
+            Destroy(surplusButton.gameObject);
         }
 
         mTopButtons = newList;
@@ -447,9 +447,9 @@ internal class SparseTeethControlScript : ControlElementView<SparseTeethControl>
             i++;
         }
         // Grid objects beyond the new count are destroyed, and both lists are rebuilt to match.
-        foreach (var obj in mGridLeftObjects.Skip(2 * i).Concat(mGridBackObjects.Skip(2 * i)))
+        foreach (var staleGrid in mGridLeftObjects.Skip(2 * i).Concat(mGridBackObjects.Skip(2 * i)))
         {
-            Destroy(obj.gameObject);
+            Destroy(staleGrid.gameObject);
         }
         mGridLeftObjects = newList;
         mGridBackObjects = newListBack;

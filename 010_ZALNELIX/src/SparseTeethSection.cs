@@ -399,9 +399,9 @@ internal class SparseTeethSection : MonoBehaviour
 	{
 		mMaleCount = Mathf.Lerp (mMaleCount, value1, animationTime);
 		mFemaleCount = Mathf.Lerp (mFemaleCount, value2, animationTime);
-		int mintMaleCount = Mathf.RoundToInt (mMaleCount);
+		int intMaleCount = Mathf.RoundToInt (mMaleCount);
 		int intFemaleCount = Mathf.RoundToInt (mFemaleCount);
-		string maleCount = mintMaleCount.ToString (CultureInfo.InvariantCulture);
+		string maleCount = intMaleCount.ToString (CultureInfo.InvariantCulture);
 		string femaleCount = intFemaleCount.ToString (CultureInfo.InvariantCulture);
 		// Text shrinks once the number has more than five digits, e.g. 7 digits gives 2/7 instead
 		// of 2/5.
@@ -411,7 +411,7 @@ internal class SparseTeethSection : MonoBehaviour
 		FlyingText.UpdateObject (mFemaleText, femaleCount);
 		// Finishing requires the rounded counters to equal the exact values, so non-integer values
 		// keep the animation running indefinitely.
-		if (mintMaleCount == value1 && intFemaleCount == value2 &&
+		if (intMaleCount == value1 && intFemaleCount == value2 &&
 		    (malePosition - MalePosition).magnitude < AnimationThreshold &&
 		    (femalePosition - FemalePosition).magnitude < AnimationThreshold)
 			mDataAnimationEnabled = false;

@@ -70,8 +70,8 @@ public class StartControlScript : ControlElementView<StartControl>
         // Visible height at a depth of 34 units is 2·tan(fov/2)·34; with a 60° field of view that
         // gives about 39.3, and times an aspect of 1.78 about 70, the width given to the lower
         // line.
-        var hfov = 2.0f * Mathf.Tan(MenuCamera.fieldOfView * 0.5f * Mathf.Deg2Rad) * 34;
-        var width = MenuCamera.aspect * hfov;
+        var height = 2.0f * Mathf.Tan(MenuCamera.fieldOfView * 0.5f * Mathf.Deg2Rad) * 34;
+        var width = MenuCamera.aspect * height;
         LowerLine.transform.localScale = new Vector3(width, LowerLine.transform.localScale.y, LowerLine.transform.localScale.z);
     }
 
@@ -249,10 +249,6 @@ public class StartControlScript : ControlElementView<StartControl>
         mRightButtons = new List<GameObject>();
         mButtonEvents = new Dictionary<string, Event>();
         InputMaster.Instance.AddCamera(MenuCamera);
-        // These locals hide the fields of the same name; the values are equal, so the layout
-        // result is unchanged.
-        float mButtonUpperPosition = 0.556f;
-        float mButtonLowerPosition = -5.755981f;
         for (int i = 0; i < model.Buttons.Count; i++)
         {
             var button = model.Buttons[i];

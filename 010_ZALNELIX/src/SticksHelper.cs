@@ -42,11 +42,11 @@ public class SticksHelper
 			OnAnimationProceed(1f, 1f);
 			OnAnimationEnd();
 		}
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(mStick);
-		gameObject.SetActive(true);
-		gameObject.SetParent(mStick.transform.parent.gameObject, true);
-		mNewSticks.Add(gameObject);
-		return gameObject;
+		GameObject newStick = (GameObject)UnityEngine.Object.Instantiate(mStick);
+		newStick.SetActive(true);
+		newStick.SetParent(mStick.transform.parent.gameObject, true);
+		mNewSticks.Add(newStick);
+		return newStick;
 	}
 
 	public void Update(float delta)
@@ -93,9 +93,9 @@ public class SticksHelper
 
 	private void RemoveOld()
 	{
-		foreach (GameObject mOldStick in mOldSticks)
+		foreach (GameObject oldStick in mOldSticks)
 		{
-			UnityEngine.Object.Destroy(mOldStick);
+			UnityEngine.Object.Destroy(oldStick);
 		}
 		mOldSticks.Clear();
 	}

@@ -175,7 +175,7 @@ class TableColumnGraphColumn : MonoBehaviour
     /// </summary>
     public void UpdateData(GraphPoint graphPoint, Axis yAxis, List<TableColumnLegend> legends, float graphHeight, bool rotate, bool animate)
     {
-        var axisValue = yAxis.ToValue - yAxis.FromValue;
+        var axisRange = yAxis.ToValue - yAxis.FromValue;
 
         var capLegend = legends.FirstOrDefault(l => l.Stripped);
         float capHeight = 0;
@@ -187,7 +187,7 @@ class TableColumnGraphColumn : MonoBehaviour
                 // Maps the cap value onto the axis range. With FromValue 0, ToValue 100 and
                 // graphHeight 4, a value of 25 gives height 1. A zero-width axis gives 0 to avoid
                 // dividing by zero.
-                capHeight = axisValue == 0 ? 0 : (value.Value1 - yAxis.FromValue) / axisValue * graphHeight;
+                capHeight = axisRange == 0 ? 0 : (value.Value1 - yAxis.FromValue) / axisRange * graphHeight;
             }
         }
 
@@ -198,13 +198,13 @@ class TableColumnGraphColumn : MonoBehaviour
             graphPoint.Value.Join(actualLegends, (v => v.Key), l => l.Key, (v, l) => new ValueLegend() { Value = v, Legend = l }).ToList();
 
         float total = 0;
-        foreach (var i in columnValues)
+        foreach (var columnValue in columnValues)
         {
-            total += i.Value.Value1;
+            total += columnValue.Value.Value1;
         }
 
         // Height scales the sum of the bands, not each band, so the bands share one column.
-        var height = axisValue == 0 ? 0 : (total - yAxis.FromValue) / axisValue * graphHeight;
+        var height = axisRange == 0 ? 0 : (total - yAxis.FromValue) / axisRange * graphHeight;
 
         if (animate)
         {

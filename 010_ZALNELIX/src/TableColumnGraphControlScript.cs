@@ -124,7 +124,7 @@ public class TableColumnGraphControlScript : ControlElementView<TableColumnGraph
             case TableColumnGraphCommand.ChangeSide:
                 var side = command.GetParamValue(Element.SideParamKey, null);
                 // Parsing throws if the side name is not a TableColumnSide member.
-                var value2 = (TableColumnSide)Enum.Parse(typeof(TableColumnSide), side);
+                var requestedSide = (TableColumnSide)Enum.Parse(typeof(TableColumnSide), side);
 
                 var end = new Vector3(180, 0, 0);
                 var start = new Vector3(0, 0, 0);
@@ -133,14 +133,14 @@ public class TableColumnGraphControlScript : ControlElementView<TableColumnGraph
                 // runs a still animation.
                 mAngle.StartFromToAnimation(
                     this.mCurrentSide == TableColumnSide.Front ? start : end,
-                    value2 == TableColumnSide.Front ? start : end);
+                    requestedSide == TableColumnSide.Front ? start : end);
                 mAngle.OnFinish = () =>
                 {
                     // Snaps the panel to its grid once the turn finishes. This assumes a scroll
                     // panel child was found.
                     mScrollPanel.AlignToGrid();
                 };
-                mCurrentSide = value2;
+                mCurrentSide = requestedSide;
                 break;
         }
     }

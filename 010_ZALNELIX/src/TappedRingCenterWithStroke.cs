@@ -68,21 +68,21 @@ public class TappedRingCenterWithStroke : MonoBehaviour
 
     void Awake()
     {
-        MeshFilter _meshFilter = gameObject.GetComponent<MeshFilter>();
-        if (_meshFilter == null)
+        MeshFilter meshFilter = gameObject.GetComponent<MeshFilter>();
+        if (meshFilter == null)
         {
-            _meshFilter = gameObject.AddComponent<MeshFilter>();
+            meshFilter = gameObject.AddComponent<MeshFilter>();
         }
         mMeshFilterMesh = new Mesh();
-        _meshFilter.sharedMesh = mMeshFilterMesh;
+        meshFilter.sharedMesh = mMeshFilterMesh;
 
         if (gameObject.GetComponent<MeshRenderer>() == null)
         {
-            MeshRenderer _meshRenderer = gameObject.AddComponent<MeshRenderer>();
+            MeshRenderer meshRenderer = gameObject.AddComponent<MeshRenderer>();
             // A new material is made only when this component adds the renderer itself. Otherwise
             // the renderer's own material instance is recoloured.
             mMaterial = new Material(Shader.Find("Custom/StrokedOpacity"));
-            _meshRenderer.material = mMaterial;
+            meshRenderer.material = mMaterial;
         }
         else
         {

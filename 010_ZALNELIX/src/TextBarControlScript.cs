@@ -74,9 +74,9 @@ public class TextBarControlScript : ControlElementView<TextBarControl>
         mTextDocName.Position = position;
         position.y += rowHeight;
 
-        var mBarBox = new GameObject();
-        mBarBox.SetParent(gameObject, true);
-        mBarBox.SetActive(!bindingElement.DisableColorBar);
+        var barBox = new GameObject();
+        barBox.SetParent(gameObject, true);
+        barBox.SetActive(!bindingElement.DisableColorBar);
         // The bar is a fifth of a row high and sits a fifth of a row into the third row.
         mBarSize = new IntSize((int)(size.x - RightMargin), (int)(rowHeight * 0.2f));
         mBarPosition = position;
@@ -94,10 +94,10 @@ public class TextBarControlScript : ControlElementView<TextBarControl>
         {
             // Each colour gets its own full-width rect; cropping decides which part of the bar it
             // shows.
-            var mNineRect = NineUI.CreateRect(mBarSize, GetSkin(color), mBarBox);
-            mNineRect.IsNeedMouse = false;
+            var segmentRect = NineUI.CreateRect(mBarSize, GetSkin(color), barBox);
+            segmentRect.IsNeedMouse = false;
 
-            mNineRectsDict.Add(color, mNineRect);
+            mNineRectsDict.Add(color, segmentRect);
         }
 
         if (Element.Bar != null)

@@ -144,13 +144,13 @@ public class TextBrickControlScript : ControlElementView<TextBrickControl>
 
     void UpdateBoxGameObject(GameObject box, Vector3 size, Vector3 position, Color color)
     {
-        MeshFilter mFilter = box.GetComponent<MeshFilter>();
+        MeshFilter meshFilter = box.GetComponent<MeshFilter>();
         // Corner radius is a quarter of the depth; a radius above half the width or depth would
         // fold the outline.
         Mesh mesh = CreateRoundedBoxMesh(size, size.z * 0.25f);
-        mFilter.mesh = mesh;
-        MeshRenderer mRenderer = box.GetComponent<MeshRenderer>();
-        mRenderer.material.color = color;
+        meshFilter.mesh = mesh;
+        MeshRenderer meshRenderer = box.GetComponent<MeshRenderer>();
+        meshRenderer.material.color = color;
         box.transform.localPosition = position;
     }
 

@@ -74,11 +74,11 @@ public class ThreeDLineDiagramControlScript : ControlElementView<ThreeDLineDiagr
     protected override void OnSetupView(ThreeDLineDiagramControl model)
     {
         GameObject comp = (GameObject)GameObject.Instantiate(Resources.Load<GameObject>("Graph3DComposite"));
-        Transform b = comp.transform;
-        b.parent = transform;
-        ExtensionHelpers.MoveToLayer(b, transform);
-        b.localPosition = Vector3.zero;
-        b.localScale = Vector3.one;
+        Transform compTransform = comp.transform;
+        compTransform.parent = transform;
+        ExtensionHelpers.MoveToLayer(compTransform, transform);
+        compTransform.localPosition = Vector3.zero;
+        compTransform.localScale = Vector3.one;
 
         // The new instance is created before the old one is removed, so the sync never holds a
         // destroyed composite.

@@ -195,67 +195,67 @@ public class TransportControlScript : ControlElementView<TransportControl>
         InputMaster.Instance.RemovePointClickHandler(OtherLpu.GetComponent<TransportBuildingElement>().Collider);
     }
 
-    private void FillPoint(TransportPoint data, TransportPointElement obj)
+    private void FillPoint(TransportPoint data, TransportPointElement pointElement)
     {
-        if (obj.Caption != null)
+        if (pointElement.Caption != null)
         {
-            obj.Caption.Caption = data.Title;
+            pointElement.Caption.Caption = data.Title;
         }
 
-        if (obj.GreenAbs != null)
+        if (pointElement.GreenAbs != null)
         {
-            obj.GreenAbs.Caption = data.GreenText;
+            pointElement.GreenAbs.Caption = data.GreenText;
         }
 
-        if (obj.GreenPercent != null)
+        if (pointElement.GreenPercent != null)
         {
-            obj.GreenPercent.Caption = data.GreenPercentText;
+            pointElement.GreenPercent.Caption = data.GreenPercentText;
         }
 
-        if (obj.RedAbs != null)
+        if (pointElement.RedAbs != null)
         {
-            obj.RedAbs.Caption = data.RedText;
+            pointElement.RedAbs.Caption = data.RedText;
         }
 
-        if (obj.RedPercent != null)
+        if (pointElement.RedPercent != null)
         {
-            obj.RedPercent.Caption = data.RedPercentText;
+            pointElement.RedPercent.Caption = data.RedPercentText;
         }
 
-        if (obj.LostAbs != null)
+        if (pointElement.LostAbs != null)
         {
-            obj.LostAbs.Caption = data.LostText;
+            pointElement.LostAbs.Caption = data.LostText;
         }
 
-        if (obj.LostPercent != null)
+        if (pointElement.LostPercent != null)
         {
-            obj.LostPercent.Caption = data.LostPercentText;
+            pointElement.LostPercent.Caption = data.LostPercentText;
         }
     }
 
     /// <summary>
     /// A missing flow, or one marked as not existing, is hidden and its click event cleared.
     /// </summary>
-    private void FillFlow(TransportFlow data, TransportFlowElement obj)
+    private void FillFlow(TransportFlow data, TransportFlowElement flowElement)
     {
         if (data == null || data.ExistsSpecified && !data.Exists)
         {
-            obj.ChangeVisibleViaSetActiveToGameObject(false);
-            mColliderEventMap[obj.Collider] = null;
+            flowElement.ChangeVisibleViaSetActiveToGameObject(false);
+            mColliderEventMap[flowElement.Collider] = null;
             return;
         }
 
-        obj.ChangeVisibleViaSetActiveToGameObject(true);
-        mColliderEventMap[obj.Collider] = new List<Event> { data.Event };
+        flowElement.ChangeVisibleViaSetActiveToGameObject(true);
+        mColliderEventMap[flowElement.Collider] = new List<Event> { data.Event };
 
-        if (obj.StartText != null)
+        if (flowElement.StartText != null)
         {
-            obj.StartText.Caption = data.StartText;
+            flowElement.StartText.Caption = data.StartText;
         }
 
-        if (obj.EndText != null)
+        if (flowElement.EndText != null)
         {
-            obj.EndText.Caption = data.EndText;
+            flowElement.EndText.Caption = data.EndText;
         }
     }
 

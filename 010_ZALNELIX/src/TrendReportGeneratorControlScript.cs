@@ -65,19 +65,19 @@ public class TrendReportGeneratorControlScript : ControlElementView<TrendReportG
 			return;
 		}
 		var fileStream = GetStream(ConvertToNode(mailTo));
-		byte[] self = fileStream.ToArray();
+		byte[] messageBytes = fileStream.ToArray();
 		// Big-endian 4-byte length prefix, e.g. 300 bytes gives 00 00 01 2C, so the server knows
 		// where the XML ends.
 		byte[] length = new byte[4];
-		length[0] = (byte)(self.Length >> 24);
-		length[1] = (byte)(self.Length >> 16);
-		length[2] = (byte)(self.Length >> 8);
-		length[3] = (byte)(self.Length >> 0);
+		length[0] = (byte)(messageBytes.Length >> 24);
+		length[1] = (byte)(messageBytes.Length >> 16);
+		length[2] = (byte)(messageBytes.Length >> 8);
+		length[3] = (byte)(messageBytes.Length >> 0);
 		// Connect and Send are blocking and run on the calling thread, so the export stalls the
 		// frame until it finishes.
 		socket.Connect(address, port);
 		socket.Send(length, 4, SocketFlags.None);
-		socket.Send(self, self.Length, SocketFlags.None);
+		socket.Send(messageBytes, messageBytes.Length, SocketFlags.None);
 		socket.Close();
 
 	}

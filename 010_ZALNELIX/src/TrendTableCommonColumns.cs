@@ -583,8 +583,8 @@ public class TrendTableCommonColumns : MonoBehaviour
     {
         Camera cam = CameraControlScript.GetCameraByLayer(gameObject.layer);
         Vector3 from = cam.transform.position;
-        Vector3 to = (args.HitPoint - from).normalized;
-        Ray ray = new Ray(from, to);
+        Vector3 direction = (args.HitPoint - from).normalized;
+        Ray ray = new Ray(from, direction);
         RaycastHit[] hits = Physics.RaycastAll(ray, cam.farClipPlane, cam.cullingMask);
         foreach (var hit in hits)
         {

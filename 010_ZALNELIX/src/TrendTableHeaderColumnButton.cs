@@ -155,9 +155,8 @@ public class TrendTableHeaderColumnButton : MonoBehaviour
 
 	public XElement GetNode()
 	{
-		Color? bgcolor = mBackground;
 		return TrendTableCell.GenerateNode(CorrectedeRowIndex, CorrectedColumnIndex,
 		                                   Caption, 1, 1,
-		                                   background: bgcolor);
+		                                   background: mBackground);
 	}
 }

@@ -513,8 +513,7 @@ public class TypewriterControlScript : ControlElementView<TypewriterControl>
 		// Enum.Parse throws ArgumentException for a command name that is not a TypewriterCommand
 		// member, so every command routed here must carry one of these names; names that parse but
 		// have no case below are ignored.
-		var command1 = (TypewriterCommand)Enum.Parse(typeof(TypewriterCommand), command.Name);
-		switch (command1)
+		switch ((TypewriterCommand)Enum.Parse(typeof(TypewriterCommand), command.Name))
 		{
 			case TypewriterCommand.ChangeInputColumn:
 				var inputColumns = command.GetParamValue(Element.InputColumnsKey);

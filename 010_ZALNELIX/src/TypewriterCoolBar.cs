@@ -123,9 +123,9 @@ public class TypewriterCoolBar : MonoBehaviour
     /// Sets the material based on whether it's meant to be shown or not
     /// This is like a workaround.  sets it to clear its not shown
     /// </summary>
-    private void ResetBarMaterial(bool isNotNull)
+    private void ResetBarMaterial(bool visible)
     {
-        if (isNotNull == true)
+        if (visible == true)
             GetComponent<Renderer>().material = mColoredMaterial;
         else
             GetComponent<Renderer>().material = mTransparentMaterial;

@@ -79,9 +79,9 @@ public class TypewriterCoolDiagram : MonoBehaviour
 		dataTextObject.SetParent(gameObject, true);
 		dataTextObject.SetActive(true);
 		dataTextObject.transform.localPosition = new Vector3(YAxisOffset, 0, Size.y);
-		var destractionTextMesh = dataTextObject.GetComponent<TextMesh>();
-		destractionTextMesh.text = axisY.Title;
-		destractionTextMesh.anchor = TextAnchor.MiddleRight;
+		var yAxisTextMesh = dataTextObject.GetComponent<TextMesh>();
+		yAxisTextMesh.text = axisY.Title;
+		yAxisTextMesh.anchor = TextAnchor.MiddleRight;
 		//horizontal lines and text on them
 		var range = axisY.ToValue - axisY.FromValue;
 		foreach (var value in axisY.AxisValue)
@@ -94,9 +94,9 @@ public class TypewriterCoolDiagram : MonoBehaviour
 			var lineHorizontalSeparator = (GameObject) Instantiate(YAxisLine);
 			lineHorizontalSeparator.SetActive(true);
 			lineHorizontalSeparator.SetParent(gameObject, true);
-			var destractionTransform = lineHorizontalSeparator.transform;
-			destractionTransform.localPosition = new Vector3(YAxisOffset, 0, percent);
-			destractionTransform.localScale = new Vector3(1, 1, Size.x + YAxisOffset);
+			var separatorTransform = lineHorizontalSeparator.transform;
+			separatorTransform.localPosition = new Vector3(YAxisOffset, 0, percent);
+			separatorTransform.localScale = new Vector3(1, 1, Size.x + YAxisOffset);
 
 			// The top grid line keeps its line but gets no label, because the axis title already
 			// sits at Size.y.
@@ -107,9 +107,9 @@ public class TypewriterCoolDiagram : MonoBehaviour
 			dataTextObject.SetParent(gameObject, true);
 			dataTextObject.SetActive(true);
 			dataTextObject.transform.localPosition = new Vector3(YAxisOffset * 1.5f, 0, percent);
-			destractionTextMesh = dataTextObject.GetComponent<TextMesh>();
-			destractionTextMesh.text = value.Title;
-			destractionTextMesh.anchor = TextAnchor.MiddleRight;
+			yAxisTextMesh = dataTextObject.GetComponent<TextMesh>();
+			yAxisTextMesh.text = value.Title;
+			yAxisTextMesh.anchor = TextAnchor.MiddleRight;
 		}
 
 		// Each column takes an equal slice of width; for example, 4 x-axis values give step 0.25,
@@ -124,9 +124,9 @@ public class TypewriterCoolDiagram : MonoBehaviour
 		dataTextObject.SetActive(true);
 		dataTextObject.transform.localPosition = new Vector3(0, 0, -YAxisOffset * 1.5f);
 		dataTextObject.transform.localRotation = labelsRotation;
-		var controlTextMesh = dataTextObject.GetComponent<TextMesh>();
-		controlTextMesh.text = axisX.Title;
-		controlTextMesh.anchor = TextAnchor.LowerRight;
+		var xAxisTextMesh = dataTextObject.GetComponent<TextMesh>();
+		xAxisTextMesh.text = axisX.Title;
+		xAxisTextMesh.anchor = TextAnchor.LowerRight;
 		foreach (var value in axisX.AxisValue)
 		{
 			// The x-axis range is not guarded here, so an axis with equal FromValue and ToValue
@@ -141,9 +141,9 @@ public class TypewriterCoolDiagram : MonoBehaviour
 			// column.
 			dataTextObject.transform.localPosition = new Vector3(-(fullLength + step*0.5f), 0, -YAxisOffset * 1.5f);
 			dataTextObject.transform.localRotation = labelsRotation;
-			controlTextMesh = dataTextObject.GetComponent<TextMesh>();
-			controlTextMesh.text = value.Title;
-			controlTextMesh.anchor = TextAnchor.LowerCenter;
+			xAxisTextMesh = dataTextObject.GetComponent<TextMesh>();
+			xAxisTextMesh.text = value.Title;
+			xAxisTextMesh.anchor = TextAnchor.LowerCenter;
 
 			var column = (TypewriterCoolColumn) Instantiate(Column);
 
@@ -253,14 +253,14 @@ public class TypewriterCoolDiagram : MonoBehaviour
 		{
 			var value = string.Format(CultureInfo, mTextFormat, pair.Value);
 
-			var textMesh = FlyingText.GetObject(value, Vector3.zero, Quaternion.identity, TextSize, TextSize/5,
+			var counterText = FlyingText.GetObject(value, Vector3.zero, Quaternion.identity, TextSize, TextSize/5,
 			TextAnchor.LowerCenter);
 
-			textMesh.SetParent(gameObject, true);
-			textMesh.transform.localRotation = rotation;
-			textMesh.transform.localPosition = new Vector3(-(currentLength + pair.Key.Count*0.5f)/fullLength*Size.x, 0.0167f,
+			counterText.SetParent(gameObject, true);
+			counterText.transform.localRotation = rotation;
+			counterText.transform.localPosition = new Vector3(-(currentLength + pair.Key.Count*0.5f)/fullLength*Size.x, 0.0167f,
 				Size.y);
-			var material = textMesh.GetComponent<Renderer>().material;
+			var material = counterText.GetComponent<Renderer>().material;
 			material.shader = Shader.Find("Typewriter/Text (Edge Colorize)");
 
 			material.SetColor("_Color", Color.white * 0.8f);
@@ -268,7 +268,7 @@ public class TypewriterCoolDiagram : MonoBehaviour
 
 			currentLength += pair.Key.Count;
 
-			mIntervalCounters.Add(textMesh);
+			mIntervalCounters.Add(counterText);
 		}
 
 
@@ -294,9 +294,9 @@ public class TypewriterCoolDiagram : MonoBehaviour
 		var forward = camera.transform.forward;
 		forward.x = 0;
 		var rotation = Quaternion.LookRotation(forward, Vector3.up);
-		foreach (var mIntervalCounter in mIntervalCounters)
+		foreach (var intervalCounter in mIntervalCounters)
 		{
-			mIntervalCounter.transform.rotation = rotation;
+			intervalCounter.transform.rotation = rotation;
 		}
 		// mOverflowText exists only after UpdateIntervalsTexts has run at least once.
 		mOverflowText.transform.rotation = rotation;

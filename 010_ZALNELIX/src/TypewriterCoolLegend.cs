@@ -157,9 +157,7 @@ public class TypewriterCoolLegend : MonoBehaviour
         result.SetParent(this.gameObject, true);
         result.SetActive(true);
 
-        var tform = result.transform;
-
-        tform.localPosition = pos;
+        result.transform.localPosition = pos;
 
         return result;
     }

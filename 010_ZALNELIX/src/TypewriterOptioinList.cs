@@ -124,22 +124,22 @@ public class TypewriterOptioinList : MonoBehaviour
     {
         DestroyColumns();
 
-        // Despite the name, this ends up as the largest column sum, so the tallest bar gets scale
-        // 1. If every sum is 0 or below, it stays 0 and the bars hide their columns.
-        var minValue = 0f;
+        // This ends up as the largest column sum, so the tallest bar gets scale 1. If every sum
+        // is 0 or below, it stays 0 and the bars hide their columns.
+        var maxSum = 0f;
 
         foreach (var cbar in Data)
         {
-            var newValue = cbar.mItems.Select(bi => bi.mValue).Sum();
+            var sum = cbar.mItems.Select(bi => bi.mValue).Sum();
 
-            if (newValue > minValue)
-                minValue = newValue;
+            if (sum > maxSum)
+                maxSum = sum;
         }
 
         foreach (var cbar in Data)
         {
             var newColumn = AddColumn();
-            newColumn.SetData(cbar, minValue);
+            newColumn.SetData(cbar, maxSum);
         }
 
         ArrangeColumns();

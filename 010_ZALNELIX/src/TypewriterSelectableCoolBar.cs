@@ -186,8 +186,8 @@ public class TypewriterSelectableCoolBar : MonoBehaviour
     /// </summary>
     private void ClearBarItems()
     {
-        foreach (var stri in ShaderValue)
-            mColumn.GetComponent<Renderer>().material.SetFloat(stri, 0);
+        foreach (var valueProperty in ShaderValue)
+            mColumn.GetComponent<Renderer>().material.SetFloat(valueProperty, 0);
     }
 
     private void SetBarItem(int segment, float value, Color colour, float stripesPresentAmount = 0)

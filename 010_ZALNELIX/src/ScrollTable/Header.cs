@@ -197,9 +197,9 @@ namespace ScrollTable
 		/// </summary>
 		UnityEngine.Color SelectedColor(bool selected)
 		{
-			var SelectedColor = new UnityEngine.Color(0.6f, 0.9f, 1, 1);
+			var selectedColor = new UnityEngine.Color(0.6f, 0.9f, 1, 1);
 			var defaultColor = UnityEngine.Color.white;
-			var resultColor = selected ? SelectedColor : defaultColor;
+			var resultColor = selected ? selectedColor : defaultColor;
 			return resultColor;
 		}
 	}

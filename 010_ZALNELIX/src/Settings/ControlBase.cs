@@ -12,17 +12,17 @@ namespace Settings
         public abstract void Draw(params GUILayoutOption[] options);
         public abstract bool IsClicked();
 
-        string mObservableControl;
+        string mControlId;
 
         public ControlBase()
         {
-            mObservableControl = GenerateUniqueName();
+            mControlId = GenerateUniqueName();
         }
  
         public GUIStyle ControlStyle { get; set; }
         public string Text { get; set; }
 
-        public string ControlId { get { return mObservableControl; } }
+        public string ControlId { get { return mControlId; } }
 
         public static string GenerateUniqueName()
         {
