@@ -126,8 +126,8 @@ public abstract class UIElementControlScript<T> : ControlElementView<T> where T 
 
     protected EventTrigger.Entry UIElementAddEvent(UnityAction action, EventTriggerType eventTriggerType)
     {
-        var action1 = new EventTrigger.TriggerEvent();
-        action1.AddListener((eventData) =>
+        var triggerEvent = new EventTrigger.TriggerEvent();
+        triggerEvent.AddListener((eventData) =>
         {
             action();
         });
@@ -135,7 +135,7 @@ public abstract class UIElementControlScript<T> : ControlElementView<T> where T 
         var entry = new EventTrigger.Entry
         {
             eventID = eventTriggerType,
-            callback = action1
+            callback = triggerEvent
         };
 
         eventTriggerDelegates.Add(entry);

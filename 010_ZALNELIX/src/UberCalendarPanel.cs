@@ -69,7 +69,7 @@ internal class UberCalendarPanel : MonoBehaviour
         if (!DateTime.TryParseExact(control.MaxDate, "yyyy-MM-dd", CultureInfo.InvariantCulture, DateTimeStyles.AllowLeadingWhite, out mMaxDate))
             mMaxDate = DateTime.MaxValue.AddYears(-1);
 
-        mBackground = NineUI.CreateImageButton(new IntSize(432, 735), "ZALNELIX_cal_drop_back", new Vector3(), false, gameObject);
+        mBackground = NineUI.CreateImageButton(BackgroundSize, "ZALNELIX_cal_drop_back", new Vector3(), false, gameObject);
         mBackground.IsNeedMouse = true;
 
         // Must run before the other Create methods, which read mTopButtonsOffset.

@@ -9,11 +9,9 @@ public class VersionControlScript : BaseTextControlScript<Entity.VersionControl>
 
     protected override void OnSetupView(Entity.VersionControl element)
     {
-        string version = Entity.DefaultParams.Version;
-
         // The label shows the version followed by the product code in brackets, and overwrites any
         // text from the data.
-        element.Text = string.Format("{0} ({1})", version, SceneScript.Instance.ProductCode);
+        element.Text = string.Format("{0} ({1})", Entity.DefaultParams.Version, SceneScript.Instance.ProductCode);
         base.OnSetupView(element);
     }
 }

@@ -108,11 +108,11 @@ public class maxCamera : MonoBehaviour
         }
 
     }
-    void OnWheelScrollCamera(Camera cam, InputMaster.WheelScrollArgs argh)
+    void OnWheelScrollCamera(Camera cam, InputMaster.WheelScrollArgs args)
     {
         // The step is proportional to the distance, so zoom feels the same near and far. For
         // example, delta 1, rate 40, distance 5 and a 0.02 s frame move 4 units closer.
-        distance -= argh.WheelDelta * zoomRate * Mathf.Abs(distance) * Time.deltaTime;
+        distance -= args.WheelDelta * zoomRate * Mathf.Abs(distance) * Time.deltaTime;
         distance = Mathf.Clamp(distance, minDistance, maxDistance);
     }
 

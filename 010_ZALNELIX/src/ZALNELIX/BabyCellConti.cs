@@ -75,8 +75,7 @@ namespace ZALNELIX
             if (region != null)
             {
                 this.key = region.ID;
-                var regionName = region.Name;
-                label.text = regionName;
+                label.text = region.Name;
             }
 
             // Only the platform matching id is shown. An id outside the array shows none.

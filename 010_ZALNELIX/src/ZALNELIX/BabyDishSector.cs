@@ -289,38 +289,37 @@ public class BabyDishSector : MonoBehaviour
                 mesh.name = element.name;
                 meshes.Add(mesh);
             }
-            GameObject obj;
+            GameObject elementObject;
             if (objects.Count > i && objects[i] != null)
             {
-                obj = objects[i];
-                var objRenderer = obj.GetComponent<MeshRenderer>();
+                elementObject = objects[i];
+                var objRenderer = elementObject.GetComponent<MeshRenderer>();
                 objRenderer.materials = element.materials;
             }
             else
             {
-                obj = new GameObject(element.name);
-                obj.transform.parent = transform;
-                obj.MoveToLayer(transform);
-                obj.transform.localPosition = Vector3.zero;
-                obj.transform.localRotation = Quaternion.identity;
-                obj.transform.localScale = Vector3.one;
-                obj.layer = gameObject.layer;
-                var objRenderer = obj.AddComponent<MeshRenderer>();
+                elementObject = new GameObject(element.name);
+                elementObject.transform.parent = transform;
+                elementObject.MoveToLayer(transform);
+                elementObject.transform.localPosition = Vector3.zero;
+                elementObject.transform.localRotation = Quaternion.identity;
+                elementObject.transform.localScale = Vector3.one;
+                elementObject.layer = gameObject.layer;
+                var objRenderer = elementObject.AddComponent<MeshRenderer>();
                 objRenderer.materials = element.materials;
-                var objFilter = obj.AddComponent<MeshFilter>();
+                var objFilter = elementObject.AddComponent<MeshFilter>();
                 objFilter.sharedMesh = mesh;
-                objects.Add(obj);
+                objects.Add(elementObject);
             }
             var preset = element.Lerp(time);
-            // Despite the name this is a radius: the element's offset added to the sector radius.
-            var diameter = preset.radius + radius;
+            var ringRadius = preset.radius + radius;
             var width = preset.width;
             var height = preset.height;
             var groundLevel = preset.ground;
             var space = preset.padding;
 
-            var startAngle = ArcLengthToAngle(space, diameter);
-            var endAngle = ArcLengthToAngle(space, diameter);
+            var startAngle = ArcLengthToAngle(space, ringRadius);
+            var endAngle = ArcLengthToAngle(space, ringRadius);
 
             var hooksWidth = preset.hooksWidth;
             var hooksLength = preset.hooksLength;
@@ -330,26 +329,26 @@ public class BabyDishSector : MonoBehaviour
                 switch (element.meshType)
                 {
                     case MeshType.Tor:
-                        MeshTools.Tor(curAngle, diameter, width, height,
+                        MeshTools.Tor(curAngle, ringRadius, width, height,
                             Mathf.CeilToInt(curAngle / this.threshold), ref mesh, startAngle, endAngle, groundLevel, 0f);
                         break;
                     case MeshType.Mount:
-                        MeshTools.Tor(curAngle, diameter, width, height,
+                        MeshTools.Tor(curAngle, ringRadius, width, height,
                             Mathf.CeilToInt(curAngle / this.threshold), ref mesh, startAngle, endAngle, groundLevel, 1f/3f);
                         break;
                     case MeshType.CutSector:
                         var tmp = new Mesh();
-                        MeshTools.CutSector(curAngle, diameter, width, height,
+                        MeshTools.CutSector(curAngle, ringRadius, width, height,
                             Mathf.CeilToInt(curAngle / this.threshold), ref tmp, startAngle, groundLevel);
 
                         // The raised inner strip is 10% of the width in from each edge and sits
                         // just above the base sector; the angle offset keeps its start aligned at
                         // the larger radius.
                         float hooksHeight = width * 0.1f;
-                        float heightAngle = Mathf.Atan(hooksHeight/(diameter+hooksHeight)) * Mathf.Rad2Deg;
+                        float heightAngle = Mathf.Atan(hooksHeight/(ringRadius+hooksHeight)) * Mathf.Rad2Deg;
                         Mesh hooksMesh = new Mesh();
                         float secondWidth = width - 2f * hooksHeight;
-                        MeshTools.CutSector(curAngle, diameter + hooksHeight, secondWidth, height * secondWidth / width,
+                        MeshTools.CutSector(curAngle, ringRadius + hooksHeight, secondWidth, height * secondWidth / width,
                                             Mathf.CeilToInt(curAngle / this.threshold), ref hooksMesh, startAngle + heightAngle, groundLevel + height * (1.05f - secondWidth / width));
                         mesh.Clear();
                         mesh.CombineMeshes(new CombineInstance[]
@@ -375,10 +374,10 @@ public class BabyDishSector : MonoBehaviour
             // offset.
             if (hooksLength > 0f && hooksWidth > 0f)
             {
-                UpdateHook(obj.transform, 0, element.materials, hooksLength, hooksWidth, height,
-                    groundLevel, startAngle, diameter);
-                UpdateHook(obj.transform, 1, element.materials, hooksLength, hooksWidth, height,
-                    groundLevel, curAngle - startAngle, diameter);
+                UpdateHook(elementObject.transform, 0, element.materials, hooksLength, hooksWidth, height,
+                    groundLevel, startAngle, ringRadius);
+                UpdateHook(elementObject.transform, 1, element.materials, hooksLength, hooksWidth, height,
+                    groundLevel, curAngle - startAngle, ringRadius);
             }
         }
     }
@@ -440,10 +439,10 @@ public class BabyDishSector : MonoBehaviour
         }
         var refPreset = element.Lerp(time);
         var preset = cell.Lerp(time);
-        var diameter = radius + refPreset.radius + preset.radius;
+        var ringRadius = radius + refPreset.radius + preset.radius;
         var width = preset.width;
         var height = preset.height;
-        var localStep = ArcLengthToAngle(preset.padding,diameter);
+        var localStep = ArcLengthToAngle(preset.padding,ringRadius);
         var dishStep = ArcLengthToAngle(refPreset.padding + refPreset.hooksWidth, radius + refPreset.radius);
         var groundLevel = preset.ground;
 
@@ -463,20 +462,20 @@ public class BabyDishSector : MonoBehaviour
             }
             else { workingSector /= cellCount; }
             // Chamfer is 5% of the cell width; negative sectors are clamped to zero.
-            MeshTools.BoxWithChamfer(Mathf.Max(0f, workingSector), diameter, width, height, width * 0.05f, ref cellMesh, localStep, groundLevel);
+            MeshTools.BoxWithChamfer(Mathf.Max(0f, workingSector), ringRadius, width, height, width * 0.05f, ref cellMesh, localStep, groundLevel);
         }
         else
         {
             workingSector /= cellCount;
-            MeshTools.Tor(Mathf.Max(0f, workingSector), diameter, width, height,
+            MeshTools.Tor(Mathf.Max(0f, workingSector), ringRadius, width, height,
                 Mathf.Max(1, Mathf.CeilToInt(workingSector/this.threshold)), ref cellMesh, localStep, localStep, groundLevel, 0f);
         }
         for (var i = 0;i < cellCount;i++)
         {
-            Transform obj;
+            Transform cellTransform;
             if (cells.Count > i && cells[i] != null)
             {
-                obj = cells[i];
+                cellTransform = cells[i];
             }
             else
             {
@@ -491,7 +490,7 @@ public class BabyDishSector : MonoBehaviour
                 goRenderer.material = cellMaterials[0];
                 var goFilter = go.AddComponent<MeshFilter>();
                 goFilter.sharedMesh = cellMesh;
-                obj = go.transform;
+                cellTransform = go.transform;
                 // Height bands by patient count, from 0.71 up to 1.42; set only when the cell is
                 // created, so later count changes need SetData to take effect.
                 if(this.cellPatients!=null)
@@ -503,13 +502,13 @@ public class BabyDishSector : MonoBehaviour
                     else if(patientsCount > 800 && patientsCount <= 1800) { scaleY = 1f; }
                     else if(patientsCount > 1800 && patientsCount <= 3000) { scaleY = 1.2f; }
                     else if(patientsCount > 3000) { scaleY = 1.42f; }
-                    obj.localScale = new Vector3(1f, scaleY, 1f);
+                    cellTransform.localScale = new Vector3(1f, scaleY, 1f);
                 }
-                cells.Add(obj);
+                cells.Add(cellTransform);
             }
             if (cellColours != null && cellColours.Count > i)
             {
-                var renderer = obj.GetComponent<Renderer>();
+                var renderer = cellTransform.GetComponent<Renderer>();
                 // Colour values index cellMaterials directly, so each must be a valid index into
                 // it.
                 if (renderer.sharedMaterial != cellMaterials[cellColours[i]])
@@ -517,7 +516,7 @@ public class BabyDishSector : MonoBehaviour
                     renderer.sharedMaterial = cellMaterials[cellColours[i]];
                 }
             }
-            obj.localRotation = Quaternion.Euler(0f, step, 0f);
+            cellTransform.localRotation = Quaternion.Euler(0f, step, 0f);
             step += workingSector;
         }
     }
@@ -540,48 +539,48 @@ public class BabyDishSector : MonoBehaviour
         bool side = false;
         for (var i = 0; i < cellCount; i++)
         {
-            Transform obj;
+            Transform openCellTransform;
             if (openCells.Count > i && openCells[i] != null)
             {
-                obj = openCells[i];
+                openCellTransform = openCells[i];
             }
             else
             {
                 // New open cells alternate side only when distributeCells is set.
                 var go = Instantiate(openCell.obj) as BabyCell;
                 go.Init(4, side, null);
-                obj = go.gameObject.transform;
-                obj.parent = parent;
-                obj.MoveToLayer(parent);
-                openCells.Add(obj);
+                openCellTransform = go.gameObject.transform;
+                openCellTransform.parent = parent;
+                openCellTransform.MoveToLayer(parent);
+                openCells.Add(openCellTransform);
                 side ^= distributeCells;
             }
             if (cellColours != null && cellFlags != null && cellKeys != null
                 && cellColours.Count > i && cellFlags.Count > i && cellKeys.Count > i)
             {
                 // Open cells take colour minus one, so colour indices here are one-based.
-                obj.GetComponent<BabyCell>().Init(cellColours[i] - 1, cellFlags[i], cellKeys[i]);
-                if (obj.GetComponent<BabyCell>().cellType == BabyCell.CellType.Conti)
+                openCellTransform.GetComponent<BabyCell>().Init(cellColours[i] - 1, cellFlags[i], cellKeys[i]);
+                if (openCellTransform.GetComponent<BabyCell>().cellType == BabyCell.CellType.Conti)
                 {
-                    obj.GetComponent<BabyCellConti>().SetPatientCount(this.cellPatients[i]);
+                    openCellTransform.GetComponent<BabyCellConti>().SetPatientCount(this.cellPatients[i]);
                 }
             }
             var openPreset = openCell.Lerp(time);
             var refPreset = element.Lerp(time);
-            var diameter = openPreset.radius + refPreset.radius + radius;
-            var height = openPreset.ground;
-            var dishStep = ArcLengthToAngle(refPreset.padding + refPreset.hooksWidth, diameter);
-            var localStep = ArcLengthToAngle(cell.Lerp(time).padding, diameter);
+            var ringRadius = openPreset.radius + refPreset.radius + radius;
+            var groundLevel = openPreset.ground;
+            var dishStep = ArcLengthToAngle(refPreset.padding + refPreset.hooksWidth, ringRadius);
+            var localStep = ArcLengthToAngle(cell.Lerp(time).padding, ringRadius);
             var delta = (curAngle - (dishStep + localStep) * 2f) / cellCount;
             // Centres each open cell in its slot: half a slot in, plus i slots, plus the padding
             // at the start.
             delta = delta * 0.5f + (delta * i) + dishStep + localStep;
-            obj.localRotation = Quaternion.Euler(0f, delta, 0f);
-            var pos = obj.localRotation * Vector3.right * diameter;
-            pos.y = height;
-            obj.localPosition = pos;
+            openCellTransform.localRotation = Quaternion.Euler(0f, delta, 0f);
+            var pos = openCellTransform.localRotation * Vector3.right * ringRadius;
+            pos.y = groundLevel;
+            openCellTransform.localPosition = pos;
             // Open cells grow from nothing as the sector opens.
-            obj.localScale = Vector3.one * Mathf.Clamp01(time);
+            openCellTransform.localScale = Vector3.one * Mathf.Clamp01(time);
         }
     }
 
@@ -669,17 +668,17 @@ public class BabyDishSector : MonoBehaviour
     private void UpdateClusterColor()
     {
         if (this.clusterColor == evvoLin.Platform.Entity.Color.None) { return; }
-        Transform obj = null;
+        Transform clusterTransform = null;
         for (int i = 0; i < elements.Length; i++)
         {
             if (elements[i].name == this.cellClusterElement)
             {
-                obj = objects[i].transform;
+                clusterTransform = objects[i].transform;
                 break;
             }
         }
-        if(obj == null) { return; }
-        MeshRenderer meshRenderer = obj.GetComponent<MeshRenderer>();
+        if(clusterTransform == null) { return; }
+        MeshRenderer meshRenderer = clusterTransform.GetComponent<MeshRenderer>();
         if (meshRenderer == null) { return; }
         // Only the second material slot takes the cluster tint; with fewer slots nothing changes.
         Material material = meshRenderer.materials.ElementAtOrDefault(1);

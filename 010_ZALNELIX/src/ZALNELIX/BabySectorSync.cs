@@ -33,8 +33,8 @@ namespace ZALNELIX
 			else
 			{
 				var angleSize = ArcAngleToLength(source.OpenAngle, source.radius);
-				var sourceSize = angleSize / Mathf.Max(3f, (float)dest.cellCount);
-				dest.cellOpenSize = sourceSize;
+				var destSize = angleSize / Mathf.Max(3f, (float)dest.cellCount);
+				dest.cellOpenSize = destSize;
 			}
 		}
 		

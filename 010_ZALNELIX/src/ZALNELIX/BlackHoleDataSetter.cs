@@ -80,7 +80,7 @@ public class BlackHoleDataSetter : MonoBehaviour {
         // просто вставил с кусочки и подправил нужное
         #region From InquisitionMaster
         List<int> reg = new List<int>();
-        List<object> keysr = new List<object>();
+        List<object> regionKeys = new List<object>();
         List<bool> changeChessOrderr = new List<bool>();
         changeChessOrder = false;
         // With distributeCells set, the flag flips on each region cell, so cells alternate false,
@@ -89,20 +89,20 @@ public class BlackHoleDataSetter : MonoBehaviour {
         {
             reg.Add(InquisitionMaster.GetColorId(rd[i].Color));
 
-            keysr.Add(rd[i].ID);
+            regionKeys.Add(rd[i].ID);
 
             changeChessOrderr.Add(changeChessOrder);
             changeChessOrder ^= distributeCells;
         }
-        int rdcount = rd.Count;
+        int rdCount = rd.Count;
 
         List<int> lpu = new List<int>();
-        List<object> keysl = new List<object>();
+        List<object> lpuKeys = new List<object>();
         List<bool> changeChessOrderl = new List<bool>();
         for (int i = 0; i < ld.Count; i++)
         {
             lpu.Add(InquisitionMaster.GetColorId(ld[i].Color));
-            keysl.Add(ld[i].ID);
+            lpuKeys.Add(ld[i].ID);
 
             // Clinic doctors take their order flag from the data, not from the alternating pattern
             // used for regions.
@@ -112,25 +112,25 @@ public class BlackHoleDataSetter : MonoBehaviour {
 
 
         List<int> chain = new List<int>();
-        List<string> keyss = new List<string>();
-        List<string> keys2s = new List<string>();
+        List<string> docIds = new List<string>();
+        List<string> regionIds = new List<string>();
 
-        List<int> fig = new List<int>();
+        List<int> figures = new List<int>();
         for (int i = 0; i < link.Count; i++)
         {
             chain.Add(InquisitionMaster.GetColorId(link[i].Color));
-            keyss.Add(link[i].DocID);
-            keys2s.Add(link[i].RegionID);
+            docIds.Add(link[i].DocID);
+            regionIds.Add(link[i].RegionID);
 
-            fig.Add(link[i].Figure);
+            figures.Add(link[i].Figure);
         }
         
         List<int> center = new List<int>();
-        List<object> keyt = new List<object>();
+        List<object> clusterKeys = new List<object>();
         for (int i = 0; i < cd.Count; i++)
         {
             center.Add(InquisitionMaster.GetColorId(cd[i].Color));
-            keyt.Add(cd[i].LpuID);
+            clusterKeys.Add(cd[i].LpuID);
         }
 
         // Every sector is visited so that sectors with no matching cluster doctor get their label
@@ -162,8 +162,8 @@ public class BlackHoleDataSetter : MonoBehaviour {
         }
         #endregion
 
-        innerHole.SetData(rdcount, reg, keysr, changeChessOrderr);
-        blackHole.SetData(ldCount, lpu, keysl, changeChessOrderl);
+        innerHole.SetData(rdCount, reg, regionKeys, changeChessOrderr);
+        blackHole.SetData(ldCount, lpu, lpuKeys, changeChessOrderl);
 
 
         
@@ -172,10 +172,10 @@ public class BlackHoleDataSetter : MonoBehaviour {
 
         // Only data is stored here; the splines themselves are rebuilt by Update on a later frame.
         splineColours = chain;
-        splineDocId = keyss;
-        splineRegion = keys2s;
+        splineDocId = docIds;
+        splineRegion = regionIds;
 
-        splineFigure = fig;
+        splineFigure = figures;
 
         while (splines.Count > 0)
         {

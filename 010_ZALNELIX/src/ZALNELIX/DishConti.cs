@@ -115,8 +115,7 @@ namespace ZALNELIX
             if (region != null)
             {
                 evt = region.DishRegionClick.Event;
-                var name = region.Name;
-                label.text = name;
+                label.text = region.Name;
             }
 
             DishTools.IndexToObject(colorConti, contingents);

@@ -969,20 +969,20 @@ namespace ZALNELIX
         mLpuClickEvent[lpuGO.GetComponent<DishLpu>().colliderSpline] = lpus[i].Event;
 
         lpuGO.GetComponent<DishLpu>().lpuKey = lpus[i].ID;
-        string name = lpus[i].Name;
+        string lpuName = lpus[i].Name;
 
         // The line break goes before the last "№" so the number sits on its own line; pos 0 is
         // skipped to avoid an empty first line.
-        var pos = name.LastIndexOf("№", StringComparison.Ordinal);
+        var pos = lpuName.LastIndexOf("№", StringComparison.Ordinal);
         if (pos > 0)
         {
-          name = name.Insert(pos, Environment.NewLine);
+          lpuName = lpuName.Insert(pos, Environment.NewLine);
         }
 
         TextMesh[] tm = lpuGO.GetComponentsInChildren<TextMesh>();
         foreach (TextMesh t in tm)
         {
-          t.text = name;
+          t.text = lpuName;
         }
       }
 
@@ -1050,8 +1050,7 @@ namespace ZALNELIX
       lpuGOs.RemoveAt(lpuGOs.Count - 1);
 
       otherLpu = null;
-      float oversizeLocal = oversizeRadius;
-      float lpuWidthByOffset = lpuWidth * lpuOffset / (lpuOffset + oversizeLocal);
+      float lpuWidthByOffset = lpuWidth * lpuOffset / (lpuOffset + oversizeRadius);
 
       lpuAreaWidth -= lpuWidthByOffset;
 

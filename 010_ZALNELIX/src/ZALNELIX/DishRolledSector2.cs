@@ -379,8 +379,7 @@ namespace ZALNELIX
                 {
                     return;
                 }
-                float ofst = DishMaster.Instance.oversizeRadius;
-                MeshTools.Tor(GetOverallAngle(rollSet.cellWidth), rollSet.radiusCol + ofst, rollSet.widthCol, rollSet.heightCol, Mathf.CeilToInt(GetOverallAngle(rollSet.cellWidth) / (threshold * 4f)), ref meshCol);
+                MeshTools.Tor(GetOverallAngle(rollSet.cellWidth), rollSet.radiusCol + DishMaster.Instance.oversizeRadius, rollSet.widthCol, rollSet.heightCol, Mathf.CeilToInt(GetOverallAngle(rollSet.cellWidth) / (threshold * 4f)), ref meshCol);
                 groupMain.GetComponent<Collider>().enabled = true;
             }
         }

@@ -64,11 +64,11 @@ namespace ZALNELIX
             }
 
             // These click handlers are registered on every Rebuild call.
-            BoxCollider bcP = this.PeopleCountPlace.GetComponent<BoxCollider>();
-            InputMaster.Instance.AddPointClickEventHandler(bcP, this.CountClick);
+            BoxCollider peopleCountCollider = this.PeopleCountPlace.GetComponent<BoxCollider>();
+            InputMaster.Instance.AddPointClickEventHandler(peopleCountCollider, this.CountClick);
 
-            BoxCollider bcV = this.ValuePlace.GetComponent<BoxCollider>();
-            InputMaster.Instance.AddPointClickEventHandler(bcV, this.ValueClick);
+            BoxCollider valueCollider = this.ValuePlace.GetComponent<BoxCollider>();
+            InputMaster.Instance.AddPointClickEventHandler(valueCollider, this.ValueClick);
 
             GameObject icon = null;
             // Icon must match one of these names. Any other value leaves icon null, and SetParent

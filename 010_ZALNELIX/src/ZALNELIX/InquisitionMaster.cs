@@ -365,9 +365,8 @@ namespace ZALNELIX
                         cellSplinesState.Add(hasLink);
                     }
 
-                    int count = regions.Count;
                     this.sectors[sectorIndex].SetPatientCount(patientsCount);
-                    this.sectors[sectorIndex].SetData(count, cellFillColorIds, cellData, cellSplinesState);
+                    this.sectors[sectorIndex].SetData(regions.Count, cellFillColorIds, cellData, cellSplinesState);
 
                     this.sectors[sectorIndex].SetGroupColor(GetColorId(lpu.Color));
                     sectorIndex++;
@@ -389,8 +388,7 @@ namespace ZALNELIX
                         cellData.Add(null);
                         cellSplinesState.Add(true);
                     }
-                    int count = sector.cellCount;
-                    sector.SetData(count, cellFillColorIds, cellData, cellSplinesState);
+                    sector.SetData(sector.cellCount, cellFillColorIds, cellData, cellSplinesState);
                     sector.SetGroupColor(4);
                 }
                 this.blackHoleDataSetter.SetData(new InquisitionLpu());
@@ -632,10 +630,9 @@ namespace ZALNELIX
             int cellsCount = 0;
             for (int i = 0; i < sectors.Count; i++)
             {
-                BabyDishSector sector = sectors[i];
                 // Every sector is reset to closed first, so only the selected one and the black
                 // hole animate by the eased time.
-                sector.time = 0;
+                sectors[i].time = 0;
             }
             sectors[sectorSelected].time = t;
             blackHoleSector.time = t;
@@ -728,7 +725,7 @@ namespace ZALNELIX
         /// </summary>
         private void FindClosestSplit()
         {
-            float angle = ((BabyDishSector)sectors[sectorSelected]).transform.localRotation.eulerAngles.y + sectors[sectorSelected].CurrentAngle * 0.5f + 180f;
+            float angle = sectors[sectorSelected].transform.localRotation.eulerAngles.y + sectors[sectorSelected].CurrentAngle * 0.5f + 180f;
             float selectedAngle = sectors[sectorSelected].CurrentAngle * 0.5f;
             float closestAngle = 360;
             for (int i = 0; i < sectors.Count; ++i)
@@ -811,7 +808,7 @@ namespace ZALNELIX
         {
             if (time < 0.9f)
                 return;
-            float currentAngle = sectors[sectorSelected].OpenAngle * 0.5f + 180 + ((BabyDishSector)sectors[sectorSelected]).transform.localRotation.eulerAngles.y;
+            float currentAngle = sectors[sectorSelected].OpenAngle * 0.5f + 180 + sectors[sectorSelected].transform.localRotation.eulerAngles.y;
             float blackHoleAngle = blackHoleSector.OpenAngle * 0.5f + blackHoleSector.transform.localRotation.eulerAngles.y;
             compressAngle += -Mathf.DeltaAngle(blackHoleAngle, currentAngle) * 8f * Time.deltaTime;
 
