@@ -290,7 +290,7 @@ public class BaseGraphControl
 
     public void SetData(LoadedData data)
     {        
-        CreateDate(data);        
+        CreateData(data);        
 
         OnActivateGraph();
     }
@@ -314,7 +314,7 @@ public class BaseGraphControl
     /// <summary>
     /// Построить данные (в первый раз)
     /// </summary>
-    public void CreateDate(LoadedData data)
+    public void CreateData(LoadedData data)
     {
         // Points are ordered by the raw date text, which sorts chronologically only for
         // zero-padded yyyy-MM-dd strings; a missing date becomes 2000-01-01.

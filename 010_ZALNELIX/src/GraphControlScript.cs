@@ -136,7 +136,7 @@ public class GraphControlScript : ControlElementView<GraphControl>
         }
 
         baseGraphControl.ValueColumnsName = valueColumnNames;
-        baseGraphControl.CreateDate(data);
+        baseGraphControl.CreateData(data);
         baseGraphControl.OnActivateGraph();
         // The initial view is the latest seven days ending now.
         SlideOnDefaultDate();

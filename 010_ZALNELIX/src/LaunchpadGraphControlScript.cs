@@ -75,12 +75,12 @@ public class LaunchpadGraphControlScript : ControlElementView<LaunchpadGraphCont
         graphControl.ValueColumnsName = new List<string>();
         graphControl.ValueColumnsName.Add("min_time");
         
-        // The handlers are subscribed before CreateDate and SelectDate, so the first data and
+        // The handlers are subscribed before CreateData and SelectDate, so the first data and
         // selection events reach the graph.
         adapter.DataChangedEvent += this.graph.SetData;
         adapter.SelectedIndexChangedEvent += this.graph.SetCurrentIndex;
 
-        graphControl.CreateDate(data);
+        graphControl.CreateData(data);
         graphControl.OnActivateGraph();
 
 
