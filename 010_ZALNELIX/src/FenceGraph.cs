@@ -34,7 +34,7 @@ public class FenceGraph : MonoBehaviour
     /// <param name="tag"></param>
     public void Select(string tag)
     {
-        bool result = false;
+        bool found = false;
 
         // Index stays at the match; if no tag matches, nothing changes and the current selection
         // is kept.
@@ -43,13 +43,13 @@ public class FenceGraph : MonoBehaviour
         {
             if (el.Tag == tag)
             {
-                result = true;
+                found = true;
                 break;
             }
             ++index;
         }
 
-        if (result)
+        if (found)
         {
             // The old selection is cleared before the new one is set, so at most one column is
             // selected at a time.

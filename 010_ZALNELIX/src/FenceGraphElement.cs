@@ -249,7 +249,7 @@ public class FenceGraphElement : MonoBehaviour
 
     void Update()
     {
-        bool result = false;
+        bool changed = false;
 
         // Selection and active state each ease between 0 and Duration independently; once both
         // reach their end the method returns without touching materials.
@@ -257,29 +257,29 @@ public class FenceGraphElement : MonoBehaviour
         {
             mElapsedTime += Time.deltaTime;
             mElapsedTime = Mathf.Min(mElapsedTime, Duration);
-            result = true;
+            changed = true;
         }
         else if (!IsSelected && mElapsedTime != 0f)
         {
             mElapsedTime -= Time.deltaTime;
             mElapsedTime = Mathf.Max(mElapsedTime, 0f);
-            result = true;
+            changed = true;
         }
 
         if (IsActive && mElapsedActiveTime != Duration)
         {
             mElapsedActiveTime += Time.deltaTime;
             mElapsedActiveTime = Mathf.Min(mElapsedActiveTime, Duration);
-            result = true;
+            changed = true;
         }
         else if (!IsActive && mElapsedActiveTime != 0f)
         {
             mElapsedActiveTime -= Time.deltaTime;
             mElapsedActiveTime = Mathf.Max(mElapsedActiveTime, 0f);
-            result = true;
+            changed = true;
         }
 
-        if (!result)
+        if (!changed)
         {
             return;
         }

@@ -238,21 +238,21 @@ public class FenceLink : MonoBehaviour
             mDuration *= Multiplier;
         }
 
-        bool result = false;
+        bool changed = false;
         if (mAnimForward && mElapsedTime != mDuration)
         {
             mElapsedTime += Time.deltaTime;
             mElapsedTime = Mathf.Min(mElapsedTime, mDuration);
-            result = true;
+            changed = true;
         }
         else if (!mAnimForward && mElapsedTime != 0f)
         {
             mElapsedTime -= Time.deltaTime;
             mElapsedTime = Mathf.Max(mElapsedTime, 0f);
-            result = true;
+            changed = true;
         }
 
-        if (!result)
+        if (!changed)
         {
             return;
         }

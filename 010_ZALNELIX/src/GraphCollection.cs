@@ -166,9 +166,9 @@ public class GraphCollection : MonoBehaviour
 		{
 			// Clamped so overscroll past either end does not push the thumb off the track.
 			float xCorrected = Mathf.Clamp(-transform.localPosition.x, 0f, (TotalColumns - mItemColumns) * ItemWidth);
-			float xx = xCorrected * GraphSliderCorner.transform.localPosition.x / (TotalColumns * ItemWidth);
+			float thumbX = xCorrected * GraphSliderCorner.transform.localPosition.x / (TotalColumns * ItemWidth);
 
-			mSliderThumb.transform.localPosition = new Vector3(xx, mSliderThumb.transform.localPosition.y, mSliderThumb.transform.localPosition.z);
+			mSliderThumb.transform.localPosition = new Vector3(thumbX, mSliderThumb.transform.localPosition.y, mSliderThumb.transform.localPosition.z);
 		}
 	}
 
@@ -283,8 +283,8 @@ public class GraphCollection : MonoBehaviour
 
 		if (GraphClickedEvent != null && col != null && mClickEnabled)
 		{
-			var graphColumns = col.gameObject.GetComponent<GraphImage>();
-			GraphClickedEvent(graphColumns.ColumnsData.ID);
+			var clickedGraphImage = col.gameObject.GetComponent<GraphImage>();
+			GraphClickedEvent(clickedGraphImage.ColumnsData.ID);
 		}
 	}
 
@@ -331,9 +331,9 @@ public class GraphCollection : MonoBehaviour
 		float timeValue = Mathf.Abs(iphoneTouchSpeed / 80f);										//время прокрутки
 		float scrollValue = timeValue * iphoneTouchSpeed / 2f;                                      //дистанция прокрутки
 
-		float roundedItem = gameObject.transform.localPosition.x + scrollValue;
+		float scrollEndX = gameObject.transform.localPosition.x + scrollValue;
 
-		float rolledItem = roundedItem / ItemWidth;				//расстояние до ближайшего элемента
+		float rolledItem = scrollEndX / ItemWidth;				//расстояние до ближайшего элемента
 		rolledItem = Mathf.Round(rolledItem);										//до ближайшего целого элемента
 
 		// No fling: snap to the nearest column within range over a time that grows with the log of

@@ -244,8 +244,8 @@ public class MapPlacerControlScript : ControlElementView<MapPlacerControl>, IMap
         var composedChildrenBounds = StaticHelpers.EncapsulateBounds(bounds);
 
         // Converts the combined world bounds to local space; only z is used, as the stacking axis.
-        var movableChildrenBounds = transform.InverseTransformPoint(composedChildrenBounds.min); // min
-        var movableChildrenBoundsMax = transform.InverseTransformPoint(composedChildrenBounds.max); // max
+        var bodyBoundsMin = transform.InverseTransformPoint(composedChildrenBounds.min); // min
+        var bodyBoundsMax = transform.InverseTransformPoint(composedChildrenBounds.max); // max
 
         float middle = 0;
         // The title is always stacked, even when it is inactive, so its slot is always reserved.
@@ -260,7 +260,7 @@ public class MapPlacerControlScript : ControlElementView<MapPlacerControl>, IMap
             // down, each child ends below the previous one. For example, with the body spanning z
             // -1 to 1 and child heights 0.5 and 0.3, going down gives z -1.5 and -2.1, and going
             // up gives 1 and 1.5.
-            var yy = mMoveChildrenUp ? movableChildrenBoundsMax.z + middle : movableChildrenBounds.z - middle - s.z;
+            var yy = mMoveChildrenUp ? bodyBoundsMax.z + middle : bodyBoundsMin.z - middle - s.z;
             child.Arrange(new Vector3(xx, 0, yy), s);
             middle += s.z;
         }
@@ -274,7 +274,7 @@ public class MapPlacerControlScript : ControlElementView<MapPlacerControl>, IMap
     /// </summary>
     public override void Command(Command command)
     {
-        var placer = (PrismControlScript)Children.FirstOrDefault(arg => arg is PrismControlScript);
+        var prism = (PrismControlScript)Children.FirstOrDefault(arg => arg is PrismControlScript);
         var title = (MapTitleControlScript)Children.FirstOrDefault(arg => arg is MapTitleControlScript);
 
         switch (command.Name)
@@ -282,15 +282,15 @@ public class MapPlacerControlScript : ControlElementView<MapPlacerControl>, IMap
             case "setcolorrange":
             {
                 var param = command.Params.FirstOrDefault(x => x.Key == "ColorRange");
-                if (placer == null || param == null || string.IsNullOrEmpty(param.Value)) break;
+                if (prism == null || param == null || string.IsNullOrEmpty(param.Value)) break;
                 // The command gives comma-separated upper bounds. Each existing range gets From
                 // set to the previous bound, starting at 0, and To set to its own bound. For
                 // "10,20" over three ranges the result is [0,10], [10,20], and [20, its old To].
                 // Extra bounds are ignored.
                 var subStrs = param.Value.Split(',');
-                // The list is copied, but the range objects are shared, so placer.Element's items
+                // The list is copied, but the range objects are shared, so prism.Element's items
                 // are changed before SetRanges is called.
-                var newRanges = new List<RangeColorItem>(placer.Element.RangeColorItems);
+                var newRanges = new List<RangeColorItem>(prism.Element.RangeColorItems);
 
                 float from = 0;
                 var rangeStrIndex = 0;
@@ -313,7 +313,7 @@ public class MapPlacerControlScript : ControlElementView<MapPlacerControl>, IMap
                     from = ceil;
                     rangeStrIndex++;
                 }
-                placer.SetRanges(newRanges);
+                prism.SetRanges(newRanges);
 
                 // The title's visibility ranges are rebuilt with the same bounds, so the title's
                 // thresholds follow the colour thresholds.
@@ -349,8 +349,8 @@ public class MapPlacerControlScript : ControlElementView<MapPlacerControl>, IMap
                 float paramFloat;
                 // The value must parse as an invariant-culture number, or the command is ignored
                 // for both the prism and the title.
-                if (placer == null || param == null || !float.TryParse(param.Value, NumberStyles.Number, CultureInfo.InvariantCulture, out paramFloat)) break;
-                placer.SetValue(paramFloat);
+                if (prism == null || param == null || !float.TryParse(param.Value, NumberStyles.Number, CultureInfo.InvariantCulture, out paramFloat)) break;
+                prism.SetValue(paramFloat);
                 if (title != null)
                     title.SetValue(paramFloat);
                 break;
@@ -364,7 +364,7 @@ public class MapPlacerControlScript : ControlElementView<MapPlacerControl>, IMap
                 // commas into several state names.
                 if (param.Value != null)
                     subs = param.Value.Split(',');
-                if (placer != null) placer.SetState(subs);
+                if (prism != null) prism.SetState(subs);
                 if (title != null) title.SetState(subs);
                 break;
             }

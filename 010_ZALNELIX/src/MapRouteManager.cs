@@ -57,17 +57,17 @@ internal class MapRouteManager
     {
         if (mIntervals.Count > 0 && mTotalTime > 0)
         {
-            float prevTimeCounter = mTimeCounter + time;
+            float nextTimeCounter = mTimeCounter + time;
             // Carries overflow across interval boundaries, so a large time step can skip several
             // intervals; the index wraps, so the route loops forever. A zero TimeLength with a
             // positive total just moves on, but all-zero offsets never get here because mTotalTime
             // stays 0.
-            while (prevTimeCounter > (mIntervals[mIntervalIndex].TimeLength))
+            while (nextTimeCounter > (mIntervals[mIntervalIndex].TimeLength))
             {
-                prevTimeCounter -= mIntervals[mIntervalIndex].TimeLength;
+                nextTimeCounter -= mIntervals[mIntervalIndex].TimeLength;
                 mIntervalIndex = (mIntervalIndex + 1) % mIntervals.Count;
             }
-            mTimeCounter = prevTimeCounter;
+            mTimeCounter = nextTimeCounter;
             TrackInterval currInterval = mIntervals[mIntervalIndex];
             // Progress runs from 0 to 1 within the current interval; the Bezier indexer clamps it
             // anyway.

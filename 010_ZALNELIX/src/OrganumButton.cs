@@ -96,18 +96,18 @@ public class OrganumButton : MonoBehaviour
 			return;
 		}
 		// Duration must be non-zero, or this divides by zero.
-		float lv = Curve.Evaluate(mElapsedTime / Duration);
-		float newAngle = Mathf.Lerp(FromAngle, ToAngle, lv);
+		float alpha = Curve.Evaluate(mElapsedTime / Duration);
+		float newAngle = Mathf.Lerp(FromAngle, ToAngle, alpha);
 		var q = Quaternion.AngleAxis(newAngle, Axis);
 		Obj.localRotation = q;
 		
 		foreach (var r in mSelectRenderers)
 		{
-			r.material.SetFloat("_Alpha", lv);
+			r.material.SetFloat("_Alpha", alpha);
 		}
 
 		var color = SelectedColor;
-		color.a = lv;
+		color.a = alpha;
 		Text.color = color;
 
 		// The selection and text are only drawn while the tile is at least partly flipped.

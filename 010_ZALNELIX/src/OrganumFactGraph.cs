@@ -252,8 +252,8 @@ public class OrganumFactGraph: MonoBehaviour
 		parameters.MaxIntervalCount = 6;
 		YAxisCalculator.CalculateValuesFromData(parameters, out axisIntervalsCount, out axisIntervalsStep);
 
-		double prevStepSize = axisIntervalsStep / mStepSize;
-		if (prevStepSize > StepSizeThreshold || prevStepSize < 1 / StepSizeThreshold)
+		double stepRatio = axisIntervalsStep / mStepSize;
+		if (stepRatio > StepSizeThreshold || stepRatio < 1 / StepSizeThreshold)
 			mStepSize = axisIntervalsStep;
 
 		mLines.Values.ForEach((line) => GameObject.Destroy(line));

@@ -65,9 +65,9 @@ public class PatrickHouses
 
 	public void SetColour(Color? colour)
 	{
-		foreach(var i in mHouses)
+		foreach(var house in mHouses)
 		{
-			i.HighlightColor = colour;
+			house.HighlightColor = colour;
 		}
 	}
 
@@ -77,9 +77,9 @@ public class PatrickHouses
 
 	private void ApplyAngle(float angle)
 	{
-		foreach(var i in mHouses)
+		foreach(var house in mHouses)
 		{
-			i.RelativeAngle = angle;
+			house.RelativeAngle = angle;
 		}
 	}
 

@@ -135,22 +135,22 @@ public class PondInfoControlScript : ControlElementView<PondInfoControl>
 
             case StrShow:
                 //команда используется для загрузки даты взаимодействия с пользователем
-                Param pondRowId = ((EventHandlerAction)command).Params.FirstOrDefault(x => x.Key == "PondRowID");
-                Param pondDate = ((EventHandlerAction)command).Params.FirstOrDefault(x => x.Key == "PondDate");
-                if (pondRowId == null)
+                Param pondRowIdParam = ((EventHandlerAction)command).Params.FirstOrDefault(x => x.Key == "PondRowID");
+                Param pondDateParam = ((EventHandlerAction)command).Params.FirstOrDefault(x => x.Key == "PondDate");
+                if (pondRowIdParam == null)
                     return;
 
                 // An unknown id leaves mSelectedRow null. Without a date, InitializeView then
                 // returns early and the panel keeps its previous contents.
-                mSelectedRow = GetPondRow(pondRowId.Value);
+                mSelectedRow = GetPondRow(pondRowIdParam.Value);
                 // The cell and date are reset first so that a command without PondDate shows row
                 // totals and not a stale day.
                 mSelectedCell = null;
                 mSelectedDate = string.Empty;
-                if (pondDate != null && mSelectedRow != null)
+                if (pondDateParam != null && mSelectedRow != null)
                 {
-                    mSelectedDate = pondDate.Value;
-                    mSelectedCell = GetPondCell(mSelectedRow, pondDate.Value);
+                    mSelectedDate = pondDateParam.Value;
+                    mSelectedCell = GetPondCell(mSelectedRow, pondDateParam.Value);
                     if (mSelectedCell == null)
                     {
                         CleanData();

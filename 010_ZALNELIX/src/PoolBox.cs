@@ -158,11 +158,11 @@ public class PoolBox : MonoBehaviour, IHaveRangeAndBones
 
         // Example: container range 0..120 and AlignRange 30..60 give ratios 0.25 and 0.5, placing
         // the box over the second quarter of the container's width.
-        float widthPixels = rangeContainer.Range.To - rangeContainer.Range.From;
+        float rangeWidth = rangeContainer.Range.To - rangeContainer.Range.From;
             
-        var minRatio = (AlignRange.From - rangeContainer.Range.From)/widthPixels;
+        var minRatio = (AlignRange.From - rangeContainer.Range.From)/rangeWidth;
 
-        var maxRatio = (AlignRange.To - rangeContainer.Range.From)/widthPixels;
+        var maxRatio = (AlignRange.To - rangeContainer.Range.From)/rangeWidth;
 
         // Merging widens the box by 10% of its width on each side; nothing is added without merge.
         var additional = (maxRatio - minRatio)*(merge ? 0.1f : 0.0f);

@@ -126,12 +126,12 @@ public class RastaBox : MonoBehaviour
 		// whatever the box's scale.
 		textOptions.Size = TextSize * mTransform.lossyScale.y;
 		textOptions.Color = enabled ? Color.white : new Color(1, 1, 1, 0);
-		var text = TextFactory.GetText(string.Empty, Vector3.zero, Quaternion.identity, textOptions, false).transform;
+		var textTransform = TextFactory.GetText(string.Empty, Vector3.zero, Quaternion.identity, textOptions, false).transform;
 
-		text.gameObject.SetParent(mTransform.gameObject, true);
-		text.localPosition = new Vector3(mSize * 0.5f, TextOffsetY, -mSize);
-		text.localScale = new Vector3(1f / mTransform.lossyScale.x, 1f / mTransform.lossyScale.y, 1f / mTransform.lossyScale.z);
-		mText = text.GetComponent<TextMesh>();
+		textTransform.gameObject.SetParent(mTransform.gameObject, true);
+		textTransform.localPosition = new Vector3(mSize * 0.5f, TextOffsetY, -mSize);
+		textTransform.localScale = new Vector3(1f / mTransform.lossyScale.x, 1f / mTransform.lossyScale.y, 1f / mTransform.lossyScale.z);
+		mText = textTransform.GetComponent<TextMesh>();
 		mText.text = mData.AxisTitle;
 
 
@@ -173,7 +173,7 @@ public class RastaBox : MonoBehaviour
 
 		foreach (var column in mData.Columns)
 		{
-			var obj = (RastaColumn)Object.Instantiate(Column);
+			var columnInstance = (RastaColumn)Object.Instantiate(Column);
 
 			var numColumns = mData.Columns.Count;
 			// Each column takes half of what ColumnOffset leaves, and offsetLength shares the rest
@@ -184,14 +184,14 @@ public class RastaBox : MonoBehaviour
 			var size = Vector3.one * columnSize * mSize;
 			size.y = 1;
 
-			obj.gameObject.SetParent(mTransform.gameObject, true);
+			columnInstance.gameObject.SetParent(mTransform.gameObject, true);
 			// Odd-numbered columns are pushed back and even ones forward by a quarter width so
 			// neighbours stagger in depth.
-			obj.transform.localPosition = new Vector3((columnNumber + 0.5f) * columnSize * mSize + offsetLength * (columnNumber + 1) * mSize, 0, -mSize * 0.5f + mSize * columnSize * ((columnNumber % 2 != 0) ? 0.25f : -0.25f));
-			obj.transform.localScale = size;
-			obj.SetData(column.Cells.Select(cell => cell.Key).ToList(), column.Cells.Select( cell => cell.Value / (maxValue != 0 ? maxValue : 1)).ToList(), column.MeshKey, enabled);
+			columnInstance.transform.localPosition = new Vector3((columnNumber + 0.5f) * columnSize * mSize + offsetLength * (columnNumber + 1) * mSize, 0, -mSize * 0.5f + mSize * columnSize * ((columnNumber % 2 != 0) ? 0.25f : -0.25f));
+			columnInstance.transform.localScale = size;
+			columnInstance.SetData(column.Cells.Select(cell => cell.Key).ToList(), column.Cells.Select( cell => cell.Value / (maxValue != 0 ? maxValue : 1)).ToList(), column.MeshKey, enabled);
 
-			mColumns.Add(obj);
+			mColumns.Add(columnInstance);
 
 			columnNumber++;
 		}
@@ -202,7 +202,7 @@ public class RastaBox : MonoBehaviour
 		// positive partner, and are flipped 180 degrees about z to grow downward.
 		foreach (var column in mData.NegativeColumns)
 		{
-			var obj = (RastaColumn)Object.Instantiate(Column);
+			var columnInstance = (RastaColumn)Object.Instantiate(Column);
 
 			var numColumns = mData.Columns.Count;
 			var columnSize = Mathf.Max(0, 1 - ColumnOffset) / 2f;
@@ -210,12 +210,12 @@ public class RastaBox : MonoBehaviour
 			var size = Vector3.one * columnSize * mSize;
 			size.y = 1;
 
-			obj.gameObject.SetParent(mTransform.gameObject, true);
-			obj.transform.localPosition = new Vector3((columnNumber + 0.5f) * columnSize * mSize + offsetLength * (columnNumber + 1) * mSize, 0, -mSize * 0.5f + mSize * columnSize * ((columnNumber % 2 != 0) ? 0.25f : -0.25f));
-			obj.transform.localScale = size;
-			obj.transform.localRotation = Quaternion.AngleAxis(180, Vector3.forward);
+			columnInstance.gameObject.SetParent(mTransform.gameObject, true);
+			columnInstance.transform.localPosition = new Vector3((columnNumber + 0.5f) * columnSize * mSize + offsetLength * (columnNumber + 1) * mSize, 0, -mSize * 0.5f + mSize * columnSize * ((columnNumber % 2 != 0) ? 0.25f : -0.25f));
+			columnInstance.transform.localScale = size;
+			columnInstance.transform.localRotation = Quaternion.AngleAxis(180, Vector3.forward);
 			// The -2 queue offset draws negative columns before positive ones.
-			obj.SetData(column.Cells.Select(cell => cell.Key).ToList(), column.Cells.Select(cell => cell.Value / maxValue).ToList(), column.MeshKey, enabled, -2);
+			columnInstance.SetData(column.Cells.Select(cell => cell.Key).ToList(), column.Cells.Select(cell => cell.Value / maxValue).ToList(), column.MeshKey, enabled, -2);
 
 			columnNumber++;
 		}

@@ -122,7 +122,7 @@ public partial class RastaGraph : MonoBehaviour
             // Each column is 1/ColumnCount wide and box k sits at x = k/ColumnCount.
             var board = 1.0f/ColumnCount;
             var k = 0;
-            foreach (var im in data)
+            foreach (var point in data)
             {
                 var box = (RastaBox) Instantiate(Box);
                 var boxTransform = box.transform;
@@ -130,7 +130,7 @@ public partial class RastaGraph : MonoBehaviour
                 boxTransform.localPosition = new Vector3(k*board, 0, 0);
                 boxTransform.localScale = Vector3.one;
                 boxTransform.localRotation = Quaternion.identity;
-                box.SetData(im, board, minValue, maxValue);
+                box.SetData(point, board, minValue, maxValue);
                 mBoxes.Add(box);
                 k++;
             }

@@ -158,23 +158,23 @@ class RegionTable
         var infoGroups = selectedRegionData.InfoGroup.Where(c => c.Type == InfoGroupType.ObjectCommon);
         var branchInfo = selectedRegionData.InfoGroup.Where(c => c.Type == InfoGroupType.BranchInfo);
         // Common groups are listed first, then branch groups.
-        foreach (var enumerable in new[] { infoGroups, branchInfo })
+        foreach (var groups in new[] { infoGroups, branchInfo })
         {
-            foreach (var infoGroup in enumerable)
+            foreach (var infoGroup in groups)
             {
-                var n = GetDocObject(infoGroup.Name, new IntSize(100, 25), new Vector3(110, 170 + 25 * index, -0.2f), this.mRoot);
+                var header = GetDocObject(infoGroup.Name, new IntSize(100, 25), new Vector3(110, 170 + 25 * index, -0.2f), this.mRoot);
                 // index++ runs after the header row is placed. Child lines then take the following
                 // slots.
-                var text = NineUI.CreateText(new IntSize(100, 25), infoGroup.Count.ToString(), new Vector3(220, 170 + 25 * index++, -0.2f), HorizontalAlignment.Left, VerticalAlignment.Center, Color.white, STextSize, this.mRoot);
+                var countText = NineUI.CreateText(new IntSize(100, 25), infoGroup.Count.ToString(), new Vector3(220, 170 + 25 * index++, -0.2f), HorizontalAlignment.Left, VerticalAlignment.Center, Color.white, STextSize, this.mRoot);
 
                 // The header rect is the key and holds its child value lines.
-                this.mGroups.Add(n, new List<NineRect>());
+                this.mGroups.Add(header, new List<NineRect>());
 
-                infoGroup.InfoValue.ForEach(c => this.mGroups[n].Add(GetDocObject(c.Value, new IntSize(330, 25), new Vector3(40, 170 + 25 * index++, -0.2f), this.mRoot)));
+                infoGroup.InfoValue.ForEach(c => this.mGroups[header].Add(GetDocObject(c.Value, new IntSize(330, 25), new Vector3(40, 170 + 25 * index++, -0.2f), this.mRoot)));
 
                 // Counts are keyed by header text, so two groups with the same name make Add
                 // throw.
-                this.mCounts.Add(n.Text, text);
+                this.mCounts.Add(header.Text, countText);
             }
         }
 

@@ -129,18 +129,18 @@ public class RingSectorWithStroke : MonoBehaviour
 
 		var innerRadius = mBaseRadius + mInnerOffset;
 		var outerRadius = mBaseRadius + mOuterOffset;
-		var afterBase = mStartAngle;
-		var beforeBase = mStopAngle;
+		var startAngle = mStartAngle;
+		var stopAngle = mStopAngle;
 		// Shift the start back by whole turns until it is not past the stop, so the sector always
 		// runs forward. For example, 330 and 60 become -30 and 60, a span of 90 degrees.
-		while (afterBase > beforeBase)
+		while (startAngle > stopAngle)
 		{
-			afterBase -= 360f;
+			startAngle -= 360f;
 		}
 		// The face count is rounded up so no face is wider than mFaceAngle. A span of 90 with
 		// 5-degree faces gives 18 faces, each exactly 5 degrees wide.
-		var faceCount = Mathf.CeilToInt((beforeBase - afterBase) / mFaceAngle);
-		var frameAngle = (beforeBase - afterBase) / faceCount;
+		var faceCount = Mathf.CeilToInt((stopAngle - startAngle) / mFaceAngle);
+		var frameAngle = (stopAngle - startAngle) / faceCount;
 		// The stroke width is turned into an angle at the middle radius. With the defaults the mid
 		// radius is (9.5 + 11) / 2 = 10.25, so 0.5 / 10.25 rad is about 2.8 degrees.
 		var deltaStrokeAngle = mStrokeWidth / ((outerRadius + innerRadius) * 0.5f) * Mathf.Rad2Deg;
@@ -200,37 +200,37 @@ public class RingSectorWithStroke : MonoBehaviour
 			case LocationOverStroke.BeforeFistStrokeBorder:
 				if (currAngle > deltaStrokeAngle)
 				{
-					frameTransforms.Add(Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(afterBase + deltaStrokeAngle, Vector3.up), Vector3.one));
+					frameTransforms.Add(Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(startAngle + deltaStrokeAngle, Vector3.up), Vector3.one));
 					strokeMasks.Add(0.3f);
-					frameTransforms.Add(Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(afterBase + currAngle, Vector3.up), Vector3.one));
+					frameTransforms.Add(Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(startAngle + currAngle, Vector3.up), Vector3.one));
 					strokeMasks.Add(0.5f);
 					strokeLocation = LocationOverStroke.BetweenStrokeBorders;
 				}
 				else
 				{
-					frameTransforms.Add(Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(afterBase + currAngle, Vector3.up), Vector3.one));
+					frameTransforms.Add(Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(startAngle + currAngle, Vector3.up), Vector3.one));
 					strokeMasks.Add(0f);
 				}
 				break;
 
 			case LocationOverStroke.BetweenStrokeBorders:
-				if (currAngle > beforeBase - afterBase - deltaStrokeAngle)
+				if (currAngle > stopAngle - startAngle - deltaStrokeAngle)
 				{
-					frameTransforms.Add(Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(beforeBase - deltaStrokeAngle, Vector3.up), Vector3.one));
+					frameTransforms.Add(Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(stopAngle - deltaStrokeAngle, Vector3.up), Vector3.one));
 					strokeMasks.Add(0.7f);
-					frameTransforms.Add(Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(afterBase + currAngle, Vector3.up), Vector3.one));
+					frameTransforms.Add(Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(startAngle + currAngle, Vector3.up), Vector3.one));
 					strokeMasks.Add(1f);
 					strokeLocation = LocationOverStroke.AfterSecondStrokeBorder;
 				}
 				else
 				{
-					frameTransforms.Add(Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(afterBase + currAngle, Vector3.up), Vector3.one));
+					frameTransforms.Add(Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(startAngle + currAngle, Vector3.up), Vector3.one));
 					strokeMasks.Add(0.5f);
 				}
 				break;
 
 			case LocationOverStroke.AfterSecondStrokeBorder:
-				frameTransforms.Add(Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(afterBase + currAngle, Vector3.up), Vector3.one));
+				frameTransforms.Add(Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(startAngle + currAngle, Vector3.up), Vector3.one));
 				strokeMasks.Add(1f);
 				break;
 			}
@@ -341,14 +341,14 @@ public class RingSectorWithStroke : MonoBehaviour
 		}
 
 		// The collider uses coarser faces of mColliderAngle, with no stroke frames.
-		faceCount = Mathf.CeilToInt((beforeBase - afterBase) / mColliderAngle);
-		frameAngle = (beforeBase - afterBase) / faceCount;
+		faceCount = Mathf.CeilToInt((stopAngle - startAngle) / mColliderAngle);
+		frameAngle = (stopAngle - startAngle) / faceCount;
 
 		var frame2Transforms = new Matrix4x4[faceCount + 1];
 		for (int i = 0; i < frame2Transforms.Length; i++)
 		{
 			var currAngle = frameAngle * i;
-			frame2Transforms[i] = Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(afterBase + currAngle, Vector3.up), Vector3.one);
+			frame2Transforms[i] = Matrix4x4.TRS(Vector3.zero, Quaternion.AngleAxis(startAngle + currAngle, Vector3.up), Vector3.one);
 		}
 
 		meshPoints = new Vector3[frame2Transforms.Length * framePoints2.Length];

@@ -339,10 +339,10 @@ public class SliderController : MonoBehaviour
                 {
                     continue;
                 }
-                var cvalue = GetCursorX(GetCursorValue(mCursors[i].transform.localPosition.x) + mData.Step);
-                var ncvalue = mCursors[i + 1].transform.localPosition.x;
+                var steppedX = GetCursorX(GetCursorValue(mCursors[i].transform.localPosition.x) + mData.Step);
+                var neighbourX = mCursors[i + 1].transform.localPosition.x;
                 p = mCursors[i + 1].transform.localPosition;
-                p.x = GetCursorX(Mathf.Clamp(GetCursorValue(Mathf.Max(cvalue, ncvalue)), mCursors[i + 1].Data.MinValue, mCursors[i + 1].Data.MaxValue));
+                p.x = GetCursorX(Mathf.Clamp(GetCursorValue(Mathf.Max(steppedX, neighbourX)), mCursors[i + 1].Data.MinValue, mCursors[i + 1].Data.MaxValue));
                 mCursors[i + 1].transform.localPosition = p;
             }
         }
@@ -354,10 +354,10 @@ public class SliderController : MonoBehaviour
                 {
                     continue;
                 }
-                var cvalue = GetCursorX(GetCursorValue(mCursors[i].transform.localPosition.x) - mData.Step);
-                var ncvalue = mCursors[i - 1].transform.localPosition.x;
+                var steppedX = GetCursorX(GetCursorValue(mCursors[i].transform.localPosition.x) - mData.Step);
+                var neighbourX = mCursors[i - 1].transform.localPosition.x;
                 p = mCursors[i - 1].transform.localPosition;
-                p.x = GetCursorX(Mathf.Clamp(GetCursorValue(Mathf.Min(cvalue, ncvalue)), mCursors[i - 1].Data.MinValue, mCursors[i - 1].Data.MaxValue));
+                p.x = GetCursorX(Mathf.Clamp(GetCursorValue(Mathf.Min(steppedX, neighbourX)), mCursors[i - 1].Data.MinValue, mCursors[i - 1].Data.MaxValue));
                 mCursors[i - 1].transform.localPosition = p;
             }
         }

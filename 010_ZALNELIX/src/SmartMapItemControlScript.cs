@@ -270,8 +270,8 @@ public class SmartMapItemControlScript : MapItemBaseControl<SmartMapItemControl>
         {
             case MapPointState.Selected:
                 //измение цвета (занято) если isParamEnabled устанавливается в true
-                var param = Element.RangeColorItem.ElementAtOrDefault(2);
-                gTitle.SetActive(isParamEnabled && (param != null) && ((param.From < mPrevValue) && (param.To >= mPrevValue)));
+                var rangeColorItem = Element.RangeColorItem.ElementAtOrDefault(2);
+                gTitle.SetActive(isParamEnabled && (rangeColorItem != null) && ((rangeColorItem.From < mPrevValue) && (rangeColorItem.To >= mPrevValue)));
                 gFigure.SetActive(false);
                 ColorizeByRange(mPrevValue);
                 break;

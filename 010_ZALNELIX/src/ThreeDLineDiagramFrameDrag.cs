@@ -78,10 +78,10 @@ public class ThreeDLineDiagramFrameDrag : MonoBehaviour {
 		
 		float offset = currentPoint.x - mPrevX;
 		
-		Vector3 lp = drag.transform.position;
-		lp.x += offset;
+		Vector3 worldPos = drag.transform.position;
+		worldPos.x += offset;
 		
-		drag.transform.position = lp;
+		drag.transform.position = worldPos;
 		
 		mPrevX = currentPoint.x;
 	}

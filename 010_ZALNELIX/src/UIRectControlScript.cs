@@ -23,9 +23,9 @@ public class UIRectControlScript : UIElementControlScript<Entity.UIRectControl>
 
         if (Element.ContentSizeFilter.Enabled)
         {
-            ContentSizeFitter sizeFilter = gameObject.GetOrSetComponent<ContentSizeFitter>();
-            sizeFilter.horizontalFit = (ContentSizeFitter.FitMode)Element.ContentSizeFilter.HorizontalFit;
-            sizeFilter.verticalFit = (ContentSizeFitter.FitMode)Element.ContentSizeFilter.VerticalFit;
+            ContentSizeFitter sizeFitter = gameObject.GetOrSetComponent<ContentSizeFitter>();
+            sizeFitter.horizontalFit = (ContentSizeFitter.FitMode)Element.ContentSizeFilter.HorizontalFit;
+            sizeFitter.verticalFit = (ContentSizeFitter.FitMode)Element.ContentSizeFilter.VerticalFit;
         }
 
         if (Element.Mask.Enabled)

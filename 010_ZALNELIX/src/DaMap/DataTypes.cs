@@ -57,11 +57,11 @@ namespace DaMap
 			
 			foreach (var coord in coords)
 			{
-				MercatorCoord mergeCoord = GeoHelper.ToMercator(coord);
-				minX = Math.Min(minX, mergeCoord.X);
-				minY = Math.Min(minY, mergeCoord.Y);
-				maxX = Math.Max(maxX, mergeCoord.X);
-				maxY = Math.Max(maxY, mergeCoord.Y);
+				MercatorCoord mercator = GeoHelper.ToMercator(coord);
+				minX = Math.Min(minX, mercator.X);
+				minY = Math.Min(minY, mercator.Y);
+				maxX = Math.Max(maxX, mercator.X);
+				maxY = Math.Max(maxY, mercator.Y);
 			}
 
 			return new MercatorMinMax 

@@ -130,7 +130,7 @@ namespace DaMap
             var first = poly[poly.Count - 1];
             var cur = first;
 
-            for (int i = 0, el = poly.Count; i < el; i++)
+            for (int i = 0, count = poly.Count; i < count; i++)
             {
                 var next = poly[i];
                 if (cur.Y <= coord.Y) // Start Y <= P.y

@@ -184,39 +184,39 @@ namespace ScrollTable
             // The click is matched back to the data description by ID, and the event stored there
             // is raised through the hosting control.
             ScrollTableControl ele = tableControl.Element;
-            var columnF = ele.ScrollColumn.FirstOrDefault(c => c.ColumnId == column.ID);
-            tableControl.Raise(columnF.Header.Event);
+            var scrollColumn = ele.ScrollColumn.FirstOrDefault(c => c.ColumnId == column.ID);
+            tableControl.Raise(scrollColumn.Header.Event);
         }
         public void ClickedAnyHeaderName(ColumnGroup group)
         {
             ScrollTableControl ele = tableControl.Element;
-            var groupF = ele.ScrollColumnGroup.FirstOrDefault(g => g.GroupId == group.GroupID);
-            tableControl.Raise(groupF.Header.Event);
+            var scrollColumnGroup = ele.ScrollColumnGroup.FirstOrDefault(g => g.GroupId == group.GroupID);
+            tableControl.Raise(scrollColumnGroup.Header.Event);
         }
         public void ClickedAnyHeaderInfo(Column column)
         {
             ScrollTableControl ele = tableControl.Element;
-            var columnF = ele.ScrollColumn.FirstOrDefault(c => c.ColumnId == column.ID);
+            var scrollColumn = ele.ScrollColumn.FirstOrDefault(c => c.ColumnId == column.ID);
             // Only the first info event of the header is raised.
-            tableControl.Raise(columnF.Header.InfoEvent.FirstOrDefault());
+            tableControl.Raise(scrollColumn.Header.InfoEvent.FirstOrDefault());
         }
         public void ClickedAnyHeaderInfo(ColumnGroup group)
         {
             ScrollTableControl ele = tableControl.Element;
-            var groupF = ele.ScrollColumnGroup.FirstOrDefault(g => g.GroupId == group.GroupID);
-            tableControl.Raise(groupF.Header.InfoEvent.FirstOrDefault());
+            var scrollColumnGroup = ele.ScrollColumnGroup.FirstOrDefault(g => g.GroupId == group.GroupID);
+            tableControl.Raise(scrollColumnGroup.Header.InfoEvent.FirstOrDefault());
         }
         public void ClickedAnyHeaderValue(Column column)
         {
             ScrollTableControl ele = tableControl.Element;
-            var columnF = ele.ScrollColumn.FirstOrDefault(c => c.ColumnId == column.ID);
-            tableControl.Raise(columnF.Header.ValueEvent.FirstOrDefault());
+            var scrollColumn = ele.ScrollColumn.FirstOrDefault(c => c.ColumnId == column.ID);
+            tableControl.Raise(scrollColumn.Header.ValueEvent.FirstOrDefault());
         }
         public void ClickedAnyHeaderValue(ColumnGroup group)
         {
             ScrollTableControl ele = tableControl.Element;
-            var groupF = ele.ScrollColumnGroup.FirstOrDefault(g => g.GroupId == group.GroupID);
-            tableControl.Raise(groupF.Header.ValueEvent.FirstOrDefault());
+            var scrollColumnGroup = ele.ScrollColumnGroup.FirstOrDefault(g => g.GroupId == group.GroupID);
+            tableControl.Raise(scrollColumnGroup.Header.ValueEvent.FirstOrDefault());
         }
 
         //При клике по определённой ячейке

@@ -78,7 +78,7 @@ namespace Settings
         {
             // The fill runs from 1 to Width - 3. Example: width 500 at 25 of 100 gives 1 + 496 *
             // 0.25 = 125.
-            var pos = 1 + (Width - 4) * Mathf.Clamp01(mCurrentProgress / mMaxValue);
+            var filledWidth = 1 + (Width - 4) * Mathf.Clamp01(mCurrentProgress / mMaxValue);
 
             if (caption != string.Empty)
             {
@@ -87,7 +87,7 @@ namespace Settings
 
             // Under 2 pixels, a spacer of the same height replaces the fill so the layout does not
             // shift.
-            if (pos < 2)
+            if (filledWidth < 2)
             {
                 GUILayout.Label(string.Empty, mBarBackgroundStyle, GUILayout.Width(Width), GUILayout.Height(mHeight));
                 GUILayout.Label(string.Empty, GUILayout.Height(mHeight - 4));
@@ -95,7 +95,7 @@ namespace Settings
             else
             {
                 GUILayout.Label(string.Empty, mBarBackgroundStyle, GUILayout.Width(Width), GUILayout.Height(mHeight));
-                GUILayout.Label(string.Empty, BarStyle, GUILayout.Width(pos), GUILayout.Height(mHeight - 4));
+                GUILayout.Label(string.Empty, BarStyle, GUILayout.Width(filledWidth), GUILayout.Height(mHeight - 4));
             }
         }
     }

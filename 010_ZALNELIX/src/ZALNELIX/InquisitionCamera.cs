@@ -147,13 +147,13 @@ namespace ZALNELIX
 
                 BoxCollider box = GetComponent<BoxCollider>();
 
-                float halfFov = Mathf.Tan(GetComponent<Camera>().fieldOfView * 0.5f * Mathf.Deg2Rad);
-                float halfWidth = halfFov * GetComponent<Camera>().aspect;
+                float tanHalfFov = Mathf.Tan(GetComponent<Camera>().fieldOfView * 0.5f * Mathf.Deg2Rad);
+                float tanHalfWidth = tanHalfFov * GetComponent<Camera>().aspect;
                 // Divides the far plane by the corner-ray length factor so the box's corners stay
                 // inside the far plane.
-                float waveDepth = GetComponent<Camera>().farClipPlane / Mathf.Sqrt(1f + halfFov * halfFov + halfWidth * halfWidth) / mOldScale.z;
+                float waveDepth = GetComponent<Camera>().farClipPlane / Mathf.Sqrt(1f + tanHalfFov * tanHalfFov + tanHalfWidth * tanHalfWidth) / mOldScale.z;
 
-                float height = halfFov * 2f * waveDepth;
+                float height = tanHalfFov * 2f * waveDepth;
                 float width = height * GetComponent<Camera>().aspect;
 
                 box.size = new Vector3(width, height, 0.0001f);
