@@ -6,7 +6,7 @@ namespace evvoLin.Platform.Mobile.Presentation.Builder
     /// Carries the shared dependencies that builders use to load data and to post results back
     /// through the dispatcher.
     /// </summary>
-    public class BuilderContext : IBuilderContext
+    public class BuilderContext : IRequestBuilderContext
     {
         private readonly IWidgetRepository _repository;      
         private readonly IDispatcher _dispatcher;
