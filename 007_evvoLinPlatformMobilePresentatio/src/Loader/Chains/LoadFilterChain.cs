@@ -61,10 +61,10 @@ namespace evvoLin.Platform.Mobile.Presentation.Loader.Chains
                         log.Error(string.Format("LoadFilterChain key: {0}. Exception: {1}", key, ex));
                     }
                 }
+                // Returns every result gathered so far, nested widget loads included, not just this
+                // request's.
+                return results.Values.Select(c => c).ToList();
             }
-            // Returns every result gathered so far, nested widget loads included, not just this
-            // request's.
-            return results.Values.Select(c => c).ToList();
         }
     }
 }
