@@ -91,9 +91,10 @@ namespace evvoLin.Tests
         {
             App.Write("server/datasources/sales.json", "{\"title\":\"Sales\",\"rows\":[{\"name\":\"a\",\"n\":1},{\"name\":\"b\",\"n\":2},{\"name\":\"c\",\"n\":3}]}");
             App.Write("local/tpl.xml", "<Response><Template Name=\"tpl\"><LabelControl ID=\"fromtpl\"><Bind Name=\"Text\" Value=\"{greeting}\" /></LabelControl></Template></Response>");
+            App.Write("local/part.xml", Layout("part", "<LabelControl ID=\"frompart\" Text=\"part\" />"));
             App.Write("local/bound.xml", Layout("bound",
                 "<DataSource Name=\"ds\" Code=\"sales\" /><Declare Name=\"min\" Value=\"{2}\" />" +
-                "<SourceCode BindingSide=\"Client\"><Text>greeting = ds.title .. '!'</Text></SourceCode><Include Path=\"tpl\" BindingSide=\"Client\" />" +
+                "<SourceCode BindingSide=\"Client\"><Text>greeting = ds.title .. '!'</Text></SourceCode><Include Path=\"tpl\" BindingSide=\"Client\" /><Include Path=\"part\" BindingSide=\"Client\" />" +
                 "<LabelControl ID=\"title\"><Bind Name=\"Text\" Value=\"{ds.title .. ' ' .. context.who}\" /></LabelControl>" +
                 "<LabelControl><Collection Name=\"row\" List=\"{ds.rows}\" /><Bind Name=\"ID\" Value=\"{row.name}\" /></LabelControl>" +
                 "<LabelControl ID=\"hidden\" Condition=\"{#ds.rows &lt; min}\" />"));
@@ -101,6 +102,7 @@ namespace evvoLin.Tests
             var labels = response.Widget[0].Items.OfType<LabelControl>().ToList();
             Assert.Equal("Sales me", labels.Single(c => c.ID == "title").Text);
             Assert.Equal("Sales!", labels.Single(c => c.ID == "fromtpl").Text);
+            Assert.Equal("part", Item<Widget>(response).Items.OfType<LabelControl>().Single().Text);
             Assert.Equal(new[] { "a", "b", "c" }, labels.Select(c => c.ID).Where(c => c.Length == 1).OrderBy(c => c));
             Assert.DoesNotContain(labels, c => c.ID == "hidden");
             Assert.Equal(BindingSideType.Client, response.Widget[0].BindingSide);

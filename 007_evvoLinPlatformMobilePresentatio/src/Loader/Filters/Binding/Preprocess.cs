@@ -678,6 +678,11 @@ namespace evvoLin.Platform.Mobile.Presentation.Loader.Filters.Binding
                         {
                             var cloneWidget = widget.Clone();
                             ProcessNodeRecursive(cloneWidget, parent);
+                            var parentElement = parent as Element;
+                            if (parentElement != null)
+                            {
+                                parentElement.Items.Add(cloneWidget);
+                            }
                         }
                     }
                 }
