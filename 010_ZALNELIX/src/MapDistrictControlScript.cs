@@ -225,11 +225,10 @@ public class MapDistrictControlScript : MapItemBaseControl<MapDistrictControl>
                 mBorder.Colour = SelectedBorderColor;
                 mBorder.ZIndex = 1;
                 break;
-            // NotSelected is drawn exactly like Selected.
             case MapPointState.NotSelected:
-                colorable.Colour = SelectedColor;
-                mBorder.Colour = SelectedBorderColor;
-                mBorder.ZIndex = 1;
+                colorable.Colour = NotSelectedColor;
+                mBorder.Colour = NotSelectedBorderColor;
+                mBorder.ZIndex = 0;
                 break;
             default:
                 colorable.Colour = NotSelectedColor;

@@ -418,7 +418,9 @@ namespace Front.Tests
             ((IMapPolygon)MapControlScript.Instance.GetMapItem("cao").Locatable).Clicked(null);
             Assert.Equal("cao", state.CurrentMapArea.ID);
             Near(new Color(0, 0, 0, 0.28627452f), Fill(scene, "p: Central"));
-            Near(new Color(0, 0, 0, 0.28627452f), Fill(scene, "p: North"));     // NotSelected is drawn as Selected
+            Near(new Color(0, 0, 0, 0.5803922f), Fill(scene, "p: North"));      // NotSelected: not selected colours
+            Near(new Color(0.26666668f, 0.3254902f, 0.3882353f), Fill(scene, "b: North"));
+            Assert.Equal(2001, Mat(Find(scene, "b: North")).renderQueue);
             Assert.True(title("lpu1Title") && title("lpu2Title"));
             Assert.True(Front.Until(scene, () => InputMaster.Instance.InputEnabled));
             Assert.Equal(new[] { "districtChosen" }, raised);
