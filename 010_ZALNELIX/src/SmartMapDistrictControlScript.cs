@@ -161,6 +161,14 @@ public class SmartMapDistrictControlScript : MapItemBaseControl<SmartMapDistrict
                     // 0-10, 10-20, and 20 to the unchanged To of the third.
                     string[] numbers = param.Value.Split(',');
 
+                    int bound;
+                    // The bounds the loop below reads must all be integers; one that is not, such
+                    // as "10.5" or the blank in "10,,20", leaves every range as it was.
+                    if (numbers.Take(Element.RangeColorItem.Count).Any(n => !int.TryParse(n, out bound)))
+                    {
+                        break;
+                    }
+
                     int from = 0;
                     int i = 0;
                     foreach (RangeColorItem item in Element.RangeColorItem)
@@ -169,8 +177,6 @@ public class SmartMapDistrictControlScript : MapItemBaseControl<SmartMapDistrict
                         {
                             item.From = from;
 
-                            // Throws on a non-integer entry, leaving the earlier items already
-                            // changed.
                             int to = int.Parse(numbers[i]);
                             item.To = to;
                             from = to;
@@ -223,11 +229,11 @@ public class SmartMapDistrictControlScript : MapItemBaseControl<SmartMapDistrict
 
     /// <summary>
     /// Takes the first range containing the value, bounds inclusive, so a value on a shared bound
-    /// matches the earlier range. No match falls back to SelectedColor.
+    /// matches the earlier range. No match falls back to the zone index colour.
     /// </summary>
     private void ColorizeByRange(float value)
     {
-        Color color = SelectedColor;
+        Color color = ZoneIndexColor;
 
         var item = Element.RangeColorItem.FirstOrDefault(v => (value >= v.From) && (value <= v.To));
 

@@ -299,10 +299,17 @@ namespace Front.Tests
             Command("level");
             Frames(scene, 40);
             Near(new Color(1, 1, 0), Fill(scene, "p: Central"));          // 42 is in 30..60
-            Near(new Color(0, 0, 0, 73 / 255f), Fill(scene, "p: North"));  // 250 is in no range
+            Near(new Color(0, 0, 0, 0), Fill(scene, "p: North"));          // 250 is in no range: its zone colour (no fact: 0)
             Command("setValue", "Value", "75");
             Frames(scene, 40);
             Near(new Color(1, 0, 0), Fill(scene, "p: Central"));
+            Command("setValue", "Value", "150");
+            Frames(scene, 40);
+            Near(new Color(1, 1, 0, 0.6f), Fill(scene, "p: Central"));     // in no range: the queue fact's zone 2
+
+            // A bound that is no integer leaves every range as it was.
+            Command("setcolorrange", "ColorRange", "10,,20");
+            Assert.Equal(new[] { 0f, 30f, 30f, 60f, 60f, 100f }, View<SmartMapDistrictControlScript>(scene, "caoDistrict").Element.RangeColorItem.SelectMany(r => new[] { r.From, r.To }));
         }
 
         [Fact]
