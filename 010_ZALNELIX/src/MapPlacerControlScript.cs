@@ -288,6 +288,10 @@ public class MapPlacerControlScript : ControlElementView<MapPlacerControl>, IMap
                 // "10,20" over three ranges the result is [0,10], [10,20], and [20, its old To].
                 // Extra bounds are ignored.
                 var subStrs = param.Value.Split(',');
+                int bound;
+                // The bounds the loops below read must all be integers; one that is not, such as
+                // "10.5" or the blank in "10,,20", leaves every range as it was.
+                if (subStrs.Take(Math.Max(prism.Element.RangeColorItems.Count, title != null ? title.Element.RangeVisibleItems.Count : 0)).Any(s => !int.TryParse(s, out bound))) break;
                 // The list is copied, but the range objects are shared, so prism.Element's items
                 // are changed before SetRanges is called.
                 var newRanges = new List<RangeColorItem>(prism.Element.RangeColorItems);
@@ -305,9 +309,6 @@ public class MapPlacerControlScript : ControlElementView<MapPlacerControl>, IMap
 
                     newRange.From = from;
 
-                    // int.Parse, unlike the float parse in setvalue, throws on decimals or blanks,
-                    // for example "10,,20" or "10.5". The exception is not caught here, so later
-                    // ranges and the base Command are skipped.
                     var ceil = int.Parse(subStrs[rangeStrIndex]);
                     newRange.To = ceil;
                     from = ceil;
@@ -378,9 +379,9 @@ public class MapPlacerControlScript : ControlElementView<MapPlacerControl>, IMap
     /// </summary>
     private void OnDestroy()
     {
-        foreach (ElementView childView in Children.Where(c => !(c is IMapPlacerMovable)).Cast<ElementView>().Where(e => e.GetComponent<Collider>()))
+        foreach (ElementView childView in Children.Where(c => !(c is IMapPlacerMovable)).Cast<ElementView>().Where(e => e.GetComponentInChildren<Collider>()))
         {
-            InputMaster.Instance.RemovePointClickHandler(childView.GetComponent<Collider>());
+            InputMaster.Instance.RemovePointClickHandler(childView.GetComponentInChildren<Collider>());
         }
         foreach (ElementView childView in Children.OfType<IMapPlacerMovable>().Cast<ElementView>().Where(e => e.GetComponent<Collider>()))
         {

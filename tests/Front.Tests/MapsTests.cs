@@ -232,6 +232,23 @@ namespace Front.Tests
         }
 
         [Fact]
+        public void PlacerKeepsItsColourRangesWhenABoundIsNoInteger()
+        {
+            var scene = Run("PlacerRanges", "<Response><Widget Name='PlacerRanges'><MapControl ID='map' Latitude='55.75' Longitude='37.6' ZoomLevel='13'>"
+                + "<MapPlacerControl ID='lpu' Geo='55.76, 37.62' Width='4' Height='4' Depth='4'><PrismControl ID='prism'>"
+                + "<RangeColorItems From='0' To='30' /><RangeColorItems From='30' To='60' /></PrismControl></MapPlacerControl></MapControl></Widget></Response>",
+                before: () =>
+                {
+                    var prism = Prefab("PrismControl", "Root/Hex:MeshRenderer", "Text:TextMesh", "Glow:MeshRenderer", "Highlight:MeshRenderer").GetComponent<PrismControlScript>();
+                    typeof(PrismControlScript).GetField("PrismTypeObjects", BindingFlags.NonPublic | BindingFlags.Instance)
+                        .SetValue(prism, new List<PrismTypeObject> { new PrismTypeObject { PrismType = PrismType.Hex, PrismObject = prism.transform.Find("Root/Hex").gameObject } });
+                });
+            Command("setcolorrange", "ColorRange", "10.5,20");
+            Command("setcolorrange", "ColorRange", "10,,20");
+            Assert.Equal(new[] { 0f, 30f, 30f, 60f }, View<PrismControlScript>(scene, "prism").Element.RangeColorItems.SelectMany(r => new[] { r.From, r.To }));
+        }
+
+        [Fact]
         public void RingSplitsItsCircleByTheItemsShares()
         {
             var scene = Run("MapRing");
