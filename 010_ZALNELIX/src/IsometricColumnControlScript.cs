@@ -244,9 +244,9 @@ public class IsometricColumnControlScript : ControlElementView<IsometricColumnCo
     private void PlaceToSelectedValue(int value)
     {
         // value counts from 1. The view scrolls so that point value ends at the right edge; the
-        // clamp keeps the offset inside [-mMaxMove, 0]. When all points fit, visible equals full
-        // and this divides zero by zero.
-        mTargetMove = -(Mathf.Clamp(value - mVisibleCount, 0, mFullCount - mVisibleCount) * Mathf.Abs(mMaxMove) / (mFullCount - mVisibleCount));
+        // clamp keeps the offset inside [-mMaxMove, 0]. When all points fit, mMaxMove is 0, and
+        // the divisor of at least 1 keeps the offset 0 when visible equals full.
+        mTargetMove = -(Mathf.Clamp(value - mVisibleCount, 0, mFullCount - mVisibleCount) * Mathf.Abs(mMaxMove) / Mathf.Max(mFullCount - mVisibleCount, 1));
 
         mCurrentMove = mTargetMove;
         // Jumps straight to the offset with no easing, and runs Update at once so columns, labels
@@ -274,8 +274,9 @@ public class IsometricColumnControlScript : ControlElementView<IsometricColumnCo
 
     void OnDestroy()
     {
-        InputMaster.Instance.RemovePointDragHandler(GetComponent<Collider>());
-        InputMaster.Instance.RemovePointUpHandler(GetComponent<Collider>());
+        InputMaster.Instance.RemovePointDragHandler(new InputMaster.PointDragEventHandler(OnMouseDragEvent));
+        InputMaster.Instance.RemovePointUpHandler(new InputMaster.PointUpEventHandler(OnMouseUpEvent));
+        InputMaster.Instance.RemovePointClickHandler(new InputMaster.PointClickEventHandler(OnMouseClickEvent));
     }
 
     // Update is called once per frame

@@ -272,6 +272,37 @@ namespace Front.Tests
         }
 
         [Fact]
+        public void IsometricColumn_ShowsAsManyPointsAsItsSlotsUnscrolled_AndDropsItsGridHandlersWhenDestroyed()
+        {
+            string point = "<GraphPoint><Argument Key='day' Title='{0}' Tag='{0}' /><Value Key='all' Value='80' Title='80' /><Value Key='left' Value='30' Title='30' />"
+                + "<Value Key='right' Value='20' Title='20' /></GraphPoint>";
+            string data = Front.DataFolder();
+            Front.AddLayout(data, "Iso", "<Response><Widget Name='Iso'><IsometricColumnControl ID='iso' Count='3' SliderParamKey='day'><Transform Width='60%' Height='40%' />"
+                + "<Axises><Axis AxisType='X'><AxisValue Title='Mon' /><AxisValue Title='Tue' /><AxisValue Title='Wed' /></Axis>"
+                + "<Axis AxisType='Y' Title='Visits' ToValue='100' Count='2'><AxisValue Title='0' /><AxisValue Title='100' /></Axis></Axises>"
+                + "<Legends><Legend Key='all' Text='All' Color='Green' /><Legend Key='left' Text='Left' Color='Crimson' /><Legend Key='right' Text='Right' Color='Yellow' /></Legends>"
+                + "<GraphPoints>" + string.Format(point, "d1") + string.Format(point, "d2") + string.Format(point, "d3") + "</GraphPoints>"
+                + "<SliderValueChanged><Event Name='slide' /></SliderValueChanged></IsometricColumnControl></Widget></Response>");
+            Front.Fresh();
+            var scene = new ScenePlayer("DataPath=" + data, "PersistentDataPath=" + System.IO.Path.Combine(Front.Folder, "iso-db"), "ServerUrl=" + Front.Server.BaseUrl, "ProductCode=Z");
+            scene.Load();
+            Player.CreatePrefab("iccGrid").AddComponent<BoxCollider>();
+            Player.CreatePrefab("IsoColumnBody").AddComponent<IsoColumn>();
+            scene.Frame();
+            Assert.True(Front.Until(scene, () => Front.Shown(scene, "Iso")));
+            var iso = View<IsometricColumnControlScript>(scene, "iso");
+            scene.Frame();
+            // 3 points in 3 slots: nothing to scroll.
+            Near(Vector3.zero, iso.GetComponentsInChildren<Transform>().Single(t => t.name == "Columns").localPosition);
+
+            UnityEngine.Object.Destroy(iso.gameObject);
+            scene.Frame();
+            var handlers = typeof(InputMaster).GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .Select(f => f.GetValue(InputMaster.Instance)).OfType<System.Collections.IDictionary>().SelectMany(d => d.Values.OfType<Delegate>());
+            Assert.DoesNotContain(handlers.SelectMany(h => h.GetInvocationList()), h => h.Target == iso);
+        }
+
+        [Fact]
         public void TappedRingCenterWithStroke_FillsTheBandBetweenItsArcsAndExtrudesItDown()
         {
             Front.Run("DiagramData");
