@@ -379,6 +379,14 @@ public class SmartMapItemControlScript : MapItemBaseControl<SmartMapItemControl>
 
                     string[] numbers = param.Value.Split(',');
 
+                    int bound;
+                    // The bounds the loop below reads must all be integers; one that is not, such
+                    // as "10.5" or the blank in "10,,20", leaves every range as it was.
+                    if (numbers.Take(Element.RangeColorItem.Count).Any(n => !int.TryParse(n, out bound)))
+                    {
+                        break;
+                    }
+
                     int from = 0;
                     int i = 0;
                     foreach (RangeColorItem item in Element.RangeColorItem)

@@ -486,6 +486,11 @@ namespace Front.Tests
             Command("fact", "MapFact", "queue");
             Assert.Equal("7 days", target.Find("gFigure").GetComponent<TextMesh>().text);
             Assert.False(On(target.Find("gPlanka")));
+
+            // A bound that is no integer leaves every range as it was.
+            var ranges = item.Element.RangeColorItem.SelectMany(r => new[] { r.From, r.To }).ToArray();
+            Command("setcolorrange", "ColorRange", "10,,20");
+            Assert.Equal(ranges, item.Element.RangeColorItem.SelectMany(r => new[] { r.From, r.To }));
         }
 
         [Fact]
