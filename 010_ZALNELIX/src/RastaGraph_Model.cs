@@ -95,8 +95,7 @@ public partial class RastaGraph : MonoBehaviour
 
 
     /// <summary>
-    /// A null data argument leaves everything unchanged. Boxes are rebuilt, but earlier floor and
-    /// back quads are not removed.
+    /// A null data argument leaves everything unchanged. Boxes, floor and back quads are rebuilt.
     /// </summary>
     public void SetValues(List<GraphPoint> data, float minValue, float maxValue)
     {
@@ -133,6 +132,12 @@ public partial class RastaGraph : MonoBehaviour
                 box.SetData(point, board, minValue, maxValue);
                 mBoxes.Add(box);
                 k++;
+            }
+
+            if (mFloor != null)
+            {
+                Destroy(mFloor.gameObject);
+                Destroy(mBack.gameObject);
             }
 
             var floor = GameObject.CreatePrimitive(PrimitiveType.Quad);

@@ -311,6 +311,21 @@ namespace Front.Tests
             Assert.Equal(new[] { "house" }, Enumerable.Range(0, parent.transform.childCount).Select(i => parent.transform.GetChild(i).name));
         }
 
+        /// <summary>The rastagun graph set again keeps one floor and one back, and both follow Move.</summary>
+        [Fact]
+        public void Rasta_GraphSetAgainKeepsOneFloorAndBackThatFollowMove()
+        {
+            var scene = Front.Run("PondLegend");
+            var graph = new GameObject("graph").AddComponent<RastaGraph>();
+            graph.ColumnCount = 4;
+            graph.SetValues(new List<RastaGraph.GraphPoint>(), 0, 10);
+            graph.SetValues(new List<RastaGraph.GraphPoint>(), 0, 10);
+            graph.Move = -1;
+            scene.Frame();
+            Assert.Equal(2, graph.transform.childCount);
+            Assert.All(Enumerable.Range(0, 2).Select(i => graph.transform.GetChild(i)), t => Near(1.5f, t.localPosition.x));
+        }
+
         /// <summary>The organ's and rastagun's selection box: the slot of the selected column, clipped to the visible strip.</summary>
         [Theory]
         [InlineData(0, 3, 2)]      // slot 1 of width 2 spans 2..4
