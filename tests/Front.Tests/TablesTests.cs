@@ -17,6 +17,7 @@ using UnityHost;
 using Xunit;
 using Transform = UnityEngine.Transform;
 using Color = UnityEngine.Color;
+using TextAnchor = UnityEngine.TextAnchor;
 
 namespace Front.Tests
 {
@@ -92,6 +93,24 @@ namespace Front.Tests
             string xml = Layout(name);
             Assert.Contains(from, xml);
             return Front.Run(name, xml.Replace(from, to));
+        }
+
+        /// <summary>A scroll table cell's text stands by its anchor in the unit box (Y up), the padding 0.05 in from its edges.</summary>
+        [Theory]
+        [InlineData(TextAnchor.UpperLeft, -0.45f, 0.45f)]
+        [InlineData(TextAnchor.LowerRight, 0.45f, -0.45f)]
+        [InlineData(TextAnchor.MiddleCenter, 0f, 0f)]
+        public void ScrollTableCell_PlacesItsTextByItsAnchor(TextAnchor anchor, float x, float y)
+        {
+            var scene = Front.Run("InfoCount");
+            var cell = new GameObject("cell").AddComponent<ScrollTable.TextBox>();
+            cell.RefBox = GameObject.CreatePrimitive(PrimitiveType.Cube);
+            cell.FrontSkin = "ZALNELIX_circle_fill";
+            cell.FontSize = 4;
+            cell.Text = "Cell";
+            cell.textAnchor = anchor;
+            cell.Rebuild();
+            Near(new Vector3(x, y, -0.52f), cell.TextMesh.transform.localPosition);
         }
 
         [Fact]

@@ -228,12 +228,12 @@ namespace ScrollTable
                 case TextAnchor.LowerLeft:
                 case TextAnchor.LowerCenter:
                 case TextAnchor.LowerRight:
-                    // Lower anchors return a positive value and upper ones a negative value here.
-                    return freePlace;
+                    // Y is up in the box, so lower anchors go below centre and upper ones above.
+                    return -freePlace;
                 case TextAnchor.UpperLeft:
                 case TextAnchor.UpperCenter:
                 case TextAnchor.UpperRight:
-                    return -freePlace;
+                    return freePlace;
                 default:
                     return 0;
             }
