@@ -49,6 +49,16 @@ public class DartsControlScript : ControlElementView<DartsControl>
 
 		if (element.RenderToTexture)
 		{
+			// The preview of an earlier setup goes with its click handler, texture and material; at
+			// once, so it is not drawn into the new texture.
+			if (mNineRect)
+			{
+				InputMaster.Instance.RemovePointClickHandler(mNineRect.GetComponent<Collider>());
+				Object.Destroy(mNineRect.Skin.Material.mainTexture);
+				Object.Destroy(mNineRect.Skin.Material);
+				Object.DestroyImmediate(mNineRect.gameObject);
+			}
+
 			mMaster.Camera.SetActive(true);
 
 			Camera camera = mMaster.Camera.GetComponent<Camera>();
