@@ -109,11 +109,14 @@ public class BaseScrollPanelControlScript<T> : ControlElementView<T> where T : S
 
             
             var skinName = string.IsNullOrEmpty(Element.SliderSkin) ? barSkinName : Element.SliderSkin;
+            // The bars of an earlier setup go, so a panel set up again shows one bar.
+            if (mScrollBar) Destroy(mScrollBar.gameObject);
             mScrollBar = NineUI.CreateImage(barSkinSize, skinName, barOffset, false, gameObject);
 
             if (Element.ShowSliderBackground)
             {
                 var bgSkinName = string.IsNullOrEmpty(Element.SliderBackgroundSkin) ? barSkinName : Element.SliderBackgroundSkin;
+                if (mScrollBarBackground) Destroy(mScrollBarBackground.gameObject);
                 mScrollBarBackground = NineUI.CreateImage(barSkinSize, bgSkinName, barOffset, false, gameObject);
             }
         }

@@ -156,6 +156,33 @@ namespace Front.Tests
             Near(new Vector3(0, rootY, 0), list.transform.Find("Root").localPosition);
         }
 
+        /// <summary>Set up again (as a rebuilt panel is: its children again, then the layout), the panel keeps one scroll bar,
+        /// starts at its offset again, and a wheel step scrolls as far as before.</summary>
+        [Fact]
+        public void ScrollPanel_SetUpAgainKeepsOneScrollBarAndScrollsOnceAWheelStep()
+        {
+            var scene = Front.Run("ScrollPanel");
+            var list = View<ScrollPanelControlScript>(scene, "list");
+            System.Func<float> wheelStep = () =>
+            {
+                float from = list.transform.Find("Root").localPosition.y;
+                InputDriver.SetMousePosition(scene.Camera.WorldToScreenPoint(list.transform.TransformPoint(list.ActualSize * 0.5f)));
+                InputDriver.SetAxis("Mouse ScrollWheel", 0.2f);
+                scene.Frame();
+                InputDriver.SetAxis("Mouse ScrollWheel", 0);
+                for (int i = 0; i < 60; i++) scene.Frame();
+                return list.transform.Find("Root").localPosition.y - from;
+            };
+            float step = wheelStep();
+            list.Init(list.Element);
+            list.Config();
+            list.Parent.InvalidateChildren();
+            scene.Frame();
+            Assert.Single(list.GetComponentsInChildren<NineRect>().Where(r => r.transform.parent == list.transform));
+            Near(new Vector3(0, 360, 0), list.transform.Find("Root").localPosition);
+            Near(step, wheelStep());
+        }
+
         [Fact]
         public void GridScrollPanel_LaysItemsOutRowByRowInGridCells()
         {
