@@ -200,7 +200,8 @@ public class DartsControlScript : ControlElementView<DartsControl>
 
 	protected override void ApplyCrop(Bounds? bounds)
 	{
-		// mNineRect is created only in the render-to-texture path, so it is null otherwise.
-		mNineRect.CropRect = ExtensionHelpers.BoundsToRect(mNineRect.gameObject, bounds);
+		// mNineRect is created only in the render-to-texture path; without it there is nothing to crop.
+		if (mNineRect)
+			mNineRect.CropRect = ExtensionHelpers.BoundsToRect(mNineRect.gameObject, bounds);
 	}
 }
