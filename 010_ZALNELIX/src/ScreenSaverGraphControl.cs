@@ -72,15 +72,16 @@ public class ScreenSaverGraphControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Expects Init to have run. Every pair goes through AddValue with all axis and graph refreshes
-    /// suppressed; both axes are rebuilt once at the end.
+    /// Expects Init to have run. Every pair goes through AddValue with the axis refreshes
+    /// suppressed and the graphs redrawn only with the last pair; both axes are rebuilt once at the
+    /// end.
     /// </summary>
     public void SetValues(List<KeyValuePair<DateTime, List<float>>> values)
     {
         for (int i = 0; i < values.Count; i++)
         {
             KeyValuePair<DateTime, List<float>> pair = values[i];
-            AddValue(pair, false, false, false);
+            AddValue(pair, false, false, i == values.Count - 1);
         }
 
         // The list held by the caller becomes the internal list, so later AddValue calls change it
@@ -167,6 +168,12 @@ public class ScreenSaverGraphControl : MonoBehaviour
             }
 
             maxValue = Mathf.Max(maxValue, value);   
+        }
+
+        // An all-zero or empty window uses 1, so the calculator still gives ticks.
+        if (maxValue == 0f)
+        {
+            maxValue = 1f;
         }
 
         YAxisCalculatorParameters yAxisCalculatorParameters = new YAxisCalculatorParameters();

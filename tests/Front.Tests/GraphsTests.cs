@@ -161,5 +161,25 @@ namespace Front.Tests
             graph.SlideOnDateAndZoom(new DateTime(2024, 6, 1), 9);
             Assert.Equal(new[] { 0, 4 }, new[] { graph.LeftIndex, graph.RightIndex });
         }
+
+        [Fact]
+        public void ScreenSaverGraph_SetValuesRedrawsTheGraphsWhenTheScaleStaysAndTakesAnAllZeroWindow()
+        {
+            Front.Run("TextStack");
+            var prefab = new GameObject("graph");
+            prefab.AddComponent<MeshRenderer>();
+            var control = new GameObject("control").AddComponent<ScreenSaverGraphControl>();
+            typeof(ScreenSaverGraphControl).GetField("mGraphPrefab", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                .SetValue(control, prefab.AddComponent<ScreenSaverGraph>());
+            control.Init(new Vector2(100, 50), TimeSpan.FromMinutes(1), 4, 2);
+            Func<float[], List<KeyValuePair<DateTime, List<float>>>> samples = values => values.Select((v, i) =>
+                new KeyValuePair<DateTime, List<float>>(new DateTime(2024, 3, 1, 9, i, 0), new List<float> { v })).ToList();
+            // An all-zero window takes the smallest axis, 0 1 2.
+            control.SetValues(samples(new[] { 0f, 0f }));
+            // The same axis top: all four samples are drawn, right aligned, as shares of 2.
+            control.SetValues(samples(new[] { 1f, 2f }));
+            var texture = (Texture2D)control.GetComponentsInChildren<ScreenSaverGraph>().Single().GetComponent<Renderer>().material.mainTexture;
+            Assert.Equal(new[] { 0f, 0f, 0.498f, 0.996f }, Enumerable.Range(0, 4).Select(x => (float)Math.Round(texture.GetPixel(x, 0).r, 3)));
+        }
     }
 }
