@@ -181,5 +181,32 @@ namespace Front.Tests
             var texture = (Texture2D)control.GetComponentsInChildren<ScreenSaverGraph>().Single().GetComponent<Renderer>().material.mainTexture;
             Assert.Equal(new[] { 0f, 0f, 0.498f, 0.996f }, Enumerable.Range(0, 4).Select(x => (float)Math.Round(texture.GetPixel(x, 0).r, 3)));
         }
+
+        [Fact]
+        public void DynamicAxisY_EndsOnTheLastRangeAskedForWhileAQueuedChangePlays()
+        {
+            var scene = Front.Run("TextStack");
+            var grid = new GameObject("grid");
+            grid.AddComponent<MeshRenderer>();
+            var go = new GameObject("graph");
+            go.SetActive(false);
+            var control = go.AddComponent<Graphing.AutoYColumnGraphControl>();
+            control.ColorSets = new List<Graphing.AutoYColumnGraphControl.ColorSet>();
+            control.Grid = grid.AddComponent<Graphing.GraphGrid>();
+            go.SetActive(true);
+            control.SetGrid();
+            var axis = go.GetComponent<Graphing.DynamicAxisY>();
+            Action<float> ask = max => axis.UpdateMaxMin(0, 0, new Dictionary<string, List<float>> { { "a", new List<float> { max } } }, new Dictionary<string, bool> { { "a", true } });
+            ask(100);
+            ask(200);
+            scene.Frame();
+            // Asked for during the change to 200, so played after it; back to 200 while that plays.
+            ask(400);
+            for (int i = 0; i < 32; i++) scene.Frame();
+            ask(200);
+            for (int i = 0; i < 70; i++) scene.Frame();
+            Assert.Equal(200, axis.MaxValue);
+            Assert.Equal("200", go.GetComponentInChildren<Graphing.GraphAxis>().GetTitle(0).Trim());
+        }
     }
 }

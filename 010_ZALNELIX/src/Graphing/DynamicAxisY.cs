@@ -143,7 +143,7 @@ namespace Graphing
             mGrid2.YOffset = -mGrid2.YCount/2f;
             mGraphControl.ChangeValuesAppearance(mProgress, Mathf.Lerp(mNewYCountForOldGrid / mOldYCount, 1f, mProgress), true);
             mGraphControl.ChangeValuesAppearance(1f - mProgress, Mathf.Lerp(1f, mOldYCount / mNewYCountForOldGrid, mProgress), false);
-            mGraphControl.SetMaxMinValues(-Mathf.Lerp(mMaxValue, mNewMaxValue, mProgress), Mathf.Lerp(mMaxValue, mNewMaxValue, mProgress));
+            mGraphControl.SetMaxMinValues(-Mathf.Lerp(mMaxValue, mNewAnimatingMaxvalue, mProgress), Mathf.Lerp(mMaxValue, mNewAnimatingMaxvalue, mProgress));
             // At the end the grids trade roles and the progress resets, so the next change again
             // animates mGrid2 as the new grid.
             if (mProgress >= 1f)
@@ -155,15 +155,15 @@ namespace Graphing
                 mGrid.SetColors(secondColor, secondColor, mGrid.GetColor("_FirstFillColor"), mGrid.GetColor("_SecondFillColor"));
                 mGrid2.SetColors(firstColor, firstColor, mGrid2.GetColor("_FirstFillColor"), mGrid2.GetColor("_SecondFillColor"));
                 mProgress = 0f;
-                mMaxValue = mNewMaxValue;
+                mMaxValue = mNewAnimatingMaxvalue;
+                // This is cleared before the pending update, so a replayed animation keeps its
+                // own target.
+                mNewAnimatingMaxvalue = 0f;
                 if (mNeedUpdate)
                 {
                     mNeedUpdate = false;
                     UpdateMaxMin(mRightIndex, mLeftIndex, mAllValues, mEnablesStates);
                 }
-                // This is cleared after the pending update, so a replayed update checks against
-                // the finished animation's target.
-                mNewAnimatingMaxvalue = 0f;
             }
         }
 
