@@ -68,11 +68,10 @@ public class RoundBarGraphControlScript : ControlElementView<evvoLin.Platform.En
             // One X slot per point, keyed by its first argument. A repeated argument throws.
             xAxisValuesDictionary.Add(graphPoint.Argument[0].Value, string.Empty);
         }
-        if (element.Axises.Count > 0) {
-            // SetGrid must run before SetXAxis/SetYAxis so that their grid counts apply to the
-            // created grids.
-            mGraphControl.SetGrid();
-        }
+        // SetGrid must run before SetXAxis/SetYAxis so that their grid counts apply to the
+        // created grids, and before SetGraphPoints, which lays out the floor grid; with no axes
+        // it makes a 3×3 grid.
+        mGraphControl.SetGrid();
         foreach (var axis in element.Axises) {
             if (axis.AxisType == AxisType.XAxis) {
                 foreach (var axisValue in axis.AxisValue) {
@@ -96,7 +95,6 @@ public class RoundBarGraphControlScript : ControlElementView<evvoLin.Platform.En
                 mGraphControl.SetYAxis(valuesValues, valuesValuesTitles, axis.FromValue, axis.ToValue, axis.Title);
             }
         }
-        // Also needs SetGrid to have run, which only happens when there is at least one axis.
         mGraphControl.SetGraphPoints(graphPointsDictionary, yMax);
     }
 }

@@ -208,5 +208,21 @@ namespace Front.Tests
             Assert.Equal(200, axis.MaxValue);
             Assert.Equal("200", go.GetComponentInChildren<Graphing.GraphAxis>().GetTitle(0).Trim());
         }
+
+        [Fact]
+        public void RoundBarGraph_WithoutAxesIsLaidOnItsDefaultGridAndFloor()
+        {
+            string data = Front.DataFolder();
+            Front.AddLayout(data, "RoundBarGraph", "<Response><Widget Name='RoundBarGraph'><RoundBarGraphControl ID='bars'>"
+                + "<Transform Width='50%' Height='50%' /></RoundBarGraphControl></Widget></Response>");
+            var scene = Front.Start("DataPath=" + data);
+            var graph = Player.CreatePrefab("RoundBarGraphPrefab").AddComponent<Graphing.RoundBarGraphControl>();
+            graph.ColorSets = new List<Graphing.RoundBarGraphControl.ColorSet>();
+            var grid = Player.CreatePrefab("RoundBarGraphGrid");
+            grid.AddComponent<MeshRenderer>();
+            graph.Grid = grid.AddComponent<Graphing.GraphGrid>();
+            Assert.True(Front.Until(scene, () => Front.Shown(scene, "RoundBarGraph")));
+            Assert.Equal(new[] { "Grid", "Grid_Floor" }, View<RoundBarGraphControlScript>(scene).GetComponentsInChildren<Graphing.GraphGrid>().Select(g => g.name));
+        }
     }
 }
