@@ -143,8 +143,8 @@ public class GraphControlScript : ControlElementView<GraphControl>
 
         graph.CreateGraphColor(valueColumnNames, Element.Legends.Count);
         
-        // These are subscribed after the first load. Changes raised during setup reach the graph
-        // only through its defaults.
+        // These are subscribed after the first load; subscribing calls each handler at once with
+        // the current data, bounds and legend, so the graph starts from the load and slide above.
         adapter.DataChangedEvent += graph.SetData;
         adapter.BoundsChangedEvent += graph.SetBounds;
         adapter.LegendChangedEvent += graph.SetLegend;
