@@ -221,8 +221,13 @@ namespace Front.Tests
             var grid = Player.CreatePrefab("RoundBarGraphGrid");
             grid.AddComponent<MeshRenderer>();
             graph.Grid = grid.AddComponent<Graphing.GraphGrid>();
-            Assert.True(Front.Until(scene, () => Front.Shown(scene, "RoundBarGraph")));
+            var log = new System.IO.StringWriter();
+            System.IO.TextWriter console = Console.Error;
+            Console.SetError(log);
+            try { Assert.True(Front.Until(scene, () => Front.Shown(scene, "RoundBarGraph"))); }
+            finally { Console.SetError(console); }
             Assert.Equal(new[] { "Grid", "Grid_Floor" }, View<RoundBarGraphControlScript>(scene).GetComponentsInChildren<Graphing.GraphGrid>().Select(g => g.name));
+            Assert.DoesNotContain("SetGraphPoints", log.ToString());   // its setup ran to the end, with no X axis to place
         }
     }
 }

@@ -175,11 +175,13 @@ namespace Graphing {
             mGraphRootZOffset = mGridFloor.transform.localScale.y;
             mGraphRoot.localPosition = new Vector3(mGraphRoot.localPosition.x, mGraphRoot.localPosition.y, mGraphRootZOffset);
 
-            // Insets the X axis by half a slot on each side so labels sit under bar centres. A
-            // count of 0 is treated as 1 here.
-            mXAxis.transform.localPosition = new Vector3(Margins.x * mSize.y + 0.5f * mGraphRoot.localScale.x / (mCount == 0 ? 1 : mCount), Margins.w * mSize.y, 0);
-            mXAxis.transform.localScale = new Vector3(mGraphRoot.localScale.x - mGraphRoot.localScale.x / (mCount == 0 ? 1 : mCount), mGraphRoot.localScale.y, 1);
-            mXAxis.ResetScale();
+            // Insets the X axis, when there is one, by half a slot on each side so labels sit under
+            // bar centres. A count of 0 is treated as 1 here.
+            if (mXAxis != null) {
+                mXAxis.transform.localPosition = new Vector3(Margins.x * mSize.y + 0.5f * mGraphRoot.localScale.x / (mCount == 0 ? 1 : mCount), Margins.w * mSize.y, 0);
+                mXAxis.transform.localScale = new Vector3(mGraphRoot.localScale.x - mGraphRoot.localScale.x / (mCount == 0 ? 1 : mCount), mGraphRoot.localScale.y, 1);
+                mXAxis.ResetScale();
+            }
         }
 
         /// <summary>
