@@ -34,13 +34,19 @@ public class ButtonControlScript : ControlElementView<Entity.ButtonControl>
                 break;
             case "disable":
                 mIsDisabled = true;
-                // Unlike select, disable and enable assume the button already exists.
-                mNineButton.SetState(SkinState.Disabled);
+                // Like select, disable is stored until setup makes the button.
+                if (mNineButton != null)
+                {
+                    mNineButton.SetState(SkinState.Disabled);
+                }
                 break;
             case "enable":
                 mIsDisabled = false;
                 // Enable restores the selected look stored before disable.
-                mNineButton.IsSelected = mIsSelected;
+                if (mNineButton != null)
+                {
+                    mNineButton.IsSelected = mIsSelected;
+                }
                 break;
         }
 
@@ -92,14 +98,14 @@ public class ButtonControlScript : ControlElementView<Entity.ButtonControl>
         mNineButton.UseStrictClicking = true;
 
         // Selected and Disabled in the data are applied after the stored state, so they take
-        // priority.
+        // priority; a stored disable shows the disabled look too.
         if (Element.Selected)
         {
             mIsSelected = true;
             mNineButton.IsSelected = true;
         }
 
-        if (Element.Disabled)
+        if (Element.Disabled || mIsDisabled)
         {
             mIsDisabled = true;
             mNineButton.SetState(SkinState.Disabled);
@@ -125,6 +131,10 @@ public class ButtonControlScript : ControlElementView<Entity.ButtonControl>
 
     protected override void ApplyCrop(Bounds? bounds)
     {
-        mNineButton.CropRect = ExtensionHelpers.BoundsToRect(mNineButton.gameObject, bounds);
+        // No button when setup found no skin by that name.
+        if (mNineButton != null)
+        {
+            mNineButton.CropRect = ExtensionHelpers.BoundsToRect(mNineButton.gameObject, bounds);
+        }
     } 
 }

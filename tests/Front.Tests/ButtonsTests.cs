@@ -118,6 +118,37 @@ namespace Front.Tests
         }
 
         [Fact]
+        public void Button_DisabledBeforeItsSetupOrWithoutItsSkin_TakesTheCommandAndTheCrop()
+        {
+            // The command view's Initialize event is handled while the views after it are not set up yet.
+            const string layout = "<Response><Widget Name=\"Early\"><CommandControl ID=\"starter\"><Initialize><Event Name=\"init\" /></Initialize></CommandControl>"
+                + "<StackPanelControl ID=\"pair\" Orientation=\"Horizontal\"><Transform Width=\"40%\" Height=\"10%\" VerticalAlignment=\"Bottom\" />"
+                + "<ButtonControl ID=\"b\" Caption=\"Late\" Skin=\"ZALNELIX_btn_darkblu\"><Transform Width=\"50%\" /><Event Name=\"hit\" /></ButtonControl>"
+                + "<ButtonControl ID=\"d\" Caption=\"Off\" Skin=\"ZALNELIX_btn_darkblu\" Disabled=\"true\"><Transform Width=\"50%\" /></ButtonControl></StackPanelControl>"
+                + "<ScrollPanelControl ID=\"list\" Vertical=\"true\" Horizontal=\"false\"><Transform Width=\"40%\" Height=\"20%\" HorizontalAlignment=\"Right\" />"
+                + "<StackPanelControl ID=\"rows\" Orientation=\"Vertical\"><Transform Height=\"200%\" />"
+                + "<ButtonControl ID=\"lost\" Caption=\"Lost\" Skin=\"NoSuchSkin\"><Transform Height=\"50%\" /></ButtonControl>"
+                + "<ButtonControl ID=\"kept\" Caption=\"Kept\"><Transform Height=\"50%\" /></ButtonControl></StackPanelControl></ScrollPanelControl>"
+                + "<EventHandler Name=\"init\"><Command ID=\"b\" Name=\"disable\" /><Command ID=\"lost\" Name=\"enable\" /></EventHandler>"
+                + "</Widget></Response>";
+            var log = new StringWriter();
+            TextWriter error = Console.Error;
+            Console.SetError(log);
+            ScenePlayer scene;
+            try { scene = Front.Run("Early", layout); scene.Frame(); }
+            finally { Console.SetError(error); }
+            Assert.DoesNotContain("ButtonControlScript.Command", log.ToString());
+            // b shows the disabled look of its twin disabled by the data, and raises nothing.
+            Assert.Equal(Button(View<ButtonControlScript>(scene, "d")).GetComponentInChildren<MeshFilter>().mesh.uv,
+                Button(View<ButtonControlScript>(scene, "b")).GetComponentInChildren<MeshFilter>().mesh.uv);
+            var raised = Raised(scene);
+            Click(scene, Button(View<ButtonControlScript>(scene, "b")));
+            Assert.Empty(raised);
+            // The button without a skin is left out of the crop; the one after it in the list is cropped.
+            Assert.True(Button(View<ButtonControlScript>(scene, "kept")).CropRect.HasValue);
+        }
+
+        [Fact]
         public void StaticButtons_ShownAgain_KeepOneButtonOneHandlerAndTheirPlace()
         {
             const string layout = "<Response><Widget Name=\"Again\"><EventHandler Name=\"hit\" />"
