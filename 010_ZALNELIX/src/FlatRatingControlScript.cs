@@ -91,12 +91,12 @@ public class FlatRatingControlScript : ControlElementView<FlatRatingControl>
 
     public void AddLine(TitleValuePair line)
     {
-        // Lines match by Id; a known Id updates in place rather than adding a row.
+        // Lines match by Id; a known Id replaces its entry rather than adding a row. The stored
+        // entry is not changed in place, since a row holds it to compare the next data against.
         var existLine = mLines.FirstOrDefault(l => l.Id == line.Id);
         if (existLine != null)
         {
-            existLine.Value = line.Value;
-            existLine.Title = line.Title;
+            mLines[mLines.IndexOf(existLine)] = line;
         }
         else mLines.Add(line);
         RefreshLines();

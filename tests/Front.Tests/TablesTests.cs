@@ -215,6 +215,18 @@ namespace Front.Tests
         }
 
         [Fact]
+        public void FlatRating_AddedLineWithAKnownId_ShowsItsNewTitleAndValue()
+        {
+            var scene = Front.Run("FlatRating");
+            var view = View<FlatRatingControlScript>(scene, "rating");
+            view.AddLine(new TitleValuePair { Id = "x", Title = "Педиатрия", Value = 50 });
+            view.AddLine(new TitleValuePair { Id = "x", Title = "Онкология", Value = 60 });
+            scene.Frame();
+            var line = view.transform.Cast<Transform>().First(t => t.name == "Line");
+            Assert.Equal(new[] { "Онкология", "60" }, line.GetComponentsInChildren<TextMesh>().Select(t => t.text));
+        }
+
+        [Fact]
         public void RatingTable_SplitsItsBoxIntoBlocksByPercent_NamingThoseWithoutIdByTheirPath()
         {
             var scene = Front.Run("RatingTable");
