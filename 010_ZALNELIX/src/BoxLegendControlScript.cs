@@ -182,8 +182,10 @@ public class BoxLegendControlScript : ControlElementView<BoxLegendControl> {
         // Parity is counted from the bottom row, so the last row is always odd whatever the row
         // count.
         bool isOddRow = (this.Element.RowCount - boxLegendCellControlScript.Element.Row) % 2 == 1;
-        bool isLeftCorner = boxLegendCellControlScript.Element.Column == 0 && boxLegendCellControlScript.Element.Row == 0;
-        bool isRightCorner = boxLegendCellControlScript.Element.Column == this.Element.ColumnCount - 1 && boxLegendCellControlScript.Element.Row == 0;
+        // The cell skins round their bottom corners, so the rounding goes to the lowest row with a
+        // background, the one above the transparent last row.
+        bool isLeftCorner = boxLegendCellControlScript.Element.Column == 0 && boxLegendCellControlScript.Element.Row == this.Element.RowCount - 2;
+        bool isRightCorner = boxLegendCellControlScript.Element.Column == this.Element.ColumnCount - 1 && boxLegendCellControlScript.Element.Row == this.Element.RowCount - 2;
         boxLegendCellControlScript.SetBackground(isLastRow, isOddRow, isLeftCorner, isRightCorner);
         boxLegendCellControlScript.Arrange(position, size);
     }

@@ -129,14 +129,15 @@ namespace Front.Tests
         }
 
         [Fact]
-        public void BoxLegendCell_SkinFollowsRowParityAndTopCorners_AndTheLastRowHasNoBackground()
+        public void BoxLegendCell_SkinFollowsRowParityAndBottomCorners_AndTheLastRowHasNoBackground()
         {
             var scene = Front.Run("BoxLegendCell");
             Func<string, NineRect> background = id => View<BoxLegendCellControlScript>(scene, id).GetComponentInChildren<NineRect>();
-            // Three rows: the first is dark (odd from the bottom) with rounded corners at both ends, the second light.
+            // Three rows: the first is dark (odd from the bottom), the second light with rounded bottom corners at both
+            // ends, as the lowest row with a background.
             var skins = new Dictionary<string, string>
             {
-                { "c00", "CellDarkLeft" }, { "c01", "CellDark" }, { "c02", "CellDarkRight" }, { "c10", "CellLight" }, { "c12", "CellLight" }
+                { "c00", "CellDark" }, { "c01", "CellDark" }, { "c02", "CellDark" }, { "c10", "CellLightLeft" }, { "c12", "CellLightRight" }
             };
             foreach (var cell in skins)
             {
