@@ -33,6 +33,7 @@ namespace evvoLin.Platform.Entity {
         protected override void CloneFields(Bindable bindable) {
             base.CloneFields(bindable);
             var clone = (Response)bindable;
+            clone.Size = this.Size;
             foreach (var widget in this.Widget)
                 clone.Widget.Add((Widget)widget.Clone());
             foreach (var template in this.Template)
