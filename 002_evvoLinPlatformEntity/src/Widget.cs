@@ -179,9 +179,10 @@ namespace evvoLin.Platform.Entity {
                     if (runtimeParams != null)
                         return runtimeParams;
 
-                    runtimeParams = new List<Param>();
+                    var list = new List<Param>();
                     if (Params != null)
-                        runtimeParams.AddRange(Params.Select(c => new Param { Key = c.Key, Value = c.Value }));
+                        list.AddRange(Params.Select(c => new Param { Key = c.Key, Value = c.Value }));
+                    runtimeParams = list;
                 }
                 return runtimeParams;
             }
