@@ -83,9 +83,9 @@ namespace evvoLin.Platform.Mobile.BL.Settings
 
         public TimeSpan MaxRequestTime
         {
-            // The stored value is whole hours: the default "240" reads as 10 days. int.Parse
-            // throws on text that is not an integer, such as a fractional hour count.
-            get { return TimeSpan.FromHours(int.Parse(_provider.GetSetting(SettingCode.MaxRequestTime, "240"))); }
+            // The stored value is hours: the default "240" reads as 10 days. A fractional hour
+            // count is read in invariant culture, matching the setter.
+            get { return TimeSpan.FromHours(double.Parse(_provider.GetSetting(SettingCode.MaxRequestTime, "240"), CultureInfo.InvariantCulture)); }
             // Written in invariant culture so the decimal separator does not depend on the device
             // locale.
             set { _provider.SetSetting(SettingCode.MaxRequestTime, value.TotalHours.ToString(CultureInfo.InvariantCulture)); }
