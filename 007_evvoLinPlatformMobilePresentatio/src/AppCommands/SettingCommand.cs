@@ -22,7 +22,7 @@ namespace evvoLin.Platform.Mobile.Presentation.AppCommands
             Param settingCodeParam = command.Params.FirstOrDefault(c => c.Key == "SettingCode");
             Param settingValueParam = command.Params.FirstOrDefault(c => c.Key == "SettingValue");
 
-            if (settingCodeParam != null)
+            if (settingCodeParam != null && settingValueParam != null)
             {
                 // Enum.Parse throws when the code does not name a SettingCode member, and it is
                 // case-sensitive.
