@@ -54,7 +54,7 @@ namespace evvoLin.Platform.Mobile.Presentation.Loader.Filters
         {
             // Passes the response through untouched when there is nothing to bind, when it carries
             // templates, or when its first widget is already client-bound.
-            if ((response == null || request.BindingSide == BindingSideType.Client) && ((response != null && response.Widget == null) || (response != null && response.Widget != null && !response.Widget.Any())) || (response != null && response.Template != null && response.Template.Any()) || (response != null && response.Widget != null && response.Widget.Any() && response.Widget.First().BindingSide == BindingSideType.Client))
+            if (response == null || response.Widget == null || (request.BindingSide == BindingSideType.Client && !response.Widget.Any()) || (response.Template != null && response.Template.Any()) || (response.Widget.Any() && response.Widget.First().BindingSide == BindingSideType.Client))
 			{
 				return response;
             }
