@@ -72,11 +72,11 @@ namespace evvoLin.Platform.Mobile.Presentation.Loader.Filters
 
             if (response != null)
             {
-                // An expired widget returns the response without the "Database" mark, so Save
+                // An expired widget returns no response, so later filters load it afresh and Save
                 // writes a fresh copy over it later.
-                if (response.Widget.Any(c => c.ExpireDate > DateTime.MinValue && c.ExpireDate <= DateTime.Now))
+                if (response.Widget != null && response.Widget.Any(c => c.ExpireDate > DateTime.MinValue && c.ExpireDate <= DateTime.Now))
                 {
-                    return response;
+                    return null;
                 }
                 
                 if (!response.Source.Contains("Database"))
