@@ -51,7 +51,7 @@ namespace evvoLin.Platform.Updater.Updaters
         protected readonly BackgroundWorker backgroundWorker = new BackgroundWorker();
         private readonly object locker = new object();
         /// <summary>
-        /// Filled under the lock in Step but drained without it on the worker thread.
+        /// Filled under the lock in Step and drained under the same lock on the worker thread.
         /// </summary>
         protected readonly Queue<UpdaterStep> queue = new Queue<UpdaterStep>();
         /// <summary>
@@ -79,12 +79,13 @@ namespace evvoLin.Platform.Updater.Updaters
                         if (e.Cancel || backgroundWorker.CancellationPending)
                         {
                             e.Cancel = true;
-                            queue.Clear();
+                            lock (locker) queue.Clear();
                             SetStatus(UpdaterStatusCode.Cancelled);
 
                             return;
                         }
-                        UpdaterStep step = queue.Dequeue();
+                        UpdaterStep step;
+                        lock (locker) step = queue.Dequeue();
                         history.Add(step);
 
                         try
@@ -95,7 +96,7 @@ namespace evvoLin.Platform.Updater.Updaters
                         catch (UpdaterCancelException)
                         {
                             SetStatus(UpdaterStatusCode.Cancelled);
-                            queue.Clear(); 
+                            lock (locker) queue.Clear(); 
                         }
                         catch (Exception ex)
                         {
@@ -108,7 +109,7 @@ namespace evvoLin.Platform.Updater.Updaters
                             history.Where(c => c.RollbackAction != null).Reverse().ToList().ForEach(c => c.RollbackAction());
 
                             SetStatus(UpdaterStatusCode.Error);
-                            queue.Clear();
+                            lock (locker) queue.Clear();
                             break;
                         }
                     }
