@@ -181,7 +181,7 @@ namespace ACCESS.FSM
         {
             // Clearing resets the flag, so the next query runs Init again and sets NONE once more.
             _init = false;
-            _statesCondition.Clear();
+            if (_statesCondition != null) _statesCondition.Clear();
         }
 
         private static void Init()
@@ -194,6 +194,7 @@ namespace ACCESS.FSM
             if (_statesAndGroups != null)
             {
                 _init = true;
+                SetStateActive(FSMStates.NONE, new object());
                 return;
             }
 
