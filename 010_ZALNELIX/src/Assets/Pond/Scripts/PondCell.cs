@@ -208,12 +208,12 @@ namespace Assets.Pond.Scripts
             // The colour is picked from weekend and region parity.
             if (_pondDate.IsWeekend)
             {
-                _boxField.GetComponent<Renderer>().material.color = (Color)(_pondRegion.IsEven ? colorEvenWeekend : colorEven);
+                _boxField.GetComponent<Renderer>().material.color = (Color)(_pondRegion.IsEven ? colorEvenWeekend : colorOddWeekend);
 
             }
             else
             {
-                _boxField.GetComponent<Renderer>().material.color = (Color)(_pondRegion.IsEven ? colorOddWeekend : colorOdd);
+                _boxField.GetComponent<Renderer>().material.color = (Color)(_pondRegion.IsEven ? colorEven : colorOdd);
 
             }
 
@@ -262,9 +262,8 @@ namespace Assets.Pond.Scripts
             var s = (z * (ColumnSize.z + CapSize.z) - CapSize.z)/ColumnSize.z;
 
             // This is the fraction of the total that is striped. When TotalTickets is 0 and only
-            // Striped is positive, the division by zero gives infinity, and the threshold then
-            // inherits it.
-            var striped = ((float)_pondCellData.Striped) / ((float)_pondCellData.TotalTickets);
+            // Striped is positive, the column counts as fully striped.
+            var striped = _pondCellData.TotalTickets > 0 ? ((float)_pondCellData.Striped) / ((float)_pondCellData.TotalTickets) : 1f;
 
             // The 0.1 offset lifts the cap when there are no tickets but there are striped
             // entries, so it does not sit flush on the base.
