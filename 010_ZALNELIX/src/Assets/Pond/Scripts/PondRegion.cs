@@ -163,10 +163,10 @@ namespace Assets.Pond.Scripts
             // squared.
             if (mRotationEnabled)
             {
-                mNumBoxText.transform.localRotation = Quaternion.Euler(mTargetRotation.x, mTargetRotation.y, Mathf.LerpAngle(mCurrentRotation.z, mTargetRotation.z, 5 * Time.deltaTime));
-                // mCurrentRotation is never refreshed while easing, so this distance stays the one
-                // captured by RotateRegionNumber.
-                if ((mCurrentRotation - mTargetRotation).sqrMagnitude < 1)
+                mCurrentRotation.z = Mathf.LerpAngle(mCurrentRotation.z, mTargetRotation.z, 5 * Time.deltaTime);
+                mNumBoxText.transform.localRotation = Quaternion.Euler(mTargetRotation.x, mTargetRotation.y, mCurrentRotation.z);
+                // mCurrentRotation follows the eased angle, so this distance shrinks each frame.
+                if (Mathf.Abs(Mathf.DeltaAngle(mCurrentRotation.z, mTargetRotation.z)) < 1)
                 {
                     mRotationEnabled = false;
                 }
