@@ -120,7 +120,10 @@ public class BabyWeekItem : MonoBehaviour
         backgroundGO.GetComponent<Renderer>().material.color = isHighlight ? highlightBackColor : backColor;
         outlineGO.GetComponent<Renderer>().material.SetVector("_Rect", rect);
 
-        dateText.GetComponent<Renderer>().material.SetVector("_Rect", rect);
+        if (dateText != null)
+        {
+            dateText.GetComponent<Renderer>().material.SetVector("_Rect", rect);
+        }
 
         selection.GetComponent<Renderer>().material.SetVector("_Rect", rect);
 
@@ -132,7 +135,10 @@ public class BabyWeekItem : MonoBehaviour
         backgroundGO.transform.localScale = scale;
         // Puts the date label at the bottom of the cell inside a band that is dateSize of the cell
         // height.
-        dateText.transform.localPosition = new Vector3(0, (-scale.y + scale.y * dateSize) * 0.5f, dateText.transform.localPosition.z);
+        if (dateText != null)
+        {
+            dateText.transform.localPosition = new Vector3(0, (-scale.y + scale.y * dateSize) * 0.5f, dateText.transform.localPosition.z);
+        }
 
         var size = scale.x;
         if (dateText != null)
@@ -144,10 +150,10 @@ public class BabyWeekItem : MonoBehaviour
 
         padLeftGO.transform.localScale = new Vector3(scale.x * padSize, scale.y, 1f);
         padRightGO.transform.localScale = new Vector3(scale.x * padSize, scale.y, 1f);
-        padLeftGO.transform.localPosition = new Vector3((-scale.x + scale.x * padSize) * 0.5f, 0f, dateText.transform.localPosition.z);
+        padLeftGO.transform.localPosition = new Vector3((-scale.x + scale.x * padSize) * 0.5f, 0f, dateText != null ? dateText.transform.localPosition.z : padLeftGO.transform.localPosition.z);
         // The pads sit flush against the left and right cell edges, each padSize of the cell
         // width.
-        padRightGO.transform.localPosition = new Vector3(-(-scale.x + scale.x * padSize) * 0.5f, 0f, dateText.transform.localPosition.z);
+        padRightGO.transform.localPosition = new Vector3(-(-scale.x + scale.x * padSize) * 0.5f, 0f, dateText != null ? dateText.transform.localPosition.z : padRightGO.transform.localPosition.z);
 
         size = scale.x;
 
