@@ -63,7 +63,7 @@ public class BabyWeekNode : MonoBehaviour
 			return;
 		// Only the y component is used; the x part of v is computed but never read.
 		Vector2 v = graph.size;
-		v.Scale(new Vector2(1.0f / 14, 1.0f / 3));
+		v.Scale(new Vector2(1.0f / 14, 1.0f / 14));
 		arrowOffsetX *= v.y;
 		arrowScale *= v.y;
 		boxSideOffset *= v.y;
@@ -93,6 +93,10 @@ public class BabyWeekNode : MonoBehaviour
 		// Rescale has to run before CropNode and before box placement so later offsets use
 		// graph-scaled values.
 		Rescale();
+		if(linkList == null)
+		{
+			linkList = new List<KeyValuePair<Transform, Transform>>();
+		}
 		CropNode();
 		if(targetList == null)
 		{
