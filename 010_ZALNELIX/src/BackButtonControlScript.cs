@@ -57,7 +57,7 @@ class BackButtonControlScript : ControlElementView<BackButtonControl>
 
         // Captions store line breaks as the two characters backslash and n; this turns them into
         // real newlines.
-        mButton.Text = Element.Caption.Replace("\\n", "\n");
+        mButton.Text = (Element.Caption ?? string.Empty).Replace("\\n", "\n");
         mButton.IsVisible = !string.IsNullOrEmpty(Element.Caption);
     }
 
