@@ -207,9 +207,9 @@ public class BoxFrameGrid : BoxGrid {
         InputMaster.Instance.RemovePointClickHandler(this.ButtonTableBack.GetComponent<Collider>());
         InputMaster.Instance.RemovePointDownHandler(this.ButtonTable.GetComponent<Collider>());
         InputMaster.Instance.RemovePointDownHandler(this.ButtonTableBack.GetComponent<Collider>());
-        // These two lines register the pointer-up handlers again rather than removing them.
-        InputMaster.Instance.AddPointUpEventHandler(this.ButtonTable.GetComponent<Collider>(), this.OnButtonTableUp);
-        InputMaster.Instance.AddPointUpEventHandler(this.ButtonTableBack.GetComponent<Collider>(), this.OnButtonTableBackUp);
+        // These two lines remove the pointer-up handlers.
+        InputMaster.Instance.RemovePointUpHandler(this.ButtonTable.GetComponent<Collider>());
+        InputMaster.Instance.RemovePointUpHandler(this.ButtonTableBack.GetComponent<Collider>());
         InputMaster.Instance.RemovePointClickHandler(this.ButtonWorkTime.GetComponent<Collider>());
         InputMaster.Instance.RemovePointClickHandler(this.ButtonFirstTimeBusy.GetComponent<Collider>());
         InputMaster.Instance.RemovePointClickHandler(this.ButtonSecondTimeBusy.GetComponent<Collider>());
