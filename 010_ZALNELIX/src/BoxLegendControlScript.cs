@@ -124,7 +124,7 @@ public class BoxLegendControlScript : ControlElementView<BoxLegendControl> {
             this.mPoint = NineUI.CreateImage(size, "ZALNELIX_BALANCE_table_point", Vector3.zero, false, this.gameObject);
         }
         else
-            this.mPoint.Size = tableSize;
+            this.mPoint.Size = new IntSize((Vector2)(this.PointSize * 100f));
         this.ArrangeObjects();
         // Replays the last move parameter so a re-setup keeps the marker where it was.
         this.ProceedMoveCommand(this.mOldMoveParamValue);
