@@ -63,10 +63,14 @@ public class BrickControlScript : ControlElementView<BrickControl>
             ActualSize.z / cubeSize.y
         );
 
-        // Text objects are created only on the first setup. Later setups update changed lines by
-        // index, so a title with more lines than the first one would index past these arrays.
-        if (mTextObjects == null)
+        // Text objects are created on the first setup and whenever the line count changes. Later
+        // setups update changed lines by index.
+        if (mTextObjects == null || mTextObjects.Length != texts.Length)
         {
+            if (mTextObjects != null)
+                foreach (var old in mTextObjects)
+                    Destroy(old);
+
             mTextObjects = new GameObject[texts.Length];
             mLastTexts = texts;
 
@@ -87,11 +91,10 @@ public class BrickControlScript : ControlElementView<BrickControl>
                 if (texts[i] != mLastTexts[i])
                 {
                     FlyingText.UpdateObject(mTextObjects[i], texts[i]);
-                    // Colour is refreshed only for lines whose text changed, so a change to Active
-                    // alone leaves the colours as they were.
-                    mTextObjects[i].GetComponent<Renderer>().material.color = bindingElement.Active ? HighlightColor : DefaultColor;
                     mLastTexts[i] = texts[i];
                 }
+                // Colour is refreshed for every line, so a change to Active alone is shown.
+                mTextObjects[i].GetComponent<Renderer>().material.color = bindingElement.Active ? HighlightColor : DefaultColor;
             }
 
         DropDownBox.SetActive(bindingElement.AllowSelect);
