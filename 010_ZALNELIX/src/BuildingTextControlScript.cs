@@ -66,8 +66,13 @@ public class BuildingTextControlScript : ControlElementView<BuildingTextControl>
     protected override void OnSetupView(BuildingTextControl element)
     {
         base.OnSetupView(element);
-        // A new instance is created on every setup; earlier instances and their click handlers
-        // stay in place.
+        // A new instance is created on every setup; the earlier instance is destroyed first and
+        // its click handlers are removed.
+        if (mBuildingTextGameObject)
+        {
+            InputMaster.Instance.RemovePointClickHandler(OnClick);
+            UnityEngine.Object.Destroy(mBuildingTextGameObject);
+        }
         mBuildingTextGameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load<GameObject>("BuildingText"));
 
         var options = new TextOptions3D
