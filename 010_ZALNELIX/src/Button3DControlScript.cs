@@ -19,6 +19,7 @@ public class Button3DControlScript : ControlElementView<Button3DControl> {
     private Material mMaterial;
     private Texture mNormalTexture;
     private Texture mPressedTexture;
+    private GameObject mCaptionGo;
 
     public float DepthDelta {
         get;
@@ -51,6 +52,8 @@ public class Button3DControlScript : ControlElementView<Button3DControl> {
         // Disabled halves RGB and keeps alpha.
         this.mMaterial.color = !this.Element.Disabled ? buttonColor : buttonColor * new Vector4(0.5f, 0.5f, 0.5f, 1f);
         this.mButtonGo.SetParent(this.gameObject, true);
+        if (this.mCaptionGo != null)
+            UnityEngine.Object.Destroy(this.mCaptionGo);
         if (string.IsNullOrEmpty(model.Caption))
             return;
         TextOptions3D options = new TextOptions3D() {
@@ -69,6 +72,7 @@ public class Button3DControlScript : ControlElementView<Button3DControl> {
         textFilter.transform.localScale = new Vector3(textScale, textScale, 1f);
         textFilter.GetComponent<Renderer>().material.color = !this.Element.Disabled ? captionColor : captionColor * new Vector4(0.5f, 0.5f, 0.5f, 1f);
         textFilter.gameObject.SetParent(this.gameObject, true);
+        this.mCaptionGo = textFilter.gameObject;
     }
 
     private void Start() {
