@@ -183,6 +183,12 @@ public class Column : MonoBehaviour
 
     public void ShowAllColumn()
     {
+        hiddenColumns.Clear();
+        if (m_point != null)
+        {
+            ShowColumn(-1);
+        }
+
         foreach (Transform temp in columns)
         {
             temp.gameObject.SetActive(true);
