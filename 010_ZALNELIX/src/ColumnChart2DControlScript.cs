@@ -66,9 +66,9 @@ public class ColumnChart2DControlScript : ControlElementView<ColumnChart2DContro
 			if (yAxisValue.Title == "0")
 				continue;
 
-			// Lines are placed by Value / range with no FromValue subtraction; a zero range
+			// Lines are placed by (Value - FromValue) / range, as the bars are; a zero range
 			// divides by zero.
-			Vector3 position = new Vector3(0, y0 - (yAxisValue.Value/yValueRange)*heightInPixels, 0);
+			Vector3 position = new Vector3(0, y0 - ((yAxisValue.Value - yAxis.FromValue)/yValueRange)*heightInPixels, 0);
 			IntSize size = new IntSize(width, 1);
 			NineRect rect = NineUI.CreateRect(size, Skinner.DefaultSkin, mColumnBarGameObject);
 			rect.Position = position;
