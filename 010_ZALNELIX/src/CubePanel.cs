@@ -90,13 +90,14 @@ public class CubePanel : MonoBehaviour
 		maxValue = maxValue < patients ? patients : maxValue;
 		maxValue = maxValue < workingTime ? workingTime : maxValue;
 		maxValue = maxValue < normative ? normative : maxValue;
+		if (maxValue <= 0f) maxValue = 1f;
 		
 		// Coefficients are square roots because each value is drawn as an area: a value half the
 		// maximum gets a side of sqrt(0.5), about 0.707 of the full cube.
-		coeffSelfRecord = Mathf.Sqrt((float) selfRecords / maxValue);
-		coeffPatients = Mathf.Sqrt((float) patients / maxValue);
-		coeffWorkingTime = Mathf.Sqrt((float) workingTime / maxValue);
-		coeffNormative = Mathf.Sqrt((float) normative / maxValue);
+		coeffSelfRecord = Mathf.Sqrt(Mathf.Max(0f, (float) selfRecords / maxValue));
+		coeffPatients = Mathf.Sqrt(Mathf.Max(0f, (float) patients / maxValue));
+		coeffWorkingTime = Mathf.Sqrt(Mathf.Max(0f, (float) workingTime / maxValue));
+		coeffNormative = Mathf.Sqrt(Mathf.Max(0f, (float) normative / maxValue));
 
 		// Indices 1 to 4 stand for green, orange, blue and brown. Cubes are laid in this fixed
 		// order, and InstantiateCubes only adds the part that sticks out past the area already
