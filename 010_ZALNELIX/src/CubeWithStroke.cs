@@ -103,6 +103,11 @@ class CubeWithStroke : MonoBehaviour
         Enabled = false;
     }
 
+    void OnDestroy()
+    {
+        Destroy();
+    }
+
     void Destroy()
     {
         if ( InputMaster.Instance != null )
