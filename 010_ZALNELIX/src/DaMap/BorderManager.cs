@@ -195,6 +195,15 @@ namespace DaMap
             GameObject.Destroy(border.GameObject);
 
             mBorders.Remove(border);
+
+            for (var node = mPendingBorders.First; node != null; node = node.Next)
+            {
+                if (node.Value.Data == border)
+                {
+                    mPendingBorders.Remove(node);
+                    break;
+                }
+            }
         }
 
         public void Remove(IMapLine iline)
