@@ -68,8 +68,8 @@ namespace DaMap
                     Id = way.Attribute("id").Value
                 });
             }
-            // Every relation becomes a region; a relation without a "name" or "ref" tag makes
-            // FirstOrDefault return null, and the following .Attribute call throws.
+            // Every relation becomes a region; a relation without a "name" or "ref" tag gets null
+            // for that value.
             foreach (XElement relation in xmap.Root.Elements("relation"))
             {
                 regions.Add(
@@ -77,8 +77,8 @@ namespace DaMap
                     {
                         OuterWays = relation.Elements("member").Where(member => member.Attribute("type").Value == "way" && member.Attribute("role").Value == "outer").Select(m => ways[m.Attribute("ref").Value]).ToList(),
                         InnerWays = relation.Elements("member").Where(member => member.Attribute("type").Value == "way" && member.Attribute("role").Value == "inner").Select(m => ways[m.Attribute("ref").Value]).ToList(),
-                        Name = relation.Elements("tag").FirstOrDefault(t => t.Attribute("k").Value == "name").Attribute("v").Value,
-                        Ref = relation.Elements("tag").FirstOrDefault(t => t.Attribute("k").Value == "ref").Attribute("v").Value
+                        Name = relation.Elements("tag").Where(t => t.Attribute("k").Value == "name").Select(t => t.Attribute("v").Value).FirstOrDefault(),
+                        Ref = relation.Elements("tag").Where(t => t.Attribute("k").Value == "ref").Select(t => t.Attribute("v").Value).FirstOrDefault()
                     }
                 );
             }
