@@ -26,10 +26,12 @@ public class DartsAnimatedShowHideAvailable : MonoBehaviour
 			case AnimationState.Hiding:
 				mProgressTime += Time.deltaTime;
 				OnHideProceed(Mathf.Clamp01(mProgressTime / mAnimationTime));
+				if (mProgressTime >= mAnimationTime) OnHideEnd();
 				break;
 			case AnimationState.Showing:
 				mProgressTime += Time.deltaTime;
 				OnShowProceed(Mathf.Clamp01(mProgressTime / mAnimationTime));
+				if (mProgressTime >= mAnimationTime) OnShowEnd();
 				break;
 		}
 	}
