@@ -38,7 +38,7 @@ public class DartsBoundSegment : DartsAnimatedShowHideAvailable
 		float deltaa = length / mSegmentCount;
 		
 		for (int i = 0; i < mSegmentCount + 1; i++)
-			matrixes[i] = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0f, 0f, (offset + i * deltaa)/ 180f * Mathf.PI), Vector3.one);
+			matrixes[i] = Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0f, 0f, offset + i * deltaa), Vector3.one);
 
 		if (gameObject.GetComponent<MeshFilter>().mesh == null)
 			gameObject.GetComponent<MeshFilter>().mesh = new Mesh();
