@@ -55,6 +55,8 @@ public class DartsBoundSegmentMaster : MonoBehaviour
 
 		float gap = 0f;
 
+		if (mAnimationInProgress) OnAnimationEnd();
+
 		for (int idx = 0; idx < 12; idx++)
 		{
 			// Only sectors marked as high-loaded get an arc drawn.
