@@ -36,6 +36,7 @@ public class DishSingleGraphControlScript : ControlElementView<DishSingleGraphCo
         Vector3 imgSize = new Vector3(Mathf.Min(ActualSize.x, ActualSize.y * GraphImage.DefaultAspect), Mathf.Min(ActualSize.y, ActualSize.x / GraphImage.DefaultAspect), ActualSize.z);
         graphImage.AlignToBounds(new Bounds(ActualSize / 2, imgSize), false, AlignType.Stretch, AlignType.Stretch, AlignType.Center);
 
+        InputMaster.Instance.RemovePointUpHandler(graphImage.GetComponent<MeshCollider>());
         InputMaster.Instance.AddPointUpEventHandler(graphImage.GetComponent<MeshCollider>(), OnGraphClick);
     }
 
