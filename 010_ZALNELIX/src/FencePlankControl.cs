@@ -99,10 +99,13 @@ public class FencePlankControl : MonoBehaviour
             index++;
         }
         // Reselecting the current plank keeps its state and only changes the chosen item. An
-        // unknown id leaves index equal to Count, so the indexing here throws.
+        // unknown id leaves index equal to Count; then everything is deselected and nothing
+        // selected.
         if (index != mSelectedIndex)
         {
             Deselect();
+            if (index == mPlanks.Count)
+                return;
             mPlanks[index].Select();
             mSelectedIndex = index;
         }
