@@ -39,6 +39,7 @@ public class FlatRatingControlScript : ControlElementView<FlatRatingControl>
 
         //определяем максимальное значение, чтобы определить доли остальных значений
         var maxValue = element.LineItems.Max(item => item.Value);
+        mLines = element.LineItems.ToList();
 
         cursor.y += captionHeight/2f;
         //создаем заголовок
@@ -83,9 +84,8 @@ public class FlatRatingControlScript : ControlElementView<FlatRatingControl>
 
     public void ClearLines()
     {
-        // Destroy is passed the component, so this removes the FlatRatingLine scripts, while their
-        // GameObjects remain.
-        mRatingLines.ForEach(Destroy);
+        // Destroy is passed each row's GameObject, so the rows with their text and bars are removed.
+        mRatingLines.ForEach(l => Destroy(l.gameObject));
         mRatingLines.Clear();
     }
 

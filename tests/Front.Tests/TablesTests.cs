@@ -222,7 +222,8 @@ namespace Front.Tests
             view.AddLine(new TitleValuePair { Id = "x", Title = "Педиатрия", Value = 50 });
             view.AddLine(new TitleValuePair { Id = "x", Title = "Онкология", Value = 60 });
             scene.Frame();
-            var line = view.transform.Cast<Transform>().First(t => t.name == "Line");
+            // ranked with the layout's lines: 100, 75, then the added 60 in the last row
+            var line = view.transform.Cast<Transform>().Last(t => t.name == "Line");
             Assert.Equal(new[] { "Онкология", "60" }, line.GetComponentsInChildren<TextMesh>().Select(t => t.text));
         }
 
