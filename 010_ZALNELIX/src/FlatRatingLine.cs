@@ -63,7 +63,8 @@ public class FlatRatingLine : MonoBehaviour
         var barBounds = new Bounds(barBoundsCenter, barBoundsSize);
         mBar = GameObject.CreatePrimitive(PrimitiveType.Quad);
         var barRenderer = mBar.GetComponent<MeshRenderer>();
-        barRenderer.material = mBarMaterial;
+        if (mBarMaterial != null)
+            barRenderer.material = mBarMaterial;
         // The texture repeats by aspect ratio, so the pattern keeps its proportions as the bar
         // stretches.
         barRenderer.material.mainTextureScale = new Vector2(barBoundsSize.x/barBoundsSize.y*2,1);
