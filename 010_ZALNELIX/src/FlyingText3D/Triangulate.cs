@@ -29,14 +29,14 @@ namespace FlyingText3D
                 bool useIndividualPoints;
 
                 //skip polygons with with less than 3 vertices, and don't triangulate holes
-                if (contourList[idx].side == Side.Out || vertexCounts[idx] < 3)
+                if (contourList[idx].side != Side.Out || vertexCounts[idx] < 3)
                     continue;
                 vertices = vertexList[idx];
                 vertexCount = vertexCounts[idx];
                 vertexCountLast = vertexCounts[idx];
                 useIndividualPoints = false;
                 //check if this polygon has any holes
-                if (idx + 1 < pointsList.Count && contourList[idx + 1].side == Side.Out)
+                if (idx + 1 < pointsList.Count && contourList[idx + 1].side != Side.Out)
                 {
                     useIndividualPoints = true;
                     //combine individual point lists into one array
