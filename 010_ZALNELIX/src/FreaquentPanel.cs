@@ -52,9 +52,9 @@ public class FreaquentPanel : MonoBehaviour
 		}
 
         diagramm.SetData(columnslimited);
-		// The series toggle buttons stay hidden and SwitchVisible ignores calls only when both x
-		// and y values are empty.
-		if (columnsData.xValues.Count==0 && columnsData.yValues.Count==0) {
+		// The series toggle buttons stay hidden and SwitchVisible ignores calls only when there
+		// are no x values.
+		if (columnsData.xValues.Count==0) {
 			canSwitch = false;
 			greenBtn.SetActive (false);
 			orangeBtn.SetActive (false);
