@@ -169,9 +169,8 @@ class GanttBar : GanttElement
 			}
 			else
 			{
-				// With no red/yellow border this is start minus end, which is negative for a
-				// forward period.
-				color0Amount = (factStartDate - factEndDate).Ticks;
+				// With no red/yellow border the whole fact period is red.
+				color0Amount = (factEndDate - factStartDate).Ticks;
 			}
 
 			mColorAmounts.TargetValue = new Vector3(color0Amount, color1Amount, color2Amount);
