@@ -459,7 +459,7 @@ public class Graph : GraphBase
     }
 
     protected void HideNShowPointTriple(Vector3 point) {
-        if (this.valuesAxisX == null) {
+        if (this.valuesAxisX == null || this.valuesAxisX.Count == 0) {
             return;
         }
         Vector3 pos = this.windowGraph.InverseTransformPoint(point);
