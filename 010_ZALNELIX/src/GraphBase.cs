@@ -311,9 +311,9 @@ public class GraphBase : MonoBehaviour {
 		Vector3 scale = dragPoint.localScale;
 		if (isDoubleTouch)
 		{
-			// A pinch multiplies the scale by the pinch ratio times the current scale, so the zoom
-			// speeds up as the scale grows.
-			scale.x *= delta * scale.x * zoomCoef;
+			// A pinch changes the scale by the pinch ratio's departure from 1, times the current
+			// scale and zoomCoef, so the zoom speeds up as the scale grows.
+			scale.x *= 1f + (delta - 1f) * scale.x * zoomCoef;
 		}
 		else
 		{
@@ -345,9 +345,8 @@ public class GraphBase : MonoBehaviour {
 		Vector3 pos = graphRoot.localPosition;
 		Vector3 scale = graphRoot.localScale;
 
-		// The view is not allowed to zoom out beyond all the data. This divides by zero when
-		// endIndexGlobal is 0.
-		scale.x = Mathf.Max(1f / endIndexGlobal, scale.x);
+		// The view is not allowed to zoom out beyond all the data. The divisor is kept at least 1.
+		scale.x = Mathf.Max(1f / Mathf.Max(1, endIndexGlobal), scale.x);
 		// Keeps the right edge from passing the last point. With 21 points at scale 0.1, x stays
 		// in [-1, 0].
 		pos.x = Mathf.Clamp(pos.x, -(endIndexGlobal * scale.x - 1), 0);
@@ -459,7 +458,7 @@ public class GraphBase : MonoBehaviour {
 		Vector3[] vertices = new Vector3[pointsCount * 2 + divs * 4];
 		Color32[] colors = new Color32[pointsCount * 2 + divs * 4];
 		Vector2[] uv = new Vector2[pointsCount * 2 + divs * 4];
-		int[] triangles = new int[(pointsCount - 1) * 6 + divs * 6];
+		int[] triangles = new int[pointsCount * 3 + divs * 6];
 
 		for (int i = 0; i < pointsCount; i++)
 		{
