@@ -174,7 +174,11 @@ public class GraphLaunchpad : GraphBase
 
     private void UpdateIndexPoint()
     {
-        if (this.lastIndexTextClickPoint == -1) { return; }
+        if (this.lastIndexTextClickPoint == -1)
+        {
+            if (textClickPoint != null) { textClickPoint.GetComponent<TextMesh>().text = string.Empty; }
+            return;
+        }
         // The index is clamped into [beginIndex, endIndex], so the range check below can never
         // fire. An index outside the visible range sticks to the nearest edge.
         int saveIndex = Mathf.Clamp(this.lastIndexTextClickPoint, this.beginIndex, this.endIndex);
