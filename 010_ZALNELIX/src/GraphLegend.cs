@@ -249,7 +249,9 @@ public class GraphLegend : MonoBehaviour
 		if (mRaiser == null)
 			return;
 
-		var key = mColliderKeys[col];
+		string key;
+		if (!mColliderKeys.TryGetValue(col, out key))
+			return;
 		mRaiser(key);
 	}
 }
