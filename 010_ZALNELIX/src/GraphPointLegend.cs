@@ -211,7 +211,9 @@ public class GraphPointLegend : MonoBehaviour
         // Taps do nothing unless a handler was passed to SetValues.
         if(mRaiser == null)
             return;
-        var key = mColliderKeys[col];
+        string key;
+        if (!mColliderKeys.TryGetValue(col, out key))
+            return;
         mRaiser(key);
     }
 }
