@@ -264,8 +264,9 @@ namespace Graphing
             try
             {
                 // Float division, so with 5 values the width is 0.25 and bar centres sit at 0.125,
-                // 0.375 and so on across the unit-wide root.
-                width = 1f / (mValues.Count - 1);
+                // 0.375 and so on; the control scales the root by (n-1)/n to fit them. A single
+                // value takes the whole width.
+                width = 1f / Mathf.Max(1, mValues.Count - 1);
             }
             catch (System.Exception e)
             {
@@ -339,6 +340,11 @@ namespace Graphing
                     {
                         continue;
                     }
+                    if (!mColumns.ContainsKey(i))
+                    {
+                        SetValues(minValue, maxValue);
+                        return;
+                    }
                     var posX = width * (i + 0.5f);
 
                     mColumns[i].transform.localScale = new Vector3(width * WidthScale * 0.01f, 0.00124f * (
@@ -346,10 +352,12 @@ namespace Graphing
                     if (value < 0)
                     {
                         mColumns[i].transform.localPosition = new Vector2(posX - width * WidthScale * 0.5f * Mathf.Sign(value), 0.5f + value * 0.5f);
+                        mColumns[i].transform.localRotation = Quaternion.Euler(new Vector3(0, 0, 180));
                     }
                     else
                     {
                         mColumns[i].transform.localPosition = new Vector2(posX - width * WidthScale * 0.5f * Mathf.Sign(value), 0.5f + value * 0.5f);
+                        mColumns[i].transform.localRotation = Quaternion.identity;
                     }
                 }
             }
