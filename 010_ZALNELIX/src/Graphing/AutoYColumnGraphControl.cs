@@ -103,7 +103,7 @@ namespace Graphing
 
         public void SetMaxMinValues(float minValue, float maxValue)
         {
-            bool changed = (mMaxValue != maxValue);
+            bool changed = (mMaxValue != maxValue || mMinValue != minValue);
             mMinValue = minValue;
             mMaxValue = maxValue;
             if (changed) SetAllValues();
@@ -625,7 +625,7 @@ namespace Graphing
         {
             AutoYColumnGraph nearestGraph = null;
             // Only graphs closer than mMaxValue to y can be chosen. If none is enabled or none is
-            // close enough, nearestGraph stays null.
+            // close enough, nearestGraph stays null and nothing is shown.
             float min = mMaxValue;
 
             foreach (AutoYColumnGraph graph in mGraphs)
@@ -640,6 +640,7 @@ namespace Graphing
                 }
             }
 
+            if (nearestGraph == null) return;
             var title = nearestGraph.GetTitle(x);
             var yPos = nearestGraph.GetSummatedValue(x) / mMaxValue - 1;
 
