@@ -248,7 +248,8 @@ namespace Graphing
 
 		private void Update()
 		{
-			UpdateAspectRatio();
+			if (mRoot != null)
+				UpdateAspectRatio();
 		}
 
 		Material mMaterial;
