@@ -497,8 +497,8 @@ namespace Graphing
             mXAxis.UseHalfSizeOffset = true;
 
             // A true result means the X labels wrap to two lines. The bottom margin is doubled and
-            // the selector is told. Calling this again doubles the margin again.
-            if (mXAxis.SetValues(titles, Color.white))
+            // the selector is told. The margin is doubled only once.
+            if (mXAxis.SetValues(titles, Color.white) && !mDoubleLine)
             {
                 Margins.w *= 2;
                 mDoubleLine = true;
@@ -737,7 +737,7 @@ namespace Graphing
             foreach (ColumnGraph item in mGraphs)
             {
                 // Picks the enabled series whose stacked value at x is nearest to the tapped y. If
-                // all diffs are at least mMaxValue, graph stays null and the next line throws.
+                // all diffs are at least mMaxValue, graph stays null and nothing is shown.
                 if (mEnableStates.Count > 0 && !mEnableStates[item.Key])
                 {
                     continue;
@@ -752,6 +752,7 @@ namespace Graphing
                 }
             }
 
+            if (graph == null) return;
             string label = graph.GetTitle(x);
             float pYPosition = (graph.GetSummatedValue(x) / mMaxValue) - 1.0f;
 
@@ -1094,11 +1095,11 @@ namespace Graphing
 
         private void OnDestroy()
         {
-            // The handlers were registered on the graph root's collider, but these calls pass this
-            // object's own collider.
-            InputMaster.Instance.RemovePointDragHandler(GetComponent<Collider>());
-            InputMaster.Instance.RemovePointUpHandler(GetComponent<Collider>());
-            InputMaster.Instance.RemovePointClickHandler(GetComponent<Collider>());
+            // The handlers were registered on the graph root's collider, so these calls pass that
+            // same collider.
+            InputMaster.Instance.RemovePointDragHandler(mGraphRoot.GetComponent<Collider>());
+            InputMaster.Instance.RemovePointUpHandler(mGraphRoot.GetComponent<Collider>());
+            InputMaster.Instance.RemovePointClickHandler(mGraphRoot.GetComponent<Collider>());
         }
 
         /// <summary>
