@@ -230,10 +230,10 @@ namespace Graphing
 				{
 					mSelector.Move = value;
 				}
-				// UpdateCaps reads mMove, which is only assigned after this call, so the end caps
-				// use the previous move value.
-				UpdateCaps();
+				// UpdateCaps reads mMove, so it is assigned before this call and the end caps
+				// use the new move value.
 				mMove = value;
+				UpdateCaps();
 			}
 		}
 
@@ -585,16 +585,16 @@ namespace Graphing
 
 			for (int i = 0; i < values.Count - 1; i++)
 			{
-				// maxValue is used as a raw divisor here, unlike UpdateCaps, which guards against
-				// zero. At least two values are needed for any quad, and emptyValues must be as
+				// A zero maxValue gives zero heights, as in UpdateCaps. At least two values are
+				// needed for any quad, and emptyValues must be as
 				// long as values.
-				float y1 = values[i]/maxValue;
-				float y2 = values[i + 1]/maxValue;
+				float y1 = maxValue == 0 ? 0 : values[i]/maxValue;
+				float y2 = maxValue == 0 ? 0 : values[i + 1]/maxValue;
 
 				// With ignorePrevValues the shadow reaches down to 0. Otherwise its lower edge
 				// follows prevValues, which must then be at least as long as values.
-				float yOld1 = ignorePrevValues ? 0.0f : prevValues[i]/maxValue;
-				float yOld2 = ignorePrevValues ? 0.0f : prevValues[i + 1]/maxValue;
+				float yOld1 = ignorePrevValues || maxValue == 0 ? 0.0f : prevValues[i]/maxValue;
+				float yOld2 = ignorePrevValues || maxValue == 0 ? 0.0f : prevValues[i + 1]/maxValue;
 
 
                 float x1 = (float) i/((float) values.Count - 1);
@@ -668,8 +668,8 @@ namespace Graphing
 				// once per mesh. The left face uses values[0], the first point of the series.
 				if (i == values.Count - 2)
 				{
-					float y11 = values[0] / maxValue;
-					float y22 = values[i + 1] / maxValue;
+					float y11 = maxValue == 0 ? 0 : values[0] / maxValue;
+					float y22 = maxValue == 0 ? 0 : values[i + 1] / maxValue;
 
 					y11 = Mathf.Clamp(y11, Width, 1.0f);
 					y22 = Mathf.Clamp(y22, Width, 1.0f);
