@@ -66,8 +66,8 @@ namespace Graphing
                 ShowCheckerMode = true;
                 Background.SetActive(false);
                 CheckerFrame.SetActive(true);
-                Checker.SetActive(true);
-                ShowChecker = true;
+                Checker.SetActive(mExposeMode ? mStateInExposeMode : mStateInCollapseMode);
+                ShowChecker = mExposeMode ? mStateInExposeMode : mStateInCollapseMode;
                 if (Label)
                 {
                     Label.SetActive(false);
