@@ -598,10 +598,9 @@ namespace Graphing
                 // rows.
                 Grid.YCount = values.Count - (1 - ((toValue - values[values.Count - 1]) / (values[1] - values[0])));
             }
-            else
+            else if (Grid != null)
             {
-                // This branch also runs when Grid is null, so Grid must be assigned even when
-                // values has one entry or fewer.
+                // With one value or fewer the grid has no rows.
                 Grid.YCount = 0;
             }
 
