@@ -84,7 +84,7 @@ namespace Graphing
 
             if (mOutOfAreaHide || Hide)
             {
-                if (mAlpha != 0f)
+                if (mAlpha != 0f || mRenderers.Any(r => r.enabled))
                 {
 
                     if (mOutOfAreaHide || Hide)
