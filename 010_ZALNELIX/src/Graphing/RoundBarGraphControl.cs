@@ -318,7 +318,7 @@ namespace Graphing {
         private void UpdatePositions() {
             if (mXAxis != null) {
                 mXAxis.transform.localPosition = new Vector3(Margins.x * mSize.y + 0.5f * mGraphRoot.localScale.x / (mCount == 0 ? 1 : mCount), Margins.w * mSize.y, 0);
-                mXAxis.transform.localScale = new Vector3(mGraphRoot.localScale.x, mGraphRoot.localScale.y, 1);
+                mXAxis.transform.localScale = new Vector3(mGraphRoot.localScale.x - mGraphRoot.localScale.x / (mCount == 0 ? 1 : mCount), mGraphRoot.localScale.y, 1);
                 mXAxis.ResetScale();
             }
 
@@ -332,7 +332,7 @@ namespace Graphing {
                 Margins.x = CharacterOffset + axisMeshBounds.size.x/mSize.y;
                 mYAxis.transform.localPosition = new Vector3(Margins.x * mSize.y, Margins.w * mSize.y, 0);
             }
-            mGraphRoot.localPosition = new Vector3(Margins.x * mSize.y, mSize.y - Margins.y * mSize.y, 0);
+            mGraphRoot.localPosition = new Vector3(Margins.x * mSize.y, mSize.y - Margins.y * mSize.y, mGraphRootZOffset);
             mGraphRoot.localScale = new Vector3(mSize.x - (Margins.x + Margins.z) * mSize.y, mSize.y - (Margins.y + Margins.w) * mSize.y, 1);
 
             if (mLegend != null) {
