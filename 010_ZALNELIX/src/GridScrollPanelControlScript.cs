@@ -71,7 +71,7 @@ public class GridScrollPanelControlScript : BaseScrollPanelControlScript<evvoLin
                         ++j;
                     }
                 }
-                k = i % Element.Column + j * 3;
+                k = i % Element.Column + j * Element.Column;
             }
             else
             {
