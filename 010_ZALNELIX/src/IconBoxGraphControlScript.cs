@@ -242,7 +242,7 @@ public class IconBoxGraphControlScript : ControlElementView<IconBoxGraphControl>
                 // cell's background, then turned back on.
                 GetComponent<Collider>().enabled = false;
                 var hit = InputMaster.Instance.GetRaycastHitedInfo();
-                var cell = hit.collider.transform.parent.GetComponent<IconBoxGraphCell>();
+                var cell = hit.collider != null ? hit.collider.transform.parent.GetComponent<IconBoxGraphCell>() : null;
                 if (cell != null)
                 {
                     // With selection disabled, a tap still raises the Click event.
