@@ -16,12 +16,14 @@ public class ImageControlScript : ControlElementView<ImageControl>
         // element.
         mConstantProportion = !bindingElement.Stretch;
 
-        if (gameObject.GetComponent<MeshRenderer>() == null)
+        mMeshRenderer = gameObject.GetComponent<MeshRenderer>();
+        if (mMeshRenderer == null)
         {
             mMeshRenderer = gameObject.AddComponent<MeshRenderer>();
         }
 
-        if (gameObject.GetComponent<MeshFilter>() == null)
+        mMeshFilter = gameObject.GetComponent<MeshFilter>();
+        if (mMeshFilter == null)
         {
             mMeshFilter = gameObject.AddComponent<MeshFilter>();
         }
