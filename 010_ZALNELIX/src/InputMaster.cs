@@ -799,12 +799,10 @@ public class InputMaster
 		// The camera is stored even when nothing is hit, and is then null, which later silences
 		// the camera events for this press.
 		var hit = GetRayHitInfo(out mCurCamera);
+		// The press timer restarts on every press and advances while the pointer is held.
+		mCurPointerDownTime = 0;
 		if (hit.collider != null)
 		{
-			// The press timer restarts only when an object is hit; with no object, the drag that
-			// advances it never runs, so an empty-area release is judged by distance and the last
-			// stored time.
-			mCurPointerDownTime = 0;
 			mCurCollider = hit.collider;
 			mCurHitPosition = hit.point;
 			FirePointerDown(mCurCollider, new PointerDownArgs() { HitPoint = mCurHitPosition, ScreenPosition = GetInvTransformPosition(mCurMousePosition) });
@@ -818,12 +816,12 @@ public class InputMaster
 
 	private void ProceedPointerDrag()
 	{
+		// Press time accumulates while the pointer is held, so a still pointer still counts
+		// toward the click duration.
+		mCurPointerDownTime += Time.deltaTime;
+
 		if (mCurCollider == null)
 			return;
-
-		// Press time accumulates only while dragging a grabbed object, so a still pointer held on
-		// an object still counts toward the click duration.
-		mCurPointerDownTime += Time.deltaTime;
 
 		var tf = GetInvTransformPosition(mCurMousePosition);
 		// Compares the current position with the last stored raw mouse position after mapping it
@@ -1103,7 +1101,7 @@ public class InputMaster
 		{
 			ProceedPointerDown();
 		}
-		else if (mPointerDown && Input.GetMouseButton(0) && mCurCollider != null)
+		else if (mPointerDown && Input.GetMouseButton(0))
 		{
 			// While two or more touches are down, one-finger drag is suspended in favour of the
 			// two-finger drag below.
