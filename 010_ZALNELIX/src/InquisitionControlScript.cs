@@ -183,6 +183,13 @@ public class InquisitionControlScript : ControlElementView<InquisitionControl>
                         mInquisitionMaster.SetCurrentRegionColorsEnabled(new List<string>() { "Red", "Green", "Yellow", "Gray" });
                     }
                 }
+                else if (lpuIdParam != null && (typeParam == null || typeParam.Value != "ClusterDoc"))
+                {
+                    // Before setup a clinic selection is kept for OnSetupView; a cluster doctor's
+                    // key is no clinic.
+                    _requireSelectLpu = true;
+                    _lpuIdToSelect = lpuIdParam.Value;
+                }
                 break;
             case "toggleItem":
                 typeParam = command.Params.FirstOrDefault(x => x.Key == "Type");
@@ -216,7 +223,7 @@ public class InquisitionControlScript : ControlElementView<InquisitionControl>
                 break;
             case "doctorsenabled":
                 var doctorColors = CommandExtention.GetParamValue(command, "FilterColors", null);
-                if (doctorColors != null)
+                if (doctorColors != null && mInquisitionMaster != null)
                 {
                     // A comma-separated list, with no trimming of spaces around names.
                     List<string> colors = doctorColors.Split(new char[] { ',' }).ToList<string>();
@@ -226,7 +233,7 @@ public class InquisitionControlScript : ControlElementView<InquisitionControl>
                 break;
             case "regionsenabled":
                 var regionColors = CommandExtention.GetParamValue(command, "FilterColors", null);
-                if (regionColors != null)
+                if (regionColors != null && mInquisitionMaster != null)
                 {
                     List<string> colors = regionColors.Split(new char[] { ',' }).ToList<string>();
                     mInquisitionMaster.highlightMode = InquisitionMaster.HighlightMode.Regions;
