@@ -177,7 +177,7 @@ public class InquisitionInfoControlScript : ControlElementView<InquisitionInfoCo
         mMyContentRoot.transform.localPosition = new Vector3(0, ActualSize.y, 0f);
         mMyContentRoot.transform.localScale = GetXYScaleRatio(new Vector3(200, 300, 1), ActualSize);
 
-        string selectedId = mLpuData != null ? mLpuData.ID : Element.InquisitionInfoData.FirstOrDefault().ID;
+        string selectedId = mLpuData != null ? mLpuData.ID : Element.InquisitionInfoData.Select(d => d.ID).FirstOrDefault();
 
         Select(selectedId);
     }
