@@ -93,7 +93,7 @@ public class LSDCell : MonoBehaviour
         if (active && !mIsCreated)
             Create();
 
-        if (Hide)
+        if (Hide && mIsCreated)
         {
             mElapsedHideTime = HideDuration;
             mRoot.gameObject.SetActive(false);
