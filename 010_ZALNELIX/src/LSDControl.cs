@@ -313,16 +313,15 @@ public class LSDControl : MonoBehaviour
 			return;
 		}
 
-		// The host is told about the new visible dates before the early return below, so it hears
-		// of the change even when the window does not move.
-		this.RaiseVisibleTagsChangedEvent(string.Join(",", mDateKeys.GetRange(from, to - from).ToArray()));
-
 		// When a selected date would leave the window, the objects, mIndex and root position stay
 		// as they are.
 		if (this.mSelectedDateIndex != -1 && (this.mSelectedDateIndex < from || this.mSelectedDateIndex > to - 1))
 		{
 			return;
 		}
+
+		// The host is told about the new visible dates once the window is known to move.
+		this.RaiseVisibleTagsChangedEvent(string.Join(",", mDateKeys.GetRange(from, to - from).ToArray()));
 
 		int currentItemsFrom = 0;
 		int currentItemsTo = 0;
@@ -343,7 +342,7 @@ public class LSDControl : MonoBehaviour
 			currentItemsFrom = to;
 			currentItemsTo = currentTo;
 			itemsFrom = from;
-			itemsTo = currentFrom;
+			itemsTo = Mathf.Min(currentFrom, to);
 		}
 
 		for (int i = currentItemsFrom; i < currentItemsTo; i++)
@@ -371,7 +370,7 @@ public class LSDControl : MonoBehaviour
 
 		if (this.mSelectedDateIndex != -1)
 		{
-			this.mBack.ForceMove(count);
+			this.mBack.ForceMove(from - mIndex);
 		}
 
 		mIndex = from;
