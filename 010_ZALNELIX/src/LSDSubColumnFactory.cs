@@ -146,17 +146,16 @@ public static class LSDSubColumnFactory
 			
 			if (current.x < left.x && next.x > left.x) {
 				
-				// The lerp fraction is an x-distance divided by the full edge length, not by the
-				// edge's x-extent. So the crossing lands exactly on the line only for edges
-				// parallel to x.
-				var value = (next.x - left.x) / vec.magnitude;
+				// The lerp fraction is an x-distance divided by the edge's x-extent, so the
+				// crossing lands exactly on the line.
+				var value = (next.x - left.x) / Mathf.Abs (vec.x);
 				var crossing = Vector2.Lerp (next, current, value);
 				
 				first.Add (crossing);			
 			}
 			else if (current.x > left.x && next.x < left.x) {
 				
-				var value = (current.x - left.x) / vec.magnitude;
+				var value = (current.x - left.x) / Mathf.Abs (vec.x);
 				var crossing = Vector2.Lerp (current, next, value);
 				
 				first.Add (crossing);			
@@ -177,14 +176,14 @@ public static class LSDSubColumnFactory
 			
 			if (current.x < right.x && next.x > right.x) {
 				
-				var value = (next.x - right.x) / vec.magnitude;
+				var value = (next.x - right.x) / Mathf.Abs (vec.x);
 				var crossing = Vector2.Lerp (next, current, value);
 				
 				second.Add (crossing);			
 			}
 			else if (current.x > right.x && next.x < right.x) {
 				
-				var value = (current.x - right.x) / vec.magnitude;
+				var value = (current.x - right.x) / Mathf.Abs (vec.x);
 				var crossing = Vector2.Lerp (current, next, value);
 				
 				second.Add (crossing);			
