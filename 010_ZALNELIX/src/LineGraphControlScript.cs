@@ -27,7 +27,7 @@ public class LineGraphControlScript : ControlElementView<LineGraphControl>
     #endregion
     #region Properties
 
-    private static Vector3? InitialScale;
+    private Vector3? InitialScale;
 
     private ICubeModule mCubeModule;
 
@@ -93,6 +93,7 @@ public class LineGraphControlScript : ControlElementView<LineGraphControl>
         Bounds realBounds = this.MyContentRoot.GetMeshBounds();
         Vector3 ratio = ElementView.GetXYScaleRatio(realBounds.size, this.ActualSize);
         this.MyContentRoot.transform.localScale = ratio;
+        InitialScale = ratio;
         // The content root is centred in the control area and pushed one unit along z.
         this.MyContentRoot.transform.localPosition = new Vector3(this.ActualSize.x*0.5f, this.ActualSize.y*0.5f, 1);
         this.Init( );
@@ -119,8 +120,8 @@ public class LineGraphControlScript : ControlElementView<LineGraphControl>
             this.mCubeModule = CubeNewModule.instance;
         }
 
-        // InitialScale is static, so the first instance to initialise fixes the restore scale for
-        // every instance.
+        // InitialScale is per instance; if setup has not set it yet, the current scale is kept as
+        // the restore scale.
         if( InitialScale.HasValue == false )
         {
             InitialScale = this.MyContentRoot.transform.localScale;
