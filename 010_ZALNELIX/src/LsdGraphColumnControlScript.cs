@@ -227,6 +227,7 @@ public class LsdGraphColumnControlScript : ControlElementView<LsdGraphColumnCont
 				mCommands = new List<evvoLin.Platform.Entity.Command> ();
 			}
 			mCommands.Add (command);
+			return;
 		}
 		
 		// -1 is what SelectItem, SelectRow and SelectDate receive when a parameter is missing or
