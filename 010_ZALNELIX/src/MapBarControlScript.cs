@@ -24,6 +24,7 @@ public class MapBarControlScript : ControlElementView<MapBarControl>, IMapPlacer
 		
 		if (element.ColorBarItems.Count > 0) //It is required that such data should be sent
 		{
+			mBar.SetActive(true);
 			// Reading .material creates a per-renderer copy, which OnDestroy destroys.
 			mMaterial = mBar.GetComponent<Renderer>().material;
 			
