@@ -164,12 +164,12 @@ public class MapIconCircleControlScript : ControlElementView<MapIconCircleContro
                 break;
             case MapArrangeMethod.Bottom:
                 // Bottom and Top spread icons over a half circle including both ends, so 3 icons
-                // sit 90 degrees apart; a single icon divides by zero here.
-                angleDelta = 180.0f / (count - 1);
+                // sit 90 degrees apart; a single icon stays at the start angle.
+                angleDelta = count > 1 ? 180.0f / (count - 1) : 0;
                 leftOffsetAngle = 90;
                 break;
             case MapArrangeMethod.Top:
-                angleDelta = 180.0f / (count - 1);
+                angleDelta = count > 1 ? 180.0f / (count - 1) : 0;
                 leftOffsetAngle = -90;
                 break;
         }
