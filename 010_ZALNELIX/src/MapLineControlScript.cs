@@ -33,6 +33,10 @@ public class MapLineControlScript : MapItemBaseControl<MapLineControl>
     /// Фильтр по тегу
     /// </summary>
     private string mTag = string.Empty;
+    /// <summary>
+    /// Видимость линий
+    /// </summary>
+    private bool mVisible = true;
 
     /// <summary>
     /// See <see cref="ControlElementView.OnSetupView" />
@@ -125,6 +129,7 @@ public class MapLineControlScript : MapItemBaseControl<MapLineControl>
         if (from == null || to == null) return;
 
         GameObject lineObj = new GameObject(string.Format("Line {0} - {1}", fromItem.ID, toItem.ID), typeof(LineRenderer));
+        lineObj.SetActive(mVisible);
         LineRenderer line = lineObj.GetComponent<LineRenderer>();
         // Parented under the markers root so the line moves with the markers.
         lineObj.SetParent(MapControlScript.Instance.Map.MarkersRoot, true);
@@ -163,6 +168,7 @@ public class MapLineControlScript : MapItemBaseControl<MapLineControl>
     {
         set
         {
+            mVisible = value;
             foreach (LineItem line in mLines)
             {
                 if (line.mRendererRef.IsAlive)
@@ -196,7 +202,10 @@ public class MapLineControlScript : MapItemBaseControl<MapLineControl>
         {
             if (line.mRendererRef.IsAlive)
             {
-                Destroy(((LineRenderer)line.mRendererRef.Target).gameObject);
+                LineRenderer renderer = (LineRenderer)line.mRendererRef.Target;
+                // The line's own material copy goes with it; the shared RendererMaterial stays.
+                if (renderer.sharedMaterial != RendererMaterial) Destroy(renderer.sharedMaterial);
+                Destroy(renderer.gameObject);
             }
         }
         mLines.Clear();
