@@ -77,7 +77,7 @@ public class MapRingControlScript : ControlElementView<MapRingControl>, IMapPlac
         template.triangles = triangles;
 
         // Each item's arc is Value/total*360. For values 1, 1 and 2 this gives 90°, 90° and 180°.
-        // A total of zero gives NaN angles.
+        // A total of zero gives zero-width arcs.
         var total = Element.RoundBarItem.Sum(barItem => barItem.Value);
 
         float angle = 0f;
@@ -91,11 +91,11 @@ public class MapRingControlScript : ControlElementView<MapRingControl>, IMapPlac
         foreach (var barItem in Element.RoundBarItem)
         {
             materials[combineIndex] = new Material(Shader.Find("Diffuse")) { color = barItem.ColorARGB.ToColor() };
-            var arcAngle = barItem.Value / total * 360f;
+            var arcAngle = total == 0 ? 0f : barItem.Value / total * 360f;
 
             // Extrudes in steps of at most 10° so the curve looks smooth. For example, 95° becomes
             // 10 steps of 9.5° with 11 matrices.
-            var stepCount = Mathf.CeilToInt(arcAngle / 10f);
+            var stepCount = Mathf.Max(1, Mathf.CeilToInt(arcAngle / 10f));
             var edgeAngle = arcAngle / stepCount;
 
             var matrices = Enumerable.Range(0, stepCount + 1).Select(j => Matrix4x4.TRS(Vector3.zero, Quaternion.Euler(0f, angle + edgeAngle * j, 0f), Vector3.one)).ToArray();
