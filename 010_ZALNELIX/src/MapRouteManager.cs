@@ -91,6 +91,7 @@ internal class MapRouteManager
     {
         mTotalTime = 0;
         mIntervalIndex = 0;
+        mIntervals.Clear();
 
         // Route points are converted to Mercator once, so the spline is built in projected
         // coordinates rather than in latitude and longitude.
@@ -118,8 +119,8 @@ internal class MapRouteManager
             MapRoutePoint p2 = points[i2];
             MapRoutePoint p3 = points[i3];
 
-            // BuildSplines appends without clearing mIntervals, so calling InitSpline again adds a
-            // second set of intervals after the first.
+            // BuildSplines clears mIntervals first, so calling InitSpline again replaces the
+            // previous set of intervals.
             mIntervals.Add(new TrackInterval
                 {
                     CenterX = CreateData(mercatorPoints[i0].X, mercatorPoints[i1].X, mercatorPoints[i2].X, mercatorPoints[i3].X),
