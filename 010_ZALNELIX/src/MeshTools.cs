@@ -243,6 +243,7 @@ public static class MeshTools
 	         23, 22, 21,    // Top
          };
 
+        mesh.Clear();
         mesh.vertices = vertices;
         mesh.uv = uv;
         mesh.triangles = triangles;
@@ -297,7 +298,7 @@ public static class MeshTools
             new Vector3( maxX         ,ground+height-chamfer  ,-maxZ + chamfer    ),
             new Vector3( maxX         ,ground+chamfer         ,-maxZ + chamfer    ),
             new Vector3( maxX         ,ground+chamfer         ,maxZ - chamfer     )
-        }.Select(v => Quaternion.Euler(0, (angle + padding) / 2, 0) * v).ToArray();
+        }.Select(v => Quaternion.Euler(0, angle / 2, 0) * v).ToArray();
         // Groups, in order: inner face with its corner triangles and chamfer strips, the side band
         // between the chamfer rings, the outer chamfer strips, and the outer face with its
         // corners.
