@@ -175,6 +175,7 @@ public class MessageBox : MonoBehaviour {
 		isCritical = false;
 		OnButtonClick(MessageBoxButtonType.Btn_NONE);
 		this.windowState = WindowState.MSHidden;
+		iTween.Stop(this.gameObject);
 	}
 	
 	/// <summary>
@@ -286,7 +287,7 @@ public class MessageBox : MonoBehaviour {
 			GUI.matrix = Matrix4x4.TRS(new Vector3(this.screenW / 2 - (this.WarningRect.width / 2) * this.guiscale, this.screenH / 2 - (this.WarningRect.height / 2) * this.guiscale, 0), Quaternion.identity, new Vector3(this.guiscale, this.guiscale, 1));
 			MessageBoxButtonType bclicked = ShowMessage(this.MessageTitle, this.MessageText, this.messageType, this.bOk, this.bYes, this.bNo, this.bRetry, this.bExit, this.bReport);
 			GUI.matrix = svMat;
-			if(bclicked != MessageBoxButtonType.Btn_NONE) {
+			if(bclicked != MessageBoxButtonType.Btn_NONE && windowState != WindowState.MSHiding) {
 				OnButtonClick(bclicked);
 			}
 		}
