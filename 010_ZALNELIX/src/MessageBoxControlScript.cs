@@ -9,6 +9,7 @@ public class MessageBoxControlScript : ControlElementView<MessageBoxControl>
 {
     private string mText = string.Empty;
     private bool mSubscribed;
+    private static MessageBoxControlScript sShownBy;
 
     private MessageButton GetButton(MessageBoxButtonType type)
     {
@@ -41,6 +42,7 @@ public class MessageBoxControlScript : ControlElementView<MessageBoxControl>
         switch (command.Name)
         {
             case StrShow:
+                sShownBy = this;
                 MessageBox.Instance.Show(
                     Element.Title,
                     mText.Replace("\\n","\n"),
@@ -79,10 +81,15 @@ public class MessageBoxControlScript : ControlElementView<MessageBoxControl>
     }
 
     /// <summary>
-    /// Each button whose type matches raises its event.
+    /// Only the control that showed the box handles its click, once: each of its buttons whose type
+    /// matches raises its event.
     /// </summary>
     private void ProceedClick(MessageBoxButtonType type)
     {
+        if (sShownBy != this || Element.MessageButton == null)
+            return;
+        sShownBy = null;
+
         foreach (var button in Element.MessageButton)
         {
             if (button.Type == type)
