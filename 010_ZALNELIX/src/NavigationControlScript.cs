@@ -253,6 +253,11 @@ public class NavigationControlScript : ControlElementView<NavigationControl>
       return;
 
     Raise(item.MapMove.First());
-    mDoAfterFlyDelegate = () => Raise(item.MapRequest.First());
+    mDoAfterFlyDelegate = () =>
+    {
+      var request = item.MapRequest.FirstOrDefault();
+      if (request != null)
+        Raise(request);
+    };
   }
 }
