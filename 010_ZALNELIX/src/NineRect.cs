@@ -238,6 +238,7 @@ public class NineRect : MonoBehaviour
             {
                 mIsVisible = value;
                 mRenderer.enabled = mIsVisible && mIsBackgroundVisible;
+                mCollider.enabled = mIsNeedMouse && mIsVisible;
                 if (mTextRenderer != null)
                 {
                     mTextRenderer.enabled = mIsVisible;
@@ -347,6 +348,10 @@ public class NineRect : MonoBehaviour
                 }
                 else
                 {
+                    if (mHasOwnMaterial)
+                    {
+                        Destroy(mRenderer.sharedMaterial);
+                    }
                     mRenderer.sharedMaterial = mSkin.Material;
                     mHasOwnMaterial = false;
                 }
