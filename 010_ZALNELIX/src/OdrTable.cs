@@ -52,8 +52,8 @@ internal class OdrTable
             ? appointments[0].InfoValue.First().Value
             : string.Empty;
 
-        // The second Days group fills the free tickets line; when it is absent that line keeps
-        // whatever the previous selection wrote.
+        // The second Days group fills the free tickets line; when it is absent that line is
+        // cleared.
         if (appointments.Count > 1)
         {
             mFreeTicketsText.Text = appointments[1].Name.ReplaceNToNewLine();
@@ -61,6 +61,11 @@ internal class OdrTable
             mFreeTicketsCountText.Text = appointments[1].InfoValue.Count > 0
                 ? appointments[1].InfoValue.First().Value
                 : string.Empty;
+        }
+        else
+        {
+            mFreeTicketsText.Text = string.Empty;
+            mFreeTicketsCountText.Text = string.Empty;
         }
     }
 
