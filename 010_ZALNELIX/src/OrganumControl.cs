@@ -108,7 +108,9 @@ public class OrganumControl : MonoBehaviour {
     var caption = TextFactory.GetText(data.Title, Vector3.zero, Quaternion.identity, textOptions);
     caption.SetParent(gameObject);
     mCaption = caption.transform;
-    mCaption.localPosition = new Vector3(mLength * 0.5f, -FactGraphPrefab.CaptionSize * 0.5f, FactGraphPrefab.FontOffset);
+    mCaption.localPosition = new Vector3(mLength * 0.5f,
+        (FactGraphPrefab.Height + FactGraphPrefab.CaptionSize) * mFactGraphs.Count - FactGraphPrefab.CaptionSize * 0.5f,
+        FactGraphPrefab.FontOffset);
 
     var frame = GameObject.CreatePrimitive(PrimitiveType.Cube);
     Destroy(frame.GetComponent<BoxCollider>());
@@ -117,7 +119,8 @@ public class OrganumControl : MonoBehaviour {
     mBox = frame.transform;
     mBox.localPosition = new Vector3(
             (mLength - FactGraphPrefab.LeftFrameSize + FactGraphPrefab.RightFrameSize) * 0.5f,
-            -FactGraphPrefab.CaptionSize * 0.5f, FactGraphPrefab.ColumnSize * 0.5f);
+            (FactGraphPrefab.Height + FactGraphPrefab.CaptionSize) * mFactGraphs.Count - FactGraphPrefab.CaptionSize * 0.5f,
+            FactGraphPrefab.ColumnSize * 0.5f);
     mBox.localScale = new Vector3((mLength + FactGraphPrefab.LeftFrameSize + FactGraphPrefab.RightFrameSize),
                                   FactGraphPrefab.CaptionSize, FactGraphPrefab.ColumnSize);
     var colTitle = TextFactory.GetText(data.ColumnTitle, Vector3.zero, Quaternion.identity, textOptions);
