@@ -140,13 +140,16 @@ public class PatrickBackground
 
         // CombineMeshes overwrites the plate's mesh contents in place.
         mesh.CombineMeshes(sectors);
+        if (sectorsCount == 0)
+        {
+            return;
+        }
 
         // Each segment leaves mGapSize degrees empty; e.g. 24 profiles give 15 - 0.5 = 14.5
         // degrees, split into 7 steps of about 2.07 degrees.
         var segmentAngleSize = (360f / sectorsCount) - mGapSize;
-        // If a segment is narrower than 2 degrees, segmentCount becomes 0 and the step below
-        // divides by zero.
-        var segmentCount = (int)(segmentAngleSize / mSegmentTargetAngleSize);
+        // If a segment is narrower than 2 degrees, a single step covers the whole segment.
+        var segmentCount = Mathf.Max(1, (int)(segmentAngleSize / mSegmentTargetAngleSize));
         var extrusions = new Matrix4x4[segmentCount + 1];
         for (var i = 0; i <= segmentCount; i++)
         {
