@@ -90,6 +90,15 @@ public class PatrickColumn : MonoBehaviour
 	public void SetData(ColumnData data)
     {
         UnregisterColliders();
+        if (mColapsedCylinder != null)
+        {
+            Destroy(mColapsedCylinder);
+        }
+        foreach (var innerPart in mSummedCylinders)
+        {
+            Destroy(innerPart);
+        }
+        mSummedCylinders.Clear();
 	    mData = data;
 	    Text.SetActive(!string.IsNullOrEmpty(mData.mCaption));
 	    Text.GetComponent<TextMesh>().text = mData.mCaption;
