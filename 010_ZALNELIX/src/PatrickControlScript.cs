@@ -214,12 +214,16 @@ public class PatrickControlScript : ControlElementView<PatrickControl>
 
     private void InertiaRotationCheck()
     {
-        // Wrapping past 360 to 0 gives a delta near -360; adding 360 recovers the small forward
-        // step.
+        // Wrapping past 360 to 0 gives a delta near -360, and wrapping below 0 to 360 one near
+        // +360; taking 360 off or on recovers the small step either way.
         var delta = Angle - mRotationPreviousAngle;
         if (delta < -180)
         {
             delta += 360f;
+        }
+        else if (delta > 180)
+        {
+            delta -= 360f;
         }
 
         var deltaSpeed = delta / Time.deltaTime;
@@ -230,7 +234,7 @@ public class PatrickControlScript : ControlElementView<PatrickControl>
         {
             // With the pointer up, half the last frame's speed is applied again, so the spin
             // decays geometrically toward zero.
-            Angle += deltaSpeed * .5f;
+            Angle += deltaSpeed * Time.deltaTime * .5f;
         }
     }
 
