@@ -186,6 +186,7 @@ public class PatrickLineMaster
         {
             mPrimarySplines.Add(new PatrickSpline(mOwner, pSpl, true));
         }
+        ApplyAngle(mRelativeAngle);
     }
     
     /// <summary>
@@ -209,6 +210,7 @@ public class PatrickLineMaster
         {
             mSecondarySplines.Add(new PatrickSpline(mOwner, pSpl, false));
         }
+        ApplyAngle(mRelativeAngle);
     }
     
     private void DestroySecondarySplines()
