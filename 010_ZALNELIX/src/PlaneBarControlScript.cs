@@ -34,6 +34,7 @@ public class PlaneBarControlScript : ControlElementView<PlaneBarControl>
             Destroy(mNineRects[0].gameObject);
             mNineRects.RemoveAt(0);
         }
+        mOriginCropRects.Clear();
         #endregion
 
         foreach (var arg in element.ColorBarItems)
