@@ -209,9 +209,10 @@ public class PondControlScript : ControlElementView<PondControl>
                 if (toSelect != null)
                 {
                     mIsRegionDoubleClicked = false;
-                    SelectedRegion = toSelect.PondRegion;
+                    SelectedRegion = null;
                     // A region click with the region already selected toggles double-click mode;
-                    // the flag was cleared just above, so this call starts from single-row mode.
+                    // the flag and the selected row are cleared just above, so this call leaves
+                    // double-click mode off.
                     OnSelectedRegionDateValueChanged(toSelect.PondDate, toSelect.PondRegion, true);
                     OnCellClick(toSelect, toSelect.PondDate, toSelect.PondRegion, false);
                 }
