@@ -136,8 +136,9 @@ public class PondDayGraphControlScript : ControlElementView<PondDayGraphControl>
         int totalGreenCount = getTotalGreenCount (element);
 		int totalRedCount = getTotalRedCount (element);
         // hasData means at least one non-gray day, but the green and red totals can still be zero,
-        // which divides zero by zero.
-        float labelOffset = hasData ? (float)totalRedCount / (totalGreenCount + totalRedCount) : -1;
+        // in which case the offset is -1 as for an empty day.
+        float labelOffset = hasData && (totalGreenCount + totalRedCount) != 0
+            ? (float)totalRedCount / (totalGreenCount + totalRedCount) : -1;
 
 		pondDayItem.Init (dateText, -1, labelOffset, itemSizeVector, isHighlight, false, true, true, hasData);
 
