@@ -209,12 +209,13 @@ public class PoolBox : MonoBehaviour, IHaveRangeAndBones
             Box.GetComponent<SkinnedMeshRenderer>().enabled = true;
 
         // Heights at or below 0.001 count as empty: the renderer is hidden once the bottom-left
-        // bone finishes moving.
+        // bone finishes moving, unless a later call has given the box height again.
         if (boxScale <= 0.001f)
         {
             BoneLB.OnFinish = ()=>
                 {
-                    Box.GetComponent<SkinnedMeshRenderer>().enabled = false; 
+                    if (mCurrentBoxScale <= 0.001f)
+                        Box.GetComponent<SkinnedMeshRenderer>().enabled = false; 
                     BoneLB.OnFinish = null;
                 };
         }
