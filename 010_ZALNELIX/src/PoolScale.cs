@@ -9,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public class PoolScale : MonoBehaviour
 {
-    private bool mVisible;
+    private bool mVisible = true;
     private List<PoolScaleLine> mLines;
 
     private AnimatedVector3 mAxisScale;
@@ -109,6 +109,7 @@ public class PoolScale : MonoBehaviour
                 line.TextRotation = Quaternion.Euler(TextRotation);
                 line.TextAnchor = TextAnchor;
                 line.CreateText();
+                line.Visible = mVisible;
                 line.Position.CurrentValue = currentValue;
             }
             line.Position.TargetValue = targetValue;
