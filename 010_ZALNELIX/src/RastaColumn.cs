@@ -200,7 +200,7 @@ public class RastaColumn : MonoBehaviour
 			mModel.localPosition = Vector3.zero;
 			// Counters the parent scale so the model keeps its proportions on a column stretched
 			// in y, then enlarges it by 1.5.
-			mModel.localScale = new Vector3(1f, transform.lossyScale.x / transform.localScale.y / transform.lossyScale.y, 1f) * 1.5f;
+			mModel.localScale = new Vector3(1f, transform.lossyScale.x / transform.lossyScale.y, 1f) * 1.5f;
 			mModel.localRotation = Quaternion.identity;
 			mModelScale = mModel.localScale;
 		}
