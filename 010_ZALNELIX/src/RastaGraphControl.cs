@@ -88,7 +88,7 @@ public class RastaGraphControl : MonoBehaviour
     {
         if (mYAxis != null)
         {
-            Destroy(mYAxis);
+            Destroy(mYAxis.gameObject);
         }
         //create root
         var go = new GameObject("y_axis");
@@ -179,7 +179,11 @@ public class RastaGraphControl : MonoBehaviour
     /// </summary>
     public void SetGraphPoints(List<GraphPoint> data, List<string> colorKeys, float minValue, float maxValue)
     {
-        // Each call instantiates a new graph without destroying the previous one.
+        // Each call destroys the previous graph and instantiates a new one.
+        if (mGraph != null)
+        {
+            Destroy(mGraph.gameObject);
+        }
         mGraph = (global::RastaGraph) Instantiate(GraphPrefab);
         var graphTransform = mGraph.transform;
         graphTransform.gameObject.SetParent(mGraphRoot.gameObject);
