@@ -268,7 +268,7 @@ public class RastabladeColumn : MonoBehaviour {
 			gameObject.SetActive(active);
 			// Enabled flags are re-applied without fading, so a column that becomes visible does
 			// not animate old toggles.
-			Cells.ForEach (c => { c.ForceEnabled = mEnabledDict [c.Key];});
+			Cells.ForEach (c => { c.ForceEnabled = mEnabledDict.ContainsKey (c.Key) ? mEnabledDict [c.Key] : c.Enabled;});
 		}
 		mActive = active;
 	}
@@ -375,7 +375,7 @@ public class RastabladeColumn : MonoBehaviour {
 		}
 		
 		if (active) {
-			Create ();
+			SetActive (true);
 		}
         
 		// Removed again in OnDestroy. Both calls use this object's collider as the key.
