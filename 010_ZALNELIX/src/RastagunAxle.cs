@@ -198,5 +198,10 @@ public class RastagunAxle : MonoBehaviour
         // its slot.
         mOrderList.Add(mButtons.Count);
         mButtons.Add(b);
+
+        if (clicked)
+        {
+            mSelectedCount++;
+        }
     }
 }
