@@ -86,7 +86,7 @@ public class RastagunColumn : MonoBehaviour
             gameObject.SetActive(active);
 
             // Re-showing snaps each cell to its stored flag without fading.
-            Cells.ForEach(c => c.ForceEnabled = mEnabledDict[c.Key]);
+            Cells.ForEach(c => c.ForceEnabled = mEnabledDict.ContainsKey(c.Key) ? mEnabledDict[c.Key] : c.Enabled);
         }
 
         mActive = active;
@@ -115,7 +115,7 @@ public class RastagunColumn : MonoBehaviour
         }
 
         if (active)
-            Create();
+            SetActive(true);
     }
 
     private void Create()
