@@ -414,6 +414,9 @@ public class RastagunController : MonoBehaviour
         // For example, v = 0.5 with 40 columns gives round(0.5 * 40 - 0.5) = 20.
         var index = Mathf.RoundToInt((v - (0.5f) / columnCount) * columnCount);
 
+        if (index < 0 || index >= mItemEvents.Count)
+            return;
+
         mItemEvents[index].ForEach(ev => mRaiser(ev));
     }
 
