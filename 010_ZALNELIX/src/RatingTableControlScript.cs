@@ -28,8 +28,7 @@ public class RatingTableControlScript : ControlElementView<RatingTableControl>
 	private List<String> blocksGenericIdContainer = new List<string>();
 
 	/// <summary>
-	/// Commands act on every element built so far, so elements from earlier setups are included
-	/// while they remain in the list.
+	/// Commands act on every element built by the latest setup.
 	/// </summary>
 	public override void Command(Command command)
 	{
@@ -78,6 +77,7 @@ public class RatingTableControlScript : ControlElementView<RatingTableControl>
 		blocksUpdated = new Dictionary<string, RatingTableBlock>();
 		blocksSetupDepthLevel = 0;
 		blocksGenericIdContainer.Clear();
+		ratingElements.Clear();
 		SetupBlocksRecursive(element.TableBlock, rootGameObject.transform);
 		var blocksToDestroy = blocks.Where(item => !blocksUpdated.Values.Select(value => value.Id).Contains(item.Id));
 		blocksToDestroy.ForEach(item => Destroy(item.gameObject));
@@ -150,6 +150,7 @@ public class RatingTableControlScript : ControlElementView<RatingTableControl>
 			else if (block.Element)
 			{
 				Destroy(block.Element.gameObject);
+				block.Element = null;
 			}
 			if (block.Element)
 			{
