@@ -49,6 +49,12 @@ namespace RatingTableElements
 
             if (VisualType == RatingTableCellType.TableEmbedded)
             {
+                if (volumetricCell != null)
+                {
+                    Destroy(volumetricCell);
+                    volumetricCell = null;
+                }
+
                 // Заново создаём прямоугольник только если ячейка полностью поменяла размер, или не было прямоугольника до этого вообще
                 if (newWorldScale != worldScale || rect == null)
                 {
