@@ -385,7 +385,7 @@ namespace RatingTableElements {
             }
         }
 
-        void OnDetroy()
+        void OnDestroy()
         {
             InputMaster.Instance.RemovePointDragHandler(elementCollider);
             InputMaster.Instance.RemovePointUpHandler(elementCollider);
