@@ -95,7 +95,7 @@ namespace RatingTableElements
 					textMesh.font = Resources.Load<Font>("Fonts/PFDinDisplayPro-Regular");
 					textMesh.GetComponent<Renderer>().material = textMesh.font.material;
 					// Raising the render queue draws the text after surfaces at the same depth.
-					textMesh.GetComponent<Renderer>().sharedMaterial.renderQueue += 1;
+					textMesh.GetComponent<Renderer>().material.renderQueue += 1;
 				}
 				// Cancels the parent's world scale so text size does not depend on the box's
 				// stretch.
