@@ -393,6 +393,8 @@ public class RepodumperTable
         // A table with fewer than 2 rows is never measured or arranged.
         if (rowCount < 2)
         {
+            mRows = new List<RepodumperRow>();
+            mCells = new List<RepodumperCellItem>();
             return false;
         }
 
@@ -613,7 +615,7 @@ public class RepodumperTable
     public XElement GetNode()
     {
         XElement tableNode = new XElement("Table",
-            new XAttribute("HeaderRowCount", mRows.Count(r => r.Type == ReportGeneratorControlScript.CellCollectionMajorityType.Header).ToString()));
+            new XAttribute("HeaderRowCount", mRows.Count(r => r.Selected && r.Type == ReportGeneratorControlScript.CellCollectionMajorityType.Header).ToString()));
 
         int columnPosition = 0;
         foreach (RepodumperColumn c in mColumns.Where(c => c.Selected))
