@@ -56,17 +56,18 @@ public class ResourceLoadControlScript : ControlElementView<ResourceLoadControl>
             }
 
             var download = new WWW(url);
-            while (download.progress < 1f) {
+            while (!download.isDone) {
                 mText.Text = ((int)(download.progress * 100)).ToString();
                 yield return new WaitForSeconds(0.1f);
             }
 
-            // One more short wait after progress reaches 1 before the result is read.
+            // One more short wait after the download is done before the result is read.
             yield return new WaitForSeconds(0.1f);
 
             if (download.error != null) {
                 Debug.LogError(download.error);
             } else {
+                Directory.CreateDirectory(Path.GetDirectoryName(localPath));
                 File.WriteAllBytes(localPath, download.bytes);
             }
         }
