@@ -110,6 +110,11 @@ public class RingSectorWithStroke : MonoBehaviour
 		Enabled = false;
 	}
 
+	private void OnDestroy()
+	{
+		Destroy();
+	}
+
 	private void Destroy()
 	{
 		if (InputMaster.Instance != null)
