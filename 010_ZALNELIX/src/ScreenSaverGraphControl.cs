@@ -84,10 +84,6 @@ public class ScreenSaverGraphControl : MonoBehaviour
             AddValue(pair, false, false, i == values.Count - 1);
         }
 
-        // The list held by the caller becomes the internal list, so later AddValue calls change it
-        // as well.
-        mValues = values;
-
         UpdateYAxis();
         UpdateXAxis();
     }
@@ -129,12 +125,13 @@ public class ScreenSaverGraphControl : MonoBehaviour
         float height = 0f;
 
         // Series are stacked: each graph gets its value plus the sum of the series below it as the
-        // base height. This indexes values by graph count, so a pair with fewer series than
-        // existing graphs would read past its list.
+        // base height. Series missing from a pair with fewer series than existing graphs count as
+        // zero.
         for (int i = 0; i < mGraphs.Count; i++)
         {
-            mGraphs[i].AddValue(values[i], height, updateGraphs);
-            height += values[i];
+            float value = i < values.Count ? values[i] : 0f;
+            mGraphs[i].AddValue(value, height, updateGraphs);
+            height += value;
         }
 
         if (updateYAxis)
