@@ -68,9 +68,9 @@ namespace ScrollTable
 			var headerColor = ScrollColumnData.Header.ColorARGB.ToColor();
 			header.Color = headerColor != Color.clear ? headerColor : this.GroupHeaderColor;
 			var headerValueColor = ScrollColumnData.Header.ValueColorARGB.ToColor();
-			// If no value colour is given, the column's own header colour is used, not the group
-			// colour.
-			header.ValueColor = headerValueColor != Color.clear ? headerValueColor : headerColor;
+			// If no value colour is given, the applied header colour is used (the group colour
+			// when the column gives no header colour).
+			header.ValueColor = headerValueColor != Color.clear ? headerValueColor : headerColor != Color.clear ? headerColor : this.GroupHeaderColor;
 			// Lines the header's top edge up with the column's top. For example, a scale y of 0.2
 			// puts the header centre at 0.4, so its top sits at 0.5.
 			header.transform.localPosition = new Vector3(0, (1f-header.transform.localScale.y)*0.5f, 0);
