@@ -29,6 +29,7 @@ namespace ScrollTable
         private bool dragged;
         private TextBox mTitle;
         private int mMinCellsCount;
+        private HashSet<object> mHooked = new HashSet<object>();
 
         public ScrollTableControl ScrollTableData; //Ссылка на схему столбца клиники
         public CellLocals cellLocals;
@@ -159,8 +160,9 @@ namespace ScrollTable
                 if (useHeader)
                 {
                     c.header.Selected = selected;
+                    c.header.SelectedFromChild = false;
                     // A column that is the parent of the selected one is marked as selected from
-                    // its child. This flag is set here but never cleared.
+                    // its child. The flag is cleared on every other column.
                     if (c.ID == column.ParentId)
                     {
                         c.header.SelectedFromChild = true;
@@ -357,6 +359,7 @@ namespace ScrollTable
 
             //Проверяем объекты, которых не должно быть
             mGroups.FindAll(g => String.IsNullOrEmpty(groupsID.FirstOrDefault(id => id == g.GroupID))).ForEach(g => { GameObject.Destroy(g.gameObject); });
+            mColumns.RemoveAll(c => String.IsNullOrEmpty(groupsID.FirstOrDefault(id => id == c.GroupID)));
             mGroups.RemoveAll(g => String.IsNullOrEmpty(groupsID.FirstOrDefault(id => id == g.GroupID)));
 
             int i = 0;
@@ -416,9 +419,9 @@ namespace ScrollTable
                 RebuildColumns(tableValues, groupobject, remHeight, HeaderHeightColumns, noHeader);
                 i++;
 
-                // Handlers are attached only on the first build, so rebuilding does not add them
-                // twice. Groups or headers created on later rebuilds get no handlers.
-                if (!initialized && groupobject.header != null)
+                // Handlers are attached once per header, so rebuilding does not add them
+                // twice.
+                if (groupobject.header != null && mHooked.Add(groupobject.header))
                 {
                     groupobject.header.NameBox.PointerUp += groupobject.OnHeaderNameMouseUpEvent;
                     groupobject.header.ValueObjects.ForEach(item => { item.PointerUp += groupobject.OnHeaderValueMouseUpEvent; });
@@ -481,8 +484,8 @@ namespace ScrollTable
                 position.x += localWidth[i] * 0.5f;
                 i++;
 
-                // As with groups, handlers are attached only during the first build.
-                if (!initialized)
+                // As with groups, handlers are attached once per column.
+                if (mHooked.Add(column))
                 {
                     column.columnCells.PointerDrag += onAnyColumnMouseDragEvent;
                     column.columnCells.PointerUp += onAnyColumnMouseUpEvent;
