@@ -42,6 +42,7 @@ public class ScrollTableControlScript : ControlElementView<evvoLin.Platform.Enti
 	
 	protected override void OnSetupView (ScrollTableControl element)
 	{
+		table.gameObject.SetActive(true);
 		var trans = table.transform;
 		// Centres the table within the control's box.
 		trans.localPosition = new Vector3 (ActualSize.x * 0.5f, ActualSize.y * 0.5f, ActualSize.z * 0.5f);
@@ -118,9 +119,9 @@ public class ScrollTableControlScript : ControlElementView<evvoLin.Platform.Enti
                 Raise(Element.Event);
 			});
 			
-			// Once rendered to the texture the live table is destroyed, so later commands that use
-			// table need it to still exist.
-			UnityEngine.Object.Destroy(table.gameObject);
+			// Once rendered to the texture the live table is hidden rather than destroyed, so later
+			// commands that use table still find it.
+			table.gameObject.SetActive(false);
 		}
 	}
 
