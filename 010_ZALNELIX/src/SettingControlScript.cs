@@ -1064,6 +1064,9 @@ public class SettingControlScript : ControlElementView<SettingControl>
             // branch restores the widths from the skin and setup.
             mNewsBlockStyle.fixedWidth = 1890f;
             progressBar.Width = 1960;
+            var updaterButton = rootButtons.FirstOrDefault(b => b.Content.Items.Any(i => i is UpdaterSetting));
+            if (updaterButton != null)
+                CurrentRootButton = updaterButton;
             var currentnode = CurrentRootButton.Content;
             foreach (var item in currentnode.Items)
             {
