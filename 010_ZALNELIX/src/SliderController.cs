@@ -152,9 +152,9 @@ public class SliderController : MonoBehaviour
         }
 
         // A non-collapsible slider always starts fully expanded even when collapsed is passed as
-        // true.
-        SetCollapseValue(mCollapsed && mCollapsible ? 0 : 1);
-        SetDetailsValue(mCollapsed && mCollapsible ? 0 : 1);
+        // true. The start value is written through the animators, so SetData reapplies it.
+        mAnimatedCollapse.CurrentValue = mCollapsed && mCollapsible ? 0 : 1;
+        mAnimatedDetails.CurrentValue = mCollapsed && mCollapsible ? 0 : 1;
 
         mInitialized = true;
     }
@@ -211,10 +211,10 @@ public class SliderController : MonoBehaviour
             mTexts.Add(nickt.GetComponent<TextMesh>());
         }
 
-        // Ticks are counted from zero up to MaxValue and shifted by MinValue when stored, so the
-        // stored value matches the position only when the offset is applied consistently with the
-        // x formula here.
-        for (float i = 0; i <= mData.MaxValue; i += mData.Step)
+        // Ticks are counted from zero up to the range width and shifted by MinValue when stored, so
+        // the stored value matches the position only when the offset is applied consistently with
+        // the x formula here.
+        for (float i = 0; i <= mData.MaxValue - mData.MinValue; i += mData.Step)
         {
             var x = (i / (mData.MaxValue - mData.MinValue)) * width;
             var image = NineUI.CreateImage(new IntSize(7, mFontSize), "ZALNELIX_range_slider_cntrl_segment", Vector3.zero, false, mMiddleRect.gameObject);
@@ -224,7 +224,7 @@ public class SliderController : MonoBehaviour
 
         // Minor ticks reuse the same list as major ones, so where steps coincide two images share
         // one value and both get recoloured.
-        for (float i = 0; i <= mData.MaxValue; i += mData.SmallStep)
+        for (float i = 0; i <= mData.MaxValue - mData.MinValue; i += mData.SmallStep)
         {
             var x = (i / (mData.MaxValue - mData.MinValue)) * width;
             var image = NineUI.CreateImage(new IntSize(7, 10), "ZALNELIX_range_slider_cntrl_segment", Vector3.zero, false, mMiddleRect.gameObject);
