@@ -101,6 +101,7 @@ public class SoundBlaster : MonoBehaviour
 
 		AudioSource source = mRoot.AddComponent<AudioSource>();
 		source.clip = clip;
+		source.loop = !autoDestroy;
 		source.Play();
 
 		if (autoDestroy)
