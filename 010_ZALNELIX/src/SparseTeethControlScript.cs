@@ -37,6 +37,8 @@ internal class SparseTeethControlScript : ControlElementView<SparseTeethControl>
     private readonly Color VeryDarkGray = new Color(0.3f, 0.3f, 0.3f, 0.6f);
 
     private NineRect mNineRect;
+    private Texture2D mNineRectTexture;
+    private Material mNineRectMaterial;
     private GameObject mRoot;
     private GameObject mGridLeftRoot;
     private GameObject mGridBackRoot;
@@ -221,6 +223,15 @@ internal class SparseTeethControlScript : ControlElementView<SparseTeethControl>
             section.Update();
         }
 
+        // The flat rect of an earlier setup goes with its texture and material; at once, so it is
+        // not drawn into the new texture.
+        if (mNineRect != null)
+        {
+            DestroyImmediate(mNineRect.gameObject);
+            Destroy(mNineRectMaterial);
+            Destroy(mNineRectTexture);
+        }
+
         var rttCamera = RTTCamera.GetComponent<Camera>();
         rttCamera.gameObject.SetActive(true);
 
@@ -259,6 +270,7 @@ internal class SparseTeethControlScript : ControlElementView<SparseTeethControl>
         // From here on the live 3D content is hidden and a flat rect showing the captured texture
         // is drawn in its place.
         mRoot.gameObject.SetActive(false);
+        mNineRectTexture = texture;
         mNineRect = CreateNineRect(width, height, texture, gameObject);
         mNineRect.AlignToBounds(new Bounds(ActualSize/2, ActualSize), false, AlignType.Stretch, AlignType.Stretch, AlignType.Center);
         mNineRect.IsNeedMouse = false;
@@ -275,6 +287,7 @@ internal class SparseTeethControlScript : ControlElementView<SparseTeethControl>
         };
 
         var material = new Material(Shader.Find(Skinner.DefaultShader)) {mainTexture = text};
+        mNineRectMaterial = material;
 
         var descriptor = new SkinDescriptor(
             "sparse_teeth",
@@ -632,10 +645,15 @@ internal class SparseTeethControlScript : ControlElementView<SparseTeethControl>
     }
 
     /// <summary>
-    /// Needs the flat rect from the texture capture; it is null when that capture never ran.
+    /// Crops the flat rect from the texture capture; when that capture never ran there is nothing
+    /// to crop.
     /// </summary>
     protected override void ApplyCrop(Bounds? bounds)
     {
+        if (mNineRect == null)
+        {
+            return;
+        }
         mNineRect.CropRect = mNineRect.gameObject.BoundsToRect(bounds);
     }
 }
