@@ -171,14 +171,14 @@ internal class SparseTeethSection : MonoBehaviour
 		{
 			return mElementInfo;
 		}
-		// The last space in the caption becomes a line break; a caption with no space makes
-		// LastIndexOf return -1 and Remove throw.
+		// The last space in the caption becomes a line break; a caption with no space is kept
+		// on one line.
 		set
 		{
 			mElementInfo = value;
 			int wsIndex = value.Caption.LastIndexOf (' ');
-			string caption = value.Caption.Remove (wsIndex, 1)
-				.Insert (wsIndex, "<br>")
+			string caption = (wsIndex < 0 ? value.Caption : value.Caption.Remove (wsIndex, 1)
+				.Insert (wsIndex, "<br>"))
 				.Insert (0, "<justify=center>");
 			// A fully transparent caption color means "use the material's default color".
 			if (ElementInfo.CaptionColor.A != 0)
