@@ -56,9 +56,9 @@ public class StartControlScript : ControlElementView<StartControl>
         blueflareanim = (GameObject.Find("blueflare")).GetComponent<Animator>();
         MenuCamera.rect = new Rect(0, 0, 1f, 1f);
         // Pins each button group to the matching screen edge, at 20% of the viewport height.
-        Vector3 rightCameraPos = MenuCamera.ViewportToWorldPoint(new Vector3(1, 0.2f, 0));
+        Vector3 rightCameraPos = MenuCamera.ViewportToWorldPoint(new Vector3(1, 0.2f, MenuCamera.WorldToViewportPoint(RightMenuGroup.transform.position).z));
         RightMenuGroup.transform.position = new Vector3(rightCameraPos.x, RightMenuGroup.transform.position.y, RightMenuGroup.transform.position.z);
-        Vector3 leftCameraPos = MenuCamera.ViewportToWorldPoint(new Vector3(0, 0.2f, 0));
+        Vector3 leftCameraPos = MenuCamera.ViewportToWorldPoint(new Vector3(0, 0.2f, MenuCamera.WorldToViewportPoint(LeftMenuGroup.transform.position).z));
         LeftMenuGroup.transform.position = new Vector3(leftCameraPos.x, LeftMenuGroup.transform.position.y, LeftMenuGroup.transform.position.z);
         DownFlare.GetComponent<Animation>().Stop();
         UpperFlare.GetComponent<Animation>().Stop();
