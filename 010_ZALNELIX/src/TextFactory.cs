@@ -60,7 +60,7 @@ public static class TextFactory
             textMesh.alignment = textOptions.Alignment;
             textMesh.lineSpacing = textOptions.LineSpacing;
             if(useNineRectShader)
-                material.color = options.Color;
+                textMesh.GetComponent<Renderer>().material.color = options.Color;
         }
         // создание обьекта для 3Д текста
         else if (textOptions is TextOptions3D)
