@@ -38,7 +38,7 @@ public class ThreeDLineContainerControlScript : ControlElementView<Entity.ThreeD
 		if(model.Collapsed)
 		{
 			Collapse = true;
-			foreach(var graph in mGraphs)
+			foreach(var graph in mGraphs ?? Enumerable.Empty<Graph3DComposite>())
 			{
 				graph.Collapse();
 			}
@@ -47,12 +47,15 @@ public class ThreeDLineContainerControlScript : ControlElementView<Entity.ThreeD
 		else
 		{
 			Expand = true;
-			foreach(var graph in mGraphs)
+			foreach(var graph in mGraphs ?? Enumerable.Empty<Graph3DComposite>())
 			{
 				graph.Expand ();
 			}
 		}
-		mGraphSync.ResetVisibile();
+		if(mGraphSync != null)
+		{
+			mGraphSync.ResetVisibile();
+		}
 	}
 	
 	protected override void OnAfterChildren()
