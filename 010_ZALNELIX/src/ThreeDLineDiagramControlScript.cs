@@ -107,7 +107,7 @@ public class ThreeDLineDiagramControlScript : ControlElementView<ThreeDLineDiagr
         mGraphComposite.GraphCompositeCount = mGraphCompositeCount;
 
         // Stays empty unless a legend key matches model.LegendKey; then the first legend colour is
-        // used, which throws on an empty legend list.
+        // used, and with an empty legend list it stays empty.
         string color = string.Empty;
 
         Dictionary<string, string> keyColor = new Dictionary<string, string>();
@@ -129,7 +129,7 @@ public class ThreeDLineDiagramControlScript : ControlElementView<ThreeDLineDiagr
             }
         }
 
-        if (color == string.Empty)
+        if (color == string.Empty && model.Legends.Any())
         {
             color = model.Legends[0].Color.ToString();
         }
