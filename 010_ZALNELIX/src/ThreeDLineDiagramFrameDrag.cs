@@ -31,9 +31,12 @@ public class ThreeDLineDiagramFrameDrag : MonoBehaviour {
 			InputMaster.Instance.AddPointUpEventHandler(collider, PointUp);
 		}
 		
-		// The collider is sized to the frame mesh's world bounds so that it covers the visible
+		// The collider is placed and sized to the frame mesh's world bounds so that it covers the visible
 		// frame.
-		drag.transform.localScale = meshRenderer.bounds.size;
+		drag.transform.position = meshRenderer.bounds.center;
+		Vector3 boundsSize = meshRenderer.bounds.size;
+		Vector3 parentScale = frameT.lossyScale;
+		drag.transform.localScale = new Vector3(boundsSize.x / parentScale.x, boundsSize.y / parentScale.y, boundsSize.z / parentScale.z);
 		
 		frameT.gameObject.name = frameT.gameObject.name + " visible";
 		
