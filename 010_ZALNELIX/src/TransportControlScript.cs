@@ -13,6 +13,8 @@ using Transform = UnityEngine.Transform;
 public class TransportControlScript : ControlElementView<TransportControl>
 {
     NineRect mNineRect;
+    Texture2D mRenderedTexture;
+    Material mNineRectMaterial;
 
     #region Элементы
 
@@ -73,6 +75,30 @@ public class TransportControlScript : ControlElementView<TransportControl>
         {
             UnregisterColliders();
         }
+        ReleaseNineRect();
+    }
+
+    private void ReleaseNineRect()
+    {
+        if (mNineRect != null)
+        {
+            if (InputMaster.Instance != null)
+            {
+                InputMaster.Instance.RemovePointClickHandler(mNineRect.GetComponent<Collider>());
+            }
+            Destroy(mNineRect.gameObject);
+            mNineRect = null;
+        }
+        if (mNineRectMaterial != null)
+        {
+            Destroy(mNineRectMaterial);
+            mNineRectMaterial = null;
+        }
+        if (mRenderedTexture != null)
+        {
+            Destroy(mRenderedTexture);
+            mRenderedTexture = null;
+        }
     }
 
     #endregion
@@ -106,10 +132,15 @@ public class TransportControlScript : ControlElementView<TransportControl>
         ApplyDataOnSegment(Segment3, model.ResearchInput.RedCount, model.ResearchInput.GreenCount, model.ResearchOutput.RedCount, model.ResearchOutput.GreenCount);
 
         // The self-arrow start is fixed at 0 red and 100 green, so its first slice is always 1.
-        ApplyDataOnSegment(SelfArrow, 0, 100, model.FromStartToStartFlow.RedCount, model.FromStartToStartFlow.GreenCount);
+        if (model.FromStartToStartFlow != null)
+        {
+            ApplyDataOnSegment(SelfArrow, 0, 100, model.FromStartToStartFlow.RedCount, model.FromStartToStartFlow.GreenCount);
+        }
 
         if (model.RenderToTexture)
         {
+            ReleaseNineRect();
+
             Camera.gameObject.SetActive(true);
             CameraLight.gameObject.SetActive(true);
 
@@ -142,6 +173,7 @@ public class TransportControlScript : ControlElementView<TransportControl>
             RenderTexture.active = rt;
 
             Texture2D tex = new Texture2D(texWidth, texHeight, TextureFormat.ARGB32, false);
+            mRenderedTexture = tex;
             tex.ReadPixels(new Rect(0, 0, texWidth, texHeight), 0, 0);
             tex.Apply();
 
@@ -301,6 +333,7 @@ public class TransportControlScript : ControlElementView<TransportControl>
         };
 
         var currentMaterial = new Material(Shader.Find(Skinner.DefaultShader)) { mainTexture = text };
+        mNineRectMaterial = currentMaterial;
 
         var skinDescriptor = new SkinDescriptor(
             "Transporter",
@@ -348,19 +381,19 @@ public class TransportControlScript : ControlElementView<TransportControl>
         {
             OtherLpu.GetComponent<TransportBuildingElement>().Selected = true;
         }
-        else if (what == Element.FromStartToResearchFlow.ID)
+        else if (Element.FromStartToResearchFlow != null && what == Element.FromStartToResearchFlow.ID)
         {
             FlowFromStartToResearch.GetComponent<TransportFlowElement>().Selected = true;
         }
-        else if (what == Element.FromStartToOtherResearchFlow.ID)
+        else if (Element.FromStartToOtherResearchFlow != null && what == Element.FromStartToOtherResearchFlow.ID)
         {
             FlowFromStartToOtherResearch.GetComponent<TransportFlowElement>().Selected = true;
         }
-        else if (what == Element.FromStartToStartFlow.ID)
+        else if (Element.FromStartToStartFlow != null && what == Element.FromStartToStartFlow.ID)
         {
             FlowFromStartToStart.GetComponent<TransportFlowElement>().Selected = true;
         }
-        else if (what == Element.FromOtherLpuToResearchFlow.ID)
+        else if (Element.FromOtherLpuToResearchFlow != null && what == Element.FromOtherLpuToResearchFlow.ID)
         {
             FlowFromOtherLpuToResearch.GetComponent<TransportFlowElement>().Selected = true;
         }            
