@@ -339,6 +339,7 @@ public class TrendTableCommonColumn : MonoBehaviour {
         cell.Initialize(index, mSizes, this);
         cell.SetData(info);
         mCells.Add(cell);
+        go.SetActive(mActive);
     }
 
 
