@@ -21,7 +21,7 @@ public class TrendTableCommonColumnSeparator : MonoBehaviour {
     /// of it overlaps x = 0.
     /// </summary>
     private void Awake() {
-        mMeshWidth = gameObject.GetComponent<MeshFilter>().mesh.bounds.size.x;
+        mMeshWidth = gameObject.GetComponent<MeshFilter>().sharedMesh.bounds.size.x;
     }
 
     public void Initialize(float originPosition) {
