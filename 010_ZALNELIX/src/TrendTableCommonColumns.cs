@@ -540,7 +540,7 @@ public class TrendTableCommonColumns : MonoBehaviour
         // Converts the world-space drag delta into the table's local unscaled units so it can be
         // compared with the collider size.
         Vector3 mod = new Vector3(1f / gameObject.transform.lossyScale.x, 1f / gameObject.transform.lossyScale.y, 1f / gameObject.transform.lossyScale.z);
-        Vector3 delta = gameObject.transform.rotation * args.HitPointDelta;
+        Vector3 delta = Quaternion.Inverse(gameObject.transform.rotation) * args.HitPointDelta;
         delta.Scale(mod);
 
         // The axis is locked by the first drag movement and held until pointer up, so a drag never
