@@ -288,6 +288,9 @@ public class TypewriterCoolDiagram : MonoBehaviour
 
 	private void Update()
 	{
+		if (mIntervalCounters == null || mOverflowText == null)
+			return;
+
 		// Zeroing forward.x keeps the labels facing the camera while turning only about the
 		// vertical plane.
 		var camera = CameraControlScript.GetCameraByLayer(gameObject.layer);
