@@ -44,6 +44,9 @@ public class TypewriterCoolHalfcolumn : MonoBehaviour
 
 	private void Update()
 	{
+		if (mParts == null || mParts.Count == 0)
+			return;
+
 		// Values are animated first so stacking uses this frame's scales.
 		foreach (var kvp in mParts)
 		{
@@ -186,6 +189,11 @@ public class TypewriterCoolHalfcolumn : MonoBehaviour
 	{
 		mInputArrowValues.ClearValues();
 		mOutputArrowValues.ClearValues();
+		foreach (var kvp in mParts)
+		{
+			kvp.Value.RawValue = 0;
+			kvp.Value.Value = 0;
+		}
 		var summPartsLength = 0f;
 		foreach (var entry in values)
 		{
@@ -213,6 +221,11 @@ public class TypewriterCoolHalfcolumn : MonoBehaviour
 				}
 			}
 		}	
+		foreach (var kvp in mParts)
+		{
+			if (kvp.Value.isActive && kvp.Value.Value == 0)
+				kvp.Value.AnimValue.TargetValue = 0;
+		}
 		// Raw sums are compared against the range, not the normalised fractions.
 		mOverflowWarning.SetActive(summPartsLength > mRange);
 
