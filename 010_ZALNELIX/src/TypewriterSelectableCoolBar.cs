@@ -159,12 +159,13 @@ public class TypewriterSelectableCoolBar : MonoBehaviour
             mColumn.SetActive(false);
         }
 
-        // Throws on null data, even though the line above allows for it.
-        mCaption.Text = mData.mCaption.ReplaceNToNewLine();
+        // Null data leaves the caption empty.
+        mCaption.Text = mData == null ? string.Empty : mData.mCaption.ReplaceNToNewLine();
 
-        // Selection comes from the data. If it matches the current state, RefreshSelect does not
-        // run, so the segment colours keep the multiplier from the loop above.
-        Selected = mData.mSelected;
+        // Selection comes from the data. RefreshSelect always runs, so the caption, segments and
+        // plate match it.
+        mSelected = mData != null && mData.mSelected;
+        RefreshSelect();
     }
 
     #endregion Public methods
