@@ -9,11 +9,11 @@ public class UIRectControlScript : UIElementControlScript<Entity.UIRectControl>
     {
         if (Element.Orientation != Entity.UILayoutOrientation.NONE)
         {
-            // Any orientation other than HORIZONTAL gets a vertical group, and a layout group is
-            // added again each time this runs.
+            // Any orientation other than HORIZONTAL gets a vertical group, and an existing group
+            // of that kind is reused each time this runs.
             var layout = Element.Orientation == Entity.UILayoutOrientation.HORIZONTAL
-                ? (HorizontalOrVerticalLayoutGroup)gameObject.AddComponent<HorizontalLayoutGroup>()
-                : (HorizontalOrVerticalLayoutGroup)gameObject.AddComponent<VerticalLayoutGroup>();
+                ? (HorizontalOrVerticalLayoutGroup)gameObject.GetOrSetComponent<HorizontalLayoutGroup>()
+                : (HorizontalOrVerticalLayoutGroup)gameObject.GetOrSetComponent<VerticalLayoutGroup>();
 
             layout.childAlignment = (TextAnchor)Element.ChildAlignment;
             // The element stores "do not expand" flags, so they are inverted here.
