@@ -68,7 +68,7 @@ public static class YAxisCalculator
         for (int i = parameters.MinIntervalCount; i <= parameters.MaxIntervalCount; i++)
         {
             double difference = parameters.MaxValue - parameters.MinValue;
-            // The error uses the difference, yet the ticks below start at 0 and not at MinValue.
+            // The error uses the difference, and the ticks below start at MinValue.
             double step = difference / i;
             double potentialStep = EstimateStep(difference, i, parameters.MultipleOf);
             double error = potentialStep / step;
@@ -92,8 +92,8 @@ public static class YAxisCalculator
 
         for (int i = 0; i < stepCount; i++)
         {
-            // Ticks start at 0 and not at MinValue.
-            yield return i * stepSize;
+            // Ticks start at MinValue.
+            yield return parameters.MinValue + i * stepSize;
         }
     }
 
