@@ -123,6 +123,7 @@ public class BabyDishSector : MonoBehaviour
     private List<int> cellPatients;
     private int groupColour = -1;
     private evvoLin.Platform.Entity.Color clusterColor;
+    private Material clusterMaterial;
 
     /// <summary>
     /// Never fewer than three cells, matching the minimum used by OpenAngle.
@@ -268,6 +269,7 @@ public class BabyDishSector : MonoBehaviour
     private void OnDestroy()
     {
         Unsubscribe();
+        if (clusterMaterial != null) { Destroy(clusterMaterial); }
     }
 
     /// <summary>
@@ -364,6 +366,8 @@ public class BabyDishSector : MonoBehaviour
                                 transform = Matrix4x4.identity
                             }
                         }, false);
+                        Destroy(hooksMesh);
+                        Destroy(tmp);
                         break;
                     default:
                         mesh.Clear();
@@ -681,9 +685,16 @@ public class BabyDishSector : MonoBehaviour
         MeshRenderer meshRenderer = clusterTransform.GetComponent<MeshRenderer>();
         if (meshRenderer == null) { return; }
         // Only the second material slot takes the cluster tint; with fewer slots nothing changes.
-        Material material = meshRenderer.materials.ElementAtOrDefault(1);
+        Material[] shared = meshRenderer.sharedMaterials;
+        Material material = shared.ElementAtOrDefault(1);
         if (material == null) { return; }
-        material.color = StaticHelpers.GetColorFromEnum(this.clusterColor);
+        if (material != clusterMaterial)
+        {
+            if (clusterMaterial == null) { clusterMaterial = new Material(material); }
+            shared[1] = clusterMaterial;
+            meshRenderer.sharedMaterials = shared;
+        }
+        clusterMaterial.color = StaticHelpers.GetColorFromEnum(this.clusterColor);
     }
 }
 }
