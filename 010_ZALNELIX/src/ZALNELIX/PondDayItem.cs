@@ -68,7 +68,10 @@ namespace ZALNELIX
 			// Moves the date strip to the bottom of the cell. With scale.y 1 and dateSize 0.1 its
 			// centre lies at -0.45.
 			backgroundDateGO.transform.localPosition = new Vector3(0, (-scale.y + scale.y * dateSize) * 0.5f, backgroundDateGO.transform.localPosition.z);
-			dateText.transform.localPosition = new Vector3(0, (-scale.y + scale.y * dateSize) * 0.5f, dateText.transform.localPosition.z);
+			if(dateText != null)
+			{
+				dateText.transform.localPosition = new Vector3(0, (-scale.y + scale.y * dateSize) * 0.5f, dateText.transform.localPosition.z);
+			}
 			float size = scale.x;
 			if(dateText != null)
 			{
@@ -80,8 +83,8 @@ namespace ZALNELIX
 			padLeftGO.transform.localScale = new Vector3(scale.x * padSize, scale.y, 1);
 			padRightGO.transform.localScale = new Vector3(scale.x * padSize, scale.y, 1);
 			// The pads sit flush with the left and right edges, each padSize of the width.
-			padLeftGO.transform.localPosition = new Vector3((-scale.x + scale.x * padSize) * 0.5f, 0, dateText.transform.localPosition.z);
-			padRightGO.transform.localPosition = new Vector3(-(-scale.x + scale.x * padSize) * 0.5f, 0, dateText.transform.localPosition.z);
+			padLeftGO.transform.localPosition = new Vector3((-scale.x + scale.x * padSize) * 0.5f, 0, dateText != null ? dateText.transform.localPosition.z : padLeftGO.transform.localPosition.z);
+			padRightGO.transform.localPosition = new Vector3(-(-scale.x + scale.x * padSize) * 0.5f, 0, dateText != null ? dateText.transform.localPosition.z : padRightGO.transform.localPosition.z);
 			size = scale.x;
 			// The bubble matches the cell width and keeps its current height-to-width ratio.
 			bubbleGO.transform.localScale = new Vector3(size, size * bubbleGO.transform.localScale.y / bubbleGO.transform.localScale.x, 1);
