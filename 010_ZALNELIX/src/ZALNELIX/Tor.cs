@@ -112,8 +112,8 @@ public class Tor : MonoBehaviour {
 		myMesh.uv = newUV;
 		myMesh.triangles = newTriangles;
 		myMesh.RecalculateNormals();
-		// Fixed unit bounds replace the computed ones, so culling ignores R, W and H.
-		myMesh.bounds = new Bounds(Vector3.zero, Vector3.one);
+		// Bounds are computed from the vertices, so culling follows R, W and H.
+		myMesh.RecalculateBounds();
 		
 		GetComponent<MeshFilter>().mesh = myMesh;
 	}
