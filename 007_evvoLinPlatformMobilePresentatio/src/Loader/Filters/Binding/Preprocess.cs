@@ -858,8 +858,8 @@ namespace evvoLin.Platform.Mobile.Presentation.Loader.Filters.Binding
             {
                 _statistic.Start(statisticKey);
                 Bindable cloneNode = bindable.Clone();
-                // Each clone is inserted directly after the template, so clones end up in reverse
-                // item order relative to each other.
+                // AddAfter appends each clone to the parent's list, so the clones keep the item
+                // order.
                 parent.AddAfter(bindable, cloneNode);
                 _statistic.End(statisticKey);
 
