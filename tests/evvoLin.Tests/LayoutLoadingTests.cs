@@ -154,22 +154,25 @@ namespace evvoLin.Tests
         }
 
         [Fact]
-        public void Expired_database_rows_are_served_unmarked_so_that_they_are_saved_again()
+        public void Expired_database_rows_are_loaded_afresh_and_saved_again()
         {
-            App.Write("local/old.xml", Layout("old", "<LabelControl ID=\"t\" />", "ExpireDate=\"2000-01-01T00:00:00\""));
+            App.Write("local/expired.xml", Layout("expired", "<LabelControl ID=\"t\" />", "ExpireDate=\"2000-01-01T00:00:00\""));
             App.Write("local/fresh.xml", Layout("fresh", "<LabelControl ID=\"t\" />", "ExpireDate=\"2999-01-01T00:00:00\""));
-            facade.Save(Load("old").Concat(Load("fresh")).ToList());
+            facade.Save(Load("expired").Concat(Load("fresh")).ToList());
             App.Resolve<ICache>().Cleanup();
-            Assert.DoesNotContain("Database", Loaded("old").Source);
+            App.Write("local/expired.xml", Layout("expired", "<LabelControl ID=\"t\" Text=\"new\" />", "ExpireDate=\"2000-01-01T00:00:00\""));
+            var old = Loaded("expired");   // loaded afresh, not the expired row
+            Assert.Equal("new", Item<LabelControl>(old).Text);
+            Assert.DoesNotContain("Database", old.Source);
             Assert.Contains("Database", Loaded("fresh").Source);
 
             // Rows older than MaxRequestTime go at the next start.
             var rows = App.Resolve<IRequestRepository>();
-            var row = rows.GetAll().Single(c => c.Service == "old");
+            var row = rows.GetAll().Single(c => c.Service == "expired");
             row.DateTime = DateTime.Now.AddHours(-1) - settings.MaxRequestTime;
             rows.Save(row);
             App.Resolve<IWidgetRepository>().CleanupExpired();
-            Assert.False(Stored("old"));
+            Assert.False(Stored("expired"));
             Assert.True(Stored("fresh"));
         }
 

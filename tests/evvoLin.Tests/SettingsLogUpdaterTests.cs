@@ -62,6 +62,8 @@ namespace evvoLin.Tests
             settings.Remember = true;
             user.AuthToken = "token";
             settings.ProxyPassword = "proxy";
+            settings.MaxRequestTime = TimeSpan.FromMinutes(90);   // hours are stored, whole or not
+            Assert.Equal(TimeSpan.FromMinutes(90), settings.MaxRequestTime);
             settings.MaxRequestTime = TimeSpan.FromHours(48);
             settings.IsStatisticEnabled = false;
             container.Resolve<IWidgetRepository>().Save(new WidgetRequest { Name = "main", Params = new List<Param>() }, new Response());
