@@ -526,6 +526,25 @@ namespace Front.Tests
         }
 
         [Fact]
+        public void BuildingTextSetUpAgainKeepsOneHouseAndNoClickHandlersOfTheOldOne()
+        {
+            var scene = Run("BuildingText");
+            var selected = View<BuildingTextControlScript>(scene, "selected");
+            var handlers = (System.Collections.IDictionary)typeof(InputMaster).GetField("mPointClickHndl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(InputMaster.Instance);
+            int count = handlers.Count;
+            selected.Init(selected.Element);
+            selected.Config();
+            selected.Parent.InvalidateChildren();
+            Frames(scene, 2);
+            var houses = selected.GetComponentsInChildren<Transform>(true).Where(t => t.name == "HouseCenter").ToList();
+            Assert.Single(houses);
+            Assert.Equal(count, handlers.Count);
+            var raised = Raised(scene);
+            Click(scene, houses[0].GetComponent<Collider>());
+            Assert.Equal(new[] { "buildingChosen" }, raised);
+        }
+
+        [Fact]
         public void TransportFillsItsSchemeAndSelectsByCommand()
         {
             var scene = Run("Transport");
