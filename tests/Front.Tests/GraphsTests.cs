@@ -56,6 +56,22 @@ namespace Front.Tests
         }
 
         [Fact]
+        public void ColumnChart2D_OnAnAxisNotFromZero_PutsAValuesLineAtTheTopOfItsColumn()
+        {
+            var scene = Front.Run("ColumnChart2DFrom50", @"<Response><Widget Name=""ColumnChart2DFrom50"">
+  <ColumnChart2DControl ID=""balance"" TextSize=""3"" ColumnWidth=""40""><Transform Width=""60%"" Height=""60%"" />
+    <Axises><Axis AxisType=""Y"" FromValue=""50"" ToValue=""150""><AxisValue Title=""100"" Value=""100"" /></Axis></Axises>
+    <Legends><Legend Key=""plan"" Text=""Plan"" Color=""Green"" /></Legends>
+    <GraphPoints><GraphPoint><Argument Key=""date"" Title=""2024-03-01"" /><Value Key=""plan"" Value=""100"" Title=""Plan 100"" /></GraphPoint></GraphPoints>
+  </ColumnChart2DControl></Widget></Response>");
+            var bar = View<ColumnChart2DControlScript>(scene).transform.Find("ColumnBar");
+            var line = bar.GetComponentsInChildren<NineRect>().Single(r => r.Size.Height == 1);
+            var column = bar.GetComponentsInChildren<NineRect>().Single(r => r.Skin == Skinner.GetSkin("ZALNELIX_Balance_Column"));
+            // 100 is half of the 50..150 axis: the line and the column's top are both 112.5 of 225 units up.
+            Near(column.Position.y, line.Position.y, 1f);
+        }
+
+        [Fact]
         public void GraphSwitch_ShowsOneChildAndItsToggleAdvancesToTheNextWrappingAround()
         {
             var scene = Front.Run("GraphSwitch");
