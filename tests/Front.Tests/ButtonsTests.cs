@@ -212,6 +212,15 @@ namespace Front.Tests
         }
 
         [Fact]
+        public void BackButton_WithoutACaptionAttribute_IsHidden()
+        {
+            var scene = Front.Run("BackButtonNoCaption", "<Response><Widget Name=\"BackButtonNoCaption\">"
+                + "<BackButtonControl ID=\"bare\"><Transform Width=\"20%\" Height=\"30%\" /></BackButtonControl></Widget></Response>");
+            scene.Frame();
+            Assert.False(Button(View<ElementView>(scene, "bare")).IsVisible);
+        }
+
+        [Fact]
         public void BarButton_SplitsItsBarByTheSharesAndRaisesOnlyWhenNotSelected()
         {
             var scene = Front.Run("BarButton");
