@@ -199,6 +199,20 @@ namespace Front.Tests
             Assert.Single(grid.GetComponentsInChildren<NineRect>().Where(r => r.transform.parent == grid.transform));
         }
 
+        /// <summary>Laid out horizontally, each page of the grid is as many cells wide as its columns: the next page's
+        /// first column follows the last one of the page before.</summary>
+        [Fact]
+        public void GridScrollPanel_Horizontal_StartsEachPageRightAfterTheLastColumnOfThePageBefore()
+        {
+            var scene = Front.Run("GridPages", "<Response><Widget Name='GridPages'><GridScrollPanelControl ID='grid' Column='2' Row='1' "
+                + "Vertical='false' Horizontal='true' ScrollBarSize='0.04'><Transform Width='50%' Height='50%' />"
+                + "<TextControl ID='cell1' Text='1' /><TextControl ID='cell2' Text='2' /><TextControl ID='cell3' Text='3' />"
+                + "<TextControl ID='cell4' Text='4' /></GridScrollPanelControl></Widget></Response>");
+            // 800 x 450 in 2 x 1 cells; the horizontal scroll bar takes 2.5 x 4% of the height.
+            for (int i = 0; i < 4; i++)
+                Near(new Vector3(i * 400, 450 - 405, 0), View<TextControlScript>(scene, "cell" + (i + 1)).transform.localPosition);
+        }
+
         [Fact]
         public void TouchOverlayPanel_CoversItsAreaWithACollider()
         {
