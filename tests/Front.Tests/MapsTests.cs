@@ -387,6 +387,22 @@ namespace Front.Tests
             Assert.False(On(bar2));                            // Disabled hides it
         }
 
+        /// <summary>Set up again, a bar that lost its items hides and shows again once they are back.</summary>
+        [Fact]
+        public void BarSetUpAgainWithItemsShowsAgain()
+        {
+            var scene = Run("MapBar");
+            var bar1 = View<MapBarControlScript>(scene, "bar1");
+            var items = bar1.Element.ColorBarItems;
+            Action again = () => { bar1.Init(bar1.Element); bar1.Config(); bar1.Parent.InvalidateChildren(); scene.Frame(); };
+            bar1.Element.ColorBarItems = new List<ColorBarItem>();
+            again();
+            Assert.False(On(bar1.transform.Find("mBar")));
+            bar1.Element.ColorBarItems = items;
+            again();
+            Assert.True(On(bar1.transform.Find("mBar")));
+        }
+
         [Fact]
         public void RoundBarFeedsFiveSlotsAndShowsByState()
         {
