@@ -274,6 +274,18 @@ namespace Front.Tests
         }
 
         [Fact]
+        public void RingWithNoSharesYetSetsUpWithEmptyArcs()
+        {
+            var scene = Run("MapRing", "<Response><Widget Name='MapRing'><MapControl ID='map' Latitude='55.7558' Longitude='37.6173' ZoomLevel='13'><Transform Width='100%' Height='100%' />"
+                + "<MapPlacerControl ID='lpu' Geo='55.7558, 37.6173' Width='10' Height='2' Depth='10'><MapRingControl ID='shares'>"
+                + "<RoundBarItem Value='0'><ColorARGB A='255' R='0' G='200' B='0' /></RoundBarItem><RoundBarItem Value='0'><ColorARGB A='255' R='200' G='0' B='0' /></RoundBarItem>"
+                + "</MapRingControl></MapPlacerControl></MapControl></Widget></Response>");
+            var mesh = Find(scene, "Ring").GetComponent<MeshFilter>().sharedMesh;
+            Assert.Equal(2, mesh.subMeshCount);
+            Assert.DoesNotContain(mesh.vertices, v => float.IsNaN(v.x) || float.IsNaN(v.z));
+        }
+
+        [Fact]
         public void TitleFollowsItsStateDescriptionsAndValueRanges()
         {
             var scene = Run("MapTitle");
