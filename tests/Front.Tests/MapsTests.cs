@@ -366,6 +366,18 @@ namespace Front.Tests
         }
 
         [Fact]
+        public void LinesRedrawnWhileTheLineControlIsHiddenStayHidden()
+        {
+            var scene = Run("MapLine");
+            Frames(scene, 2);
+            var routes = View<MapLineControlScript>(scene, "routes");
+            routes.Command(Cmd("hide"));
+            routes.Command(Cmd("selectTag", "Tag", "tram"));
+            Frames(scene, 2);
+            Assert.False(On(Find(scene, "Line a - c")));
+        }
+
+        [Fact]
         public void MinimapFitsItsBoxAndFramesTheMainMapsView()
         {
             var scene = Run("Minimap");
