@@ -288,6 +288,22 @@ namespace Front.Tests
             Assert.Equal(new[] { "moscow", "moscow" }, new[] { Param(scene, "flown"), Param(scene, "opened") });
         }
 
+        [Fact]
+        public void Navigation_AnItemWithAMoveButNoRequestMovesWithoutThrowing()
+        {
+            var scene = Front.Run("Navigation", "<Response><Widget Name='Navigation'><NavigationControl ID='path'>"
+                + "<Transform Width='50%' Height='8%' HorizontalAlignment='Left' VerticalAlignment='Top' />"
+                + "<NavigationItem Text='Russia'><MapMove Name='fly'><Params><Param Key='region' Value='russia' /></Params></MapMove></NavigationItem>"
+                + "</NavigationControl><EventHandler Name='fly'><Set><Params><Param Key='flown' Value='{region}' /></Params></Set></EventHandler></Widget></Response>");
+            scene.Frame();
+            scene.Frame();
+            var item = View<NavigationControlScript>(scene, "path").GetComponentsInChildren<NineRect>(true).First(r => r.Text == "Russia");
+            int thrown = Player.ExceptionCount;
+            Click(scene, item);
+            Assert.Equal("russia", Param(scene, "flown"));
+            Assert.Equal(thrown, Player.ExceptionCount);
+        }
+
         /// <summary>The MessageBox layout with the scene's MessageBox object (its GUISkin and icons are scene assets the project does not hold).</summary>
         static ScenePlayer MessageBoxScene()
         {
