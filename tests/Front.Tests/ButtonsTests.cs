@@ -305,9 +305,9 @@ namespace Front.Tests
         }
 
         /// <summary>The MessageBox layout with the scene's MessageBox object (its GUISkin and icons are scene assets the project does not hold).</summary>
-        static ScenePlayer MessageBoxScene()
+        static ScenePlayer MessageBoxScene(string xml = null)
         {
-            var scene = Front.Run("MessageBox");
+            var scene = Front.Run("MessageBox", xml);
             var box = new GameObject("MessageBox").AddComponent<MessageBox>();
             box.MessageBoxGUIStyle = new GUISkin();
             box.InformationIcon = box.QuestionIcon = box.WarningIcon = box.ErrorIcon = new Texture2D(64, 64);
@@ -344,6 +344,21 @@ namespace Front.Tests
             scene.Frame();
             Assert.Equal("yes", Param(scene, "answer"));
             Assert.True(InputMaster.Instance.InputEnabled);
+        }
+
+        [Fact]
+        public void MessageBox_OnlyTheControlThatShowedItRaisesItsButtonsEvent()
+        {
+            var scene = MessageBoxScene("<Response><Widget Name='MessageBox'>"
+                + "<MessageBoxControl ID='leave' Title='Leave' Message='Leave?' Type='Question'><MessageButton Type='Ok'><Event Name='left' /></MessageButton></MessageBoxControl>"
+                + "<MessageBoxControl ID='delete' Title='Delete' Message='Delete?' Type='Warning'><MessageButton Type='Ok'><Event Name='deleted' /></MessageButton></MessageBoxControl>"
+                + "</Widget></Response>");
+            var raised = Raised(scene);
+            View<MessageBoxControlScript>(scene, "delete").Command(new evvoLin.Platform.Entity.Command { Name = "show" });
+            scene.Frame();
+            GUI.Click("Да");
+            scene.Frame();
+            Assert.Equal(new[] { "deleted" }, raised);
         }
 
         [Fact]
