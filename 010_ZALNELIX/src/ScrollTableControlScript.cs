@@ -126,8 +126,9 @@ public class ScrollTableControlScript : ControlElementView<evvoLin.Platform.Enti
 	}
 
 	protected override void ApplyCrop(Bounds? bounds){
-		// Only valid after a render-to-texture setup has created mNineRect.
-		mNineRect.CropRect =
-			mNineRect.gameObject.BoundsToRect (bounds);
+		// mNineRect is created only by a render-to-texture setup; without it there is nothing to crop.
+		if (mNineRect)
+			mNineRect.CropRect =
+				mNineRect.gameObject.BoundsToRect (bounds);
 	}
 }
