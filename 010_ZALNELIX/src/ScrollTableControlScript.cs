@@ -103,11 +103,14 @@ public class ScrollTableControlScript : ControlElementView<evvoLin.Platform.Enti
 		if (element.RenderToTexture)
 		{
 			// Rebuilding replaces the previous rendered rect and unregisters its click handler so
-			// clicks aren't raised twice.
+			// clicks aren't raised twice; its texture and material go too, and the rect at once, so
+			// it is not drawn into the new texture.
 			if (mNineRect)
 			{
 				InputMaster.Instance.RemovePointClickHandler(mNineRect.GetComponent<Collider>());
-				UnityEngine.Object.Destroy(mNineRect.gameObject);
+				UnityEngine.Object.Destroy(mNineRect.Skin.Material.mainTexture);
+				UnityEngine.Object.Destroy(mNineRect.Skin.Material);
+				UnityEngine.Object.DestroyImmediate(mNineRect.gameObject);
 			}
 
 			mNineRect = (new TableToNineRect(this.gameObject, cameraRtt, ActualSize)).nineRect;
