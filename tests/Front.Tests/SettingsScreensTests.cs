@@ -244,6 +244,21 @@ namespace Front.Tests
                 Assert.DoesNotContain(hidden, GUI.LastDrawn);
         }
 
+        [Fact]
+        public void The_critical_update_screen_opened_on_another_group_turns_to_the_update_group_and_downloads()
+        {
+            var scene = Start("Setting");
+            Installed("U10", "2.0.0");
+            Open(scene);
+            GUI.Click("Update");
+            GUI.Click("Check");
+            Shows(scene, "Checked");
+            GUI.Click("Connection");
+            Shows(scene, "Server address");
+            SceneScript.Instance.Raise(Settings(scene), new Event { Name = "criticalUpdate" });
+            Shows(scene, "Downloaded", "Install");
+        }
+
         [Theory]
         [InlineData("U10N", "1.0.0", "Checked", "This is the latest version")]
         [InlineData("U10M", null, "Update failed", "Installed version 1.0.0")]
