@@ -125,6 +125,18 @@ namespace Front.Tests
         }
 
         [Fact]
+        public void Slider_WithANegativeMinimum_LaysItsTicksAcrossTheWholeStrip()
+        {
+            string layout = System.IO.File.ReadAllText(System.IO.Path.Combine(Front.Data, "StreamingAssets", "Tests", "Slider.xml"));
+            var scene = Front.Run("Slider", layout.Replace("ID=\"single\" MinValue=\"0\"", "ID=\"single\" MinValue=\"-10\""));
+            Play(scene, 0.6f);
+            var single = new Slider(View<SliderControlScript>(scene, "single"));
+            // -10..10 by 5 and by 1: 5 + 21 ticks, the major ones from the strip's start to its end
+            Assert.Equal(5 + 21, single.Ticks.Length);
+            Near(single.Width, single.Ticks[4].Position.x - single.Ticks[0].Position.x);
+        }
+
+        [Fact]
         public void Slider_SetValuePushesTheNeighboursAStepAwayAndARelease_ReportsTheSnappedValues()
         {
             var scene = Front.Run("Slider");
