@@ -405,6 +405,19 @@ namespace Front.Tests
         }
 
         [Fact]
+        public void ResourceLoad_PutsAFileIntoAFolderNotYetThere()
+        {
+            string served = Path.Combine(Front.Folder, "server", "datasources");
+            Directory.CreateDirectory(served);
+            File.WriteAllText(Path.Combine(served, "regions.json"), "[\"north\",\"south\"]");
+            string layout = File.ReadAllText(Path.Combine(Front.Data, "StreamingAssets", "Tests", "ResourceLoad.xml"));
+            var scene = Front.Run("ResourceLoad", layout.Replace("http://127.0.0.1:8765/", Front.Server.BaseUrl).Replace("File=\"/regions.json\"", "File=\"/maps/regions.json\""));
+            string file = Path.Combine(Application.dataPath, "maps", "regions.json");
+            Assert.True(Front.Until(scene, () => File.Exists(file)));
+            Assert.Equal("[\"north\",\"south\"]", File.ReadAllText(file));
+        }
+
+        [Fact]
         public void Restart_RaisesItsFirstMessageOnceAfterAnAutomaticRestart()
         {
             var scene = Front.Run("Restart");
