@@ -245,6 +245,19 @@ namespace Front.Tests
             Near(new Vector3(1, 0.75f, 1), right.Find("Block:1-1").localScale);
         }
 
+        /// <summary>A table of one row is not laid out; it exports as a table without rows or cells.</summary>
+        [Fact]
+        public void ReportGenerator_ATableOfOneRow_ExportsWithoutRowsOrCells()
+        {
+            var scene = Front.Run("ReportGenerator");
+            var view = View<ReportGeneratorControlScript>(scene, "report");
+            view.Command(Command("select", "table", "short"));
+            XElement table = view.CurrentTable.GetNode();
+            Assert.Equal("0", (string)table.Attribute("HeaderRowCount"));
+            Assert.Empty(table.Elements("RowDefinition"));
+            Assert.Empty(table.Elements("Cell"));
+        }
+
         /// <summary>A fresh start like Front.Run's, with PdfProc in the data folder and the working folder a new one.</summary>
         static ScenePlayer RunReport(string name, string xml, string cwd)
         {
