@@ -437,10 +437,10 @@ namespace Graphing
             mXAxis.Direction = Vector2.right;
             mXAxis.textAnchor = TextAnchor.UpperCenter;
             mXAxis.UseHalfSizeOffset = true;
-            if (mXAxis.SetValues(titles, Color.white))
+            if (mXAxis.SetValues(titles, Color.white) && !mDoubleLine)
             {
-                // When the X axis titles wrap onto two lines, the bottom margin is doubled. It is
-                // doubled again on every call that reports wrapping.
+                // When the X axis titles wrap onto two lines, the bottom margin is doubled, only
+                // once.
                 Margins.w *= 2;
                 mDoubleLine = true;
             }
