@@ -684,8 +684,8 @@ namespace Graphing
             // Найдём значение графика, которое наиболее близко к заданному
             Graph graph = null;
             // Picks the enabled series whose stacked value is nearest the tapped y. Only
-            // differences below mMaxValue count. An empty mEnableStates, meaning no legend, treats
-            // every series as enabled.
+            // differences below mMaxValue count; with none, nothing is shown. An empty
+            // mEnableStates, meaning no legend, treats every series as enabled.
             var minDiff = mMaxValue;
             foreach (var g in this.mGraphs)
             {
@@ -704,6 +704,7 @@ namespace Graphing
                 }
             }
 
+            if (graph == null) return;
             var title = graph.GetTitle(x);
             // Converts the summed value to the root's vertical space, 0 at the top and -1 at the
             // bottom.

@@ -343,7 +343,7 @@ namespace Graphing
 
         /// <summary>
         /// This picks the graph whose cumulative value at column x is nearest to y. Candidates must
-        /// be closer than mMaxValue, otherwise findedGraph stays null and the next line throws. The
+        /// be closer than mMaxValue, otherwise findedGraph stays null and nothing is shown. The
         /// x value is truncated to an int for lookups.
         /// </summary>
         public void ShowTitleOfPoint(float x, float y)
@@ -362,6 +362,7 @@ namespace Graphing
                 }
             }
 
+            if (findedGraph == null) return;
             var newTitle = findedGraph.GetTitle((int)x);
             // This maps the value into the root's 0..-1 vertical space. A value equal to mMaxValue
             // gives 0 (top) and a value of 0 gives -1 (bottom).
