@@ -938,11 +938,11 @@ namespace Graphing
 
         private void OnDestroy()
         {
-            // The handlers were added on the graph root's collider, while these calls use this
-            // object's collider.
-            InputMaster.Instance.RemovePointDragHandler(GetComponent<Collider>());
-            InputMaster.Instance.RemovePointUpHandler(GetComponent<Collider>());
-            InputMaster.Instance.RemovePointClickHandler(GetComponent<Collider>());
+            // The handlers were added on the graph root's collider, so these calls use that
+            // collider.
+            InputMaster.Instance.RemovePointDragHandler(mGraphRoot.GetComponent<Collider>());
+            InputMaster.Instance.RemovePointUpHandler(mGraphRoot.GetComponent<Collider>());
+            InputMaster.Instance.RemovePointClickHandler(mGraphRoot.GetComponent<Collider>());
         }
 
         #endregion private functions

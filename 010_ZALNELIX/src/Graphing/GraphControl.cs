@@ -967,9 +967,9 @@ namespace Graphing
 
         private void OnDestroy()
         {
-            InputMaster.Instance.RemovePointDragHandler(GetComponent<Collider>());
-            InputMaster.Instance.RemovePointUpHandler(GetComponent<Collider>());
-            InputMaster.Instance.RemovePointClickHandler(GetComponent<Collider>());
+            InputMaster.Instance.RemovePointDragHandler(this.mGraphRoot.GetComponent<Collider>());
+            InputMaster.Instance.RemovePointUpHandler(this.mGraphRoot.GetComponent<Collider>());
+            InputMaster.Instance.RemovePointClickHandler(this.mGraphRoot.GetComponent<Collider>());
         }
     }
 }
