@@ -175,10 +175,12 @@ namespace Graphing
         }
 
         /// <summary>
-        /// Runs every frame so the clip rectangle follows the panel when it moves or scales.
+        /// Runs every frame so the clip rectangle follows the panel when it moves or scales; it
+        /// waits for SetValues to build the root.
         /// </summary>
         void Update()
         {
+            if (mRoot == null) return;
             // обновляем координаты левого нижнего и правого верхнего углов
             this.minPos = mRoot.parent.position;
             this.maxPos = mRoot.parent.position + mRoot.parent.lossyScale;
