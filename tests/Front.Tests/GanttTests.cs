@@ -154,6 +154,19 @@ namespace Front.Tests
             Assert.False(Part(scene, "GanttGraphArea", "s1b").transform.Find("GanttBar(Clone)/PlanBarRoot").gameObject.activeSelf);
         }
 
+        [Fact]
+        public void HorizontalGant_AnOpenedStageWithoutBordersIsRedForItsWholeFactPeriod()
+        {
+            var scene = Run("HorizontalGant");
+            Click(scene, Part(scene, "GanttCityTree", "s1a"));
+            for (int i = 0; i < 60; i++) scene.Frame();
+            // Stage 1: fact from March 5 to March 20, no red/yellow border.
+            var amounts = Part(scene, "GanttGraphArea", "z1").GetComponentsInChildren<GanttElement>(true)
+                .First(e => e.GetType().Name == "GanttBar").transform.Find("FactBarRoot/FactBar").GetComponent<Renderer>().material;
+            Near(15, amounts.GetFloat("_Amount0") / TimeSpan.TicksPerDay);
+            Near(0, amounts.GetFloat("_Amount1") / TimeSpan.TicksPerDay);
+        }
+
         class FloatNear : System.Collections.Generic.IEqualityComparer<float>
         {
             readonly float tolerance;
