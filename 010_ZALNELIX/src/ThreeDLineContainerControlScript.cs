@@ -111,7 +111,7 @@ public class ThreeDLineContainerControlScript : ControlElementView<Entity.ThreeD
 			{
 				Expand = true;
 				Collapse = false;
-				foreach(var graph in mGraphs)
+				foreach(var graph in mGraphs ?? Enumerable.Empty<Graph3DComposite>())
 				{
 					graph.Expand();
 				}
@@ -121,7 +121,7 @@ public class ThreeDLineContainerControlScript : ControlElementView<Entity.ThreeD
 			{
 				Expand = false;
 				Collapse = true;
-				foreach(var graph in mGraphs)
+				foreach(var graph in mGraphs ?? Enumerable.Empty<Graph3DComposite>())
 				{
 					graph.Collapse();
 				}
