@@ -203,7 +203,7 @@ public class TrendTableHeaderColumn : MonoBehaviour
 		Vector3 scale = new Vector3(1f/gameObject.transform.lossyScale.x,
 		                            1f / gameObject.transform.lossyScale.y,
 		                            1f / gameObject.transform.lossyScale.z);
-		Vector3 v = ( gameObject.transform.rotation * args.HitPointDelta );
+		Vector3 v = ( Quaternion.Inverse(gameObject.transform.rotation) * args.HitPointDelta );
 		v.Scale(scale);
 
 		mOnDrag(v.y / mMainCollider.size.y);
