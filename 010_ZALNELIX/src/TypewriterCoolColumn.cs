@@ -267,7 +267,10 @@ public class TypewriterCoolColumn : MonoBehaviour
 
     private void Update()
     {
-        // The parts must not be empty: parts[0] below throws on an empty list.
+        // Nothing is stacked before Init or without legend parts.
+        if (mParts == null || mParts.Count == 0)
+            return;
+
         mParts.ForEach(arg => arg.Value.AnimValue.Update());
 
         float pos = 0f;

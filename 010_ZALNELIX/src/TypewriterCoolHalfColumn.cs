@@ -256,6 +256,9 @@ public class TypewriterCoolHalfcolumn : MonoBehaviour
 
 	private void ClampColumn()
 	{
+		if (mParts.Count == 0)
+			return;
+
 		var parts = new List<Part>();
 		mParts.ForEach(arg => parts.Add(arg.Value));
 		var buffer = parts[0];
