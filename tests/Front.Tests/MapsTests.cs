@@ -609,6 +609,26 @@ namespace Front.Tests
         }
 
         [Fact]
+        public void TransportRenderedToTextureSetUpAgainKeepsOnePictureAndItsClickHandler()
+        {
+            string xml = System.IO.File.ReadAllText(System.IO.Path.Combine(Front.Data, "StreamingAssets", "Tests", "Transport.xml"))
+                .Replace("ID=\"transport\"", "ID=\"transport\" RenderToTexture=\"true\"");
+            var scene = Run("Transport", xml);
+            var transport = View<TransportControlScript>(scene, "transport");
+            Func<NineRect[]> pictures = () => transport.GetComponentsInChildren<NineRect>(true).Where(r => r.transform.parent == transport.transform).ToArray();
+            var first = Assert.Single(pictures()).GetComponent<Collider>();
+            Assert.False(On(transport.Root));
+
+            transport.Init(transport.Element);
+            transport.Config();
+            transport.Parent.InvalidateChildren();
+            Frames(scene, 2);
+            Assert.NotSame(first, Assert.Single(pictures()).GetComponent<Collider>());
+            var clicks = (System.Collections.IDictionary)typeof(InputMaster).GetField("mPointClickHndl", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(InputMaster.Instance);
+            Assert.False(clicks.Contains(first));
+        }
+
+        [Fact]
         public void MapButtonTogglesRaisingTheEventOfTheStateItLeaves()
         {
             var scene = Run("MapButton");
