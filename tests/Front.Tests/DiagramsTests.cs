@@ -304,6 +304,20 @@ namespace Front.Tests
         }
 
         [Fact]
+        public void ThreeDLineContainer_WithoutDiagrams_TakesExpandAndCollapseCommands()
+        {
+            var scene = Front.Run("Lines", "<Response><Widget Name='Lines'><ThreeDLineContainerControl ID='lines' Collapsed='true'>"
+                + "<Transform Width='50%' Height='50%' /></ThreeDLineContainerControl></Widget></Response>");
+            var lines = View<ThreeDLineContainerControlScript>(scene, "lines");
+            Assert.True(lines.Collapse);
+            lines.Command(new Command { Name = "expand" });
+            Assert.True(lines.Expand);
+            Assert.False(lines.Collapse);
+            lines.Command(new Command { Name = "collapse" });
+            Assert.True(lines.Collapse);
+        }
+
+        [Fact]
         public void TappedRingCenterWithStroke_FillsTheBandBetweenItsArcsAndExtrudesItDown()
         {
             Front.Run("DiagramData");
